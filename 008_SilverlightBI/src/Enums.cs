@@ -1,0 +1,90 @@
+namespace SilverlightBI
+{
+  /// <summary>
+  /// The spelling of Drillthough is part of the name, so fixing it changes every reference and any
+  /// stored name.
+  /// </summary>
+  public enum ActionTypes
+  {
+    None,
+    Hyperlink,
+    Drillthough
+  }
+
+  public enum AvailableValuesTypes
+  {
+    None,
+    Specified,
+    Queried
+  }
+
+  public enum MinimizedPositions
+  {
+    Top,
+    Right,
+    Bottom,
+    Left
+  }
+
+  enum OperationType
+  {
+    Add,
+    Edit,
+    Delete,
+    Process,
+    Rename,
+    Refresh,
+    Unknown
+  }
+
+  public enum PanelState
+  {
+    Restored,
+    Maximized,
+    Minimized
+  }
+
+  enum RecurrenceTypeEnum 
+  {
+    /// <summary>
+    /// Values start at one, so a default zero matches no recurrence type.
+    /// </summary>
+    Once =    1,
+    Hourly =  2,
+    Daily =   3,
+    Weekly =  4,
+    MonthlyOnDays = 5,
+    MonthlyOnWeek = 6,
+  }
+
+  public enum ReportsExplorerDialogTypeEnum
+  {
+    None,
+    Open,
+    Save,
+    Manage,
+    Folders
+  }
+
+  enum RequestType
+  {
+    DBName,
+    ReportRender,
+    GetSqlColumns
+  }
+
+  public enum RolesEditorModeEnum 
+  {
+    None,
+    Edit,
+    Create
+  }
+
+  public enum SchedulesEditorModeEnum 
+  {
+    None,
+    Edit,
+    CreateSharedSchedule,
+    CreateCustomSchedule
+  }
+}

@@ -1,0 +1,23 @@
+using System.Windows;
+using Telerik.Windows.Controls.GridView;
+
+namespace SilverlightBI
+{
+    public class ResourceDictionaryManager
+    {
+        ResourceDictionaryCollection resourceDictionaries = null;
+
+        public ResourceDictionaryManager()
+        {
+        }
+
+        /// <summary>
+        /// Stays null until assigned; nothing here creates a collection, so readers must check.
+        /// </summary>
+        public ResourceDictionaryCollection ResourceDictionaries
+        {
+            get { return resourceDictionaries; }
+            set { resourceDictionaries = value; }
+        }
+    }
+}

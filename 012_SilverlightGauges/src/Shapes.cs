@@ -1,0 +1,29 @@
+namespace SilverlightGauges
+{
+    /// <summary>
+    /// Gives Shapes available in silverlight
+    /// </summary>
+    public enum Shapes
+    {
+        /// <summary>
+        /// Simple Line Shape
+        /// </summary>
+        Line,
+        /// <summary>
+        /// Circle Shape
+        /// </summary>
+        Circle,
+        /// <summary>
+        /// Triangle shape
+        /// </summary>
+        Triangle,
+        /// <summary>
+        /// Diamond shape
+        /// </summary>
+        Diamond,
+        /// <summary>
+        /// Cross shape - x 
+        /// </summary>
+        Cross
+    }
+}
