@@ -17,6 +17,7 @@ using System.Net;
 
 using BIPortal;
 using BIPortal.DataModels;
+using static BIPortal.DataModels.SqlStorageDataModelDataContext;
 using BIPortal.Models;
 
 namespace BIPortal.Services
