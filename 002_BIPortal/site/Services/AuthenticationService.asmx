@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="AuthenticationService.cs" Class="BIPortal.Services.AuthenticationService" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="MembershipService.cs" Class="BIPortal.Services.MembershipService" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ProfileService.asmx.cs" Class="BIPortal.Services.ProfileService" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ReportServerService.asmx.cs" Class="BIPortal.Services.ReporServerService" %>

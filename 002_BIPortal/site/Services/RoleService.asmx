@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="RoleService.asmx.cs" Class="BIPortal.Services.RoleService" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="SqlStorageDataService.asmx.cs" Class="BIPortal.Services.SqlStorageDataService" %>

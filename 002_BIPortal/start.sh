@@ -1,0 +1,103 @@
+#!/usr/bin/env bash
+# Starts the BIPortal site on http://127.0.0.1:8080/ (idempotent: what already runs is left running).
+#  - builds BIPortal.csproj and lays out the site folder (markup, web.config, bin/, ClientBin/)
+#  - starts PostgreSQL and the SQL Server stand-in (stubs/SqlServerStandIn/start.sh) and loads
+#    the portal's schema (sql/*.sql)
+#  - starts the SMTP stand-in (Debian python3-aiosmtpd, run by /usr/bin/python3) on 127.0.0.1:2525; mail lands in $STATE/mail
+#  - starts fastcgi-mono-server4 (127.0.0.1:9000) behind nginx (127.0.0.1:8080)
+# Settings (environment): BIPORTAL_STATE (default /tmp/biportal), BIPORTAL_PORT (8080),
+# BIPORTAL_FCGI_PORT (9000), BIPORTAL_SMTP_PORT (2525; must match web.config emailSettings).
+set -euo pipefail
+HERE="$(cd "$(dirname "$0")" && pwd)"
+ROOT="$(cd "$HERE/.." && pwd)"
+STATE="${BIPORTAL_STATE:-/tmp/biportal}"
+SITE="$STATE/site"
+PORT="${BIPORTAL_PORT:-8080}"
+FCGI_PORT="${BIPORTAL_FCGI_PORT:-9000}"
+SMTP_PORT="${BIPORTAL_SMTP_PORT:-2525}"
+mkdir -p "$STATE/logs" "$STATE/mail" "$STATE/nginx" "$SITE/bin"
+
+listening() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
+wait_port() { for _ in $(seq 1 "${2:-60}"); do listening "$1" && return 0; sleep 1; done; echo "port $1 did not open" >&2; return 1; }
+
+# 1. Build and lay out the site.
+dotnet build "$HERE/BIPortal.csproj" -nologo -v q -o "$STATE/build" >"$STATE/logs/build.log" 2>&1 || { cat "$STATE/logs/build.log" >&2; exit 1; }
+cp -r "$HERE/site/." "$SITE/"
+changed=0
+for f in "$STATE/build"/*.dll; do
+  cmp -s "$f" "$SITE/bin/$(basename "$f")" || { cp "$f" "$SITE/bin/"; changed=1; }
+done
+
+# 2. Database: PostgreSQL + the SQL Server stand-in, with the portal's own procedures.
+STANDIN="$ROOT/stubs/SqlServerStandIn/start.sh"
+if [ -x "$STANDIN" ] || [ -f "$STANDIN" ]; then
+  bash "$STANDIN" BIPortal "$HERE"/sql/*.sql >"$STATE/logs/sqlstandin.log" 2>&1 || { cat "$STATE/logs/sqlstandin.log" >&2; exit 1; }
+else
+  echo "warning: $STANDIN not found; the site starts without its database" >&2
+fi
+
+# 3. SMTP stand-in: each mail the portal sends is stored in the Maildir $STATE/mail.
+if ! listening "$SMTP_PORT"; then
+  nohup /usr/bin/python3 -m aiosmtpd -n -l "127.0.0.1:$SMTP_PORT" -c aiosmtpd.handlers.Mailbox "$STATE/mail" \
+    >"$STATE/logs/smtp.log" 2>&1 </dev/null &
+  echo $! >"$STATE/smtp.pid"
+  wait_port "$SMTP_PORT" 20
+fi
+
+# 4. The site: fastcgi-mono-server4 behind nginx.
+if [ -f "$STATE/fcgi.pid" ] && kill -0 "$(cat "$STATE/fcgi.pid")" 2>/dev/null; then
+  if [ "$changed" = 1 ]; then
+    kill "$(cat "$STATE/fcgi.pid")"; sleep 1
+    rm -f "$STATE/fcgi.pid"
+  fi
+fi
+if ! { [ -f "$STATE/fcgi.pid" ] && kill -0 "$(cat "$STATE/fcgi.pid")" 2>/dev/null; }; then
+  # MONO_IOMAP lets the code's backslash paths (ClientBin\AppSettings\...) resolve.
+  MONO_IOMAP=all nohup fastcgi-mono-server4 "/applications=/:$SITE" "/socket=tcp:127.0.0.1:$FCGI_PORT" \
+    /printlog=true >"$STATE/logs/fastcgi.log" 2>&1 </dev/null &
+  echo $! >"$STATE/fcgi.pid"
+  wait_port "$FCGI_PORT" 60
+fi
+
+cat >"$STATE/nginx/nginx.conf" <<EOF
+worker_processes 1;
+pid $STATE/nginx/nginx.pid;
+error_log $STATE/logs/nginx-error.log;
+events { worker_connections 256; }
+http {
+  access_log $STATE/logs/nginx-access.log;
+  client_body_temp_path $STATE/nginx/body;
+  fastcgi_temp_path $STATE/nginx/fastcgi;
+  proxy_temp_path $STATE/nginx/proxy;
+  uwsgi_temp_path $STATE/nginx/uwsgi;
+  scgi_temp_path $STATE/nginx/scgi;
+  client_max_body_size 50m;
+  server {
+    listen 127.0.0.1:$PORT;
+    server_name 127.0.0.1;
+    root $SITE;
+    index Mobile/Default.aspx;
+    location / {
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param PATH_INFO "";
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+    }
+  }
+}
+EOF
+if [ -f "$STATE/nginx/nginx.pid" ] && kill -0 "$(cat "$STATE/nginx/nginx.pid")" 2>/dev/null; then
+  nginx -c "$STATE/nginx/nginx.conf" -s reload
+else
+  nginx -c "$STATE/nginx/nginx.conf"
+fi
+wait_port "$PORT" 20
+
+# The first request runs Application_Start and compiles the markup; wait for it.
+for _ in $(seq 1 90); do
+  code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/Services/AuthenticationService.asmx?WSDL" || true)
+  [ "$code" = 200 ] && { echo "BIPortal: http://127.0.0.1:$PORT/"; exit 0; }
+  sleep 1
+done
+echo "the site did not answer; see $STATE/logs/fastcgi.log" >&2
+exit 1
