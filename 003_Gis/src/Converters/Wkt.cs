@@ -285,6 +285,7 @@ namespace Gis.Converters
             {
                 num = Double.NaN;
 
+                ShrinkWhiteSpace();
                 if (IsWktSplitter() || endOfStream)
                     return false;
 
@@ -473,7 +474,7 @@ namespace Gis.Converters
 
                 do
                 {
-                    polys.Geometries.Add(ParsePolygon());
+                    polys.Geometries.Add(ParsePolygon(false));
                 } while (CheckChar(','));
 
                 ExtractToken(")");
@@ -483,11 +484,12 @@ namespace Gis.Converters
 
             /// <summary>
             /// POLYGON EMPTY returns a polygon with no rings read. Otherwise the first list is the
-            /// exterior ring and each further comma-separated list is a hole.
+            /// exterior ring and each further comma-separated list is a hole. Members of a
+            /// MULTIPOLYGON come without the POLYGON keyword.
             /// </summary>
-            private Gis.Geometries.Polygon ParsePolygon()
+            private Gis.Geometries.Polygon ParsePolygon(bool tagged = true)
             {
-                ExtractToken("POLYGON");
+                if (tagged) ExtractToken("POLYGON");
                 Gis.Geometries.Polygon poly = new Gis.Geometries.Polygon();
                 if (!IsNextToken("EMPTY"))
                 {
@@ -513,7 +515,7 @@ namespace Gis.Converters
 
                 do
                 {
-                    mls.Geometries.Add(ParseLineString());
+                    mls.Geometries.Add(ParseLineString(false));
                 } while (CheckChar(','));
 
                 ExtractToken(")");
@@ -522,11 +524,12 @@ namespace Gis.Converters
             }
 
             /// <summary>
-            /// LINESTRING EMPTY leaves Vertices as the LineString constructor set them.
+            /// LINESTRING EMPTY leaves Vertices as the LineString constructor set them. Members of a
+            /// MULTILINESTRING come without the LINESTRING keyword.
             /// </summary>
-            private Gis.Geometries.LineString ParseLineString()
+            private Gis.Geometries.LineString ParseLineString(bool tagged = true)
             {
-                ExtractToken("LINESTRING");
+                if (tagged) ExtractToken("LINESTRING");
                 Gis.Geometries.LineString l = new Gis.Geometries.LineString();
 
                 if (!IsNextToken("EMPTY"))

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using Gis.Topologies;
 using System.Collections;
 using System.Data;
 using System.Data.Common;
@@ -41,7 +40,7 @@ namespace Gis.Data.ShapeClient
             // Initialize a ShapeReader()
             using (ShapeReader2 reader = new ShapeReader2(GetFilePath()))
             {
-                reader.Open();
+                reader.Initialize();
 
                 // Create the table...
                 foreach (DataColumn reference in reader.GetColumns())
@@ -114,11 +113,11 @@ namespace Gis.Data.ShapeClient
             // Every enumeration opens its own reader, so separate loops over one collection do not
             // share a position.
             ShapeReader2 reader = new ShapeReader2(m_fileName);
-            reader.Open();
+            reader.Initialize();
 
             for (int i = 0; i < reader.GetRecordCount(); i++)
             {
-                Feature f = reader.GetRecord(i);
+                Feature f = reader.ReadFeature(i);
                 // Records the reader returns as null are skipped, so fewer features than
                 // GetRecordCount may be yielded.
                 if (f != null)

@@ -392,7 +392,7 @@ namespace Gis.Data.SqlServer
 
                     #region Parse the GIS entries from the Shapefile.
                     int rowNumber = 0;
-                    int total = reader.GetFeatureCount();
+                    int total = reader.GetRecordCount();
 
                     // Cancellation is checked once per row, before that row is read.
                     while (reader.Read())
@@ -412,7 +412,7 @@ namespace Gis.Data.SqlServer
                             string.Format("Loading row {0} of {1}", rowNumber, total));
 
                         //Read a single feature from the file.
-                        Feature f = reader.ReadFeature();
+                        Feature f = reader.GetCurrentFeature();
 
                         //Clear the current parameter list.
                         command.Parameters.Clear();
