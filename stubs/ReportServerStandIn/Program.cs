@@ -1,0 +1,346 @@
+// Stands in for the report server (SQL Server Reporting Services, native mode): a plain SOAP endpoint on
+// 127.0.0.1 answering the ReportService2005.asmx calls that the portal relays (ListChildren, GetItemType,
+// GetProperties, GetReportDefinition, GetDataSourceContents, CreateFolder, CreateReport, DeleteItem,
+// LogonUser, Logoff) and the ReportExecution2005.asmx calls of the e-mail delivery extension (LoadReport,
+// LoadReportDefinition, Render). The catalogue is a folder (sub-folders, *.rdl reports, *.rsds data sources)
+// read into memory at start. No renderer is rebuilt: Render runs the first data set's query through
+// System.Data.SqlClient and returns its values as delimited text. Every request is recorded with its cookies;
+// GET /_requests returns the record.
+//
+// Usage: mono ReportServerStandIn.exe <port> [catalogFolder] [connectionString for every data source]
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Xml;
+
+namespace ReportServerStandIn
+{
+    class CatalogItem
+    {
+        public string Path, Type, CreatedBy = "", ModifiedBy = "", Description = "";
+        public byte[] Content;
+        public DateTime Created = DateTime.Now, Modified = DateTime.Now;
+        public string Id = Guid.NewGuid().ToString();
+        public string Name { get { return Path == "/" ? "" : Path.Substring(Path.LastIndexOf('/') + 1); } }
+        public string Parent { get { int i = Path.LastIndexOf('/'); return i <= 0 ? "/" : Path.Substring(0, i); } }
+    }
+
+    class SoapFault : Exception
+    {
+        public string Code;
+        public SoapFault(string code, string message) : base(message) { Code = code; }
+    }
+
+    class Program
+    {
+        const string Ns = "http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices";
+        static readonly Dictionary<string, CatalogItem> Catalog = new Dictionary<string, CatalogItem>(StringComparer.OrdinalIgnoreCase);
+        static readonly Dictionary<string, byte[]> Executions = new Dictionary<string, byte[]>();
+        static readonly List<string> Record = new List<string>();
+        static string lastExecution;
+        static string connectionOverride;
+
+        static void Main(string[] args)
+        {
+            int port = args.Length > 0 ? int.Parse(args[0]) : 8081;
+            string folder = args.Length > 1 ? args[1] : System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "catalog");
+            connectionOverride = args.Length > 2 ? args[2] : null;
+            Catalog["/"] = new CatalogItem { Path = "/", Type = "Folder" };
+            if (Directory.Exists(folder)) Load(folder, "");
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            Console.WriteLine("Report server stand-in on http://127.0.0.1:{0}/ReportServer/ ({1} catalogue items)", port, Catalog.Count);
+            while (true)
+            {
+                var ctx = listener.GetContext();
+                ThreadPool.QueueUserWorkItem(_ => Handle(ctx));
+            }
+        }
+
+        static void Load(string dir, string path)
+        {
+            foreach (var d in Directory.GetDirectories(dir))
+            {
+                string p = path + "/" + System.IO.Path.GetFileName(d);
+                Catalog[p] = new CatalogItem { Path = p, Type = "Folder" };
+                Load(d, p);
+            }
+            foreach (var f in Directory.GetFiles(dir))
+            {
+                string ext = System.IO.Path.GetExtension(f).ToLowerInvariant();
+                string type = ext == ".rdl" ? "Report" : ext == ".rsds" ? "DataSource" : "Resource";
+                string p = path + "/" + (type == "Resource" ? System.IO.Path.GetFileName(f) : System.IO.Path.GetFileNameWithoutExtension(f));
+                Catalog[p] = new CatalogItem { Path = p, Type = type, Content = File.ReadAllBytes(f) };
+            }
+        }
+
+        static void Handle(HttpListenerContext ctx)
+        {
+            string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
+            string reply;
+            int status = 200;
+            string path = ctx.Request.Url.AbsolutePath;
+            if (ctx.Request.HttpMethod == "GET" && path.EndsWith("/_requests"))
+            {
+                lock (Record) reply = "<Requests>" + string.Concat(Record) + "</Requests>";
+                Write(ctx, 200, "text/xml", reply);
+                return;
+            }
+            string action = ctx.Request.Headers["SOAPAction"] ?? "";
+            string method = "";
+            try
+            {
+                var doc = new XmlDocument { XmlResolver = null };
+                doc.LoadXml(body);
+                var ns = new XmlNamespaceManager(doc.NameTable);
+                ns.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
+                var call = doc.SelectSingleNode("/soap:Envelope/soap:Body/*", ns) as XmlElement;
+                if (call == null) throw new SoapFault("soap:Client", "The request is not a SOAP envelope.");
+                method = call.LocalName;
+                var header = doc.SelectSingleNode("/soap:Envelope/soap:Header/*[local-name()='ExecutionHeader']/*[local-name()='ExecutionID']", ns);
+                string headers;
+                string result = Call(method, call, header != null ? header.InnerText : null, ctx, out headers);
+                reply = Envelope(headers, "<" + method + "Response xmlns=\"" + Ns + "\">" + result + "</" + method + "Response>");
+            }
+            catch (Exception ex)
+            {
+                status = 500;
+                var f = ex as SoapFault;
+                reply = Envelope("", "<soap:Fault><faultcode>soap:" + (f != null ? "Client" : "Server") + "</faultcode><faultstring>" + Esc(ex.Message) +
+                    "</faultstring><detail><ErrorCode xmlns=\"http://www.microsoft.com/sql/reportingservices\">" + (f != null ? f.Code : "rsInternalError") +
+                    "</ErrorCode></detail></soap:Fault>");
+            }
+            lock (Record)
+            {
+                Record.Add(string.Format("<Request Time=\"{0:o}\" Path=\"{1}\" SOAPAction=\"{2}\" Method=\"{3}\" Status=\"{4}\"><Cookie>{5}</Cookie><Body>{6}</Body></Request>",
+                    DateTime.Now, Esc(path), Esc(action), Esc(method), status, Esc(ctx.Request.Headers["Cookie"] ?? ""), Esc(body)));
+            }
+            Write(ctx, status, "text/xml; charset=utf-8", reply);
+        }
+
+        static void Write(HttpListenerContext ctx, int status, string type, string text)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
+            ctx.Response.StatusCode = status;
+            ctx.Response.ContentType = type;
+            ctx.Response.ContentLength64 = bytes.Length;
+            ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            ctx.Response.Close();
+        }
+
+        static string Envelope(string header, string body)
+        {
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">" +
+                (header.Length > 0 ? "<soap:Header>" + header + "</soap:Header>" : "") + "<soap:Body>" + body + "</soap:Body></soap:Envelope>";
+        }
+
+        static string Arg(XmlElement call, string name)
+        {
+            foreach (XmlNode n in call.ChildNodes)
+                if (n.LocalName.Equals(name, StringComparison.OrdinalIgnoreCase)) return n.InnerText;
+            return null;
+        }
+
+        static CatalogItem Find(string path, string type = null)
+        {
+            CatalogItem item;
+            if (path == null || !Catalog.TryGetValue(path.Length > 1 ? path.TrimEnd('/') : path, out item) || (type != null && item.Type != type))
+                throw new SoapFault("rsItemNotFound", "The item '" + path + "' cannot be found.");
+            return item;
+        }
+
+        static string Call(string method, XmlElement call, string executionId, HttpListenerContext ctx, out string headers)
+        {
+            headers = "";
+            var session = ctx.Request.Cookies["sqlAuthCookie"];
+            string user = "";
+            try { if (session != null) user = Encoding.UTF8.GetString(Convert.FromBase64String(session.Value)).Split('|')[0]; } catch (FormatException) { }
+            switch (method)
+            {
+                case "ListChildren":
+                {
+                    var parent = Find(Arg(call, "Item") ?? Arg(call, "ItemPath"), "Folder");
+                    bool recursive = string.Equals(Arg(call, "Recursive"), "true", StringComparison.OrdinalIgnoreCase);
+                    var items = Catalog.Values.Where(i => i.Path != "/" && (recursive ? (parent.Path == "/" || i.Path.StartsWith(parent.Path + "/")) : i.Parent.Equals(parent.Path, StringComparison.OrdinalIgnoreCase)))
+                        .OrderBy(i => i.Path);
+                    return "<CatalogItems>" + string.Concat(items.Select(ItemXml)) + "</CatalogItems>";
+                }
+                case "GetItemType":
+                {
+                    CatalogItem item;
+                    return "<Type>" + (Catalog.TryGetValue(Arg(call, "Item") ?? "", out item) ? item.Type : "Unknown") + "</Type>";
+                }
+                case "GetProperties":
+                {
+                    var item = Find(Arg(call, "Item"));
+                    var all = new Dictionary<string, string>
+                    {
+                        { "ID", item.Id }, { "Name", item.Name }, { "Path", item.Path }, { "Type", item.Type }, { "Description", item.Description },
+                        { "CreationDate", item.Created.ToString("o") }, { "ModifiedDate", item.Modified.ToString("o") }, { "CreatedBy", item.CreatedBy },
+                        { "ModifiedBy", item.ModifiedBy }, { "Size", (item.Content == null ? 0 : item.Content.Length).ToString() }, { "Hidden", "False" }
+                    };
+                    var asked = call.SelectNodes("*[local-name()='Properties']/*[local-name()='Property']/*[local-name()='Name']").Cast<XmlNode>().Select(n => n.InnerText).ToList();
+                    var names = asked.Count > 0 ? asked.Where(all.ContainsKey) : all.Keys;
+                    return "<Values>" + string.Concat(names.Select(n => "<Property><Name>" + n + "</Name><Value>" + Esc(all[n]) + "</Value></Property>")) + "</Values>";
+                }
+                case "GetReportDefinition":
+                    return "<Definition>" + Convert.ToBase64String(Find(Arg(call, "Report"), "Report").Content) + "</Definition>";
+                case "GetDataSourceContents":
+                {
+                    var d = new XmlDocument();
+                    d.LoadXml(Encoding.UTF8.GetString(Find(Arg(call, "DataSource"), "DataSource").Content).TrimStart('\uFEFF'));
+                    var sb = new StringBuilder("<Definition>");
+                    foreach (XmlNode n in d.DocumentElement.ChildNodes)
+                        if (n is XmlElement) sb.Append("<" + n.LocalName + ">" + Esc(n.InnerText) + "</" + n.LocalName + ">");
+                    return sb.Append("</Definition>").ToString();
+                }
+                case "CreateFolder":
+                case "CreateReport":
+                {
+                    bool folder = method == "CreateFolder";
+                    var parent = Find(Arg(call, "Parent"), "Folder");
+                    string path = (parent.Path == "/" ? "" : parent.Path) + "/" + Arg(call, folder ? "Folder" : "Report");
+                    lock (Catalog)
+                    {
+                        if (Catalog.ContainsKey(path) && (folder || !string.Equals(Arg(call, "Overwrite"), "true", StringComparison.OrdinalIgnoreCase)))
+                            throw new SoapFault("rsItemAlreadyExists", "An item with the name '" + path + "' already exists.");
+                        Catalog[path] = new CatalogItem { Path = path, Type = folder ? "Folder" : "Report", CreatedBy = user, ModifiedBy = user,
+                            Content = folder ? null : Convert.FromBase64String(Arg(call, "Definition") ?? "") };
+                    }
+                    return folder ? "" : "<Warnings />";
+                }
+                case "DeleteItem":
+                {
+                    var item = Find(Arg(call, "Item"));
+                    lock (Catalog)
+                        foreach (var key in Catalog.Keys.Where(k => k.Equals(item.Path, StringComparison.OrdinalIgnoreCase) || k.StartsWith(item.Path + "/", StringComparison.OrdinalIgnoreCase)).ToList())
+                            Catalog.Remove(key);
+                    return "";
+                }
+                case "LogonUser":
+                {
+                    // The report server hands the credentials to its security extension; this stand-in has none
+                    // and issues its session cookie for the named user.
+                    string name = Arg(call, "userName");
+                    if (string.IsNullOrEmpty(name)) throw new SoapFault("rsLogonFailed", "Logon failed.");
+                    ctx.Response.AppendHeader("Set-Cookie", "sqlAuthCookie=" + Convert.ToBase64String(Encoding.UTF8.GetBytes(name + "|" + Guid.NewGuid())) + "; path=/; HttpOnly");
+                    return "";
+                }
+                case "Logoff":
+                    ctx.Response.AppendHeader("Set-Cookie", "sqlAuthCookie=; path=/; expires=Thu, 01 Jan 1970 00:00:00 GMT");
+                    return "";
+                case "LoadReport":
+                case "LoadReportDefinition":
+                {
+                    byte[] rdl = method == "LoadReport" ? Find(Arg(call, "Report"), "Report").Content : Convert.FromBase64String(Arg(call, "Definition") ?? "");
+                    string id = Guid.NewGuid().ToString("N");
+                    lock (Executions) { Executions[id] = rdl; lastExecution = id; }
+                    headers = "<ExecutionHeader xmlns=\"" + Ns + "\"><ExecutionID>" + id + "</ExecutionID></ExecutionHeader>";
+                    return "<executionInfo><HasSnapshot>false</HasSnapshot><NeedsProcessing>true</NeedsProcessing><AllowQueryExecution>true</AllowQueryExecution>" +
+                        "<CredentialsRequired>false</CredentialsRequired><ParametersRequired>false</ParametersRequired><ExpirationDateTime>" + DateTime.Now.AddMinutes(20).ToString("o") +
+                        "</ExpirationDateTime><ExecutionDateTime>" + DateTime.Now.ToString("o") + "</ExecutionDateTime><NumPages>1</NumPages><HasDocumentMap>false</HasDocumentMap>" +
+                        "<ExecutionID>" + id + "</ExecutionID><ReportPath>" + Esc(method == "LoadReport" ? Arg(call, "Report") : "") + "</ReportPath><AutoRefreshInterval>0</AutoRefreshInterval></executionInfo>" +
+                        (method == "LoadReportDefinition" ? "<warnings />" : "");
+                }
+                case "Render":
+                {
+                    byte[] rdl;
+                    lock (Executions)
+                        if (!Executions.TryGetValue(executionId ?? lastExecution ?? "", out rdl))
+                            throw new SoapFault("rsExecutionNotFound", "Execution '" + executionId + "' cannot be found.");
+                    string format = (Arg(call, "Format") ?? "").ToUpperInvariant();
+                    if (format != "CSV" && format != "XML")
+                        throw new SoapFault("rsRenderingExtensionNotFound", "The rendering extension '" + format + "' is not available in this stand-in (CSV and XML are).");
+                    string delimiter = ",";
+                    var device = Arg(call, "DeviceInfo");
+                    if (!string.IsNullOrEmpty(device))
+                    {
+                        var d = new XmlDocument();
+                        d.LoadXml(device);
+                        var fd = d.SelectSingleNode("//FieldDelimiter");
+                        if (fd != null && fd.InnerText.Length > 0) delimiter = fd.InnerText;
+                    }
+                    string text = RenderData(rdl, format, delimiter);
+                    return "<Result>" + Convert.ToBase64String(Encoding.UTF8.GetBytes(text)) + "</Result><Extension>" + format.ToLowerInvariant() +
+                        "</Extension><MimeType>" + (format == "CSV" ? "text/csv" : "text/xml") + "</MimeType><Encoding>utf-8</Encoding><Warnings /><StreamIds />";
+                }
+                default:
+                    throw new SoapFault("rsOperationNotSupported", "The operation '" + method + "' is not supported by this report server stand-in.");
+            }
+        }
+
+        static string ItemXml(CatalogItem i)
+        {
+            return "<CatalogItem><ID>" + i.Id + "</ID><Name>" + Esc(i.Name) + "</Name><Path>" + Esc(i.Path) + "</Path><Type>" + i.Type + "</Type>" +
+                "<Size>" + (i.Content == null ? 0 : i.Content.Length) + "</Size><Hidden>false</Hidden><CreationDate>" + i.Created.ToString("o") + "</CreationDate><ModifiedDate>" +
+                i.Modified.ToString("o") + "</ModifiedDate><CreatedBy>" + Esc(i.CreatedBy) + "</CreatedBy><ModifiedBy>" + Esc(i.ModifiedBy) + "</ModifiedBy></CatalogItem>";
+        }
+
+        // Runs the report's first data set and writes its fields, one row a line.
+        static string RenderData(byte[] rdlBytes, string format, string delimiter)
+        {
+            var rdl = new XmlDocument { XmlResolver = null };
+            rdl.LoadXml(Encoding.UTF8.GetString(rdlBytes).TrimStart('\uFEFF'));
+            var dataSet = rdl.SelectSingleNode("//*[local-name()='DataSets']/*[local-name()='DataSet']");
+            if (dataSet == null) return "";
+            string command = dataSet.SelectSingleNode("*[local-name()='Query']/*[local-name()='CommandText']").InnerText;
+            string sourceName = dataSet.SelectSingleNode("*[local-name()='Query']/*[local-name()='DataSourceName']").InnerText;
+            var source = rdl.SelectSingleNode("//*[local-name()='DataSources']/*[local-name()='DataSource'][@Name='" + sourceName.Replace("'", "") + "']");
+            if (source == null) throw new SoapFault("rsDataSourceNotFound", "The data source '" + sourceName + "' cannot be found.");
+            string connection = connectionOverride;
+            var reference = source.SelectSingleNode("*[local-name()='DataSourceReference']");
+            if (reference != null)
+            {
+                string p = reference.InnerText.StartsWith("/") ? reference.InnerText : "/" + reference.InnerText;
+                var def = new XmlDocument();
+                def.LoadXml(Encoding.UTF8.GetString(Find(p, "DataSource").Content).TrimStart('\uFEFF'));
+                if (connection == null) connection = def.SelectSingleNode("//*[local-name()='ConnectString']").InnerText;
+            }
+            else if (connection == null)
+            {
+                connection = source.SelectSingleNode(".//*[local-name()='ConnectString']").InnerText;
+            }
+            var fields = dataSet.SelectNodes("*[local-name()='Fields']/*[local-name()='Field']").Cast<XmlElement>()
+                .Select(f => new { Name = f.GetAttribute("Name"), Column = f.SelectSingleNode("*[local-name()='DataField']").InnerText }).ToList();
+            var sb = new StringBuilder();
+            try
+            {
+                using (var conn = new SqlConnection(connection))
+                using (var cmd = new SqlCommand(command, conn))
+                {
+                    conn.Open();
+                    using (var reader = cmd.ExecuteReader())
+                    {
+                        if (fields.Count == 0)
+                            for (int i = 0; i < reader.FieldCount; i++) fields.Add(new { Name = reader.GetName(i), Column = reader.GetName(i) });
+                        if (format == "CSV") sb.Append(string.Join(delimiter, fields.Select(f => f.Name))).Append("\r\n");
+                        else sb.Append("<Report><" + dataSet.Attributes["Name"].Value + ">");
+                        while (reader.Read())
+                        {
+                            var values = fields.Select(f => Convert.ToString(reader[f.Column], System.Globalization.CultureInfo.InvariantCulture)).ToList();
+                            if (format == "CSV") sb.Append(string.Join(delimiter, values.Select(v => v.Contains(delimiter) || v.Contains("\"") ? "\"" + v.Replace("\"", "\"\"") + "\"" : v))).Append("\r\n");
+                            else sb.Append("<Row" + string.Concat(fields.Select((f, i) => " " + XmlConvert.EncodeLocalName(f.Name) + "=\"" + Esc(values[i]) + "\"")) + " />");
+                        }
+                        if (format != "CSV") sb.Append("</" + dataSet.Attributes["Name"].Value + "></Report>");
+                    }
+                }
+            }
+            catch (SqlException ex)
+            {
+                throw new SoapFault("rsErrorExecutingCommand", "Query execution failed for dataset '" + dataSet.Attributes["Name"].Value + "'. " + ex.Message);
+            }
+            return sb.ToString();
+        }
+
+        static string Esc(string s)
+        {
+            return (s ?? "").Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
+        }
+    }
+}
