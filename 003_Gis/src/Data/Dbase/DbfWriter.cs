@@ -78,8 +78,9 @@ namespace Gis.Data.Dbase
 
             // Write the number of bytes in the header
             short bytesInHeader =
-                (short)(32 * m_columns.Length + 31);
-            // For example, three columns give 32 * 3 + 31 = 127.
+                (short)(32 * m_columns.Length + 33);
+            // The 32-byte file header, 32 bytes per column and the 0x0D terminator. For example,
+            // three columns give 32 + 32 * 3 + 1 = 129.
             m_writer.Write(bytesInHeader);
 
             // Write the number of bytes in a record.  
@@ -97,8 +98,8 @@ namespace Gis.Data.Dbase
             // Write 2 bytes of padding out
             WriteNullBytes(2);
 
-            // Write out the columns
-            int totalBytesPerRecord = 0;
+            // Write out the columns. Each record starts with a one-byte deletion flag.
+            int totalBytesPerRecord = 1;
             // Descriptors are written in the order of m_columns, and WriteObject writes each row's
             // values in that same order, so the two must stay in step.
             foreach (DataColumn col in m_columns)
@@ -124,6 +125,12 @@ namespace Gis.Data.Dbase
                 {
                     fieldType = 'F';
                 }
+                else if (col.DataType == typeof(System.Int16) ||
+                    col.DataType == typeof(System.Int32) ||
+                    col.DataType == typeof(System.Int64))
+                {
+                    fieldType = 'N';
+                }
                 m_writer.Write((byte)fieldType);
 
                 // Write the offset as a 4 byte value.
@@ -131,8 +138,8 @@ namespace Gis.Data.Dbase
 
                 // Write the field lengths
                 byte numBytes = GetFieldLength(col.DataType);
-                // Running sum of field widths. For example, a string column (255) plus a double
-                // column (18) gives 273.
+                // Running sum of field widths after the flag byte. For example, a string column (255)
+                // plus a double column (18) gives 274.
                 totalBytesPerRecord += (int)numBytes;
                 m_writer.Write((byte)numBytes);
 
@@ -165,6 +172,9 @@ namespace Gis.Data.Dbase
                 // Write index field flag
                 m_writer.Write((byte)0);
             }
+
+            // Field descriptor terminator
+            m_writer.Write((byte)0x0D);
 
             // Seek back the the position where the 
             // row length is supposed to go and write it out.
@@ -325,6 +335,8 @@ namespace Gis.Data.Dbase
             // Writing the header and closing the file both move the position, so each row seeks
             // back to the end first.
             m_writer.Seek(0, SeekOrigin.End);
+            // Deletion flag: a space marks a live record.
+            m_writer.Write((byte)' ');
             foreach (DataColumn col in m_columns)
             {
                 // Every column needs a key in the row. Extra keys in the dictionary are ignored.

@@ -279,9 +279,9 @@ namespace Gis.Data.ShapeClient
             // Offsets and lengths are counted in 16-bit words. The first record starts at byte
             // 100, so its index offset is 50.
             _shxWriter.Write(_shpInt32((int)streamPosition / 2));
-            // The span runs from the record number to the end of the body. A Point record is 4 + 4
-            // + 4 + 16 = 28 bytes, so 14.
-            int length = _shpInt32((int)(nextRecordStream - streamPosition) / 2);
+            // The content length leaves out the 8-byte record header (number and length). A Point
+            // record holds 4 + 16 = 20 bytes of content, so 10.
+            int length = _shpInt32((int)(nextRecordStream - streamPosition - 8) / 2);
             _shpWriter.BaseStream.Seek(contentLengthPtr, SeekOrigin.Begin);
             _shpWriter.Write(length);
             // The same byte-swapped length goes into both files.

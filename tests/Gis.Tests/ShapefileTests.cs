@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using Gis.Converters;
+using Gis.Data.ShapeClient;
+using Gis.Geometries;
+using Xunit;
+
+namespace Gis.Tests
+{
+    public class ShapefileTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "gis-" + Guid.NewGuid().ToString("N"));
+        private readonly Wkt _wkt = new Wkt();
+
+        public ShapefileTests() { Directory.CreateDirectory(_dir); }
+
+        public void Dispose() { Directory.Delete(_dir, true); }
+
+        private static readonly DataColumn[] Schema =
+        {
+            new DataColumn("NAME", typeof(string)), new DataColumn("AREA", typeof(double)),
+            new DataColumn("POP", typeof(int)), new DataColumn("CAPITAL", typeof(bool)),
+            new DataColumn("FOUNDED", typeof(DateTime))
+        };
+
+        /// <summary>Two squares (the second with a hole) and a triangle far away.</summary>
+        private string WritePolygons()
+        {
+            string path = Path.Combine(_dir, "regions.shp");
+            ShapeWriter writer = new ShapeWriter(path, ShapeType.Polygon, Schema);
+            writer.Open();
+            string[] shapes =
+            {
+                "POLYGON((0 0,0 10,10 10,10 0,0 0))",
+                "MULTIPOLYGON(((20 0,30 0,30 10,20 10,20 0),(22 2,22 8,28 8,28 2,22 2)),((40 0,40 1,41 1,41 0,40 0)))",
+                "POLYGON((100 100,110 100,105 108,100 100))"
+            };
+            for (int i = 0; i < shapes.Length; i++)
+                writer.WriteFeature(_wkt.Read(shapes[i]), new Dictionary<string, object>
+                {
+                    { "NAME", "region " + i }, { "AREA", i * 1.25 }, { "POP", 1000 * i - 1 },
+                    { "CAPITAL", i == 1 }, { "FOUNDED", new DateTime(1900 + i, 2, 3) }
+                });
+            writer.Close();
+            return path;
+        }
+
+        [Fact]
+        public void WrittenShapefile_ReadsBackThroughReaderAdapterAndCollection()
+        {
+            string path = WritePolygons();
+            Assert.True(File.Exists(Path.ChangeExtension(path, "shx")));
+
+            using (ShapeReader reader = new ShapeReader(path))
+            {
+                Assert.Equal(ShapeType.Polygon, reader.GetShapeType());
+                Assert.Equal(3, reader.GetRecordCount());
+                Assert.Equal(new[] { "NAME", "AREA", "POP", "CAPITAL", "FOUNDED" },
+                    reader.GetSchemaTable().Rows.Cast<DataRow>().Select(r => (string)r["ColumnName"]));
+                Assert.True(reader.Read());
+                Assert.Equal("region 0", reader.GetString(reader.GetOrdinal("NAME")));
+                Assert.Equal(-1L, reader.GetInt64(reader.GetOrdinal("POP")));
+                Assert.Equal("POLYGON((0 0,0 10,10 10,10 0,0 0))", _wkt.Write(reader.GetGeometry()));
+                Envelope extent = reader.GetExtent();
+                Assert.Equal(new[] { 0d, 0, 110, 108 }, new[] { extent.MinX, extent.MinY, extent.MaxX, extent.MaxY });
+            }
+
+            DataSet set = new DataSet();
+            Assert.Equal(3, new ShapeDataAdapter(path).Fill(set));
+            DataRow row = set.Tables["regions"].Rows[1];
+            Assert.Equal(1.25, row["AREA"]);
+            Assert.Equal(999L, row["POP"]);
+            Assert.Equal(true, row["CAPITAL"]);
+            Assert.Equal(new DateTime(1901, 2, 3), row["FOUNDED"]);
+            Assert.IsType<MultiPolygon>(row["GeometryData"]);
+
+            List<Feature> features = new FeatureCollection(path).ToList();
+            Assert.Equal(3, features.Count);
+            Assert.Equal("region 2", features[2].Attributes["NAME"]);
+            Assert.Equal("POLYGON((100 100,105 108,110 100,100 100))", _wkt.Write(features[2].Geometry));
+        }
+
+        [Fact]
+        public void Reading_GroupsHolesIntoShells_AndOrientsRings()
+        {
+            // The hole is written clockwise and the shell counter-clockwise: reading puts them in the
+            // shapefile order (shell clockwise, hole counter-clockwise), and a lone shell stays its own polygon.
+            MultiPolygon mp = (MultiPolygon)new FeatureCollection(WritePolygons()).ElementAt(1).Geometry;
+            Assert.Equal(2, mp.Geometries.Count);
+            Polygon withHole = mp.Geometries.Single(p => p.InteriorRings.Count == 1);
+            Assert.True(withHole.ExteriorRing.GetSignedArea() < 0);
+            Assert.True(withHole.InteriorRings[0].GetSignedArea() > 0);
+            Assert.False(withHole.ContainsPoint(new Coordinate(25, 5)));
+            Assert.True(withHole.ContainsPoint(new Coordinate(21, 5)));
+        }
+
+        [Fact]
+        public void SearchBox_KeepsOnlyFeaturesWhoseBoxMeetsIt()
+        {
+            string path = WritePolygons();
+            List<string> names = new List<string>();
+            using (ShapeReader reader = new ShapeReader(path, new Envelope(95, 95, 200, 200)))
+                while (reader.Read())
+                    names.Add((string)reader["NAME"]);
+            Assert.Equal(new[] { "region 2" }, names);
+        }
+    }
+}
