@@ -44,9 +44,10 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
             {
                 // A fresh scan replaces any watcher the installer passed in.
                 this.Watcher = new RsWatcher();
-                // The inventory is read from the folder of the running executable, not from the
-                // installer's assembly path.
-                InventoryWatcher inventoryWatcher = new InventoryWatcher(Path.GetDirectoryName(Application.ExecutablePath));
+                // The inventory the installer passed in (beside the installed assembly) is kept, so
+                // the installer saves what Apply changed; without one it is read from the folder of
+                // the running executable.
+                InventoryWatcher inventoryWatcher = this.InventoryWatcher ?? new InventoryWatcher(Path.GetDirectoryName(Application.ExecutablePath));
                 inventoryWatcher.Sync(this.Watcher.RsItems);
                 InstallMode = InstallModeEnum.Uninstall;
                 this.InventoryWatcher = inventoryWatcher;
