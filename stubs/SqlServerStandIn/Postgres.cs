@@ -1,0 +1,244 @@
+// Stand-in for SQL Server: the PostgreSQL side. Procedure calls become calls of the PostgreSQL
+// function of the same name; result sets, output parameters and the return value come back from it.
+//
+// Conventions for the PostgreSQL functions (schema "dbo" is dropped, other schemas are kept):
+//   - name: the procedure name lower-cased (PostgreSQL folds unquoted names), e.g.
+//     dbo.aspnet_Membership_CreateUser -> aspnet_membership_createuser.
+//   - parameters: same names without @ (matched case-insensitively), passed by name, each cast to
+//     the declared argument type; parameters the caller leaves out take the function's DEFAULT.
+//   - RETURNS SETOF ... / RETURNS TABLE (...)       -> one result set, return value 0.
+//   - RETURNS integer / bigint / smallint            -> the procedure's return value, no result set.
+//   - RETURNS void                                   -> nothing, return value 0.
+//   - RETURNS refcursor / SETOF refcursor            -> each cursor is one result set, in order.
+//   - OUT / INOUT parameters (not a set): one row whose columns are the output parameters; an OUT
+//     column named return_value is the return value; OUT columns of type refcursor are result sets.
+//   - any other single value                         -> a one-row, one-column result set.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Npgsql;
+
+namespace SqlServerStandIn
+{
+	sealed class ResultSet
+	{
+		public List<string> Names = new List<string>();
+		public List<TypeInfo> Types = new List<TypeInfo>();
+		public List<object[]> Rows = new List<object[]>();
+
+		public static ResultSet Read(NpgsqlDataReader reader)
+		{
+			var rs = new ResultSet();
+			int n = reader.FieldCount;
+			while (reader.Read())
+			{
+				var row = new object[n];
+				for (int i = 0; i < n; i++) row[i] = reader.IsDBNull(i) ? null : reader.GetValue(i);
+				rs.Rows.Add(row);
+			}
+			for (int i = 0; i < n; i++)
+			{
+				rs.Names.Add(reader.GetName(i));
+				int column = i;
+				rs.Types.Add(TypeInfo.ForColumn(reader.GetFieldType(i), reader.GetDataTypeName(i), rs.Rows.Select(r => r[column])));
+			}
+			return rs;
+		}
+
+		public void Write(TdsWriter w)
+		{
+			w.Byte(0x81);
+			w.UInt16(Names.Count);
+			for (int i = 0; i < Names.Count; i++)
+			{
+				w.Int32(0);          // user type
+				w.UInt16(0x0001);    // nullable
+				Types[i].Write(w);
+				w.BVarChar(Names[i]);
+			}
+			foreach (var row in Rows)
+			{
+				w.Byte(0xD1);
+				for (int i = 0; i < row.Length; i++) Types[i].WriteValue(w, row[i]);
+			}
+		}
+	}
+
+	/// <summary>The outcome of one procedure call.</summary>
+	sealed class CallResult
+	{
+		public List<ResultSet> ResultSets = new List<ResultSet>();
+		public Dictionary<string, object> Outputs = new Dictionary<string, object>();
+		public int ReturnStatus;
+	}
+
+	static class Procedure
+	{
+		sealed class Signature
+		{
+			public string Schema, Name, ReturnType;
+			public bool ReturnsSet;
+			public string[] ArgNames, ArgModes, ArgTypes;
+		}
+
+		public static CallResult Call(NpgsqlConnection pg, NpgsqlTransaction tx, string name, List<RpcParameter> parameters)
+		{
+			var parts = name.Split('.');
+			string function = parts[parts.Length - 1].Trim();
+			string schema = parts.Length > 1 ? parts[parts.Length - 2].Trim() : "";
+			if (schema.Equals("dbo", StringComparison.OrdinalIgnoreCase) || schema.Length == 0) schema = null;
+			else schema = schema.ToLowerInvariant();
+
+			var sig = Find(pg, tx, schema, function, parameters);
+			var sql = new StringBuilder("SELECT * FROM ");
+			sql.Append(Quote(sig.Schema)).Append('.').Append(Quote(sig.Name)).Append('(');
+			var cmd = new NpgsqlCommand { Connection = pg, Transaction = tx };
+			var inputs = Enumerable.Range(0, sig.ArgModes.Length).Where(i => sig.ArgModes[i] == "i" || sig.ArgModes[i] == "b" || sig.ArgModes[i] == "v").ToList();
+			int positional = 0, n = 0;
+			foreach (var p in parameters)
+			{
+				if (p.UseDefault) continue;
+				int arg;
+				if (p.Name.Length == 0)
+				{
+					if (positional >= inputs.Count) throw new TdsError(8144, "Procedure or function " + function + " has too many arguments specified.");
+					arg = inputs[positional++];
+				}
+				else
+				{
+					arg = inputs.FirstOrDefault(i => string.Equals(sig.ArgNames[i], p.Name, StringComparison.OrdinalIgnoreCase));
+					if (!inputs.Any(i => string.Equals(sig.ArgNames[i], p.Name, StringComparison.OrdinalIgnoreCase)))
+					{
+						if (p.Output) continue;      // output only: comes back from the OUT column
+						throw new TdsError(8145, "@" + p.Name + " is not a parameter for procedure " + function + ".");
+					}
+				}
+				if (n > 0) sql.Append(", ");
+				string placeholder = "@p" + n;
+				if (sig.ArgNames[arg].Length > 0) sql.Append(Quote(sig.ArgNames[arg])).Append(" => ");
+				sql.Append(placeholder).Append("::").Append(sig.ArgTypes[arg]);
+				cmd.Parameters.Add(new NpgsqlParameter("p" + n, ToPostgres(p.Value)));
+				n++;
+			}
+			sql.Append(')');
+			cmd.CommandText = sql.ToString();
+
+			var result = new CallResult();
+			var cursors = new List<string>();
+			bool hasOut = sig.ArgModes.Any(m => m == "o" || m == "b");
+			using (cmd)
+			using (var reader = cmd.ExecuteReader())
+			{
+				if (sig.ReturnType == "void") { }
+				else if (sig.ReturnType == "refcursor")
+				{
+					while (reader.Read()) if (!reader.IsDBNull(0)) cursors.Add(reader.GetString(0));
+				}
+				else if (sig.ReturnsSet) result.ResultSets.Add(ResultSet.Read(reader));
+				else if (hasOut)
+				{
+					if (reader.Read())
+						for (int i = 0; i < reader.FieldCount; i++)
+						{
+							string column = reader.GetName(i);
+							object value = reader.IsDBNull(i) ? null : reader.GetValue(i);
+							if (reader.GetDataTypeName(i) == "refcursor") { if (value != null) cursors.Add((string)value); }
+							else if (column.Equals("return_value", StringComparison.OrdinalIgnoreCase)) result.ReturnStatus = value == null ? 0 : Convert.ToInt32(value);
+							else result.Outputs[column.ToLowerInvariant()] = value;
+						}
+				}
+				else if (sig.ReturnType == "integer" || sig.ReturnType == "bigint" || sig.ReturnType == "smallint")
+				{
+					if (reader.Read() && !reader.IsDBNull(0)) result.ReturnStatus = Convert.ToInt32(reader.GetValue(0));
+				}
+				else result.ResultSets.Add(ResultSet.Read(reader));
+			}
+			foreach (var cursor in cursors)
+				using (var fetch = new NpgsqlCommand("FETCH ALL FROM " + Quote(cursor), pg, tx))
+				using (var reader = fetch.ExecuteReader())
+					result.ResultSets.Add(ResultSet.Read(reader));
+			return result;
+		}
+
+		static Signature Find(NpgsqlConnection pg, NpgsqlTransaction tx, string schema, string function, List<RpcParameter> parameters)
+		{
+			const string query = @"SELECT n.nspname, p.proname, p.proretset, format_type(p.prorettype, NULL),
+       coalesce(p.proargnames, '{}'::text[]), coalesce(p.proargmodes::text[], '{}'::text[]),
+       ARRAY(SELECT format_type(t, NULL) FROM unnest(coalesce(p.proallargtypes, p.proargtypes::oid[])) WITH ORDINALITY AS a(t, o) ORDER BY o)
+FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
+WHERE p.prokind = 'f' AND lower(p.proname) = lower(@name)
+  AND (CASE WHEN @schema::text IS NULL THEN n.nspname = ANY (current_schemas(false)) ELSE n.nspname = @schema::text END)
+ORDER BY array_position(current_schemas(false), n.nspname::text), p.oid";
+			var found = new List<Signature>();
+			using (var cmd = new NpgsqlCommand(query, pg, tx))
+			{
+				cmd.Parameters.AddWithValue("name", function);
+				cmd.Parameters.AddWithValue("schema", (object)schema ?? DBNull.Value);
+				using (var r = cmd.ExecuteReader())
+					while (r.Read())
+					{
+						var s = new Signature
+						{
+							Schema = r.GetString(0), Name = r.GetString(1), ReturnsSet = r.GetBoolean(2), ReturnType = r.GetString(3),
+							ArgNames = (string[])r.GetValue(4), ArgModes = (string[])r.GetValue(5), ArgTypes = (string[])r.GetValue(6),
+						};
+						if (s.ArgModes.Length == 0) s.ArgModes = s.ArgTypes.Select(t => "i").ToArray();
+						if (s.ArgNames.Length < s.ArgTypes.Length) s.ArgNames = s.ArgNames.Concat(Enumerable.Repeat("", s.ArgTypes.Length - s.ArgNames.Length)).ToArray();
+						found.Add(s);
+					}
+			}
+			if (found.Count == 0)
+				throw new TdsError(2812, "Could not find stored procedure '" + function + "'.");
+			// Among overloads, take the first whose input names cover the named parameters sent.
+			foreach (var s in found)
+			{
+				bool fits = parameters.Where(p => p.Name.Length > 0 && !p.Output && !p.UseDefault)
+					.All(p => Enumerable.Range(0, s.ArgNames.Length).Any(i => s.ArgModes[i] != "o" && s.ArgModes[i] != "t" && string.Equals(s.ArgNames[i], p.Name, StringComparison.OrdinalIgnoreCase)));
+				if (fits) return s;
+			}
+			return found[0];
+		}
+
+		static object ToPostgres(object value)
+		{
+			if (value == null) return DBNull.Value;
+			return value;
+		}
+
+		public static string Quote(string identifier) { return "\"" + identifier.Replace("\"", "\"\"") + "\""; }
+	}
+
+	/// <summary>Light T-SQL to PostgreSQL translation of batch text.</summary>
+	static class Translate
+	{
+		/// <summary>Outside string literals: square-bracket identifiers become plain identifiers and the
+		/// schema prefix dbo. is dropped (as for procedure names).</summary>
+		public static string Batch(string sql)
+		{
+			var sb = new StringBuilder(sql.Length);
+			var code = new StringBuilder();
+			bool inString = false;
+			foreach (char c in sql)
+			{
+				if (c == '\'')
+				{
+					if (!inString) { sb.Append(Code(code.ToString())); code.Clear(); }
+					inString = !inString;
+					sb.Append(c);
+					continue;
+				}
+				if (inString) sb.Append(c); else code.Append(c);
+			}
+			sb.Append(Code(code.ToString()));
+			return sb.ToString();
+		}
+
+		static string Code(string part)
+		{
+			part = part.Replace("[", "").Replace("]", "");
+			return Regex.Replace(part, @"(?<![\w.""])dbo\.", "", RegexOptions.IgnoreCase);
+		}
+	}
+}
