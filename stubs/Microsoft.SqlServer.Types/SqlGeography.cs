@@ -2,14 +2,18 @@
 // Y = latitude in degrees), the members the product calls; NetTopologySuite holds the shapes.
 using System;
 using System.Data.SqlTypes;
+using System.IO;
+using Microsoft.SqlServer.Server;
 using NetTopologySuite.Geometries;
 using NtsGeometry = NetTopologySuite.Geometries.Geometry;
 
 namespace Microsoft.SqlServer.Types
 {
-    public class SqlGeography : INullable
+    [Serializable]
+    [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = false, MaxByteSize = -1, IsFixedLength = false)]
+    public sealed class SqlGeography : INullable, IBinarySerialize
     {
-        private readonly NtsGeometry _g;
+        private NtsGeometry _g;
 
         public SqlGeography() { }
 
@@ -125,6 +129,18 @@ namespace Microsoft.SqlServer.Types
         public SqlGeography STPointN(int n)
         {
             return IsNull ? Null : Wrap(Shapes.PointN(_g, n));
+        }
+
+        /// <summary>Reads the value in SQL Server's binary form (as SqlClient does for a column).</summary>
+        public void Read(BinaryReader r)
+        {
+            _g = SqlServerFormat.Read(r, true);
+        }
+
+        /// <summary>Writes the value in SQL Server's binary form (as SqlClient does for a parameter).</summary>
+        public void Write(BinaryWriter w)
+        {
+            SqlServerFormat.Write(w, _g, true);
         }
     }
 }

@@ -1,15 +1,20 @@
 // Stand-in for Microsoft.SqlServer.Types.SqlGeometry (planar shapes), the members the product
 // calls; NetTopologySuite does the geometry work.
+using System;
 using System.Data.SqlTypes;
+using System.IO;
+using Microsoft.SqlServer.Server;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.Geometries.Utilities;
 using NtsGeometry = NetTopologySuite.Geometries.Geometry;
 
 namespace Microsoft.SqlServer.Types
 {
-    public class SqlGeometry : INullable
+    [Serializable]
+    [SqlUserDefinedType(Format.UserDefined, IsByteOrdered = false, MaxByteSize = -1, IsFixedLength = false)]
+    public sealed class SqlGeometry : INullable, IBinarySerialize
     {
-        private readonly NtsGeometry _g;
+        private NtsGeometry _g;
 
         public SqlGeometry() { }
 
@@ -120,6 +125,18 @@ namespace Microsoft.SqlServer.Types
         public SqlGeometry STPointN(int n)
         {
             return IsNull ? Null : Wrap(Shapes.PointN(_g, n));
+        }
+
+        /// <summary>Reads the value in SQL Server's binary form (as SqlClient does for a column).</summary>
+        public void Read(BinaryReader r)
+        {
+            _g = SqlServerFormat.Read(r, false);
+        }
+
+        /// <summary>Writes the value in SQL Server's binary form (as SqlClient does for a parameter).</summary>
+        public void Write(BinaryWriter w)
+        {
+            SqlServerFormat.Write(w, _g, false);
         }
     }
 }
