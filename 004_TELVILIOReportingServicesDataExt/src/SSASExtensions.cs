@@ -417,7 +417,7 @@ namespace TELVILIO.ReportingServices.DataExtension
                         optionsString = "Roles=" + dimensionString + ";";
 
                     if (!string.IsNullOrEmpty(GetCustomData()))
-                        optionsString = "CustomData=" + GetCustomData() + ";";
+                        optionsString += "CustomData=" + GetCustomData() + ";";
                 }
                 else if (UseEffectiveUserName)
                 {

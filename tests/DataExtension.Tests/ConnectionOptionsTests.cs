@@ -1,0 +1,41 @@
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DataExtension.Tests
+{
+    public class ConnectionOptionsTests
+    {
+        readonly ReportServerSite site = ReportServerSite.Instance;
+
+        [Fact]
+        public void APortalUserGetsTheRolesOfTheRoleProvider()
+        {
+            Assert.Equal("Sales,Finance", site.Options("alice", "", true));
+            Assert.Equal("CustomData=alice;", site.Options("alice", "", false));
+        }
+
+        [Fact]
+        public void AUserNamedByTheRequestGetsTheRequestsRoles()
+        {
+            const string bob = "UserName=bob&Roles=Marketing&Email=bob@example.org&IsApproved=1";
+            Assert.Equal("Marketing", site.Options("guest", bob, true));
+            Assert.Equal("CustomData=bob;", site.Options("guest", bob, false));
+            Assert.Equal("Roles=Marketing;CustomData=bob;", site.Options("guest", bob, false, useSsasRoles: true));
+        }
+
+        [Fact]
+        public void UnapprovedUsersAreRefused()
+        {
+            Assert.Equal("SecurityException", site.Options("carol", "", true));
+            Assert.Equal("SecurityException", site.Options("guest", "UserName=bob&Roles=Marketing&IsApproved=0", true));
+        }
+
+        [Fact]
+        public void WithoutRolesTheUnattendedExecutionRoleIsUsedIfSet()
+        {
+            Assert.Equal("SecurityException", site.Options("guest", "UserName=bob&IsApproved=1", true));
+            Assert.Equal("Readers", site.Options("guest", "UserName=bob&IsApproved=1", true, unattendedRole: "Readers"));
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Security.Principal;
+using System.Web;
+using System.Web.Hosting;
+using System.Web.Security;
+using TELVILIO.ReportingServices.DataExtension;
+
+namespace DataExtension.Tests
+{
+    // The portal's membership and roles, as the report server's web.config (this assembly's
+    // App.config) names them; only the look-ups answer, from the lists below.
+    public class PortalMembership : SqlMembershipProvider
+    {
+        public static readonly Dictionary<string, bool> Users = new Dictionary<string, bool> { { "alice", true }, { "carol", false } };
+        public override MembershipUser GetUser(string username, bool userIsOnline)
+        {
+            bool approved;
+            if (!Users.TryGetValue(username, out approved)) return null;
+            return new MembershipUser(Name, username, username, username + "@example.org", null, null, approved, false,
+                DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.MinValue);
+        }
+    }
+
+    public class PortalRoles : SqlRoleProvider
+    {
+        public override string[] GetRolesForUser(string username)
+        {
+            return username == "alice" ? new[] { "Sales", "Finance" } : new string[0];
+        }
+    }
+
+    // The report server's web application: an ASP.NET application domain over a folder with the
+    // web.config, in which each call runs as one report request.
+    public class ReportServerSite : MarshalByRefObject
+    {
+        static ReportServerSite site;
+
+        public static ReportServerSite Instance
+        {
+            get
+            {
+                if (site == null)
+                {
+                    string bin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+                    string root = Path.Combine(bin, "reportserver");
+                    Directory.CreateDirectory(root);
+                    File.Copy(typeof(ReportServerSite).Assembly.Location + ".config", Path.Combine(root, "web.config"), true);
+                    if (!Directory.Exists(Path.Combine(root, "bin")))
+                        System.Diagnostics.Process.Start("ln", "-s " + bin + " " + Path.Combine(root, "bin")).WaitForExit();
+                    site = (ReportServerSite)ApplicationHost.CreateApplicationHost(typeof(ReportServerSite), "/", root);
+                }
+                return site;
+            }
+        }
+
+        // Runs GetConnectionOptions for a request of the signed-in user with the query string;
+        // gives the options or the name of the exception.
+        public string Options(string user, string query, bool isSql, bool useSsasRoles = false, string unattendedRole = "")
+        {
+            Utils.UseSsasRoles = useSsasRoles;
+            Utils.UnattendedExecutionRole = unattendedRole;
+            HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default", query, TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(user), new string[0]);
+            try { return Utils.GetConnectionOptions(isSql); }
+            catch (Exception ex) { return ex.GetType().Name; }
+            finally { HttpContext.Current = null; }
+        }
+
+        public override object InitializeLifetimeService() { return null; }
+    }
+}
