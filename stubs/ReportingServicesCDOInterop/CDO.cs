@@ -110,7 +110,11 @@ namespace ReportingServicesCDOInterop
         {
             if (part == null || string.IsNullOrEmpty(part.Charset))
                 return fallback;
-            try { return Encoding.GetEncoding(part.Charset); }
+            try
+            {
+                Encoding encoding = Encoding.GetEncoding(part.Charset);
+                return encoding.CodePage == 65001 ? new UTF8Encoding(false) : encoding;
+            }
             catch (ArgumentException) { return fallback; }
         }
     }
