@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SsasWebService.aspx.cs" Inherits="SsasWebService.SsasWebService" EnableViewState="false" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="XmlaWebService.aspx.cs" Inherits="XmlaWebService.XmlaWebService" EnableViewState="false" EnableSessionState="True" %>
