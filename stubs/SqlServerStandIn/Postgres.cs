@@ -80,6 +80,7 @@ namespace SqlServerStandIn
 		{
 			public string Schema, Name, ReturnType;
 			public bool ReturnsSet;
+			public int Defaults;           // the last Defaults input arguments have a DEFAULT
 			public string[] ArgNames, ArgModes, ArgTypes;
 		}
 
@@ -99,7 +100,6 @@ namespace SqlServerStandIn
 			int positional = 0, n = 0;
 			foreach (var p in parameters)
 			{
-				if (p.UseDefault) continue;
 				int arg;
 				if (p.Name.Length == 0)
 				{
@@ -115,6 +115,8 @@ namespace SqlServerStandIn
 						throw new TdsError(8145, "@" + p.Name + " is not a parameter for procedure " + function + ".");
 					}
 				}
+				// A parameter sent as DEFAULT takes the function's default where it has one, else NULL.
+				if (p.UseDefault && inputs.IndexOf(arg) >= inputs.Count - sig.Defaults) continue;
 				if (n > 0) sql.Append(", ");
 				string placeholder = "@p" + n;
 				if (sig.ArgNames[arg].Length > 0) sql.Append(Quote(sig.ArgNames[arg])).Append(" => ");
@@ -166,7 +168,8 @@ namespace SqlServerStandIn
 		{
 			const string query = @"SELECT n.nspname, p.proname, p.proretset, format_type(p.prorettype, NULL),
        coalesce(p.proargnames, '{}'::text[]), coalesce(p.proargmodes::text[], '{}'::text[]),
-       ARRAY(SELECT format_type(t, NULL) FROM unnest(coalesce(p.proallargtypes, p.proargtypes::oid[])) WITH ORDINALITY AS a(t, o) ORDER BY o)
+       ARRAY(SELECT format_type(t, NULL) FROM unnest(coalesce(p.proallargtypes, p.proargtypes::oid[])) WITH ORDINALITY AS a(t, o) ORDER BY o),
+       p.pronargdefaults
 FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace
 WHERE p.prokind = 'f' AND lower(p.proname) = lower(@name)
   AND (CASE WHEN @schema::text IS NULL THEN n.nspname = ANY (current_schemas(false)) ELSE n.nspname = @schema::text END)
@@ -182,7 +185,7 @@ ORDER BY array_position(current_schemas(false), n.nspname::text), p.oid";
 						var s = new Signature
 						{
 							Schema = r.GetString(0), Name = r.GetString(1), ReturnsSet = r.GetBoolean(2), ReturnType = r.GetString(3),
-							ArgNames = (string[])r.GetValue(4), ArgModes = (string[])r.GetValue(5), ArgTypes = (string[])r.GetValue(6),
+							ArgNames = (string[])r.GetValue(4), ArgModes = (string[])r.GetValue(5), ArgTypes = (string[])r.GetValue(6), Defaults = r.GetInt16(7),
 						};
 						if (s.ArgModes.Length == 0) s.ArgModes = s.ArgTypes.Select(t => "i").ToArray();
 						if (s.ArgNames.Length < s.ArgTypes.Length) s.ArgNames = s.ArgNames.Concat(Enumerable.Repeat("", s.ArgTypes.Length - s.ArgNames.Length)).ToArray();

@@ -293,6 +293,9 @@ namespace SqlServerStandIn
 				}
 				if (own) tx = _transaction = _pg.BeginTransaction();
 				var call = Procedure.Call(_pg, _transaction, plain, parameters);
+				// The return value goes out at the end, as SQL Server sends it; where there are result sets it also
+				// goes out before them, for callers that read it before closing the reader (Mono's membership provider).
+				if (call.ResultSets.Count > 0) WriteReturnStatus(w, call.ReturnStatus);
 				foreach (var rs in call.ResultSets)
 				{
 					rs.Write(w);
