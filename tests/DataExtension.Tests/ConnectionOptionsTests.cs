@@ -39,3 +39,17 @@ namespace DataExtension.Tests
         }
     }
 }
+
+namespace DataExtension.Tests
+{
+    public class MdxCommandTests
+    {
+        [Fact]
+        public void TheOptionsPlaceholderGetsTheUsersCustomData()
+        {
+            const string bob = "UserName=bob&Roles=Marketing&IsApproved=1";
+            Assert.Equal("SELECT 1 ON 0 FROM [Sales] CELL PROPERTIES VALUE /* CustomData=bob; */ | InvalidOperationException",
+                ReportServerSite.Instance.MdxCommand(bob, "SELECT 1 ON 0 FROM [Sales] CELL PROPERTIES VALUE /* (options) */", false));
+        }
+    }
+}

@@ -68,6 +68,20 @@ namespace DataExtension.Tests
             finally { HttpContext.Current = null; }
         }
 
+        // Runs an MDX command of the SSAS data extension for a request with the query string, on a
+        // connection ADOMD.NET cannot open under Mono; gives the text sent and where it stopped.
+        public string MdxCommand(string query, string mdx, bool manualFiltering)
+        {
+            Utils.UseManualFiltering = manualFiltering;
+            HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default", query, TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(""), new string[0]);
+            var command = new SsasConnectionWrapper().CreateCommand();
+            command.CommandText = mdx;
+            try { command.ExecuteReader(Microsoft.ReportingServices.DataProcessing.CommandBehavior.SingleResult); return command.CommandText; }
+            catch (Exception ex) { return command.CommandText + " | " + ex.GetType().Name; }
+            finally { HttpContext.Current = null; Utils.UseManualFiltering = false; }
+        }
+
         public override object InitializeLifetimeService() { return null; }
     }
 }
