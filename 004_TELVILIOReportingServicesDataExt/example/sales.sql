@@ -28,9 +28,12 @@ CREATE POLICY own_orders ON sqlroles.orders USING (visible_to = current_user);
 GRANT USAGE ON SCHEMA sqlroles TO "Sales", "Marketing";
 GRANT SELECT ON sqlroles.orders TO "Sales", "Marketing";
 
-SELECT aspnet_membership_createuser(applicationname => '/', username => 'alice', password => 'unused', passwordsalt => '',
-    email => 'alice@example.org', passwordquestion => NULL, passwordanswer => NULL, isapproved => true,
-    currenttimeutc => now()::timestamp);
-SELECT aspnet_roles_createrole(applicationname => '/', rolename => 'Sales')
-WHERE NOT aspnet_roles_roleexists(applicationname => '/', rolename => 'Sales') = 1;
-SELECT aspnet_usersinroles_adduserstoroles(applicationname => '/', usernames => 'alice', rolenames => 'Sales');
+DO $$ BEGIN
+    PERFORM aspnet_membership_createuser(applicationname => '/', username => 'alice', password => 'unused', passwordsalt => '',
+        email => 'alice@example.org', passwordquestion => NULL, passwordanswer => NULL, isapproved => true,
+        currenttimeutc => now()::timestamp);
+    IF aspnet_roles_roleexists(applicationname => '/', rolename => 'Sales') = 0 THEN
+        PERFORM aspnet_roles_createrole(applicationname => '/', rolename => 'Sales');
+    END IF;
+    PERFORM aspnet_usersinroles_adduserstoroles(applicationname => '/', usernames => 'alice', rolenames => 'Sales');
+END $$;

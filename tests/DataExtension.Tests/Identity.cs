@@ -72,7 +72,7 @@ namespace DataExtension.Tests
         // connection ADOMD.NET cannot open under Mono; gives the text sent and where it stopped.
         public string MdxCommand(string query, string mdx, bool manualFiltering)
         {
-            Utils.UseManualFiltering = manualFiltering;
+            Utils.UseManualFiltering = manualFiltering; Utils.UseSsasRoles = false;
             HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default", query, TextWriter.Null));
             HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(""), new string[0]);
             var command = new SsasConnectionWrapper().CreateCommand();
