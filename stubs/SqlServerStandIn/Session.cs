@@ -281,17 +281,23 @@ namespace SqlServerStandIn
 			NpgsqlTransaction tx = null;
 			try
 			{
+				if (own) tx = _transaction = _pg.BeginTransaction();
 				if (plain.EndsWith("sp_executesql", StringComparison.OrdinalIgnoreCase))
 				{
 					if (parameters.Count == 0) throw new TdsError(201, "Procedure or function 'sp_executesql' expects parameter '@statement', which was not supplied.");
-					string sql = Translate.Batch(Convert.ToString(parameters[0].Value));
+					string text = Convert.ToString(parameters[0].Value);
 					var values = parameters.GetRange(Math.Min(2, parameters.Count), Math.Max(0, parameters.Count - 2));
-					RunText(sql, values, w, TokenDoneInProc);
-					WriteReturnStatus(w, 0);
+					var exec = Exec.Match(text);
+					if (exec.Success) ExecProcedure(exec, values, parameters.Count - values.Count, w);
+					else
+					{
+						RunText(Translate.Batch(text), values, w, TokenDoneInProc);
+						WriteReturnStatus(w, 0);
+					}
+					if (own) { tx.Commit(); _transaction = null; }
 					Done(w, TokenDoneProc, (byte)(more ? DoneMore : 0), 0);
 					return;
 				}
-				if (own) tx = _transaction = _pg.BeginTransaction();
 				var call = Procedure.Call(_pg, _transaction, plain, parameters);
 				// The return value goes out at the end, as SQL Server sends it; where there are result sets it also
 				// goes out before them, for callers that read it before closing the reader (Mono's membership provider).
@@ -309,15 +315,7 @@ namespace SqlServerStandIn
 					if (!p.Output) continue;
 					object value;
 					if (!call.Outputs.TryGetValue(p.Name.ToLowerInvariant(), out value)) value = p.Value;
-					var rv = new TdsWriter();
-					w.Byte(0xAC);
-					w.UInt16(i);
-					w.BVarChar(p.WireName);
-					w.Byte(0x01);
-					w.Int32(0);
-					w.UInt16(0);
-					p.Type.Write(w);
-					p.Type.WriteValue(w, value);
+					WriteReturnValue(w, i, p, value);
 				}
 				Done(w, TokenDoneProc, (byte)(more ? DoneMore : 0), 0);
 			}
@@ -331,6 +329,94 @@ namespace SqlServerStandIn
 				ReportError(w, ex, name);
 				Done(w, TokenDoneProc, (byte)(DoneError | (more ? DoneMore : 0)), 0);
 			}
+		}
+
+		// EXEC [@ret =] procedure [@name =] value [OUTPUT], ... as LINQ to SQL's DataContext.ExecuteMethodCall sends it.
+		static readonly System.Text.RegularExpressions.Regex Exec = new System.Text.RegularExpressions.Regex(
+			@"^\s*EXEC(?:UTE)?\s+(?:(@\w+)\s*=\s*)?([\w\[\]\.]+)\s*(.*?)\s*;?\s*$",
+			System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+		static readonly System.Text.RegularExpressions.Regex ExecArgument = new System.Text.RegularExpressions.Regex(
+			@"^\s*(?:(@\w+)\s*=\s*)?(@\w+|N?'(?:[^']|'')*'|[-+\w.]+)\s*(OUT|OUTPUT)?\s*$",
+			System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+
+		/// <summary>Runs an EXEC statement given to sp_executesql as a procedure call; its return value and
+		/// output arguments go back through the sp_executesql parameters they name.</summary>
+		void ExecProcedure(System.Text.RegularExpressions.Match exec, List<RpcParameter> values, int ordinalBase, TdsWriter w)
+		{
+			var byName = new Dictionary<string, RpcParameter>(StringComparer.OrdinalIgnoreCase);
+			foreach (var v in values) byName[v.Name] = v;
+			var arguments = new List<RpcParameter>();
+			var targets = new Dictionary<RpcParameter, string>();     // sp_executesql parameter <- procedure output
+			foreach (var part in SplitArguments(exec.Groups[3].Value))
+			{
+				var m = ExecArgument.Match(part);
+				if (!m.Success) throw new TdsError(102, "Incorrect syntax near '" + part.Trim() + "'.");
+				var a = new RpcParameter { WireName = m.Groups[1].Value, Name = m.Groups[1].Value.TrimStart('@'), Output = m.Groups[3].Success };
+				string value = m.Groups[2].Value;
+				RpcParameter source;
+				if (value.StartsWith("@"))
+				{
+					if (!byName.TryGetValue(value.TrimStart('@'), out source)) throw new TdsError(137, "Must declare the scalar variable \"" + value + "\".");
+					a.Value = source.Value; a.Type = source.Type;
+					if (a.Output) targets[source] = a.Name;
+				}
+				else if (value.Equals("NULL", StringComparison.OrdinalIgnoreCase) || value.Equals("DEFAULT", StringComparison.OrdinalIgnoreCase))
+					a.UseDefault = value.Equals("DEFAULT", StringComparison.OrdinalIgnoreCase);
+				else if (value.EndsWith("'")) a.Value = value.Substring(value.IndexOf('\'') + 1, value.Length - value.IndexOf('\'') - 2).Replace("''", "'");
+				else
+				{
+					long l; decimal d;
+					if (long.TryParse(value, out l)) a.Value = l;
+					else if (decimal.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d)) a.Value = d;
+					else a.Value = value;
+				}
+				arguments.Add(a);
+			}
+			var call = Procedure.Call(_pg, _transaction, exec.Groups[2].Value.Replace("[", "").Replace("]", ""), arguments);
+			foreach (var rs in call.ResultSets)
+			{
+				rs.Write(w);
+				Done(w, TokenDoneInProc, DoneMore | DoneCount, rs.Rows.Count);
+			}
+			WriteReturnStatus(w, 0);
+			string returnTarget = exec.Groups[1].Success ? exec.Groups[1].Value.TrimStart('@') : null;
+			for (int i = 0; i < values.Count; i++)
+			{
+				var p = values[i];
+				if (!p.Output) continue;
+				object value = p.Value;
+				string from;
+				if (returnTarget != null && p.Name.Equals(returnTarget, StringComparison.OrdinalIgnoreCase)) value = call.ReturnStatus;
+				else if (targets.TryGetValue(p, out from) && call.Outputs.ContainsKey(from.ToLowerInvariant())) value = call.Outputs[from.ToLowerInvariant()];
+				WriteReturnValue(w, ordinalBase + i, p, value);
+			}
+		}
+
+		static List<string> SplitArguments(string text)
+		{
+			var parts = new List<string>();
+			var current = new StringBuilder();
+			bool inString = false;
+			foreach (char c in text)
+			{
+				if (c == '\'') inString = !inString;
+				if (c == ',' && !inString) { parts.Add(current.ToString()); current.Clear(); continue; }
+				current.Append(c);
+			}
+			if (current.ToString().Trim().Length > 0) parts.Add(current.ToString());
+			return parts;
+		}
+
+		static void WriteReturnValue(TdsWriter w, int ordinal, RpcParameter p, object value)
+		{
+			w.Byte(0xAC);
+			w.UInt16(ordinal);
+			w.BVarChar(p.WireName);
+			w.Byte(0x01);
+			w.Int32(0);
+			w.UInt16(0);
+			p.Type.Write(w);
+			p.Type.WriteValue(w, value);
 		}
 
 		static void WriteReturnStatus(TdsWriter w, int status) { w.Byte(0x79); w.Int32(status); }
