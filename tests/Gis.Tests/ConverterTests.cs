@@ -61,5 +61,17 @@ namespace Gis.Tests
             // A line string claiming 1000 vertices in 9 bytes.
             Assert.Throws<ArgumentException>(() => new Wkb().Read(new byte[] { 1, 2, 0, 0, 0, 0xE8, 3, 0, 0 }));
         }
+        [Fact]
+        public void SqlServer_GeographyTakesRingsCounterClockwise_GeometryKeepsThem()
+        {
+            // Shapefile order (shell clockwise); geography reads the inside as lying on the left.
+            Polygon shape = (Polygon)new Wkt().Read("POLYGON((0 0,0 10,10 10,10 0,0 0))");
+            Polygon geometry = (Polygon)SqlServer.ToGeometry(shape.ToSqlGeometry(4326));
+            Polygon geography = (Polygon)SqlServer.ToGeometry(shape.ToSqlGeography(4326));
+            Assert.Equal(4326, geography.SRID);
+            Assert.True(geometry.ExteriorRing.GetSignedArea() < 0);
+            Assert.True(geography.ExteriorRing.GetSignedArea() > 0);
+            Assert.True(shape.ExteriorRing.GetSignedArea() < 0);
+        }
     }
 }
