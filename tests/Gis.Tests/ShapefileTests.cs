@@ -107,5 +107,26 @@ namespace Gis.Tests
                     names.Add((string)reader["NAME"]);
             Assert.Equal(new[] { "region 2" }, names);
         }
+        [Fact]
+        public void Files_FollowTheShapefileAndDbaseLayouts()
+        {
+            string path = WritePolygons();
+            byte[] shp = File.ReadAllBytes(path), shx = File.ReadAllBytes(Path.ChangeExtension(path, "shx"));
+            byte[] dbf = File.ReadAllBytes(Path.ChangeExtension(path, "dbf"));
+            Func<byte[], int, int> bigEndian = (b, at) => (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3];
+
+            // File lengths in 16-bit words; the first record at word 50 holding type, box, counts,
+            // one part offset and five points: 4 + 32 + 8 + 4 + 80 = 128 bytes, without its 8-byte header.
+            Assert.Equal(shp.Length / 2, bigEndian(shp, 24));
+            Assert.Equal(new[] { 50, 64 }, new[] { bigEndian(shx, 100), bigEndian(shx, 104) });
+            Assert.Equal(64, bigEndian(shp, 104));
+
+            // dBASE: header of 32 + 32 per field + the 0x0D terminator, records led by a deletion flag.
+            int headerLength = BitConverter.ToInt16(dbf, 8), recordLength = BitConverter.ToInt16(dbf, 10);
+            Assert.Equal(32 + 32 * Schema.Length + 1, headerLength);
+            Assert.Equal(0x0D, dbf[headerLength - 1]);
+            Assert.Equal((byte)' ', dbf[headerLength]);
+            Assert.Equal(headerLength + 3 * recordLength, dbf.Length);
+        }
     }
 }
