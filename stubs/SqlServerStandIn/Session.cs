@@ -191,7 +191,7 @@ namespace SqlServerStandIn
 					return;
 				}
 				int affected = RunText(Translate.Batch(text), null, w, TokenDone);
-				Done(w, TokenDone, (byte)(affected >= 0 ? DoneCount : 0), affected < 0 ? 0 : affected);
+				Done(w, TokenDone, (byte)(affected >= 0 ? DoneCount : 0), affected < 0 ? 0 : affected, affected >= 0 ? 0xC3 : 0xC1);
 			}
 			catch (Exception ex)
 			{
@@ -220,7 +220,7 @@ namespace SqlServerStandIn
 						}
 					} while (reader.NextResult());
 					if (doneToken == TokenDoneInProc && reader.RecordsAffected >= 0)
-						Done(w, doneToken, DoneMore | DoneCount, reader.RecordsAffected);
+						Done(w, doneToken, DoneMore | DoneCount, reader.RecordsAffected, 0xC3);
 					return reader.RecordsAffected;
 				}
 			}
@@ -478,9 +478,11 @@ namespace SqlServerStandIn
 			Token(w, 0xE3, b.ToArray());
 		}
 
-		static void Done(TdsWriter w, byte token, byte status, long count)
+		/// <summary>DONE, DONEPROC or DONEINPROC; curCmd 0xC1 (SELECT) for a result set's row count,
+		/// 0xC3 (INSERT) for rows affected, which SqlClient adds up for ExecuteNonQuery.</summary>
+		static void Done(TdsWriter w, byte token, byte status, long count, int curCmd = 0xC1)
 		{
-			w.Byte(token); w.UInt16(status); w.UInt16(0xC1); w.Int64(count);
+			w.Byte(token); w.UInt16(status); w.UInt16(curCmd); w.Int64(count);
 		}
 
 		static void Error(TdsWriter w, int number, string message, byte severity = 16, string proc = "")
@@ -522,7 +524,7 @@ namespace SqlServerStandIn
 			var parts = new List<string>();
 			foreach (var p in parameters)
 			{
-				string v = p.Value == null ? "NULL" : p.Value is byte[] ? "<" + ((byte[])p.Value).Length + " bytes>" : OneLine(p.Value.ToString());
+				string v = p.Value == null ? "NULL" : p.Name.IndexOf("password", StringComparison.OrdinalIgnoreCase) >= 0 ? "***" : p.Value is byte[] ? "<" + ((byte[])p.Value).Length + " bytes>" : OneLine(p.Value.ToString());
 				if (v.Length > 80) v = v.Substring(0, 80) + "...";
 				parts.Add(p.WireName + " 0x" + p.Type.Type.ToString("X2") + (p.Output ? " OUT" : "") + (p.UseDefault ? " DEFAULT" : "") + "=" + v);
 			}

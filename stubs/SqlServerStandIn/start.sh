@@ -11,6 +11,7 @@
 #   SQLSTANDIN_RUN    folder for the pid file, log file and build (default ${TMPDIR:-/tmp}/sqlserver-standin)
 # Connection string for the callers: Data Source=127.0.0.1,<port>;Initial Catalog=<database>;User ID=sa;Password=any
 # Installs nothing: postgresql, mono and the dotnet SDK must be on the machine (.ci/run installs them).
+# A listener already running is kept; after changing the sources stop it (kill $(cat <run>/standin-<port>.pid)).
 set -euo pipefail
 
 if [ $# -lt 1 ]; then
@@ -55,12 +56,15 @@ done
 # The TDS listener: build when a source is newer than the build, start unless already running.
 exe="$run/bin/SqlServerStandIn.exe"
 if [ ! -f "$exe" ] || [ -n "$(find "$here" -maxdepth 1 \( -name '*.cs' -o -name '*.csproj' \) -newer "$exe")" ]; then
-  dotnet build "$here/SqlServerStandIn.csproj" -c Release -o "$run/bin" -p:BaseIntermediateOutputPath="$run/obj/" \
+  dotnet build "$here/SqlServerStandIn.csproj" -c Release -o "$run/build" -p:BaseIntermediateOutputPath="$run/obj/" \
     -nologo -v q >"$run/build.log" 2>&1 || { cat "$run/build.log" >&2; exit 1; }
+  # Replace file by file (rename), so that a listener already running keeps its own files.
+  mkdir -p "$run/bin"
+  for f in "$run/build"/*; do cp "$f" "$run/bin/.new" && mv -f "$run/bin/.new" "$run/bin/$(basename "$f")"; done
   touch "$exe"
 fi
 pidfile="$run/standin-$port.pid"
-if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null; then
+if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null && (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; then
   echo "SQL Server stand-in already running on 127.0.0.1:$port (pid $(cat "$pidfile")), database $database ready"
   exit 0
 fi
