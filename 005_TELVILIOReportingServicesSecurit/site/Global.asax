@@ -4,7 +4,7 @@
     void Application_PostAuthenticateRequest(object sender, EventArgs e)
     {
         var user = HttpContext.Current.User;
-        HttpContext.Current.Items["ReportUser"] = user == null ? "(none)" : user.Identity.Name;
+        HttpContext.Current.Items["ReportUser"] = user == null || string.IsNullOrEmpty(user.Identity.Name) ? "(anonymous)" : user.Identity.Name;
     }
 
     void Application_PreSendRequestHeaders(object sender, EventArgs e)
