@@ -8,5 +8,6 @@ CREATE TABLE IF NOT EXISTS XmlaUserFilters (
 );
 INSERT INTO XmlaUserFilters (UserName, CatalogName, Filter) VALUES
     ('xmlaalice', 'salesdb', '[Region].[Region].&[North]'),
-    ('xmlabob', 'salesdb', '[Region].[Region].&[South],[Region].[Region].&[West]')
+    ('xmlabob', 'salesdb', '[Region].[Region].&[South],[Region].[Region].&[West]'),
+    ('xmlacarol', 'salesdb', '*')
 ON CONFLICT DO NOTHING;

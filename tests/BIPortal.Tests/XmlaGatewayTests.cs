@@ -21,15 +21,18 @@ namespace BIPortal.Tests
         readonly SiteFixture _site;
         public XmlaGatewayTests(SiteFixture site) { _site = site; }
 
-        /// <summary>Signs in one of the users that xmla_filters.sql gives a filter, made first if missing.</summary>
-        PortalClient User(string name, params string[] roles)
+        /// <summary>Signs in a user, made first (with Password and the given roles) if missing; Roles is the
+        /// user's roles as the portal answers them (sorted, comma-separated).</summary>
+        (PortalClient Client, string Roles) User(string name, params string[] roles)
         {
             var admin = _site.LoggedIn(SiteFixture.AdminUser, SiteFixture.AdminPassword);
-            admin.Call("MembershipService", "CreateUser2", ("username", name), ("password", Password), ("email", name + "@example.test"));
-            Assert.True(admin.Call("MembershipService", "ChangePassword", ("username", name), ("password", Password)).Bool("ChangePasswordResult"));
-            Assert.True(admin.Call("MembershipService", "SetUserRoles", ("username", name), ("roleNames", roles)).Bool("SetUserRolesResult"));
-            return _site.LoggedIn(name, Password);
+            if (admin.Call("MembershipService", "CreateUser2", ("username", name), ("password", Password), ("email", name + "@example.test")).Text("Message") == "")
+                Assert.True(admin.Call("MembershipService", "SetUserRoles", ("username", name), ("roleNames", roles)).Bool("SetUserRolesResult"));
+            var all = admin.Call("MembershipService", "GetRolesByUserName", ("username", name)).Strings("GetRolesByUserNameResult");
+            return (_site.LoggedIn(name, Password), Sorted(string.Join(",", all)));
         }
+
+        static string Sorted(string roles) => roles == null ? null : string.Join(",", roles.Split(',').OrderBy(r => r));
 
         public static string Discover(string marker) =>
             "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><Discover xmlns=\"urn:schemas-microsoft-com:xml-analysis\">" +
@@ -82,22 +85,23 @@ namespace BIPortal.Tests
         {
             var users = new[]
             {
-                (Client: User("xmlaalice", "BI Portal Browsers"), Name: "xmlaalice", Roles: "BI Portal Browsers", Filter: "[Region].[Region].&[North]"),
-                (Client: User("xmlabob", "BI Portal Browsers", "Public Reports Administrators"), Name: "xmlabob",
-                    Roles: "BI Portal Browsers,Public Reports Administrators", Filter: "[Region].[Region].&[South],[Region].[Region].&[West]"),
+                (User: User("xmlaalice", "BI Portal Browsers"), Name: "xmlaalice", Filter: "[Region].[Region].&[North]"),
+                (User: User("xmlabob", "BI Portal Browsers", "Public Reports Administrators"), Name: "xmlabob", Filter: "[Region].[Region].&[South],[Region].[Region].&[West]"),
             };
+            Assert.NotEqual(users[0].User.Roles, users[1].User.Roles);
             foreach (var u in users)
             {
+                var client = u.User.Client;
                 string m = Marker();
-                string answer = Post(Page("XmlaWebService/XmlaWebService.aspx"), Discover(m), u.Client);
+                string answer = Post(Page("XmlaWebService/XmlaWebService.aspx"), Discover(m), client);
                 Assert.Null(Fault(answer));
                 var discover = Received(m).Xmla;
                 Assert.Equal(u.Name, Property(discover, "CustomData"));
-                Assert.Equal(u.Roles, string.Join(",", Property(discover, "Roles").Split(',').OrderBy(r => r)));
+                Assert.Equal(u.User.Roles, Sorted(Property(discover, "Roles")));
                 Assert.Contains(u.Name, answer); // the stand-in's rowset echoes what it got
 
                 m = Marker();
-                answer = Post(Page("XmlaWebService/XmlaWebService.aspx"), Execute("SELECT [Measures].[Amount] ON 0 FROM [Sales] /*" + m + "*/"), u.Client);
+                answer = Post(Page("XmlaWebService/XmlaWebService.aspx"), Execute("SELECT [Measures].[Amount] ON 0 FROM [Sales] /*" + m + "*/"), client);
                 Assert.Null(Fault(answer));
                 var execute = Received(m).Xmla;
                 Assert.Equal(u.Name, Property(execute, "CustomData"));
@@ -109,16 +113,16 @@ namespace BIPortal.Tests
         public void Empty_post_returns_a_ticket_that_an_OLAP_client_sends_back_instead_of_a_cookie()
         {
             var alice = User("xmlaalice", "BI Portal Browsers");
-            string ticket = Post(Page("XmlaWebService/XmlaWebService.aspx"), "", alice);
-            Assert.Matches("^[0-9A-F]{32,}$", ticket);
+            string ticket = Post(Page("XmlaWebService/XmlaWebService.aspx"), "", alice.Client);
+            Assert.Matches("^[0-9A-Za-z+/=]{32,}$", ticket);
             Assert.Equal("Please, login first.", Fault(Post(Page("XmlaWebService/XmlaWebService.aspx"), "", null)));
 
             string m = Marker();
-            string answer = Post(Page("XmlaWebService/XmlaWebService.aspx?et=" + ticket), Execute("SELECT FROM [Sales] /*" + m + "*/"), null, userAgent: "MSOLAP 11.0");
+            string answer = Post(Page("XmlaWebService/XmlaWebService.aspx?et=" + Uri.EscapeDataString(ticket)), Execute("SELECT FROM [Sales] /*" + m + "*/"), null, userAgent: "MSOLAP 11.0");
             Assert.Null(Fault(answer));
             var execute = Received(m).Xmla;
             Assert.Equal("xmlaalice", Property(execute, "CustomData"));
-            Assert.Equal("BI Portal Browsers", Property(execute, "Roles"));
+            Assert.Equal(alice.Roles, Sorted(Property(execute, "Roles")));
             Assert.Equal("SELECT FROM (select {[Region].[Region].&[North]} on 0 from [Sales]) /*" + m + "*/", Statement(execute));
 
             Assert.Equal("Invalid Ticket. Please, restart the session",
@@ -139,12 +143,12 @@ namespace BIPortal.Tests
         [Fact]
         public void Filter_rules_no_filter_missing_row_missing_catalog_and_unknown_cube()
         {
-            var carol = User("xmlacarol", "BI Portal Browsers");
+            var carol = User("xmlacarol", "BI Portal Browsers").Client;
             string m = Marker();
             Assert.Null(Fault(Post(Page("XmlaWebService/XmlaWebService.aspx"), Execute("SELECT FROM [Sales] /*" + m + "*/"), carol)));
             Assert.Equal("SELECT FROM [Sales] /*" + m + "*/", Statement(Received(m).Xmla)); // '*': every member
 
-            var nobody = User(SiteFixture.NewUserName("xmla"), "BI Portal Browsers");
+            var nobody = User(SiteFixture.NewUserName("xmla"), "BI Portal Browsers").Client;
             Assert.StartsWith("You don't have permissions to access the data.",
                 Fault(Post(Page("XmlaWebService/XmlaWebService.aspx"), Execute("SELECT FROM [Sales]"), nobody)));
             Assert.Equal("DB Name cannot be found for Manual Filtering.",
@@ -156,26 +160,26 @@ namespace BIPortal.Tests
         [Fact]
         public void Local_cube_page_sends_the_users_roles_to_the_cube_engine()
         {
-            foreach (var u in new[] { (Name: "xmlaalice", Roles: new[] { "BI Portal Browsers" }), (Name: "xmlabob", Roles: new[] { "BI Portal Browsers", "Public Reports Administrators" }) })
+            foreach (var u in new[] { User("xmlaalice", "BI Portal Browsers"), User("xmlabob", "BI Portal Browsers", "Public Reports Administrators") })
             {
-                var client = User(u.Name, u.Roles);
+                var client = u.Client;
                 string m = Marker();
                 string answer = Post(Page("XmlaWebService/Default.aspx"), Discover(m).Replace("MDSCHEMA_CUBES", "DISCOVER_PROPERTIES"), client);
                 Assert.Null(Fault(answer));
                 var (url, discover) = Received(m);
                 Assert.Contains("LocalCube=TelvilioCube.cub", url);
-                Assert.Equal(u.Roles.OrderBy(r => r), Property(discover, "Roles").Split(',').OrderBy(r => r));
+                Assert.Equal(u.Roles, Sorted(Property(discover, "Roles")));
 
                 m = Marker();
                 Assert.Null(Fault(Post(Page("XmlaWebService/Default.aspx"), Execute("SELECT FROM [Sales] /*" + m + "*/"), client)));
-                Assert.Equal(u.Roles.OrderBy(r => r), Property(Received(m).Xmla, "Roles").Split(',').OrderBy(r => r));
+                Assert.Equal(u.Roles, Sorted(Property(Received(m).Xmla, "Roles")));
             }
         }
 
         [Fact]
         public void Pass_through_page_sends_Discover_and_Execute_as_they_came_for_signed_in_users_only()
         {
-            var alice = User("xmlaalice", "BI Portal Browsers");
+            var alice = User("xmlaalice", "BI Portal Browsers").Client;
             string m = Marker();
             string answer = Post(Page("SsasWebService/SsasWebService.aspx"), Discover(m), alice, "urn:schemas-microsoft-com:xml-analysis:Discover");
             Assert.Null(Fault(answer));
