@@ -524,7 +524,7 @@ namespace SqlServerStandIn
 			var parts = new List<string>();
 			foreach (var p in parameters)
 			{
-				string v = p.Value == null ? "NULL" : p.Name.IndexOf("password", StringComparison.OrdinalIgnoreCase) >= 0 ? "***" : p.Value is byte[] ? "<" + ((byte[])p.Value).Length + " bytes>" : OneLine(p.Value.ToString());
+				string v = p.Value == null ? "NULL" : (p.Name.EndsWith("password", StringComparison.OrdinalIgnoreCase) || p.Name.EndsWith("answer", StringComparison.OrdinalIgnoreCase)) ? "***" : p.Value is byte[] ? "<" + ((byte[])p.Value).Length + " bytes>" : OneLine(p.Value.ToString());
 				if (v.Length > 80) v = v.Substring(0, 80) + "...";
 				parts.Add(p.WireName + " 0x" + p.Type.Type.ToString("X2") + (p.Output ? " OUT" : "") + (p.UseDefault ? " DEFAULT" : "") + "=" + v);
 			}
