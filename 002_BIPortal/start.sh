@@ -12,10 +12,11 @@ HERE="$(cd "$(dirname "$0")" && pwd)"
 ROOT="$(cd "$HERE/.." && pwd)"
 STATE="${BIPORTAL_STATE:-/tmp/biportal}"
 SITE="$STATE/site"
+SITE_WIN="$STATE/site-win"
 PORT="${BIPORTAL_PORT:-8080}"
 FCGI_PORT="${BIPORTAL_FCGI_PORT:-9000}"
 SMTP_PORT="${BIPORTAL_SMTP_PORT:-2525}"
-mkdir -p "$STATE/logs" "$STATE/mail" "$STATE/nginx" "$SITE/bin"
+mkdir -p "$STATE/logs" "$STATE/mail/new" "$STATE/mail/cur" "$STATE/mail/tmp" "$STATE/nginx" "$SITE/bin" "$SITE_WIN/bin"
 
 listening() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 wait_port() { for _ in $(seq 1 "${2:-60}"); do listening "$1" && return 0; sleep 1; done; echo "port $1 did not open" >&2; return 1; }
@@ -23,9 +24,15 @@ wait_port() { for _ in $(seq 1 "${2:-60}"); do listening "$1" && return 0; sleep
 # 1. Build and lay out the site.
 dotnet build "$HERE/BIPortal.csproj" -nologo -v q -o "$STATE/build" >"$STATE/logs/build.log" 2>&1 || { cat "$STATE/logs/build.log" >&2; exit 1; }
 cp -r "$HERE/site/." "$SITE/"
+# The same site under Windows authentication, served at /win (LoginNTUser, the Windows branch of
+# ADSQLRoleProvider): a copy with the authentication mode switched.
+mkdir -p "$SITE_WIN"
+cp -r "$HERE/site/." "$SITE_WIN/"
+sed -i 's|<authentication mode="Forms">|<authentication mode="Windows">|' "$SITE_WIN/web.config"
 changed=0
 for f in "$STATE/build"/*.dll; do
   cmp -s "$f" "$SITE/bin/$(basename "$f")" || { cp "$f" "$SITE/bin/"; changed=1; }
+  cp "$f" "$SITE_WIN/bin/"
 done
 # The XMLA pages, their analysis-server and report-server stand-ins, the maintenance-window application.
 XMLA_APPS=""
@@ -33,11 +40,7 @@ XMLA_APPS=""
 
 # 2. Database: PostgreSQL + the SQL Server stand-in, with the portal's own procedures.
 STANDIN="$ROOT/stubs/SqlServerStandIn/start.sh"
-if [ -x "$STANDIN" ] || [ -f "$STANDIN" ]; then
-  bash "$STANDIN" BIPortal "$HERE"/sql/*.sql >"$STATE/logs/sqlstandin.log" 2>&1 || { cat "$STATE/logs/sqlstandin.log" >&2; exit 1; }
-else
-  echo "warning: $STANDIN not found; the site starts without its database" >&2
-fi
+bash "$STANDIN" BIPortal "$HERE"/sql/*.sql >"$STATE/logs/sqlstandin.log" 2>&1 || { cat "$STATE/logs/sqlstandin.log" >&2; exit 1; }
 
 # 3. SMTP stand-in: each mail the portal sends is stored in the Maildir $STATE/mail.
 if ! listening "$SMTP_PORT"; then
@@ -50,13 +53,14 @@ fi
 # 4. The site: fastcgi-mono-server4 behind nginx.
 if [ -f "$STATE/fcgi.pid" ] && kill -0 "$(cat "$STATE/fcgi.pid")" 2>/dev/null; then
   if [ "$changed" = 1 ]; then
-    kill "$(cat "$STATE/fcgi.pid")"; sleep 1
+    kill "$(cat "$STATE/fcgi.pid")"
+    for _ in $(seq 1 30); do listening "$FCGI_PORT" || break; sleep 1; done
     rm -f "$STATE/fcgi.pid"
   fi
 fi
 if ! { [ -f "$STATE/fcgi.pid" ] && kill -0 "$(cat "$STATE/fcgi.pid")" 2>/dev/null; }; then
   # MONO_IOMAP lets the code's backslash paths (ClientBin\AppSettings\...) resolve.
-  MONO_IOMAP=all nohup fastcgi-mono-server4 "/applications=/:$SITE$XMLA_APPS" "/socket=tcp:127.0.0.1:$FCGI_PORT" \
+  MONO_IOMAP=all nohup fastcgi-mono-server4 "/applications=/:$SITE,/win:$SITE_WIN$XMLA_APPS" "/socket=tcp:127.0.0.1:$FCGI_PORT" \
     /printlog=true >"$STATE/logs/fastcgi.log" 2>&1 </dev/null &
   echo $! >"$STATE/fcgi.pid"
   wait_port "$FCGI_PORT" 60
@@ -90,17 +94,34 @@ http {
 }
 EOF
 if [ -f "$STATE/nginx/nginx.pid" ] && kill -0 "$(cat "$STATE/nginx/nginx.pid")" 2>/dev/null; then
-  nginx -c "$STATE/nginx/nginx.conf" -s reload
+  nginx -c "$STATE/nginx/nginx.conf" -s reload 2>/dev/null
 else
   nginx -c "$STATE/nginx/nginx.conf"
 fi
 wait_port "$PORT" 20
 
 # The first request runs Application_Start and compiles the markup; wait for it.
+up=0
 for _ in $(seq 1 90); do
   code=$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/Services/AuthenticationService.asmx?WSDL" || true)
-  [ "$code" = 200 ] && { echo "BIPortal: http://127.0.0.1:$PORT/"; exit 0; }
+  [ "$code" = 200 ] && { up=1; break; }
   sleep 1
 done
-echo "the site did not answer; see $STATE/logs/fastcgi.log" >&2
-exit 1
+[ "$up" = 1 ] || { echo "the site did not answer; see $STATE/logs/fastcgi.log" >&2; exit 1; }
+
+# 5. First accounts, made through the site's own MembershipService (an existing account is left
+#    as it is): the administrator (BIPORTAL_ADMIN_PASSWORD), put in the administrators role, and
+#    the demo account named by DemoAccount in ClientBin/SilverlightBI.xap.xml.
+soap() {
+  curl -s -H 'Content-Type: text/xml; charset=utf-8' -H "SOAPAction: \"http://portal-vendor.example/$1\"" \
+    --data-binary "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><$1 xmlns=\"http://portal-vendor.example/\">$2</$1></soap:Body></soap:Envelope>" \
+    "http://127.0.0.1:$PORT/Services/MembershipService.asmx" >>"$STATE/logs/seed.log"
+}
+ADMIN_PASSWORD="${BIPORTAL_ADMIN_PASSWORD:-admin#pass1}"
+demo=$(tr -d '\n' <"$SITE/ClientBin/SilverlightBI.xap.xml" | grep -o '<Key>DemoAccount</Key> *<Value>[^<]*' | sed 's/.*<Value>//')
+soap CreateUser2 "<username>admin</username><password>$ADMIN_PASSWORD</password><email>admin@localhost</email>"
+[ -n "$demo" ] && soap CreateUser2 "<username>${demo%%;*}</username><password>${demo#*;}</password><email>${demo%%;*}@localhost</email>"
+# (returns 3 when the administrator is already in the role)
+psql -q -h /var/run/postgresql -d BIPortal -tAc \
+  "SELECT aspnet_UsersInRoles_AddUsersToRoles('/BIPortal', 'admin', 'BI Portal Administrators')" >>"$STATE/logs/seed.log"
+echo "BIPortal: http://127.0.0.1:$PORT/ (Windows-authentication copy: http://127.0.0.1:$PORT/win/)"

@@ -69,7 +69,7 @@ namespace BIPortal.Tests
             string user = NewUser();
             var admin = _site.LoggedIn(SiteFixture.AdminUser, SiteFixture.AdminPassword);
             var u = admin.Call("MembershipService", "GetUser2", ("username", user)).Get("GetUser2Result");
-            u.Element(u.Name.Namespace + "IsApproved").Value = "false";
+            u.SetElementValue(u.Name.Namespace + "IsApproved", "false");
             Assert.True(admin.Call("MembershipService", "UpdateUser", ("user", u)).Bool("UpdateUserResult"));
 
             var r = _site.NewClient().Call("AuthenticationService", "Login", ("username", user), ("password", "pass#word1"), ("customCredential", ""), ("isPersistent", false));

@@ -43,8 +43,8 @@ namespace BIPortal.Tests
             Assert.Contains(a, all.Get("GetAllUsersResult").Elements().Select(e => e.Element(all.Ns + "UserName").Value));
 
             var user = admin.Call("MembershipService", "GetUser2", ("username", a)).Get("GetUser2Result");
-            user.Element(user.Name.Namespace + "Comment").Value = "north office";
-            user.Element(user.Name.Namespace + "Email").Value = "north@example.test";
+            user.SetElementValue(user.Name.Namespace + "Comment", "north office");
+            user.SetElementValue(user.Name.Namespace + "Email", "north@example.test");
             Assert.True(admin.Call("MembershipService", "UpdateUser", ("user", user)).Bool("UpdateUserResult"));
             var again = admin.Call("MembershipService", "GetUser2", ("username", a));
             Assert.Equal("north office", again.Field("GetUser2Result", "Comment"));

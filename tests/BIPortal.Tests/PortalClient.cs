@@ -53,7 +53,7 @@ namespace BIPortal.Tests
         static XElement ToElement(XNamespace ns, string name, object value)
         {
             if (value == null) return new XElement(ns + name);
-            if (value is XElement x) return new XElement(ns + name, x.Elements());
+            if (value is XElement x) return new XElement(ns + name, x.Elements().Select(e => e.Name.Namespace == XNamespace.None ? new XElement(ns + e.Name.LocalName, e.Nodes()) : e));
             if (value is bool b) return new XElement(ns + name, b ? "true" : "false");
             if (value is string[] list) return new XElement(ns + name, list.Select(v => new XElement(ns + "string", v)));
             return new XElement(ns + name, Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));

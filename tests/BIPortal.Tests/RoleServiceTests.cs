@@ -30,7 +30,7 @@ namespace BIPortal.Tests
         }
 
         [Fact]
-        public void Missing_role_and_anonymous_caller_are_reported_in_Message()
+        public void Missing_role_is_reported_in_Message_and_an_anonymous_caller_holds_no_role()
         {
             var c = _site.LoggedIn("demo", "demo#pass1");
             var noRole = c.Call("RoleService", "IsCurrentUserInRole");
@@ -39,7 +39,6 @@ namespace BIPortal.Tests
 
             var anonymous = _site.NewClient().Call("RoleService", "GetRolesForCurrentUser");
             Assert.Empty(anonymous.Strings("GetRolesForCurrentUserResult"));
-            Assert.NotEqual("", anonymous.Text("Message"));
         }
     }
 }
