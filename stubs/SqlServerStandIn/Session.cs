@@ -507,7 +507,7 @@ namespace SqlServerStandIn
 				if (pg.SqlState == "23505") number = 2627;
 				else if (pg.SqlState == "23503") number = 547;
 				else if (pg.SqlState == "42P01") number = 208;
-				else if (pg.SqlState == "42883") number = 2812;
+				else if (pg.SqlState == "42883") number = string.IsNullOrEmpty(proc) ? 195 : 2812;
 			}
 			Program.Log("error " + number + ": " + message);
 			Error(w, number, message, 16, proc);
