@@ -78,27 +78,34 @@ namespace TELVILIO.ReportingServices.Security.Tests
             Assert.Equal("Region,Orders,Revenue\r\nNorth,12,4800.50\r\nSouth,7,2210.00\r\n", Encoding.UTF8.GetString(Convert.FromBase64String(base64)));
         }
 
-        [Fact]
-        public void BusinessRuleRenderedThroughTheReportServerCancelsTheMail()
+        static string Rule(string name, string statement)
         {
-            using (Service reportServer = Service.ReportServer())
+            return "<Subscription Name='" + name + "' Owner='EXAMPLE/alice' Report='/Sales/Sales Summary'><Setting Name='TO'>alice</Setting>" +
+                "<Setting Name='IncludeReport'>True</Setting><Setting Name='RenderFormat'>XML</Setting><Setting Name='Subject'>" + name + "</Setting>" +
+                "<Setting Name='BusinessRuleType'>Statement</Setting><Setting Name='BusinessRuleDataSource'>/Data Sources/Portal</Setting>" +
+                "<Setting Name='BusinessRuleStatement'>" + statement + "</Setting><Setting Name='BusinessRuleColumn'>N</Setting></Subscription>";
+        }
+
+        [Fact]
+        public void BusinessRuleRenderedThroughTheReportServerCancelsTheMailWhenItsValuesAreZero()
+        {
+            string database = Service.SqlServer("Subscriptions", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rules.sql"));
+            using (Service reportServer = Service.ReportServer(database))
             {
                 string[] output = Run(
-                    "<Subscription Name='rule' Owner='EXAMPLE/alice' Report='/Sales/Sales Summary'><Setting Name='TO'>alice</Setting>" +
-                    "<Setting Name='IncludeReport'>True</Setting><Setting Name='RenderFormat'>XML</Setting><Setting Name='Subject'>Overdue</Setting>" +
-                    "<Setting Name='BusinessRuleType'>Statement</Setting><Setting Name='BusinessRuleDataSource'>/Data Sources/Portal</Setting>" +
-                    "<Setting Name='BusinessRuleStatement'>SELECT COUNT(*) AS Overdue FROM Customers WHERE Overdue = 1</Setting>" +
-                    "<Setting Name='BusinessRuleColumn'>Overdue</Setting></Subscription>",
+                    Rule("nothing overdue", "SELECT COUNT(*) AS N FROM Invoices WHERE Overdue = 1") +
+                    Rule("invoices", "SELECT COUNT(*) AS N FROM Invoices"),
                     "http://127.0.0.1:" + reportServer.Port + "/ReportServer/");
 
-                Assert.Contains(output, l => l.StartsWith("  delivered: result=True", StringComparison.Ordinal));
-                Assert.Empty(Mails());
+                Assert.Equal(2, output.Count(l => l.StartsWith("  delivered: result=True", StringComparison.Ordinal)));
+                string[] mails = Mails();
+                Assert.Single(mails);
+                Assert.Contains("Subject: invoices", mails[0]);
+                Assert.Contains("filename=\"Sales Summary.xml\"", mails[0]);
                 string requests = reportServer.Get("/_requests");
                 Assert.Contains("Path=\"/ReportServer/ReportExecution2005.asmx\"", requests);
-                Assert.Contains("Method=\"LoadReportDefinition\"", requests);
-                Assert.Contains("Method=\"Render\"", requests);
+                Assert.Equal(2, Regex.Matches(requests, "Method=\"Render\" Status=\"200\"").Count);
                 Assert.Contains("<Cookie>sqlAuthCookie=", requests);
-                Assert.Contains("&lt;ExecutionID&gt;", requests);
             }
         }
 

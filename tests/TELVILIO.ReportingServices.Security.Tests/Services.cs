@@ -33,11 +33,27 @@ namespace TELVILIO.ReportingServices.Security.Tests
             return new Service("/usr/bin/python3", p => "-m aiosmtpd -n -l 127.0.0.1:" + p + " -c aiosmtpd.handlers.Mailbox " + maildir);
         }
 
-        /// <summary>The report-server stand-in with its sample catalogue.</summary>
-        public static Service ReportServer()
+        /// <summary>The report-server stand-in with its sample catalogue, every data source on the given database.</summary>
+        public static Service ReportServer(string connectionString)
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            return new Service("mono", p => "\"" + Path.Combine(dir, "ReportServerStandIn.exe") + "\" " + p + " \"" + Path.Combine(dir, "catalog") + "\"");
+            return new Service("mono", p => "\"" + Path.Combine(dir, "ReportServerStandIn.exe") + "\" " + p + " \"" + Path.Combine(dir, "catalog") + "\" \"" + connectionString + "\"");
+        }
+
+        /// <summary>Starts the SQL Server stand-in (PostgreSQL behind a TDS listener) with a database loaded from scripts.</summary>
+        public static string SqlServer(string database, string script)
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs", "SqlServerStandIn", "start.sh")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            var start = new ProcessStartInfo("bash", "stubs/SqlServerStandIn/start.sh " + database + " \"" + script + "\"") { UseShellExecute = false, WorkingDirectory = root };
+            using (Process p = Process.Start(start))
+            {
+                p.WaitForExit();
+                if (p.ExitCode != 0)
+                    throw new InvalidOperationException("the SQL Server stand-in did not start");
+            }
+            return "Data Source=127.0.0.1,1433;Initial Catalog=" + database + ";User ID=sa;Password=any";
         }
 
         public string Get(string path)

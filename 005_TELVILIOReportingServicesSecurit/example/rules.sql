@@ -1,0 +1,3 @@
+-- Data of the example's business rule (subscriptions.xml, "business rule"): mail only when an invoice is overdue.
+CREATE TABLE IF NOT EXISTS Invoices (InvoiceId int PRIMARY KEY, Customer varchar(50), Overdue int NOT NULL);
+INSERT INTO Invoices VALUES (1, 'North Cycles', 0), (2, 'South Sports', 0) ON CONFLICT DO NOTHING;
