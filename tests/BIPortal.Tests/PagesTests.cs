@@ -53,6 +53,30 @@ namespace BIPortal.Tests
         }
 
         [Fact]
+        public void Settings_file_changes_reach_the_running_portal()
+        {
+            // Global watches ClientBin/SilverlightBI.xap.xml and reloads the portal settings.
+            string file = System.IO.Path.Combine(_site.SitePath, "ClientBin", "SilverlightBI.xap.xml");
+            string original = System.IO.File.ReadAllText(file);
+            try
+            {
+                System.IO.File.WriteAllText(file, Regex.Replace(original, @"(<Key>DemoMode</Key>\s*<Value>)true(</Value>)", "${1}false${2}"));
+                bool hidden = false;
+                for (int i = 0; i < 50 && !hidden; i++, System.Threading.Thread.Sleep(100))
+                    hidden = !_site.NewClient().Page("Admin/Login.aspx").Body.Contains("btnUseDemoAccount");
+                Assert.True(hidden);
+            }
+            finally
+            {
+                System.IO.File.WriteAllText(file, original);
+            }
+            bool shown = false;
+            for (int i = 0; i < 50 && !shown; i++, System.Threading.Thread.Sleep(100))
+                shown = _site.NewClient().Page("Admin/Login.aspx").Body.Contains("btnUseDemoAccount");
+            Assert.True(shown);
+        }
+
+        [Fact]
         public void Admin_folder_sends_non_administrators_to_the_login_page()
         {
             var c = _site.NewClient();

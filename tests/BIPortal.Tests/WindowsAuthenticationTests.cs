@@ -1,0 +1,44 @@
+using System;
+using Xunit;
+
+namespace BIPortal.Tests
+{
+    /// <summary>
+    /// MembershipService under Windows authentication: the site's copy at /win (same database and
+    /// application name, web.config authentication mode Windows).
+    /// </summary>
+    [Collection("BIPortal site")]
+    public class WindowsAuthenticationTests
+    {
+        readonly SiteFixture _site;
+        public WindowsAuthenticationTests(SiteFixture site) { _site = site; }
+
+        [Fact]
+        public void LoginNTUser_adds_the_Windows_identity_as_a_portal_user()
+        {
+            // The site runs as the same account as the tests; under Mono the Windows identity of
+            // the request is the server process's account.
+            string account = Environment.UserName.ToLowerInvariant();
+            var admin = _site.LoggedIn(SiteFixture.AdminUser, SiteFixture.AdminPassword);
+            admin.Call("MembershipService", "DeleteUser", ("username", account));
+
+            var win = new PortalClient(_site.BaseUrl + "win/");
+            Assert.Equal("Windows", win.Call("MembershipService", "GetAuthenticationMode").Text("GetAuthenticationModeResult"));
+            var r = win.Call("MembershipService", "LoginNTUser");
+            Assert.Equal(account, r.Field("LoginNTUserResult", "UserName"));
+            Assert.Equal("", r.Field("LoginNTUserResult", "Email"));
+            // Stored with the account name as its e-mail address.
+            Assert.Equal(account, admin.Call("MembershipService", "GetUser2", ("username", account)).Field("GetUser2Result", "Email"));
+        }
+
+        [Fact]
+        public void CreateUser_under_Windows_authentication_uses_the_name_as_email_and_gives_no_browser_role()
+        {
+            string name = SiteFixture.NewUserName("dom");
+            var win = new PortalClient(_site.BaseUrl + "win/");
+            var r = win.Call("MembershipService", "CreateUser", ("username", name), ("password", "ignored#1"));
+            Assert.Equal(name, r.Field("CreateUserResult", "Email"));
+            Assert.Empty(win.Call("MembershipService", "GetRolesByUserName", ("username", name)).Strings("GetRolesByUserNameResult"));
+        }
+    }
+}
