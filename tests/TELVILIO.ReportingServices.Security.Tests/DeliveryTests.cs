@@ -31,7 +31,7 @@ namespace TELVILIO.ReportingServices.Security.Tests
             string site = Path.Combine(m_dir, "site");
             Directory.CreateDirectory(Path.Combine(site, "reports"));
             File.WriteAllText(Path.Combine(site, "web.config"), File.ReadAllText(Path.Combine(bin, "web.config"))
-                .Replace("http://127.0.0.1:8081/ReportServer", reportServerUrl));
+                .Replace("http://127.0.0.1:8091/ReportServer", reportServerUrl));
             File.Copy(Path.Combine(bin, "members.sql"), Path.Combine(site, "members.sql"));
             foreach (string f in Directory.GetFiles(Path.Combine(bin, "reports")))
                 File.Copy(f, Path.Combine(site, "reports", Path.GetFileName(f)));
