@@ -6,7 +6,7 @@
 #  - starts the SMTP stand-in (Debian python3-aiosmtpd, run by /usr/bin/python3) on 127.0.0.1:2525; mail lands in $STATE/mail
 #  - starts fastcgi-mono-server4 (127.0.0.1:9000) behind nginx (127.0.0.1:8080)
 # Settings (environment): BIPORTAL_STATE (default /tmp/biportal), BIPORTAL_PORT (8080),
-# BIPORTAL_FCGI_PORT (9000), BIPORTAL_SMTP_PORT (2525; must match web.config emailSettings).
+# BIPORTAL_FCGI_PORT (9000), BIPORTAL_SMTP_PORT (2525; set into the laid-out web.config).
 set -euo pipefail
 HERE="$(cd "$(dirname "$0")" && pwd)"
 ROOT="$(cd "$HERE/.." && pwd)"
@@ -29,6 +29,7 @@ cp -r "$HERE/site/." "$SITE/"
 mkdir -p "$SITE_WIN"
 cp -r "$HERE/site/." "$SITE_WIN/"
 sed -i 's|<authentication mode="Forms">|<authentication mode="Windows">|' "$SITE_WIN/web.config"
+sed -i "s|key=\"SMTPServerPort\" value=\"[0-9]*\"|key=\"SMTPServerPort\" value=\"$SMTP_PORT\"|" "$SITE/web.config" "$SITE_WIN/web.config"
 changed=0
 for f in "$STATE/build"/*.dll; do
   cmp -s "$f" "$SITE/bin/$(basename "$f")" || { cp "$f" "$SITE/bin/"; changed=1; }
