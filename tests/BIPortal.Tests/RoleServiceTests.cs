@@ -23,7 +23,9 @@ namespace BIPortal.Tests
         [Fact]
         public void A_browser_holds_only_its_own_role()
         {
-            var c = _site.LoggedIn("demo", "demo#pass1");
+            string user = SiteFixture.NewUserName("br");
+            _site.NewClient().Call("MembershipService", "CreateUser", ("username", user), ("password", "pass#word1"));
+            var c = _site.LoggedIn(user, "pass#word1");
             Assert.Equal(new[] { "BI Portal Browsers" }, c.Call("RoleService", "GetRolesForCurrentUser").Strings("GetRolesForCurrentUserResult"));
             Assert.True(c.Call("RoleService", "IsCurrentUserInRole", ("role", "BI Portal Browsers")).Bool("IsCurrentUserInRoleResult"));
             Assert.False(c.Call("RoleService", "IsCurrentUserInRole", ("role", "Shared Reports Administrators")).Bool("IsCurrentUserInRoleResult"));
