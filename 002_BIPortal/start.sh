@@ -41,7 +41,10 @@ XMLA_APPS=""
 
 # 2. Database: PostgreSQL + the SQL Server stand-in, with the portal's own procedures.
 STANDIN="$ROOT/stubs/SqlServerStandIn/start.sh"
-bash "$STANDIN" BIPortal "$HERE"/sql/*.sql >"$STATE/logs/sqlstandin.log" 2>&1 || { cat "$STATE/logs/sqlstandin.log" >&2; exit 1; }
+# (once more after a pause: another part's tests may be starting the same stand-in just now)
+bash "$STANDIN" BIPortal "$HERE"/sql/*.sql >"$STATE/logs/sqlstandin.log" 2>&1 ||
+  { sleep 3; bash "$STANDIN" BIPortal "$HERE"/sql/*.sql >"$STATE/logs/sqlstandin.log" 2>&1; } ||
+  { cat "$STATE/logs/sqlstandin.log" >&2; exit 1; }
 
 # 3. SMTP stand-in: each mail the portal sends is stored in the Maildir $STATE/mail.
 if ! listening "$SMTP_PORT"; then
