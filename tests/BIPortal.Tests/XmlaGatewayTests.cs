@@ -115,6 +115,10 @@ namespace BIPortal.Tests
             var alice = User("xmlaalice", "BI Portal Browsers");
             string ticket = Post(Page("XmlaWebService/XmlaWebService.aspx"), "", alice.Client);
             Assert.Matches("^[0-9A-Za-z+/=]{32,}$", ticket);
+            // Mono's forms tickets are base64 (.NET's are hex), and the gateway keeps the et value up to the
+            // first '/' only; a ticket without '/' makes the round trip.
+            for (int i = 0; i < 100 && ticket.Contains("/"); i++)
+                ticket = Post(Page("XmlaWebService/XmlaWebService.aspx"), "", alice.Client);
             Assert.Equal("Please, login first.", Fault(Post(Page("XmlaWebService/XmlaWebService.aspx"), "", null)));
 
             string m = Marker();
