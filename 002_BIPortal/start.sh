@@ -38,6 +38,9 @@ done
 # The XMLA pages, their analysis-server and report-server stand-ins, the maintenance-window application.
 XMLA_APPS=""
 [ -f "$HERE/xmla-site.sh" ] && . "$HERE/xmla-site.sh"
+# The map service with ReturnSqlBytes on and a SqlDataReduction (/GisBytes).
+GIS_APPS=""
+[ -f "$HERE/gis-site.sh" ] && . "$HERE/gis-site.sh"
 
 # 2. Database: PostgreSQL + the SQL Server stand-in, with the portal's own procedures.
 STANDIN="$ROOT/stubs/SqlServerStandIn/start.sh"
@@ -64,7 +67,7 @@ if [ -f "$STATE/fcgi.pid" ] && kill -0 "$(cat "$STATE/fcgi.pid")" 2>/dev/null; t
 fi
 if ! { [ -f "$STATE/fcgi.pid" ] && kill -0 "$(cat "$STATE/fcgi.pid")" 2>/dev/null; }; then
   # MONO_IOMAP lets the code's backslash paths (ClientBin\AppSettings\...) resolve.
-  MONO_IOMAP=all nohup fastcgi-mono-server4 "/applications=/:$SITE,/win:$SITE_WIN$XMLA_APPS" "/socket=tcp:127.0.0.1:$FCGI_PORT" \
+  MONO_IOMAP=all nohup fastcgi-mono-server4 "/applications=/:$SITE,/win:$SITE_WIN$XMLA_APPS$GIS_APPS" "/socket=tcp:127.0.0.1:$FCGI_PORT" \
     /printlog=true >"$STATE/logs/fastcgi.log" 2>&1 </dev/null &
   echo $! >"$STATE/fcgi.pid"
   wait_port "$FCGI_PORT" 60

@@ -13,6 +13,10 @@
 //   - OUT / INOUT parameters (not a set): one row whose columns are the output parameters; an OUT
 //     column named return_value is the return value; OUT columns of type refcursor are result sets.
 //   - any other single value                         -> a one-row, one-column result set.
+// Result columns of the PostgreSQL types sqlserver_geometry / sqlserver_geography (bytes in SQL
+// Server's binary spatial form, e.g. 002_BIPortal/sql/gis.sql) go out as SQL Server's geometry /
+// geography types, which SqlClient reads as Microsoft.SqlServer.Types.SqlGeometry / SqlGeography.
+// Result columns of PostgreSQL's one-byte type "char" (e.g. smallint_value::int::"char") go out as tinyint.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,14 +39,15 @@ namespace SqlServerStandIn
 			while (reader.Read())
 			{
 				var row = new object[n];
-				for (int i = 0; i < n; i++) row[i] = reader.IsDBNull(i) ? null : reader.GetValue(i);
+				for (int i = 0; i < n; i++)
+					row[i] = reader.IsDBNull(i) ? null : TypeInfo.UdtFor(reader.GetDataTypeName(i)) != null ? reader.GetFieldValue<byte[]>(i) : reader.GetValue(i);
 				rs.Rows.Add(row);
 			}
 			for (int i = 0; i < n; i++)
 			{
 				rs.Names.Add(reader.GetName(i));
 				int column = i;
-				rs.Types.Add(TypeInfo.ForColumn(reader.GetFieldType(i), reader.GetDataTypeName(i), rs.Rows.Select(r => r[column])));
+				rs.Types.Add(TypeInfo.UdtFor(reader.GetDataTypeName(i)) ?? TypeInfo.ForColumn(reader.GetFieldType(i), reader.GetDataTypeName(i), rs.Rows.Select(r => r[column])));
 			}
 			return rs;
 		}

@@ -174,11 +174,12 @@ namespace SqlServerStandIn
 		public int MaxLength;          // byte length for fixed/var types, 0xFFFF for MAX
 		public byte Precision, Scale;
 		public byte[] Collation;       // 5 bytes for character types
+		public string UdtName;         // user-defined type: the SQL Server type name (geometry, geography)
 
 		public static readonly byte[] DefaultCollation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 		static readonly DateTime SqlEpoch = new DateTime(1900, 1, 1);
 
-		bool IsPlp { get { return MaxLength == 0xFFFF && (Type == TdsType.BigVarBinary || Type == TdsType.BigVarChar || Type == TdsType.NVarChar) || Type == TdsType.Xml; } }
+		bool IsPlp { get { return MaxLength == 0xFFFF && (Type == TdsType.BigVarBinary || Type == TdsType.BigVarChar || Type == TdsType.NVarChar) || Type == TdsType.Xml || Type == TdsType.Udt; } }
 		bool IsUnicode { get { return Type == TdsType.NVarChar || Type == TdsType.NChar || Type == TdsType.NText || Type == TdsType.Xml; } }
 		bool IsChar { get { return Type == TdsType.BigVarChar || Type == TdsType.BigChar || Type == TdsType.Char || Type == TdsType.VarChar || Type == TdsType.Text; } }
 
@@ -244,7 +245,23 @@ namespace SqlServerStandIn
 					w.Int32(MaxLength); break;
 				case TdsType.Xml:
 					w.Byte(0); break;
+				case TdsType.Udt:
+					// max size (unlimited), database, schema, type name, the .NET type that SqlClient loads
+					w.UInt16(0xFFFF); w.BVarChar(""); w.BVarChar("sys"); w.BVarChar(UdtName);
+					w.USVarChar("Microsoft.SqlServer.Types.Sql" + (UdtName == "geography" ? "Geography" : "Geometry") + ", Microsoft.SqlServer.Types");
+					break;
 			}
+		}
+
+		/// <summary>SQL Server's spatial type for a column of PostgreSQL type sqlserver_geometry or
+		/// sqlserver_geography (bytes in SQL Server's binary form); null for any other column.</summary>
+		public static TypeInfo UdtFor(string pgType)
+		{
+			if (pgType == null) return null;
+			string name = pgType.Substring(pgType.LastIndexOf('.') + 1);
+			if (name == "sqlserver_geometry" || name == "sqlserver_geography")
+				return new TypeInfo { Type = TdsType.Udt, MaxLength = 0xFFFF, UdtName = name.Substring("sqlserver_".Length) };
+			return null;
 		}
 
 		// ---- values ----
@@ -540,7 +557,7 @@ namespace SqlServerStandIn
 			if (clr == typeof(int)) return Int(4);
 			if (clr == typeof(long)) return Int(8);
 			if (clr == typeof(short)) return Int(2);
-			if (clr == typeof(byte)) return Int(1);
+			if (clr == typeof(byte) || clr == typeof(char)) return Int(1);   // PostgreSQL "char" (one byte): tinyint
 			if (clr == typeof(bool)) return new TypeInfo { Type = TdsType.BitN, MaxLength = 1 };
 			if (clr == typeof(double)) return new TypeInfo { Type = TdsType.FltN, MaxLength = 8 };
 			if (clr == typeof(float)) return new TypeInfo { Type = TdsType.FltN, MaxLength = 4 };

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="GISMapService.asmx.cs" Class="BIPortal.Services.GISMapService" %>
