@@ -7,6 +7,7 @@
 #  - starts fastcgi-mono-server4 (127.0.0.1:9000) behind nginx (127.0.0.1:8080)
 # Settings (environment): BIPORTAL_STATE (default /tmp/biportal), BIPORTAL_PORT (8080),
 # BIPORTAL_FCGI_PORT (9000), BIPORTAL_SMTP_PORT (2525; set into the laid-out web.config).
+# SQLSTANDIN_PORT (1433) and SQLSTANDIN_RUN as for stubs/SqlServerStandIn/start.sh (the port is set into the laid-out web.config).
 set -euo pipefail
 HERE="$(cd "$(dirname "$0")" && pwd)"
 ROOT="$(cd "$HERE/.." && pwd)"
@@ -30,6 +31,7 @@ mkdir -p "$SITE_WIN"
 cp -r "$HERE/site/." "$SITE_WIN/"
 sed -i 's|<authentication mode="Forms">|<authentication mode="Windows">|' "$SITE_WIN/web.config"
 sed -i "s|key=\"SMTPServerPort\" value=\"[0-9]*\"|key=\"SMTPServerPort\" value=\"$SMTP_PORT\"|" "$SITE/web.config" "$SITE_WIN/web.config"
+sed -i "s|Data Source=127.0.0.1,1433;|Data Source=127.0.0.1,${SQLSTANDIN_PORT:-1433};|" "$SITE/web.config" "$SITE_WIN/web.config"
 changed=0
 for f in "$STATE/build"/*.dll; do
   cmp -s "$f" "$SITE/bin/$(basename "$f")" || { cp "$f" "$SITE/bin/"; changed=1; }

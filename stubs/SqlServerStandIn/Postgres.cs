@@ -16,6 +16,7 @@
 // Result columns of the PostgreSQL types sqlserver_geometry / sqlserver_geography (bytes in SQL
 // Server's binary spatial form, e.g. 002_BIPortal/sql/gis.sql) go out as SQL Server's geometry /
 // geography types, which SqlClient reads as Microsoft.SqlServer.Types.SqlGeometry / SqlGeography.
+// Result columns of PostgreSQL's one-byte type "char" (e.g. smallint_value::int::"char") go out as tinyint.
 using System;
 using System.Collections.Generic;
 using System.Linq;

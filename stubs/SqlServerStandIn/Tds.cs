@@ -557,7 +557,7 @@ namespace SqlServerStandIn
 			if (clr == typeof(int)) return Int(4);
 			if (clr == typeof(long)) return Int(8);
 			if (clr == typeof(short)) return Int(2);
-			if (clr == typeof(byte)) return Int(1);
+			if (clr == typeof(byte) || clr == typeof(char)) return Int(1);   // PostgreSQL "char" (one byte): tinyint
 			if (clr == typeof(bool)) return new TypeInfo { Type = TdsType.BitN, MaxLength = 1 };
 			if (clr == typeof(double)) return new TypeInfo { Type = TdsType.FltN, MaxLength = 8 };
 			if (clr == typeof(float)) return new TypeInfo { Type = TdsType.FltN, MaxLength = 4 };

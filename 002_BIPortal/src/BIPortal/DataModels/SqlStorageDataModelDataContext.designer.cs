@@ -75,8 +75,9 @@ namespace BIPortal.DataModels
 							command.Parameters.AddWithValue("FolderName", folderName);
 							command.Parameters.AddWithValue("FolderDescription", folderDescription);
 							command.Parameters.AddWithValue("UserName", userName);
-							command.Parameters.AddWithValue("NewFolderId", newFolderId);
+							command.Parameters.AddWithValue("NewFolderId", newFolderId).Direction = ParameterDirection.InputOutput;
 							command.ExecuteNonQuery();
+                            newFolderId = (int?)command.Parameters["NewFolderId"].Value;
 						}
 						transaction.Commit();
 					}
