@@ -13,7 +13,7 @@ namespace BIPortal.Services {
     public void ProcessRequest(HttpContext context) {
       IHttpHandlerFactory wsFactory = (IHttpHandlerFactory)Activator.CreateInstance(
         Type.GetType("System.Web.Script.Services.ScriptHandlerFactory, System.Web.Extensions, Version=3.5.0.0, Culture=neutral, PublicKeyToken=31BF3856AD364E35"));
-      IHttpHandler wsHandler = wsFactory.GetHandler(context, context.Request.RequestType, context.Request.RawUrl, context.Request.PhysicalApplicationPath);
+      IHttpHandler wsHandler = wsFactory.GetHandler(context, context.Request.RequestType, context.Request.FilePath, context.Request.PhysicalApplicationPath);
       try {
         wsHandler.ProcessRequest(context);
         context.Response.StatusCode = (int)System.Net.HttpStatusCode.OK;

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="false" CodeBehind="PDF.cs" Inherits="BIPortal.PDF" EnableViewState="false" %>
