@@ -145,12 +145,16 @@ namespace BIPortal.Tests
         }
 
         [Fact]
-        public void Filter_rules_no_filter_missing_row_missing_catalog_and_unknown_cube()
+        public void Filter_rules_no_filter_required_dimension_missing_row_missing_catalog_and_unknown_cube()
         {
             var carol = User("xmlacarol", "BI Portal Browsers").Client;
             string m = Marker();
-            Assert.Null(Fault(Post(Page("XmlaWebService/XmlaWebService.aspx"), Execute("SELECT FROM [Sales] /*" + m + "*/"), carol)));
-            Assert.Equal("SELECT FROM [Sales] /*" + m + "*/", Statement(Received(m).Xmla)); // '*': every member
+            string statement = "SELECT FROM [Sales] WHERE [Region].[Region].&amp;[East] /*" + m + "*/";
+            Assert.Null(Fault(Post(Page("XmlaWebService/XmlaWebService.aspx"), Execute(statement), carol)));
+            Assert.Equal(statement.Replace("&amp;", "&"), Statement(Received(m).Xmla)); // '*': every member
+            // RequiredDimensions: an Execute must name the Region dimension.
+            Assert.Equal("The Required Filter for Dimension 'Region' is missing.",
+                Fault(Post(Page("XmlaWebService/XmlaWebService.aspx"), Execute("SELECT FROM [Sales]"), carol)));
 
             var nobody = User(SiteFixture.NewUserName("xmla"), "BI Portal Browsers").Client;
             Assert.StartsWith("You don't have permissions to access the data.",
