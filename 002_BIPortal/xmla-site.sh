@@ -14,7 +14,9 @@ dotnet build "$HERE/XmlaWebService.csproj" -nologo -v q -o "$STATE/xmla-build" >
   dotnet build "$ROOT/stubs/AnalysisServicesStandIn/AnalysisServicesStandIn.csproj" -nologo -v q -o "$STATE/standins/as" >>"$STATE/logs/xmla-build.log" 2>&1 &&
   dotnet build "$ROOT/stubs/ReportServerStandIn/ReportServerStandIn.csproj" -nologo -v q -o "$STATE/standins/rs" >>"$STATE/logs/xmla-build.log" 2>&1 ||
   { cat "$STATE/logs/xmla-build.log" >&2; exit 1; }
+# What the portal's own build holds already (BIPortal.dll and its packages) stays as that build made it.
 for f in "$STATE/xmla-build"/*.dll; do
+  [ -f "$STATE/build/$(basename "$f")" ] && continue
   cmp -s "$f" "$SITE/bin/$(basename "$f")" || { cp "$f" "$SITE/bin/"; changed=1; }
 done
 
