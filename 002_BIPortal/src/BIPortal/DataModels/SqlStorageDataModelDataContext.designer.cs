@@ -337,7 +337,7 @@ namespace BIPortal.DataModels
 							command.Parameters.AddWithValue("ReportIds ", reportIds);
 							command.Parameters.AddWithValue("DestinationFolderId", destinationFolderId);
 							command.Parameters.AddWithValue("UserName", userName);
-							command.Parameters.AddWithValue("NewReportIds", newReportIds).Direction = ParameterDirection.Output;
+							command.Parameters.Add("NewReportIds", SqlDbType.NVarChar, -1).Direction = ParameterDirection.Output;
 							command.ExecuteNonQuery();
                             newReportIds = (string)command.Parameters["NewReportIds"].Value;
 						}
@@ -407,7 +407,7 @@ namespace BIPortal.DataModels
 							command.Parameters.AddWithValue("ReportIds ", reportIds);
 							command.Parameters.AddWithValue("DestinationFolderId", destinationFolderId);
 							command.Parameters.AddWithValue("UserName", userName);
-							command.Parameters.AddWithValue("NewReportIds", newReportIds).Direction = ParameterDirection.Output;
+							command.Parameters.Add("NewReportIds", SqlDbType.NVarChar, -1).Direction = ParameterDirection.Output;
 							command.ExecuteNonQuery();
                             newReportIds = (string)command.Parameters["NewReportIds"].Value;
 						}
