@@ -144,6 +144,22 @@ namespace BIPortal.Tests
         }
 
         [Fact]
+        public void Under_Windows_authentication_a_user_of_the_default_customer_gets_the_customer_named_as_a_role()
+        {
+            var admin = Admin();
+            string a = NewUser(admin);   // a browser (role BI Portal Browsers)
+            int customer = NewCustomer(admin, "BI Portal Browsers");
+            try
+            {
+                Assert.True(Ok(admin.Call(Service, "SetUserDefaultCustomer", ("userName", a))).Bool("SetUserDefaultCustomerResult"));
+                var win = new PortalClient(_site.BaseUrl + "win/");
+                Assert.Equal(customer.ToString(), Ok(win.Call(Service, "GetUserCustomer", ("userName", a), ("bSetDefaultIfMissing", false))).Field("GetUserCustomerResult", "Id"));
+                Assert.Equal("BI Portal Browsers", admin.Call(Service, "GetUserCustomer", ("userName", a), ("bSetDefaultIfMissing", false)).Field("GetUserCustomerResult", "Name"));
+            }
+            finally { admin.Call(Service, "DeleteCustomer", ("customerId", customer)); }
+        }
+
+        [Fact]
         public void Users_list_and_config_array_keys()
         {
             var admin = Admin();
