@@ -88,6 +88,15 @@ namespace BIPortal.Tests
             Assert.Equal(fileOrder, Keys(page));
         }
 
+        [Fact]
+        public void Back_link_returns_to_the_site_root()
+        {
+            var admin = _site.LoggedIn(SiteFixture.AdminUser, SiteFixture.AdminPassword);
+            var page = admin.Page(Editor);
+            var r = admin.PostBack(Editor, page, new Dictionary<string, string> { { "__EVENTTARGET", "LinkButton1" } });
+            Assert.Equal((302, "/"), (r.Status, r.Location));
+        }
+
         static HttpWebResponse PostFile(PortalClient c, string query, byte[] body)
         {
             var request = (HttpWebRequest)WebRequest.Create(c.BaseUrl + "Admin/SaveAppConfigs.ashx" + query);

@@ -184,7 +184,7 @@ namespace BIPortal.Admin
         protected void LinkButton1_Click(object sender, System.EventArgs e)
         {
             // Returns to the portal home page.
-            Response.Redirect(BIPortal.Global.AppVirtualPath);
+            Response.Redirect(BIPortal.Global.AppVirtualPath + "/");
         }
     }
 }
