@@ -221,8 +221,9 @@ ORDER BY array_position(current_schemas(false), n.nspname::text), p.oid";
 	/// <summary>Light T-SQL to PostgreSQL translation of batch text.</summary>
 	static class Translate
 	{
-		/// <summary>Outside string literals: square-bracket identifiers become plain identifiers and the
-		/// schema prefix dbo. is dropped (as for procedure names).</summary>
+		/// <summary>Outside string literals: square-bracket identifiers become plain identifiers, the
+		/// schema prefix dbo. is dropped (as for procedure names) and CONVERT's type becomes a string
+		/// (builtins.sql).</summary>
 		public static string Batch(string sql)
 		{
 			var sb = new StringBuilder(sql.Length);
@@ -246,6 +247,7 @@ ORDER BY array_position(current_schemas(false), n.nspname::text), p.oid";
 		static string Code(string part)
 		{
 			part = part.Replace("[", "").Replace("]", "");
+			part = Regex.Replace(part, @"\bCONVERT\s*\(\s*(\w+)\s*,", "CONVERT('$1',", RegexOptions.IgnoreCase);
 			return Regex.Replace(part, @"(?<![\w.""])dbo\.", "", RegexOptions.IgnoreCase);
 		}
 	}

@@ -4,7 +4,7 @@
 #
 # Usage: stubs/SqlServerStandIn/start.sh <database> [file.sql ...]
 #   <database>   created in PostgreSQL if missing; a login with Initial Catalog=<database> uses it.
-#                The ASP.NET membership/role schema (aspnet.sql) is loaded into it.
+#                SQL Server built-ins (builtins.sql) and the ASP.NET membership/role schema (aspnet.sql) are loaded into it.
 #   file.sql     further scripts loaded into <database> in the order given (e.g. the procedures of a part).
 # Environment:
 #   SQLSTANDIN_PORT   TCP port of the listener on 127.0.0.1 (default 1433)
@@ -49,7 +49,7 @@ fi
 if ! psql -h /var/run/postgresql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = '${database//\'/\'\'}'" | grep -q 1; then
   createdb -h /var/run/postgresql "$database"
 fi
-for file in "$here/aspnet.sql" "$@"; do
+for file in "$here/builtins.sql" "$here/aspnet.sql" "$@"; do
   psql -q -h /var/run/postgresql -d "$database" -v ON_ERROR_STOP=1 -f "$file" 2>&1 | { grep -v 'NOTICE:' || true; }
 done
 

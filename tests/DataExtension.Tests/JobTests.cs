@@ -37,6 +37,13 @@ namespace DataExtension.Tests
         }
 
         [Fact]
+        public void CollationPropertiesComeFromTheDatabaseCollation()
+        {
+            string output = Run("TELVILIOSQL", Sql, "reports:reports", "alice", Orders, "@Region=North");
+            Assert.Contains("collation: en-US case False, accent True, kana False, width False\n", output);
+        }
+
+        [Fact]
         public void SsasConnectionStopsWhereAdomdClientNeedsWindows()
         {
             string output = Run("TELVILIOSSAS", "Data Source=http://127.0.0.1:1/xmla;Catalog=Sales", "", "?UserName=bob&Roles=Marketing&IsApproved=1", "SELECT 1 ON 0 FROM [Sales]");
