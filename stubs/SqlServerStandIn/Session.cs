@@ -253,6 +253,7 @@ namespace SqlServerStandIn
 					p.UseDefault = (status & 0x02) != 0;
 					p.Type = TypeInfo.Read(r);
 					p.Value = p.Type.ReadValue(r);
+					if (p.Type.UdtName != null && p.Value is byte[]) p.Value = Spatial.ToEwkb((byte[])p.Value, p.Type.UdtName);
 					parameters.Add(p);
 				}
 				bool more = !r.AtEnd;
@@ -505,7 +506,7 @@ namespace SqlServerStandIn
 			{
 				message = pg.MessageText;
 				if (pg.SqlState == "23505") number = 2627;
-				else if (pg.SqlState == "23503") number = 547;
+				else if (pg.SqlState == "23503" || pg.SqlState == "23514") number = 547;
 				else if (pg.SqlState == "42P01") number = 208;
 				else if (pg.SqlState == "42883") number = string.IsNullOrEmpty(proc) ? 195 : 2812;
 			}

@@ -217,6 +217,10 @@ namespace SqlServerStandIn
 				case TdsType.Xml:
 					if (r.Byte() != 0) { r.BVarChar(); r.BVarChar(); r.USVarChar(); }
 					break;
+				case TdsType.Udt:
+					// UDT_INFO of a parameter: database, schema and type name (e.g. "", "", "Geometry"); the value follows as PLP.
+					r.BVarChar(); r.BVarChar(); t.UdtName = r.BVarChar().ToLowerInvariant(); t.MaxLength = 0xFFFF;
+					break;
 				default:
 					throw new NotSupportedException("TDS data type 0x" + t.Type.ToString("X2") + " is not supported by this stand-in.");
 			}

@@ -31,3 +31,12 @@ $$;
 
 CREATE OR REPLACE FUNCTION convert(type text, value anyelement) RETURNS text
 LANGUAGE sql IMMUTABLE AS $$ SELECT CASE WHEN lower(type) IN ('char', 'varchar', 'nchar', 'nvarchar') THEN value::text END $$;
+
+-- geometry and geography are built-in types of SQL Server: PostGIS (postgresql-15-postgis-3) gives them
+-- where it is installed.
+DO $$
+BEGIN
+    IF EXISTS (SELECT 1 FROM pg_available_extensions WHERE name = 'postgis') THEN
+        CREATE EXTENSION IF NOT EXISTS postgis;
+    END IF;
+END $$;

@@ -55,7 +55,7 @@ done
 
 # The TDS listener: build when a source is newer than the build, start unless already running.
 exe="$run/bin/SqlServerStandIn.exe"
-if [ ! -f "$exe" ] || [ -n "$(find "$here" -maxdepth 1 \( -name '*.cs' -o -name '*.csproj' \) -newer "$exe")" ]; then
+if [ ! -f "$exe" ] || [ -n "$(find "$here" "$here/../Microsoft.SqlServer.Types/SqlServerFormat.cs" -maxdepth 1 \( -name '*.cs' -o -name '*.csproj' \) -newer "$exe")" ]; then
   dotnet build "$here/SqlServerStandIn.csproj" -c Release -o "$run/build" -p:BaseIntermediateOutputPath="$run/obj/" \
     -nologo -v q >"$run/build.log" 2>&1 || { cat "$run/build.log" >&2; exit 1; }
   # Replace file by file (rename), so that a listener already running keeps its own files.
