@@ -26,8 +26,8 @@ namespace Gis.Tests
             new DataColumn("FOUNDED", typeof(DateTime))
         };
 
-        /// <summary>Two squares (the second with a hole) and a triangle far away.</summary>
-        private string WritePolygons()
+        /// <summary>Two squares (the second with a hole) and a triangle far away, whose AREA may be null.</summary>
+        private string WritePolygons(bool lastAreaNull = false)
         {
             string path = Path.Combine(_dir, "regions.shp");
             ShapeWriter writer = new ShapeWriter(path, ShapeType.Polygon, Schema);
@@ -41,7 +41,7 @@ namespace Gis.Tests
             for (int i = 0; i < shapes.Length; i++)
                 writer.WriteFeature(_wkt.Read(shapes[i]), new Dictionary<string, object>
                 {
-                    { "NAME", "region " + i }, { "AREA", i * 1.25 }, { "POP", 1000 * i - 1 },
+                    { "NAME", "region " + i }, { "AREA", lastAreaNull && i == 2 ? null : (object)(i * 1.25) }, { "POP", 1000 * i - 1 },
                     { "CAPITAL", i == 1 }, { "FOUNDED", new DateTime(1900 + i, 2, 3) }
                 });
             writer.Close();
@@ -110,7 +110,7 @@ namespace Gis.Tests
         [Fact]
         public void Files_FollowTheShapefileAndDbaseLayouts()
         {
-            string path = WritePolygons();
+            string path = WritePolygons(lastAreaNull: true);
             byte[] shp = File.ReadAllBytes(path), shx = File.ReadAllBytes(Path.ChangeExtension(path, "shx"));
             byte[] dbf = File.ReadAllBytes(Path.ChangeExtension(path, "dbf"));
             Func<byte[], int, int> bigEndian = (b, at) => (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3];
@@ -121,7 +121,8 @@ namespace Gis.Tests
             Assert.Equal(new[] { 50, 64 }, new[] { bigEndian(shx, 100), bigEndian(shx, 104) });
             Assert.Equal(64, bigEndian(shp, 104));
 
-            // dBASE: header of 32 + 32 per field + the 0x0D terminator, records led by a deletion flag.
+            // dBASE: header of 32 + 32 per field + the 0x0D terminator, records led by a deletion flag,
+            // each as wide as its fields, a null value included.
             int headerLength = BitConverter.ToInt16(dbf, 8), recordLength = BitConverter.ToInt16(dbf, 10);
             Assert.Equal(32 + 32 * Schema.Length + 1, headerLength);
             Assert.Equal(0x0D, dbf[headerLength - 1]);

@@ -384,11 +384,11 @@ namespace Gis.Data.Dbase
                 else
                 {
                     // Strings, nulls and any other type land here. A null formats as an empty
-                    // string and so becomes 255 nul characters.
+                    // string and so fills its column's width with nul characters.
                     m_writer.Write(PadOutStringToByteArray(
                         string.Format(CultureInfo.InvariantCulture,
                         "{0}", val),
-                        ValueToUseForEmptyBytes));
+                        GetFieldLength(col.DataType)));
                 }
             }
             // The count rises only after every column of the row has been written.
