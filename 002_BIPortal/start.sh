@@ -122,8 +122,8 @@ done
 #    as it is): the administrator (BIPORTAL_ADMIN_PASSWORD), put in the administrators role, and
 #    the demo account named by DemoAccount in ClientBin/SilverlightBI.xap.xml.
 soap() {
-  curl -s -H 'Content-Type: text/xml; charset=utf-8' -H "SOAPAction: \"http://portal-vendor.example/$1\"" \
-    --data-binary "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><$1 xmlns=\"http://portal-vendor.example/\">$2</$1></soap:Body></soap:Envelope>" \
+  curl -s -H 'Content-Type: text/xml; charset=utf-8' -H "SOAPAction: \"http://teltatia.com/$1\"" \
+    --data-binary "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><$1 xmlns=\"http://teltatia.com/\">$2</$1></soap:Body></soap:Envelope>" \
     "http://127.0.0.1:$PORT/Services/MembershipService.asmx" >>"$STATE/logs/seed.log"
 }
 ADMIN_PASSWORD="${BIPORTAL_ADMIN_PASSWORD:-admin#pass1}"

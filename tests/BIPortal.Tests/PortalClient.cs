@@ -19,9 +19,9 @@ namespace BIPortal.Tests
         static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         public static readonly Dictionary<string, string> Namespaces = new Dictionary<string, string>
         {
-            { "AuthenticationService", "http://portal.example/" },
-            { "MembershipService", "http://portal-vendor.example/" },
-            { "RoleService", "http://teltatia.example/" },
+            { "AuthenticationService", "http://services.example/" },
+            { "MembershipService", "http://teltatia.com/" },
+            { "RoleService", "http://teltatia.com/" },
             { "SqlStorageDataService", "http://teltatia.com/" },
         };
 

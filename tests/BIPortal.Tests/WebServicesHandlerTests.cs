@@ -47,8 +47,8 @@ namespace BIPortal.Tests
         [Fact]
         public void Soap_fault_comes_with_status_200()
         {
-            string envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><NoSuchMethod xmlns=\"http://teltatia.example/\" /></soap:Body></soap:Envelope>";
-            var r = Post(_site.BaseUrl + "Services/RoleService.asmx", "text/xml; charset=utf-8", envelope, new CookieContainer(), "\"http://teltatia.example/NoSuchMethod\"");
+            string envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><NoSuchMethod xmlns=\"http://teltatia.com/\" /></soap:Body></soap:Envelope>";
+            var r = Post(_site.BaseUrl + "Services/RoleService.asmx", "text/xml; charset=utf-8", envelope, new CookieContainer(), "\"http://teltatia.com/NoSuchMethod\"");
             Assert.Equal(HttpStatusCode.OK, r.Status);
             Assert.Contains("<soap:Fault>", r.Body);
         }

@@ -12,7 +12,7 @@ namespace BIPortal.Services
     /// Each web method reports failures through the Message out parameter rather than as SOAP
     /// faults.
     /// </summary>
-    [WebService(Namespace = "http://portal.example/")]
+    [WebService(Namespace = "http://services.example/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     [System.ComponentModel.ToolboxItem(false)]
     public class AuthenticationService : WebService

@@ -18,7 +18,7 @@ using System.Data;
 
 namespace BIPortal.Services
 {
-    [WebService(Namespace = "http://portal-vendor.example/")]
+    [WebService(Namespace = "http://teltatia.com/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     [System.ComponentModel.ToolboxItem(false)]
     public class MembershipService : System.Web.Services.WebService

@@ -10,7 +10,7 @@ namespace BIPortal.Services
 
     using BIPortal.Library;
 	
-    [WebService(Namespace = "http://teltatia.example/")]
+    [WebService(Namespace = "http://teltatia.com/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     [ToolboxItem(false)]
     [SuppressMessage("Microsoft.Usage", "CA2301:EmbeddableTypesInContainersRule", MessageId = "Type=BIPortal.Services.RoleService", Justification = "SSRS Compatibility.")]
