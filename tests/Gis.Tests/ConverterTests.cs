@@ -34,6 +34,26 @@ namespace Gis.Tests
             Assert.True(double.IsNaN(((Point)converter.Read("POINT(1 2)")).Z));
         }
 
+        [Fact]
+        public void Wkt_Envelope_IsWrittenAsAPolygonItReadsBack()
+        {
+            Wkt converter = new Wkt();
+            string wkt = converter.Write(new Envelope(1, 2, 3, 4));
+            Assert.Equal("POLYGON((1 2,3 2,3 4,1 4,1 2))", converter.Write(converter.Read(wkt)));
+        }
+
+        [Theory]
+        [InlineData("MULTIPOINT(1 2 3,4 5 6)", 1001u)]
+        [InlineData("MULTILINESTRING((0 0 1,1 1 2),(2 2 3,3 3 4))", 1002u)]
+        [InlineData("MULTIPOLYGON(((0 0 1,1 0 1,1 1 1,0 0 1)))", 1003u)]
+        public void Wkb_MultiGeometryMembers_TakeTheZTypeCode(string wkt, uint memberType)
+        {
+            // The multi header (byte order, type, count) takes 9 bytes; the first member's type follows its byte order.
+            byte[] bytes = new Wkb().Write(new Wkt().Read(wkt), true, false);
+            Assert.Equal(memberType + 3, BitConverter.ToUInt32(bytes, 1));
+            Assert.Equal(memberType, BitConverter.ToUInt32(bytes, 10));
+        }
+
         [Theory]
         [InlineData(Wkb.WkbByteOrder.wkbNDR)]
         [InlineData(Wkb.WkbByteOrder.wkbXDR)]

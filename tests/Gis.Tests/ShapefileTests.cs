@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
 using Gis.Converters;
 using Gis.Data.ShapeClient;
 using Gis.Geometries;
@@ -41,7 +42,7 @@ namespace Gis.Tests
             for (int i = 0; i < shapes.Length; i++)
                 writer.WriteFeature(_wkt.Read(shapes[i]), new Dictionary<string, object>
                 {
-                    { "NAME", "region " + i }, { "AREA", lastAreaNull && i == 2 ? null : (object)(i * 1.25) }, { "POP", 1000 * i - 1 },
+                    { "NAME", "région " + i }, { "AREA", lastAreaNull && i == 2 ? null : (object)(i * 1.23456) }, { "POP", 1000 * i - 1 },
                     { "CAPITAL", i == 1 }, { "FOUNDED", new DateTime(1900 + i, 2, 3) }
                 });
             writer.Close();
@@ -61,8 +62,8 @@ namespace Gis.Tests
                 Assert.Equal(new[] { "NAME", "AREA", "POP", "CAPITAL", "FOUNDED" },
                     reader.GetSchemaTable().Rows.Cast<DataRow>().Select(r => (string)r["ColumnName"]));
                 Assert.True(reader.Read());
-                Assert.Equal("region 0", reader.GetString(reader.GetOrdinal("NAME")));
-                Assert.Equal(-1L, reader.GetInt64(reader.GetOrdinal("POP")));
+                Assert.Equal("région 0", reader.GetString(reader.GetOrdinal("NAME")));
+                Assert.Equal(-1, reader.GetInt32(reader.GetOrdinal("POP")));
                 Assert.Equal("POLYGON((0 0,0 10,10 10,10 0,0 0))", _wkt.Write(reader.GetGeometry()));
                 Envelope extent = reader.GetExtent();
                 Assert.Equal(new[] { 0d, 0, 110, 108 }, new[] { extent.MinX, extent.MinY, extent.MaxX, extent.MaxY });
@@ -71,15 +72,16 @@ namespace Gis.Tests
             DataSet set = new DataSet();
             Assert.Equal(3, new ShapeDataAdapter(path).Fill(set));
             DataRow row = set.Tables["regions"].Rows[1];
-            Assert.Equal(1.25, row["AREA"]);
-            Assert.Equal(999L, row["POP"]);
+            Assert.Equal(1.23456, row["AREA"]);
+            Assert.Equal(999, row["POP"]);
             Assert.Equal(true, row["CAPITAL"]);
             Assert.Equal(new DateTime(1901, 2, 3), row["FOUNDED"]);
             Assert.IsType<MultiPolygon>(row["GeometryData"]);
 
             List<Feature> features = new FeatureCollection(path).ToList();
             Assert.Equal(3, features.Count);
-            Assert.Equal("region 2", features[2].Attributes["NAME"]);
+            Assert.Equal("région 2", features[2].Attributes["NAME"]);
+            Assert.Equal(1999, features[2].Attributes["POP"]);
             Assert.Equal("POLYGON((100 100,105 108,110 100,100 100))", _wkt.Write(features[2].Geometry));
         }
 
@@ -105,7 +107,53 @@ namespace Gis.Tests
             using (ShapeReader reader = new ShapeReader(path, new Envelope(95, 95, 200, 200)))
                 while (reader.Read())
                     names.Add((string)reader["NAME"]);
-            Assert.Equal(new[] { "region 2" }, names);
+            Assert.Equal(new[] { "région 2" }, names);
+        }
+
+        [Fact]
+        public void BlankNumber_ReadsAsNull()
+        {
+            using (ShapeReader reader = new ShapeReader(WritePolygons(lastAreaNull: true), new Envelope(95, 95, 200, 200)))
+            {
+                Assert.True(reader.Read());
+                Assert.True(reader.IsDBNull(reader.GetOrdinal("AREA")));
+                Assert.False(reader.IsDBNull(reader.GetOrdinal("POP")));
+            }
+        }
+
+        /// <summary>A one-record file of the given point type: X 1, Y 2, then the ordinates given.</summary>
+        private string WritePoint(ShapeType type, params double[] ordinates)
+        {
+            string path = Path.Combine(_dir, type + ".shp");
+            int words = 10 + 4 * ordinates.Length;
+            foreach (bool index in new[] { false, true })
+                using (BinaryWriter w = new BinaryWriter(File.Create(index ? Path.ChangeExtension(path, "shx") : path)))
+                {
+                    w.Write(IPAddress.HostToNetworkOrder(9994));
+                    w.Write(new byte[20]);
+                    w.Write(IPAddress.HostToNetworkOrder(index ? 54 : 54 + words));
+                    w.Write(1000);
+                    w.Write((int)type);
+                    w.Write(new byte[64]);
+                    w.Write(IPAddress.HostToNetworkOrder(index ? 50 : 1));
+                    w.Write(IPAddress.HostToNetworkOrder(words));
+                    if (index) continue;
+                    w.Write((int)type);
+                    w.Write(1.0);
+                    w.Write(2.0);
+                    foreach (double d in ordinates) w.Write(d);
+                }
+            return path;
+        }
+
+        [Fact]
+        public void PointZAndPointM_ReadTheirOrdinates()
+        {
+            Point z = (Point)new FeatureCollection(WritePoint(ShapeType.PointZ, 3, 4)).Single().Geometry;
+            Point m = (Point)new FeatureCollection(WritePoint(ShapeType.PointM, 9)).Single().Geometry;
+            Assert.Equal(new[] { 1d, 2, 3, 4 }, new[] { z.X, z.Y, z.Z, z.M });
+            Assert.True(double.IsNaN(m.Z));
+            Assert.Equal(9, m.M);
         }
         [Fact]
         public void Files_FollowTheShapefileAndDbaseLayouts()
@@ -120,9 +168,11 @@ namespace Gis.Tests
             Assert.Equal(shp.Length / 2, bigEndian(shp, 24));
             Assert.Equal(new[] { 50, 64 }, new[] { bigEndian(shx, 100), bigEndian(shx, 104) });
             Assert.Equal(64, bigEndian(shp, 104));
+            // Records are numbered from 1.
+            Assert.Equal(new[] { 1, 2 }, new[] { bigEndian(shp, 100), bigEndian(shp, 100 + 8 + 128) });
 
             // dBASE: header of 32 + 32 per field + the 0x0D terminator, records led by a deletion flag,
-            // each as wide as its fields, a null value included.
+            // each as wide as its fields, a null value and a non-ASCII name included.
             int headerLength = BitConverter.ToInt16(dbf, 8), recordLength = BitConverter.ToInt16(dbf, 10);
             Assert.Equal(32 + 32 * Schema.Length + 1, headerLength);
             Assert.Equal(0x0D, dbf[headerLength - 1]);

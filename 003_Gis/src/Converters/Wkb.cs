@@ -436,7 +436,7 @@ namespace Gis.Converters
 				// Each member gets its own header, as required by the reader, which skips five
 				// bytes before every point.
 				wkbWriter.Write((byte)this.wkbByteOrder);
-				WriteInt32(1,wkbWriter);
+				WriteGeometryType(p, wkbWriter, includeZ, includeM);
                 WritePoint(p, wkbWriter, includeZ, includeM);
 			}
 		}
@@ -447,7 +447,7 @@ namespace Gis.Converters
 			foreach(Gis.Geometries.LineString ls in mls.Geometries)
 			{
 				wkbWriter.Write((byte)this.wkbByteOrder);
-				WriteInt32(2,wkbWriter);
+				WriteGeometryType(ls, wkbWriter, includeZ, includeM);
                 WriteLineString(ls, wkbWriter, includeZ, includeM);
 			}
 		}
@@ -458,7 +458,7 @@ namespace Gis.Converters
             foreach (Gis.Geometries.Polygon pl in mp.Geometries)
             {
                 wkbWriter.Write((byte)this.wkbByteOrder);
-                WriteInt32(3, wkbWriter);
+                WriteGeometryType(pl, wkbWriter, includeZ, includeM);
                 WritePolygon(pl as Gis.Geometries.Polygon, wkbWriter, includeZ, includeM);
             }
         }
@@ -494,8 +494,8 @@ namespace Gis.Converters
 			WriteInt32((uint)count,wkbWriter);
 			for(int i=0;i<count;i++)
 			{
-				// Unlike the multi types, members here get their real type code, because the
-				// reader dispatches each member through Read.
+				// Members get their real type code, because the reader dispatches each member
+				// through Read.
 				wkbWriter.Write((byte)this.wkbByteOrder);
 				WriteGeometryType(gc.Geometries[i],wkbWriter,includeZ,includeM);
 				WriteGeometry(gc.Geometries[i],wkbWriter,includeZ,includeM);

@@ -56,7 +56,7 @@ namespace Gis.Converters
 		/// </summary>
 		private void AppendEnvelope(Gis.Geometries.Envelope e, StringBuilder sb, bool includeZ, bool includeM)
 		{
-			sb.Append("POLYGON(");
+			sb.Append("POLYGON((");
             AppendCoordinate(new Gis.Geometries.Coordinate(e.MinX, e.MinY, e.MinZ, e.MinM), sb, includeZ, includeM);
 			sb.Append(",");
             AppendCoordinate(new Gis.Geometries.Coordinate(e.MaxX, e.MinY, double.NaN, double.NaN), sb, includeZ, includeM);
@@ -66,7 +66,7 @@ namespace Gis.Converters
             AppendCoordinate(new Gis.Geometries.Coordinate(e.MinX, e.MaxY, double.NaN, double.NaN), sb, includeZ, includeM);
 			sb.Append(",");
             AppendCoordinate(new Gis.Geometries.Coordinate(e.MinX, e.MinY, e.MinZ, e.MinM), sb, includeZ, includeM);
-			sb.Append(")");
+			sb.Append("))");
 		}
 
 		/// <summary>

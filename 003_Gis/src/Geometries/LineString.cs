@@ -66,15 +66,18 @@ namespace Gis.Geometries
                     Coordinate last = part[part.Count - 1];
                     if (Math.Abs(next.X - last.X) > 180)
                     {
-                        // Cut at the meridian: the latitude where the step meets it, on both sides.
+                        // Cut at the meridian: the latitude where the step meets it, on both sides
+                        // (once, where a step already ends on the meridian).
                         double side = last.X > 0 ? 180 : -180;
                         double nextX = next.X + (side > 0 ? 360 : -360);
                         double t = (side - last.X) / (nextX - last.X);
                         double lat = last.Y + (next.Y - last.Y) * t;
-                        part.Add(new Coordinate(side, lat, last.Z, last.M));
+                        if (last.X != side)
+                            part.Add(new Coordinate(side, lat, last.Z, last.M));
                         result.Geometries.Add(new LineString { Vertices = part, SRID = SRID });
                         part = new CoordinateCollection();
-                        part.Add(new Coordinate(-side, lat, next.Z, next.M));
+                        if (next.X != -side)
+                            part.Add(new Coordinate(-side, lat, next.Z, next.M));
                     }
                     part.Add(next);
                 }

@@ -9,8 +9,9 @@ namespace Gis.Data.Dbase
 {
     /// <summary>
     /// Reads the attribute rows of a dBASE III (.dbf) file. Field types: C gives string, N gives
-    /// double with decimals or else int (up to 9 digits) or long, F gives float, L gives bool and
-    /// D gives DateTime. Blank numbers, dates and logicals give DBNull.
+    /// double with decimals or else int (up to 11 characters, as DbfWriter writes an Int32; a value
+    /// past int's range gives long) or long, F gives float, L gives bool and D gives DateTime.
+    /// Blank numbers, dates and logicals give DBNull.
     /// </summary>
     internal class DbaseTable
     {
@@ -83,7 +84,7 @@ namespace Gis.Data.Dbase
             {
                 case 'N':
                     if (f.Decimals > 0) return typeof(double);
-                    return f.Length <= 9 ? typeof(int) : typeof(long);
+                    return f.Length <= 11 ? typeof(int) : typeof(long);
                 case 'F': return typeof(float);
                 case 'L': return typeof(bool);
                 case 'D': return typeof(DateTime);
@@ -131,12 +132,10 @@ namespace Gis.Data.Dbase
                 return DateTime.TryParseExact(text, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out d)
                     ? (object)d : DBNull.Value;
             }
-            if (f.DataType == typeof(int))
-            {
-                int i;
-                return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ? (object)i : DBNull.Value;
-            }
-            if (f.DataType == typeof(long))
+            int i;
+            if (f.DataType == typeof(int) && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
+                return i;
+            if (f.DataType == typeof(int) || f.DataType == typeof(long))
             {
                 long l;
                 return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out l) ? (object)l : DBNull.Value;

@@ -351,11 +351,11 @@ namespace Gis.Data.Dbase
                     val is Single ||
                     val is float)
                 {
-                    // "F" under the invariant culture gives two decimals and a '.' separator, so
-                    // 3.14159 becomes "3.14", padded to the field width.
+                    // "F5" under the invariant culture gives the five decimals the field declares
+                    // and a '.' separator, so 3.14159 stays "3.14159", padded to the field width.
                     m_writer.Write(
                         PadOutStringToByteArray(
-                        string.Format(CultureInfo.InvariantCulture, "{0:F}", val),
+                        string.Format(CultureInfo.InvariantCulture, "{0:F5}", val),
                         GetFieldLength(val.GetType())));
                 }
                 else if (val is bool)
@@ -409,15 +409,20 @@ namespace Gis.Data.Dbase
 
 
         /// <summary>
-        /// Pads or truncates a string to the specified length and
-        /// then converts it into an array of UTF-8 bytes.
+        /// Converts a string into UTF-8 bytes, dropping whole characters from its end until
+        /// they fit and padding with nul bytes to exactly the specified length.
         /// </summary>
         /// <param name="s"></param>
         /// <param name="maxLength"></param>
         /// <returns></returns>
         private byte[] PadOutStringToByteArray(string s, byte maxLength)
         {
-            return System.Text.Encoding.UTF8.GetBytes(PadOutString(s, maxLength));
+            s = PadOutString(s, maxLength);
+            while (System.Text.Encoding.UTF8.GetByteCount(s) > maxLength)
+                s = s.Substring(0, s.Length - 1);
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(s);
+            Array.Resize(ref bytes, maxLength);
+            return bytes;
         }
 
         #region Public Members

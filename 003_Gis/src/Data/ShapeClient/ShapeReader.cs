@@ -169,7 +169,7 @@ namespace Gis.Data.ShapeClient {
 		}
 
 		public override bool IsDBNull(int ordinal) {
-			return (_enum.Attributes[GetName(ordinal)] == null);
+			return (_enum.Attributes[GetName(ordinal)] ?? DBNull.Value) == DBNull.Value;
 		}
 
 		public override bool NextResult() {

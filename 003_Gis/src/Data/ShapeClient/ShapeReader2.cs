@@ -188,7 +188,7 @@ namespace Gis.Data.ShapeClient {
 			ShapeType tShapeType;
 			switch ((tShapeType = GetShapeType(type))) {
 				case ShapeType.Point:
-					return GetPoint(length, type, searchBox);
+					return GetPoint(offset + 8 + length, type, searchBox);
 				case ShapeType.MultiPoint:
 					return GetMultiPoint(length, type, searchBox);
 				default:
@@ -412,12 +412,13 @@ namespace Gis.Data.ShapeClient {
 			if (searchBox != null && !searchBox.Intersects(point))
 				return null;
 
-			if (shapeType == ShapeType.PointM || shapeType == ShapeType.PointZ) {
+			// PointZ holds X, Y, Z and M; PointM holds X, Y and M.
+			if (shapeType == ShapeType.PointZ) {
 				if (_readerMain.BaseStream.Position + 8 <= stopOffset)
 					point.Z = _readerMain.ReadDouble();
 			}
 
-			if (shapeType == ShapeType.PointM && _readerMain.BaseStream.Position + 8 <= stopOffset)
+			if ((shapeType == ShapeType.PointM || shapeType == ShapeType.PointZ) && _readerMain.BaseStream.Position + 8 <= stopOffset)
 				point.M = _readerMain.ReadDouble();
 
 			return point;

@@ -188,8 +188,8 @@ namespace Gis.Data.ShapeClient
 
         /// <summary>
         /// Swaps the byte order so that BinaryWriter's little-endian output lands big-endian on
-        /// little-endian machines. The header integers and index entries passed through here need
-        /// that order.
+        /// little-endian machines. The header integers, record numbers and index entries passed
+        /// through here need that order.
         /// </summary>
         private static int _shpInt32(int value)
         {
@@ -239,7 +239,7 @@ namespace Gis.Data.ShapeClient
             if (_extents == null) _extents = env;
             else _extents = _extents.Join(env);
             //Write record header
-            _shpWriter.Write(_recordNumber);
+            _shpWriter.Write(_shpInt32(_recordNumber));
             // Remember where the length goes so it can be filled in once the body size is known.
             long contentLengthPtr = _shpWriter.BaseStream.Position;
             _shpWriter.Write((int)0); //Placeholder
@@ -400,8 +400,8 @@ namespace Gis.Data.ShapeClient
             _shpWriter = new BinaryWriter(shpStream, System.Text.Encoding.Unicode);
             _writeHeader(_shxWriter);
             _writeHeader(_shpWriter);
-            // Record numbers restart at 0 for each Open.
-            this._recordNumber = 0;
+            // Record numbers restart at 1 for each Open.
+            this._recordNumber = 1;
 
             if (_schema != null) _dbfWriter = new DbfWriter(Path.ChangeExtension(_filename, "dbf"), _schema);
         }
