@@ -26,10 +26,12 @@ wait_port() { for _ in $(seq 1 "${2:-60}"); do listening "$1" && return 0; sleep
 dotnet build "$HERE/BIPortal.csproj" -nologo -v q -o "$STATE/build" >"$STATE/logs/build.log" 2>&1 || { cat "$STATE/logs/build.log" >&2; exit 1; }
 cp -r "$HERE/site/." "$SITE/"
 # The same site under Windows authentication, served at /win (LoginNTUser, the Windows branch of
-# ADSQLRoleProvider): a copy with the authentication mode switched.
+# ADSQLRoleProvider): a copy with the authentication mode switched and the host's Windows
+# authentication (stubs/WindowsAuthentication) registered.
 mkdir -p "$SITE_WIN"
 cp -r "$HERE/site/." "$SITE_WIN/"
 sed -i 's|<authentication mode="Forms">|<authentication mode="Windows">|' "$SITE_WIN/web.config"
+sed -i 's|</authentication>|&\n    <httpModules><add name="WindowsAuthentication" type="WindowsAuthenticationStandIn.WindowsAuthenticationModule, WindowsAuthentication.StandIn" /></httpModules>|' "$SITE_WIN/web.config"
 sed -i "s|key=\"SMTPServerPort\" value=\"[0-9]*\"|key=\"SMTPServerPort\" value=\"$SMTP_PORT\"|" "$SITE/web.config" "$SITE_WIN/web.config"
 sed -i "s|Data Source=127.0.0.1,1433;|Data Source=127.0.0.1,${SQLSTANDIN_PORT:-1433};|" "$SITE/web.config" "$SITE_WIN/web.config"
 changed=0

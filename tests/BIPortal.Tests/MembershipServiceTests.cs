@@ -70,9 +70,14 @@ namespace BIPortal.Tests
         [Fact]
         public void ChangePassword_sets_a_new_password_for_the_user()
         {
+            // A user with a password question and answer: the reset needs no answer (provider settings).
             var admin = Admin();
-            string a = Create(admin, "pw");
-            Assert.True(admin.Call("MembershipService", "ChangePassword", ("username", a), ("password", "new#pass2")).Bool("ChangePasswordResult"));
+            string a = SiteFixture.NewUserName("pw");
+            var made = admin.Call("MembershipService", "CreateUser3", ("username", a), ("password", "pass#word1"), ("email", a + "@example.test"),
+                ("passwordQuestion", "Pet?"), ("passwordAnswer", "rex"), ("isApproved", true));
+            Assert.Equal("Success", made.Text("status"));
+            var changed = admin.Call("MembershipService", "ChangePassword", ("username", a), ("password", "new#pass2"));
+            Assert.True(changed.Bool("ChangePasswordResult"), changed.Text("Message"));
             _site.LoggedIn(a, "new#pass2");
             var old = _site.NewClient().Call("AuthenticationService", "ValidateUser", ("username", a), ("password", "pass#word1"), ("customCredential", ""));
             Assert.False(old.Bool("ValidateUserResult"));

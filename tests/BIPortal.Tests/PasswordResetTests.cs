@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -56,14 +57,21 @@ namespace BIPortal.Tests
         [Fact]
         public void Reset_link_from_the_mail_sets_a_new_password_once()
         {
-            string user = NewUser(out string email);
+            // Links until one whose hash holds a '+' (base64), which must come back whole from the
+            // link's query string, decoded as the page reads it.
             var c = _site.NewClient();
-            var sent = c.Call("MembershipService", "SendResetPasswordLink", ("username", user));
-            Assert.True(sent.Bool("SendResetPasswordLinkResult"), sent.Text("Message"));
-
-            string link = ReadLink(email);
+            string user, link;
+            int tries = 0;
+            do
+            {
+                user = NewUser(out string email);
+                var sent = c.Call("MembershipService", "SendResetPasswordLink", ("username", user));
+                Assert.True(sent.Bool("SendResetPasswordLinkResult"), sent.Text("Message"));
+                link = ReadLink(email);
+            } while (!Regex.IsMatch(link, @"hash=.*(\+|%2b)", RegexOptions.IgnoreCase) && ++tries < 40);
             Assert.StartsWith(_site.BaseUrl + "Default.aspx?hash=", link);
-            string hash = link.Substring(link.IndexOf("hash=", StringComparison.Ordinal) + 5);
+            string hash = WebUtility.UrlDecode(link.Substring(link.IndexOf("hash=", StringComparison.Ordinal) + 5));
+            Assert.Contains("+", hash);
 
             var wrong = c.Call("MembershipService", "ResetPassword", ("username", user), ("password", "reset#pass4"), ("hash", "x" + hash));
             Assert.False(wrong.Bool("ResetPasswordResult"));

@@ -16,8 +16,8 @@ namespace BIPortal.Tests
         [Fact]
         public void LoginNTUser_adds_the_Windows_identity_as_a_portal_user()
         {
-            // The site runs as the same account as the tests; under Mono the Windows identity of
-            // the request is the server process's account.
+            // The site runs as the same account as the tests; the Windows identity of the request
+            // is the server process's account (stubs/WindowsAuthentication).
             string account = Environment.UserName.ToLowerInvariant();
             var admin = _site.LoggedIn(SiteFixture.AdminUser, SiteFixture.AdminPassword);
             admin.Call("MembershipService", "DeleteUser", ("username", account));
@@ -29,6 +29,10 @@ namespace BIPortal.Tests
             Assert.Equal("", r.Field("LoginNTUserResult", "Email"));
             // Stored with the account name as its e-mail address.
             Assert.Equal(account, admin.Call("MembershipService", "GetUser2", ("username", account)).Field("GetUser2Result", "Email"));
+            // Later calls find the request's Windows user (the host's Windows authentication stand-in).
+            var again = win.Call("MembershipService", "LoginNTUser");
+            Assert.Equal(account, again.Field("LoginNTUserResult", "UserName"));
+            Assert.Equal("", again.Text("Message") ?? "");
         }
 
         [Fact]

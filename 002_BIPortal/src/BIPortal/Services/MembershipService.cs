@@ -1075,7 +1075,7 @@ namespace BIPortal.Services
                 dc.sproc_Recover_Save(user.UserName, nonce, salt, expirationDate);
 
                 //link to Login page + hash
-                string resetPasswordLink = string.Format(@"{0}/Default.aspx?hash={1}", Global.AppUrlPath, hash);
+                string resetPasswordLink = string.Format(@"{0}/Default.aspx?hash={1}", Global.AppUrlPath, System.Web.HttpUtility.UrlEncode(hash));
 
                 using (MailMessage mailMessage = new MailMessage())
                 {
