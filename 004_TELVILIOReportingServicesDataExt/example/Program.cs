@@ -72,7 +72,7 @@ namespace ReportServerExample
                         IDataParameter parameter = command.CreateParameter();
                         parameter.ParameterName = args[i].Substring(0, args[i].IndexOf('='));
                         string[] values = args[i].Substring(args[i].IndexOf('=') + 1).Split(',');
-                        if (parameter is IDataMultiValueParameter)
+                        if (values.Length > 1 && parameter is IDataMultiValueParameter)
                             ((IDataMultiValueParameter)parameter).Values = values;
                         else
                             parameter.Value = values[0];

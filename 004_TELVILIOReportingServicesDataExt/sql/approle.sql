@@ -1,8 +1,9 @@
 -- Application roles on the PostgreSQL side of the SQL Server stand-in: sys.sp_setapprole,
 -- sys.sp_unsetapprole and USER_NAME(), as the SQL data extension calls them when it opens and
--- closes a connection. An application role is a row of sys.database_principals (type 'A') with a
--- hash of its password, and a PostgreSQL role of the same name: setting the application role
--- switches the session to that role (SET ROLE), so the role's grants apply until it is unset.
+-- closes a connection, and sys.sp_addapprole and sys.sp_approlepassword for its batch that makes or
+-- repairs a role. An application role is a row of sys.database_principals (type 'A') with a hash of
+-- its password, and a PostgreSQL role of the same name: setting the application role switches the
+-- session to that role (SET ROLE), so the role's grants apply until it is unset.
 CREATE SCHEMA IF NOT EXISTS sys;
 GRANT USAGE ON SCHEMA sys TO PUBLIC;
 
@@ -40,6 +41,26 @@ BEGIN
     RESET ROLE;
     PERFORM set_config('approle.name', '', false);
     PERFORM set_config('approle.cookie', '', false);
+END $$;
+
+-- sp_addapprole and sp_approlepassword (the stand-in runs CREATE and ALTER APPLICATION ROLE ... WITH
+-- PASSWORD as these): the role's row, and its PostgreSQL role where there is none.
+CREATE OR REPLACE FUNCTION sys.sp_addapprole(rolename text, password text) RETURNS void
+LANGUAGE plpgsql AS $$
+BEGIN
+    INSERT INTO sys.database_principals (name, type, password_hash) VALUES (rolename, 'A', md5(rolename || ':' || password));
+    IF NOT EXISTS (SELECT 1 FROM pg_roles WHERE rolname = rolename) THEN
+        EXECUTE format('CREATE ROLE %I NOLOGIN', rolename);
+    END IF;
+END $$;
+
+CREATE OR REPLACE FUNCTION sys.sp_approlepassword(rolename text, newpwd text) RETURNS void
+LANGUAGE plpgsql AS $$
+BEGIN
+    UPDATE sys.database_principals SET password_hash = md5(rolename || ':' || newpwd) WHERE name = rolename AND type = 'A';
+    IF NOT FOUND THEN
+        RAISE EXCEPTION 'Cannot find the application role %.', rolename;
+    END IF;
 END $$;
 
 -- USER_NAME(): the active application role, else the session's user.

@@ -21,6 +21,12 @@ namespace TELVILIO.ReportingServices.DataExtension
             UnderlyingConnection.Open();
         }
 
+        // The report server's user name and password go into the connection string (AppendCredentials).
+        protected override System.Data.Common.DbConnectionStringBuilder GetDbConnectionStringBuilder()
+        {
+            return new System.Data.Common.DbConnectionStringBuilder { ConnectionString = m_connectionString };
+        }
+
         public override IDbCommand CreateCommand()
         {
             return new SsasCommand(UnderlyingConnection.CreateCommand(), IntPtr.Zero);

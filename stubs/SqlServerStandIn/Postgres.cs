@@ -226,6 +226,21 @@ ORDER BY array_position(current_schemas(false), n.nspname::text), p.oid";
 		/// (builtins.sql); COUNT gives int; the table DDL and spatial forms below (SpatialAndTables).</summary>
 		public static string Batch(string sql)
 		{
+			// T-SQL control flow (IF, BEGIN ... END, EXEC) runs as a PL/pgSQL block; CREATE PROCEDURE makes the function.
+			if (Regex.IsMatch(sql, @"^\s*IF\b", RegexOptions.IgnoreCase))
+			{
+				int i = 0;
+				return "DO $batch$ BEGIN " + Block(Tokens(sql), ref i) + "END $batch$";
+			}
+			var procedure = CreateProcedure.Match(sql);
+			if (procedure.Success)
+			{
+				int i = 0;
+				string parameters = string.Join(", ", Regex.Matches(procedure.Groups[2].Value, @"@(\w+)\s+(\w+)(?:\s*\([^)]*\))?").Cast<Match>()
+					.Select(p => p.Groups[1].Value + " " + (p.Groups[2].Value.EndsWith("char", StringComparison.OrdinalIgnoreCase) ? "text" : p.Groups[2].Value)));
+				return "CREATE FUNCTION " + Code(procedure.Groups[1].Value) + "(" + parameters + ") RETURNS void LANGUAGE plpgsql AS $procedure$ BEGIN " +
+					Block(Tokens(procedure.Groups[3].Value), ref i) + "END $procedure$";
+			}
 			var sb = new StringBuilder(sql.Length);
 			var code = new StringBuilder();
 			bool inString = false;
@@ -246,12 +261,102 @@ ORDER BY array_position(current_schemas(false), n.nspname::text), p.oid";
 
 		static string Code(string part)
 		{
+			// GRANT SELECT ON SCHEMA::s TO [p]: the schema's use and its tables (the name in brackets keeps its case).
+			part = Regex.Replace(part, @"\bGRANT\s+SELECT\s+ON\s+SCHEMA\s*::\s*\[?(\w+)\]?\s+TO\s+\[?([^\]\s;]*)\]?",
+				"GRANT USAGE ON SCHEMA $1 TO \"$2\"; GRANT SELECT ON ALL TABLES IN SCHEMA $1 TO \"$2\"", RegexOptions.IgnoreCase);
 			part = part.Replace("[", "").Replace("]", "");
+			// The owner dbo is the database's owner; INSERT takes INTO.
+			part = Regex.Replace(part, @"\s+AUTHORIZATION\s+dbo\b", "", RegexOptions.IgnoreCase);
+			part = Regex.Replace(part, @"(^|;)(\s*)INSERT\s+(?!INTO\b)", "$1$2INSERT INTO ", RegexOptions.IgnoreCase);
 			part = Regex.Replace(part, @"\bCONVERT\s*\(\s*(\w+)\s*,", "CONVERT('$1',", RegexOptions.IgnoreCase);
 			// COUNT(x) is int in SQL Server (COUNT_BIG is bigint), bigint in PostgreSQL.
 			part = Regex.Replace(part, @"\bCOUNT\s*\(\s*((?:DISTINCT\s+)?[\w.*]+)\s*\)", "CAST(COUNT($1) AS int)", RegexOptions.IgnoreCase);
 			part = SpatialAndTables(part);
 			return Regex.Replace(part, @"(?<![\w.""])dbo\.", "", RegexOptions.IgnoreCase);
+		}
+
+		static readonly Regex CreateProcedure = new Regex(@"^\s*CREATE\s+PROC(?:EDURE)?\s+([\w.\[\]]+)\s*((?:@\w+\s+\w+(?:\s*\([^)]*\))?\s*,?\s*)*)AS\b(.*)$",
+			RegexOptions.IgnoreCase | RegexOptions.Singleline);
+		static readonly Regex ApplicationRole = new Regex(@"^\s*(CREATE|ALTER)\s+APPLICATION\s+ROLE\s+\[?((?:[^\]]|\]\])+?)\]?\s+WITH\s+PASSWORD\s*=\s*(N?'(?:[^']|'')*')\s*$",
+			RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+		static List<string> Tokens(string sql)
+		{
+			return Regex.Matches(sql, @"N?'(?:[^']|'')*'|\[(?:[^\]]|\]\])*\]|@?\w+|\s+|.", RegexOptions.Singleline).Cast<Match>().Select(m => m.Value).ToList();
+		}
+
+		static bool Is(List<string> t, int i, string word) { return i < t.Count && t[i].Equals(word, StringComparison.OrdinalIgnoreCase); }
+
+		static void Skip(List<string> t, ref int i) { while (i < t.Count && (t[i].Trim().Length == 0 || t[i] == ";")) i++; }
+
+		/// <summary>Statements up to END or the end of the text.</summary>
+		static string Block(List<string> t, ref int i)
+		{
+			var sb = new StringBuilder();
+			for (Skip(t, ref i); i < t.Count && !Is(t, i, "END"); Skip(t, ref i)) sb.Append(Statement(t, ref i));
+			i++;
+			return sb.ToString();
+		}
+
+		/// <summary>Tokens up to the statement's end (";", ELSE or END outside parentheses), as text.</summary>
+		static string Collect(List<string> t, ref int i)
+		{
+			var sb = new StringBuilder();
+			for (int depth = 0; i < t.Count && !(depth == 0 && (t[i] == ";" || Is(t, i, "ELSE") || Is(t, i, "END"))); i++)
+			{
+				depth += t[i] == "(" ? 1 : t[i] == ")" ? -1 : 0;
+				sb.Append(t[i]);
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>One T-SQL statement as PL/pgSQL: IF [NOT] EXISTS (query) statement [ELSE statement]; BEGIN ... END;
+		/// EXEC ('text' [+ @parameter ...]) as EXECUTE of the translated text; EXEC procedure arguments;
+		/// CREATE/ALTER APPLICATION ROLE name WITH PASSWORD = 'p' as sp_addapprole/sp_approlepassword; others translated.</summary>
+		static string Statement(List<string> t, ref int i)
+		{
+			if (Is(t, i, "IF"))
+			{
+				var condition = new StringBuilder();
+				for (int depth = 0, opened = 0; ++i < t.Count && !(opened > 0 && depth == 0);)
+				{
+					if (t[i] == "(") { depth++; opened = 1; }
+					else if (t[i] == ")") depth--;
+					condition.Append(t[i]);
+				}
+				Skip(t, ref i);
+				string then = Statement(t, ref i), otherwise = "";
+				int next = i;
+				Skip(t, ref next);
+				if (Is(t, next, "ELSE")) { i = next + 1; Skip(t, ref i); otherwise = "ELSE " + Statement(t, ref i); }
+				return "IF " + Batch(condition.ToString()) + " THEN " + then + otherwise + "END IF; ";
+			}
+			if (Is(t, i, "BEGIN")) { i++; return Block(t, ref i); }
+			if (Is(t, i, "EXEC") || Is(t, i, "EXECUTE"))
+			{
+				i++;
+				Skip(t, ref i);
+				if (i < t.Count && t[i] == "(")
+				{
+					// The text with each parameter marked, translated, then the parameters spliced in at run time.
+					var text = new StringBuilder();
+					for (i++; i < t.Count && t[i] != ")"; i++)
+						if (t[i].EndsWith("'")) text.Append(t[i].Substring(t[i].IndexOf('\'') + 1, t[i].Length - t[i].IndexOf('\'') - 2).Replace("''", "'"));
+						else if (t[i].StartsWith("@")) text.Append('\u0001').Append(t[i].Substring(1)).Append('\u0001');
+					i++;
+					var parts = Batch(text.ToString()).Split('\u0001');
+					return "EXECUTE " + string.Join(" || ", parts.Select((p, n) => n % 2 == 1 ? p : "'" + p.Replace("'", "''") + "'")) + "; ";
+				}
+				string call = Collect(t, ref i).Trim();
+				int space = Regex.Match(call, @"\s|$").Index;
+				return "PERFORM " + Code(call.Substring(0, space)) + "(" + Batch(call.Substring(space)) + "); ";
+			}
+			string statement = Collect(t, ref i);
+			var role = ApplicationRole.Match(statement);
+			if (role.Success)
+				return "PERFORM sys." + (role.Groups[1].Value.Equals("CREATE", StringComparison.OrdinalIgnoreCase) ? "sp_addapprole" : "sp_approlepassword") +
+					"('" + role.Groups[2].Value.Replace("]]", "]").Replace("'", "''") + "', " + role.Groups[3].Value + "); ";
+			return Batch(statement) + "; ";
 		}
 
 		// A column's T-SQL type in CREATE TABLE (after "(" or "," and the column name) and its PostgreSQL type;

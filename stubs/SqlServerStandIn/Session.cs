@@ -207,7 +207,12 @@ namespace SqlServerStandIn
 			{
 				if (parameters != null)
 					foreach (var p in parameters)
-						cmd.Parameters.Add(new NpgsqlParameter(p.Name, p.Value ?? DBNull.Value));
+					{
+						// A string takes the type of where it stands, as SQL Server converts nvarchar to the other operand's type.
+						var parameter = new NpgsqlParameter(p.Name, p.Value ?? DBNull.Value);
+						if (p.Value is string) parameter.NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Unknown;
+						cmd.Parameters.Add(parameter);
+					}
 				using (var reader = cmd.ExecuteReader())
 				{
 					do

@@ -1,7 +1,7 @@
 -- Stand-in for SQL Server built-in functions that callers send in batches, as PostgreSQL functions
 -- for the SQL Server stand-in: DB_NAME(), DATABASEPROPERTYEX(db, 'Collation'),
--- COLLATIONPROPERTY(collation, 'LCID') and CONVERT to a character type (the batch translation in
--- Postgres.cs passes CONVERT's type as a string). A database's collation is the setting
+-- COLLATIONPROPERTY(collation, 'LCID'), CONVERT to a character type (the batch translation in
+-- Postgres.cs passes CONVERT's type as a string), GETDATE(), sys.schemas, sys.objects and OBJECT_ID. A database's collation is the setting
 -- sqlserver.collation_name (ALTER DATABASE "<db>" SET sqlserver.collation_name = 'Latin1_General_CS_AS'),
 -- SQL Server's default SQL_Latin1_General_CP1_CI_AS where unset. Safe to load more than once.
 
@@ -40,3 +40,17 @@ BEGIN
         CREATE EXTENSION IF NOT EXISTS postgis;
     END IF;
 END $$;
+
+-- GETDATE(), and the catalog that existence checks read: sys.schemas (names compared case-insensitively, as
+-- under SQL Server's default collation), sys.objects with the procedures (the PostgreSQL functions that
+-- procedure calls run, type 'P') and OBJECT_ID of a procedure ('[dbo].[name]' as a procedure call names it).
+CREATE OR REPLACE FUNCTION getdate() RETURNS timestamp
+LANGUAGE sql STABLE AS $$ SELECT localtimestamp $$;
+
+CREATE SCHEMA IF NOT EXISTS sys;
+GRANT USAGE ON SCHEMA sys TO PUBLIC;
+CREATE COLLATION IF NOT EXISTS sqlserver_ci (provider = icu, locale = 'und-u-ks-level2', deterministic = false);
+CREATE OR REPLACE VIEW sys.schemas AS SELECT nspname::text COLLATE sqlserver_ci AS name, oid::int AS schema_id FROM pg_namespace;
+CREATE OR REPLACE VIEW sys.objects AS SELECT oid::int AS object_id, proname::text AS name, 'P'::text AS type FROM pg_proc WHERE prokind = 'f';
+CREATE OR REPLACE FUNCTION object_id(name text) RETURNS integer
+LANGUAGE sql STABLE AS $$ SELECT to_regproc(regexp_replace(translate(name, '[]', ''), '^dbo\.', '', 'i'))::oid::int $$;

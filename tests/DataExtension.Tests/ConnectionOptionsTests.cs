@@ -1,3 +1,7 @@
+using System.Data.Common;
+using System.Reflection;
+using Microsoft.ReportingServices.DataProcessing;
+using TELVILIO.ReportingServices.DataExtension;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -44,6 +48,16 @@ namespace DataExtension.Tests
 {
     public class MdxCommandTests
     {
+        // Open cannot run past ADOMD.NET under Mono: the connection string it would set is read where it is made.
+        [Fact]
+        public void TheReportServersCredentialsGoIntoTheSsasConnectionString()
+        {
+            var connection = new SsasConnectionWrapper { ConnectionString = "Data Source=http://127.0.0.1:1/xmla;Catalog=Sales", UserName = "reports", Password = "p;w" };
+            var used = new DbConnectionStringBuilder { ConnectionString = (string)typeof(ConnectionExtension)
+                .GetMethod("AppendCredentials", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(connection, null) };
+            Assert.Equal(new object[] { "Sales", "reports", "p;w" }, new[] { used["Catalog"], used["User ID"], used["Password"] });
+        }
+
         [Fact]
         public void TheOptionsPlaceholderGetsTheUsersCustomData()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -10,7 +11,8 @@ namespace DataExtension.Tests
     // jobs need the SQL Server stand-in on 127.0.0.1 with the example data (see README).
     public class JobTests
     {
-        const string Sql = "Data Source=127.0.0.1;Initial Catalog=Sales;User ID=example;Password=example";
+        static readonly string Sql = "Data Source=127.0.0.1," + (Environment.GetEnvironmentVariable("SQLSTANDIN_PORT") ?? "1433") +
+            ";Initial Catalog=Sales;User ID=example;Password=example";
         const string Orders = "SELECT Region, Product, Amount FROM [SqlRoles].[Orders] WHERE Region IN (@Region) ORDER BY Product";
 
         static string Run(params string[] args)
@@ -34,6 +36,26 @@ namespace DataExtension.Tests
             Assert.EndsWith("region\tproduct\tamount\nNorth\tBikes\t1200.00\nSouth\tBikes\t800.50\nO'Hare\tHelmets\t150.00\n", alice);
             string bob = Run("TELVILIOSQL", Sql, "reports:reports", "?UserName=bob&Roles=Marketing&IsApproved=1", Orders, "@Region=North,South");
             Assert.EndsWith("region\tproduct\tamount\nNorth\tFlyers\t300.00\nSouth\tPosters\t75.25\n", bob);
+        }
+
+        [Fact]
+        public void AMissingApplicationRoleIsMadeAndThenSet()
+        {
+            using (var connection = new SqlConnection(Sql))
+            {
+                connection.Open();
+                new SqlCommand("DELETE FROM sys.database_principals WHERE name = 'Marketing'", connection).ExecuteNonQuery();
+            }
+            string bob = Run("TELVILIOSQL", Sql, "reports:reports", "?UserName=bob&Roles=Marketing&IsApproved=1", Orders, "@Region=North,South");
+            Assert.EndsWith("region\tproduct\tamount\nNorth\tFlyers\t300.00\nSouth\tPosters\t75.25\n", bob);
+        }
+
+        [Fact]
+        public void ASingleValueGoesAsAParameter()
+        {
+            string alice = Run("TELVILIOSQL", Sql, "reports:reports", "alice",
+                "SELECT Region, Product, Amount FROM [SqlRoles].[Orders] WHERE Amount > @Min ORDER BY Amount", "@Min=900");
+            Assert.EndsWith("region\tproduct\tamount\nWest\tBikes\t990.00\nNorth\tBikes\t1200.00\n", alice);
         }
 
         [Fact]

@@ -53,7 +53,7 @@ namespace TELVILIO.ReportingServices.Security.Tests
                 if (p.ExitCode != 0)
                     throw new InvalidOperationException("the SQL Server stand-in did not start");
             }
-            return "Data Source=127.0.0.1,1433;Initial Catalog=" + database + ";User ID=sa;Password=any";
+            return "Data Source=127.0.0.1," + (Environment.GetEnvironmentVariable("SQLSTANDIN_PORT") ?? "1433") + ";Initial Catalog=" + database + ";User ID=sa;Password=any";
         }
 
         public string Get(string path)
