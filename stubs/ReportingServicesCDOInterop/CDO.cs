@@ -152,7 +152,7 @@ namespace ReportingServicesCDOInterop
         public string From { get; set; }
         public string Subject { get; set; }
         public bool MimeFormatted { get; set; }
-        public bool AutoGenerateTextBody { get; set; }
+        public bool AutoGenerateTextBody { get; set; } = true;
         public Configuration Configuration { get; set; }
 
         public string TextBody { get { return m_text.Text; } set { m_text.Text = value ?? ""; } }
@@ -230,7 +230,14 @@ namespace ReportingServicesCDOInterop
                 string text = m_text.Text;
                 if (string.IsNullOrEmpty(text) && AutoGenerateTextBody)
                     text = System.Net.WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html, @"<(style|script)[^>]*>.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase), "<[^>]+>", " ")).Trim();
-                if (!string.IsNullOrEmpty(text))
+                // Mono's SmtpClient gives the alternatives of a mail with attachments a part of their own only when the mail
+                // has a Body (sent as the first alternative); without one it writes them before the first boundary.
+                if (m_attachments.Parts.Exists(p => !Disposition(p).StartsWith("inline", StringComparison.OrdinalIgnoreCase)))
+                {
+                    mail.Body = text;
+                    mail.BodyEncoding = MimeBodyPart.EncodingOf(m_text, bodyEncoding);
+                }
+                else if (!string.IsNullOrEmpty(text))
                     mail.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(text, MimeBodyPart.EncodingOf(m_text, bodyEncoding), MediaTypeNames.Text.Plain));
                 AlternateView htmlView = AlternateView.CreateAlternateViewFromString(html, bodyEncoding, MediaTypeNames.Text.Html);
                 foreach (MimeBodyPart part in m_attachments.Parts)
@@ -256,7 +263,11 @@ namespace ReportingServicesCDOInterop
                 if (disposition.StartsWith("inline", StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(html))
                     continue;
                 Match name = Regex.Match(disposition, "filename=\"([^\"]*)\"");
-                var attachment = new Attachment(new MemoryStream(part.GetBytes()), new ContentType(part.ContentMediaType ?? MediaTypeNames.Application.Octet));
+                var type = new ContentType(part.ContentMediaType ?? MediaTypeNames.Application.Octet);
+                // A text part names its character set: its own, else the message's.
+                if (type.MediaType.StartsWith("text/", StringComparison.OrdinalIgnoreCase))
+                    type.CharSet = MimeBodyPart.EncodingOf(part, MimeBodyPart.EncodingOf(m_body, Encoding.UTF8)).WebName;
+                var attachment = new Attachment(new MemoryStream(part.GetBytes()), type);
                 if (name.Success)
                 {
                     attachment.Name = name.Groups[1].Value;

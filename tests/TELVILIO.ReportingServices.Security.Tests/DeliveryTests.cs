@@ -56,7 +56,7 @@ namespace TELVILIO.ReportingServices.Security.Tests
                 "<Setting Name='IncludeReport'>True</Setting><Setting Name='RenderFormat'>MHTML</Setting><Setting Name='Priority'>HIGH</Setting>" +
                 "<Setting Name='Subject'>@ReportName for @UserName</Setting><Setting Name='Comment'>Weekly figures.</Setting><Setting Name='IncludeLink'>True</Setting></Subscription>" +
                 "<Subscription Name='attached' Owner='EXAMPLE/bob' Report='/Sales/Sales Summary'><Setting Name='TO'>bob</Setting><Setting Name='CC'>alice@example.com</Setting>" +
-                "<Setting Name='IncludeReport'>True</Setting><Setting Name='RenderFormat'>CSV</Setting><Setting Name='Subject'>@ReportName (CSV)</Setting></Subscription>");
+                "<Setting Name='IncludeReport'>True</Setting><Setting Name='RenderFormat'>CSV</Setting><Setting Name='Subject'>@ReportName (CSV)</Setting><Setting Name='Comment'>Figures attached.</Setting><Setting Name='IncludeLink'>True</Setting></Subscription>");
 
             Assert.Contains("  delivered: result=True retry=False status=Mail Sent To alice@example.com", output);
             Assert.Contains("  delivered: result=True retry=False status=Mail Sent To bob@example.org", output);
@@ -73,6 +73,10 @@ namespace TELVILIO.ReportingServices.Security.Tests
 
             string attached = mails.Single(m => m.Contains("\nTo: bob@example.org"));
             Assert.Contains("Cc: alice@example.com", attached);
+            string parts = Regex.Replace(attached.Substring(attached.IndexOf("\n--" + Regex.Match(attached, "boundary=(\\S+)").Groups[1].Value, StringComparison.Ordinal)), "=\r?\n", "");
+            Assert.Contains("<span>Figures attached.</span>", parts);
+            Assert.Contains("Click here to open the report.</a>", parts);
+            Assert.Contains("content-type: text/csv; name=\"Sales Summary.csv\"; charset=utf-8", attached);
             Assert.Contains("content-disposition: attachment; filename=\"Sales Summary.csv\"", attached);
             string base64 = Regex.Match(attached, "filename=\"Sales Summary.csv\"\r?\n\r?\n([A-Za-z0-9+/=\r\n]+)").Groups[1].Value;
             Assert.Equal("Region,Orders,Revenue\r\nNorth,12,4800.50\r\nSouth,7,2210.00\r\n", Encoding.UTF8.GetString(Convert.FromBase64String(base64)));
