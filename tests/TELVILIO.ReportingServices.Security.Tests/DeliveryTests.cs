@@ -82,12 +82,13 @@ namespace TELVILIO.ReportingServices.Security.Tests
             Assert.Equal("Region,Orders,Revenue\r\nNorth,12,4800.50\r\nSouth,7,2210.00\r\n", Encoding.UTF8.GetString(Convert.FromBase64String(base64)));
         }
 
-        static string Rule(string name, string statement)
+        static string Rule(string name, string statement, string report = null)
         {
             return "<Subscription Name='" + name + "' Owner='EXAMPLE/alice' Report='/Sales/Sales Summary'><Setting Name='TO'>alice</Setting>" +
                 "<Setting Name='IncludeReport'>True</Setting><Setting Name='RenderFormat'>XML</Setting><Setting Name='Subject'>" + name + "</Setting>" +
+                (report != null ? "<Setting Name='BusinessRuleType'>Report</Setting><Setting Name='BusinessRuleReport'>" + report + "</Setting></Subscription>" :
                 "<Setting Name='BusinessRuleType'>Statement</Setting><Setting Name='BusinessRuleDataSource'>/Data Sources/Portal</Setting>" +
-                "<Setting Name='BusinessRuleStatement'>" + statement + "</Setting><Setting Name='BusinessRuleColumn'>N</Setting></Subscription>";
+                "<Setting Name='BusinessRuleStatement'>" + statement + "</Setting><Setting Name='BusinessRuleColumn'>N</Setting></Subscription>");
         }
 
         [Fact]
@@ -98,13 +99,13 @@ namespace TELVILIO.ReportingServices.Security.Tests
             {
                 string[] output = Run(
                     Rule("nothing overdue", "SELECT COUNT(*) AS N FROM Invoices WHERE Overdue = 1") +
-                    Rule("invoices", "SELECT COUNT(*) AS N FROM Invoices"),
+                    Rule("customers", null, "/Sales/Customers"),
                     "http://127.0.0.1:" + reportServer.Port + "/ReportServer/");
 
                 Assert.Equal(2, output.Count(l => l.StartsWith("  delivered: result=True", StringComparison.Ordinal)));
                 string[] mails = Mails();
                 Assert.Single(mails);
-                Assert.Contains("Subject: invoices", mails[0]);
+                Assert.Contains("Subject: customers", mails[0]);
                 Assert.Contains("filename=\"Sales Summary.xml\"", mails[0]);
                 string requests = reportServer.Get("/_requests");
                 Assert.Contains("Path=\"/ReportServer/ReportExecution2005.asmx\"", requests);
