@@ -16,7 +16,7 @@ dotnet build "$HERE/../TELVILIO.ReportingServices.Security.csproj" -nologo -v q 
 # The application is the site root and /ReportServer no folder of it: fastcgi-mono-server4 answers a
 # folder's path without its trailing slash (the render address /ReportServer?rs:command=Render...)
 # with a redirect before any module runs. The web service is served at /ReportService2005.asmx.
-cp "$HERE/web.config" "$HERE/Global.asax" "$HERE/ReportService2005.asmx" "$SITE/"
+cp "$HERE/web.config" "$HERE/Global.asax" "$HERE/ReportService2005.asmx" "$HERE/../example/members.sql" "$SITE/"
 cp "$STATE/build"/*.dll "$SITE/bin/"
 
 if ! { [ -f "$STATE/fcgi.pid" ] && kill -0 "$(cat "$STATE/fcgi.pid")" 2>/dev/null; }; then

@@ -135,19 +135,33 @@ namespace TELVILIO.ReportingServices.Security.Tests
             Assert.Equal("(anonymous)", m_site.Send("/ReportService2005.asmx", "", "POST", soapAction: "\"" + Ns + "/ListChildren\"", body: "<x/>")[1]);
         }
 
+        string[] LogonUser(string userName, string password)
+        {
+            return m_site.Send("/ReportService2005.asmx", "", "POST", soapAction: "\"" + Ns + "/LogonUser\"", body:
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                "<LogonUser xmlns=\"" + Ns + "\"><userName>" + userName + "</userName><password>" + password + "</password><authority /></LogonUser></soap:Body></soap:Envelope>");
+        }
+
         [Fact]
         public void LogonUserMakesTheCookiePersistentForListedUsers()
         {
-            m_site.PersistCookieOf("carol");
-            string logon = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
-                "<LogonUser xmlns=\"" + Ns + "\"><userName>{0}</userName><password>p</password><authority /></LogonUser></soap:Body></soap:Envelope>";
-
-            string persistent = m_site.Send("/ReportService2005.asmx", "", "POST", soapAction: "\"" + Ns + "/LogonUser\"", body: string.Format(logon, "carol"))[2];
-            string session = m_site.Send("/ReportService2005.asmx", "", "POST", soapAction: "\"" + Ns + "/LogonUser\"", body: string.Format(logon, "dave"))[2];
+            m_site.PersistCookieOf("alice");
+            string persistent = LogonUser("alice", "Example-Passw0rd")[2];
+            string session = LogonUser("bob", "Example-Passw0rd")[2];
             Assert.StartsWith("sqlAuthCookie=", persistent);
             Assert.Contains("expires=", persistent);
             Assert.StartsWith("sqlAuthCookie=", session);
             Assert.DoesNotContain("expires=", session);
+        }
+
+        [Fact]
+        public void LogonUserRefusesAWrongPasswordAndAnEmptyName()
+        {
+            foreach (string[] refused in new[] { LogonUser("alice", "p"), LogonUser("", "") })
+            {
+                Assert.Equal("500", refused[0]);
+                Assert.DoesNotMatch("sqlAuthCookie=[^;]", refused[2] ?? "");
+            }
         }
     }
 }
