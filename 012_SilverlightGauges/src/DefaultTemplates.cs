@@ -17,6 +17,12 @@ namespace SilverlightGauges
         CircularGaugeQuarterNWStyle,
         LinearGaugeBasic,
         Thermometer,
-        Custom
+        Custom,
+        Ball,
+        Chrome,
+        QuarterCircle,
+        QuarterCircleGauge,
+        SemiGloss,
+        Shadow
     }
 }

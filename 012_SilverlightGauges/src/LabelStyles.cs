@@ -12,6 +12,10 @@ namespace SilverlightGauges
         /// <summary>
         /// Labels Placed outside to the Major ticks
         /// </summary>
-        Outside
+        Outside,
+        /// <summary>
+        /// Labels Placed outside in a box
+        /// </summary>
+        Browser
     }
 }

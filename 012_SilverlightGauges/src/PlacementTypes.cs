@@ -17,6 +17,22 @@ namespace SilverlightGauges
         /// <summary>
         /// Placed exactly center (overlap) on the original element position 
         /// </summary>
-        Center
+        Center,
+        /// <summary>
+        /// Placed on the far side: right of a vertical scale, below a horizontal one, outside a circular one
+        /// </summary>
+        Far,
+        /// <summary>
+        /// Placed over the scale's own band
+        /// </summary>
+        Linked,
+        /// <summary>
+        /// Placed on the near side: left of a vertical scale, above a horizontal one, inside a circular one
+        /// </summary>
+        Near,
+        /// <summary>
+        /// Placed from the scale's line at the element's distance from the scale
+        /// </summary>
+        Real
     }
 }

@@ -26,7 +26,7 @@ namespace SilverlightGauges
         private void CreateMissingScales()
         {
             // create scale
-            if (Gauge.Type == GaugeType.Circular)
+            if (Gauge.Type == GaugeTypes.Circular)
             {
                 var scales = (from cs in Gauge.CircularScales
                               select

@@ -24,6 +24,18 @@ namespace SilverlightGauges
         /// <summary>
         /// Cross shape - x 
         /// </summary>
-        Cross
+        Cross,
+        /// <summary>
+        /// Arrow shape
+        /// </summary>
+        Arrow,
+        /// <summary>
+        /// Hexagon shape
+        /// </summary>
+        Hexagon,
+        /// <summary>
+        /// Four-sided shape narrower towards the scale
+        /// </summary>
+        Tetragon
     }
 }
