@@ -77,6 +77,8 @@ namespace SilverlightGauges
             CircularScales.CollectionChanged += OnPartsChanged;
             LinearScales.CollectionChanged += OnPartsChanged;
 
+            // Drawn in code: no template from a style.
+            Template = null;
             AddVisualChild(_root);
             _toolTip = new ToolTip
             {
@@ -215,7 +217,8 @@ namespace SilverlightGauges
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
-            if (e.Property == BackgroundProperty || e.Property == BorderBrushProperty || e.Property == BorderThicknessProperty)
+            if (e.Property == BackgroundProperty || e.Property == BorderBrushProperty || e.Property == BorderThicknessProperty
+                || e.Property == FontSizeProperty || e.Property == ForegroundProperty)
                 Refresh();
         }
         #endregion
@@ -289,14 +292,14 @@ namespace SilverlightGauges
         /// </summary>
         private void Render(Size size)
         {
+            // A circular gauge without scales gets one.
+            new PlotDetails(this).Calculate();
+
             _dirty = false;
             _renderedSize = size;
             _root.Children.Clear();
             if (size.Width <= 0 || size.Height <= 0)
                 return;
-
-            // A circular gauge without scales gets one.
-            new PlotDetails(this).Calculate();
 
             Helper.FrameSector sector = Helper.GetFrameSector(Type, DefaultTemplate);
             Rect face = Deflate(new Rect(size), OuterBorderThickness.Left + BackFrameThickness);

@@ -86,8 +86,10 @@ namespace SilverlightGauges
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
-            if (e.Property == BackgroundProperty || e.Property == BorderBrushProperty || e.Property == BorderThicknessProperty
-                || e.Property == FontSizeProperty || e.Property == ForegroundProperty)
+            // Values inherited from the gauge change each time the gauge lays its parts out
+            // again; the gauge itself follows a change of its own.
+            if ((e.Property == BackgroundProperty || e.Property == BorderBrushProperty || e.Property == BorderThicknessProperty
+                || e.Property == FontSizeProperty || e.Property == ForegroundProperty) && IsOwnValue(e.Property))
                 Refresh();
         }
         #endregion
@@ -102,6 +104,8 @@ namespace SilverlightGauges
             {
                 if (_surface == null)
                 {
+                    // Drawn in code: no template from a style.
+                    Template = null;
                     _surface = new Canvas();
                     AddVisualChild(_surface);
                     InvalidateMeasure();
@@ -173,6 +177,12 @@ namespace SilverlightGauges
         #endregion
 
         #region private methods
+        private bool IsOwnValue(DependencyProperty property)
+        {
+            BaseValueSource source = DependencyPropertyHelper.GetValueSource(this, property).BaseValueSource;
+            return source != BaseValueSource.Default && source != BaseValueSource.Inherited;
+        }
+
         private static Effect CreateShadow()
         {
             return new DropShadowEffect { ShadowDepth = 2, BlurRadius = 4, Opacity = 0.4 };

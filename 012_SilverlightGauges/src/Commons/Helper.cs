@@ -272,10 +272,10 @@ namespace SilverlightGauges.Commons
                     points.Add(new[] { 0.0, -w / 2 });
                     break;
                 case Shapes.Cross:
-                    // An "x": two bars along the diagonals, a fifth of the size thick; between two
+                    // An "x": two bars along the diagonals, a fifth of the size thick, ending inside the box; between two
                     // arms the outline turns on their bisector.
-                    double t = Math.Min(l, 2 * w) / 10, arm = Math.Sqrt(l * l / 4 + w * w);
-                    double[][] ends = { new[] { l / 2, w }, new[] { -l / 2, w }, new[] { -l / 2, -w }, new[] { l / 2, -w } };
+                    double t = Math.Min(l, 2 * w) / 10, ex = l / 2 - t, ey = w - t, arm = Math.Sqrt(ex * ex + ey * ey);
+                    double[][] ends = { new[] { ex, ey }, new[] { -ex, ey }, new[] { -ex, -ey }, new[] { ex, -ey } };
                     for (int k = 0; k < 4; k++)
                     {
                         double ax = ends[k][0] / arm, ay = ends[k][1] / arm;
