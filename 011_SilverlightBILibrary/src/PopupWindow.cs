@@ -54,6 +54,7 @@ namespace SilverlightBI.Library
 
         public void Show()
         {
+            ReturnToParent();
             Visibility = Visibility.Visible;
         }
 
@@ -62,12 +63,7 @@ namespace SilverlightBI.Library
             base.OnApplyTemplate();
             var close = GetTemplateChild("CloseButton") as Button;
             if (close != null)
-                close.Click += (s, e) =>
-                {
-                    var panel = Parent as Panel;
-                    if (panel != null)
-                        panel.Children.Remove(this);
-                };
+                close.Click += (s, e) => Hide();
         }
     }
 }

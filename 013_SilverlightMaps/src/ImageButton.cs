@@ -4,7 +4,7 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 
-namespace SilverlightMaps
+namespace SilverlightMaps.CustomControls
 {
     public class ImageButton : Button
     {

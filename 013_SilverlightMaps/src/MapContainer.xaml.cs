@@ -14,13 +14,13 @@ using System.Windows.Shapes;
 using SilverlightMaps.SlData;
 using System.Xml.Linq;
 using System.Windows.Threading;
-using SilverlightMaps.SlData.AppCache;
+using static SilverlightMaps.SlData.AppCache;
 using System.Windows.Media.Effects;
 using System.Windows.Data;
 using System.Windows.Controls.Primitives;
 using Microsoft.Maps.MapControl;
 using Microsoft.Maps.MapControl.Core;
-using SilverlightMaps.Utils.Converters;
+using static SilverlightMaps.Utils.Converters;
 using SilverlightMaps.Utils;
 using AnimationUtils = SilverlightMaps.Utils.Animation;
 using System.Windows.Browser;
@@ -964,8 +964,8 @@ namespace SilverlightMaps
                     if (markerObjects.ContainsKey(marker.ID) && (markerObjects[marker.ID].Children.Count > 1))
                     {
                         // Update existing object
-                        Grid grid = markerObjects[marker.ID];
-                        if (grid == null) return;
+                        Grid markerGrid = markerObjects[marker.ID];
+                        if (markerGrid == null) return;
                         // Handlers rely on the grid layout made below: label at child 0, bullet at
                         // child 1.
                         TextBlock txtBlock = markerObjects[marker.ID].Children[0] as TextBlock;

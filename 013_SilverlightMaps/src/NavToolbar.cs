@@ -7,7 +7,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using SilverlightMaps.Utils;
 
-namespace SilverlightMaps
+namespace SilverlightMaps.CustomControls
 {
     public class NavToolbar : CheckBox
     {

@@ -6,7 +6,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 
 using SilverlightMaps.Utils;
-using SilverlightMaps.Utils.Converters;
+using static SilverlightMaps.Utils.Converters;
 
 namespace SilverlightMaps.CustomControls
 {

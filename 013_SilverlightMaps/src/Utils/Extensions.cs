@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Gis.Geometries;
 using SilverlightMaps.SlData;
-using SilverlightMaps.SlData.AppCache;
+using static SilverlightMaps.SlData.AppCache;
 using System.Windows;
 using System.Windows.Media;
 using System.Text;

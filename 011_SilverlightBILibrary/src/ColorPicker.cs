@@ -1,0 +1,54 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media;
+
+namespace SilverlightBI.Library
+{
+    /// <summary>
+    /// A dialog to pick a colour: sliders for red, green, blue and alpha over a preview, started from
+    /// the colour Show is given. OK raises OkClicked with the chosen Color as sender.
+    /// </summary>
+    public class ColorPicker
+    {
+        private readonly Slider[] sliders = new Slider[4];
+        private readonly Border preview = new Border { Height = 40, Margin = new Thickness(3), BorderBrush = new SolidColorBrush(Colors.Black), BorderThickness = new Thickness(1) };
+
+        public event EventHandler OkClicked;
+
+        public Color SelectedColor
+        {
+            get { return Color.FromArgb((byte)sliders[3].Value, (byte)sliders[0].Value, (byte)sliders[1].Value, (byte)sliders[2].Value); }
+        }
+
+        public void Show(Color color)
+        {
+            StackPanel panel = new StackPanel { MinWidth = 220 };
+            string[] names = { "Red", "Green", "Blue", "Alpha" };
+            byte[] values = { color.R, color.G, color.B, color.A };
+            for (int i = 0; i < 4; i++)
+            {
+                Grid row = new Grid();
+                row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(50) });
+                row.ColumnDefinitions.Add(new ColumnDefinition());
+                TextBlock label = new TextBlock { Text = TalteVo.Translate("rs" + names[i], names[i]), VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(3) };
+                sliders[i] = new Slider { Minimum = 0, Maximum = 255, Value = values[i], SmallChange = 1, LargeChange = 16, Margin = new Thickness(3) };
+                sliders[i].ValueChanged += (s, e) => preview.Background = new SolidColorBrush(SelectedColor);
+                Grid.SetColumn(sliders[i], 1);
+                row.Children.Add(label);
+                row.Children.Add(sliders[i]);
+                panel.Children.Add(row);
+            }
+            preview.Background = new SolidColorBrush(color);
+            panel.Children.Add(preview);
+            DialogWindow dialog = new DialogWindow();
+            dialog.Closed += (s, e) =>
+            {
+                if (dialog.DialogResult == true && OkClicked != null)
+                    OkClicked(SelectedColor, EventArgs.Empty);
+            };
+            dialog.Show(TalteVo.Translate("rsColor", "Color"), panel);
+        }
+    }
+}
