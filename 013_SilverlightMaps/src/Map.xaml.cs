@@ -192,7 +192,7 @@ namespace SilverlightMaps
         /// </summary>
         public void GetGisMapList(double longitude, double latitude, string data, Action<object> callback)
         {
-            GISMapServiceSoapClient client = CreateGisClient(Configuration.GISMapServiceEndpoint);
+            GISMapServiceSoapClient client = GisClient.Create(Configuration.GISMapServiceEndpoint);
             client.GetGISListCompleted += (s, e) =>
             {
                 IsActive = false;
@@ -201,19 +201,6 @@ namespace SilverlightMaps
             };
             IsActive = true;
             client.GetGISListAsync(longitude, latitude, data ?? "");
-        }
-
-        /// <summary>The client of the portal's map service at the endpoint (SOAP 1.1, any message size).</summary>
-        public static GISMapServiceSoapClient CreateGisClient(string endpoint)
-        {
-            BasicHttpBinding binding = new BasicHttpBinding(BasicHttpSecurityMode.None);
-            if (endpoint.StartsWith("https:", StringComparison.OrdinalIgnoreCase))
-                binding.Security.Mode = BasicHttpSecurityMode.Transport;
-            binding.MaxReceivedMessageSize = int.MaxValue;
-            binding.MaxBufferSize = int.MaxValue;
-            binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
-            binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
-            return new GISMapServiceSoapClient(binding, new EndpointAddress(endpoint));
         }
 
         private void LoadGis(string mapName, string endpoint, Action<GISMapServiceSoapClient> request, Action<GISMapServiceSoapClient> hook)
@@ -229,7 +216,7 @@ namespace SilverlightMaps
                 Redraw();
                 return;
             }
-            GISMapServiceSoapClient client = CreateGisClient(Configuration.GISMapServiceEndpoint);
+            GISMapServiceSoapClient client = GisClient.Create(Configuration.GISMapServiceEndpoint);
             hook(client);
             IsActive = true;
             request(client);
@@ -491,7 +478,7 @@ namespace SilverlightMaps
             string[] parts = name.Split('|');
             int level, id;
             if (parts.Length >= 2 && int.TryParse(parts[0], out level) && int.TryParse(parts[1], out id))
-                SetGisData(level, id, parts.Length > 2 ? parts[2] : "");
+                SetGisData(level, id, string.Join("|", parts.Skip(2)));
             else
                 SetGisDataByKey(name, null);
         }
