@@ -649,11 +649,15 @@ namespace SilverlightMaps
             return (byte)Math.Round(from + (to - from) * f);
         }
 
-        /// <summary>Lists the series of the data in Series when the map's data has more than one.</summary>
+        /// <summary>Lists the series of the data in Series (shown when there is more than one).</summary>
         private void FillSeries()
         {
-            if (UseBingMaps && !seriesFilledHere && cbSeries.Items.Count > 0)
+            // On the Bing map the map's user lists the series (its measures) and applies them.
+            if (UseBingMaps)
+            {
+                seriesFilledHere = false;
                 return;
+            }
             Data first = Configuration.DataList.FirstOrDefault(d => d.SeriesLabels != null);
             string[] labels = first == null ? new string[0] : first.SeriesLabels;
             seriesFilledHere = true;
@@ -680,7 +684,7 @@ namespace SilverlightMaps
         private void cbSeries_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Series that the map's user filled (the Bing map's measures) are its own to apply.
-            if (seriesFilledHere && !UseBingMaps)
+            if (seriesFilledHere)
             {
                 ApplySeries();
                 UpdateLegend();
