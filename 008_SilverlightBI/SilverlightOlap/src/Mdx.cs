@@ -193,8 +193,15 @@ namespace SilverlightOlap
             return SilverlightBI.Library.TalteVo.WriteObjectToXml<T>(obj);
         }
 
+        /// <summary>The view's own translation of a text (Resources.LocStrings in the user's language), else the library's.</summary>
         public static string Translate(string resName, string resDefaultValue)
         {
+            var culture = Resources.LocStrings.Culture ?? System.Threading.Thread.CurrentThread.CurrentUICulture;
+            if (culture.TwoLetterISOLanguageName != "en")
+            {
+                string value = Resources.LocStrings.ResourceManager.GetString(resName, culture);
+                if (!string.IsNullOrEmpty(value)) return value;
+            }
             return SilverlightBI.Library.TalteVo.Translate(resName, resDefaultValue);
         }
     }
