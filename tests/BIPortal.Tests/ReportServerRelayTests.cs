@@ -13,7 +13,7 @@ namespace BIPortal.Tests
     [Collection("BIPortal site")]
     public class ReportServerRelayTests
     {
-        const string ReportServer = "http://127.0.0.1:8081/ReportServer/";
+        static readonly string ReportServer = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("BIPORTAL_RS_PORT") ?? "8081") + "/ReportServer/";
         static readonly XNamespace Rs = "http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices";
         readonly SiteFixture _site;
         public ReportServerRelayTests(SiteFixture site) { _site = site; }

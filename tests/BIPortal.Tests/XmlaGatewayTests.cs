@@ -15,7 +15,7 @@ namespace BIPortal.Tests
     [Collection("BIPortal site")]
     public class XmlaGatewayTests
     {
-        public const string AnalysisServer = "http://127.0.0.1:8082/";
+        public static readonly string AnalysisServer = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("BIPORTAL_AS_PORT") ?? "8082") + "/";
         const string Password = "xmla#pass1";
         static readonly XNamespace Xa = "urn:schemas-microsoft-com:xml-analysis";
         readonly SiteFixture _site;
