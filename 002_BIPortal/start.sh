@@ -8,6 +8,7 @@
 # Settings (environment): BIPORTAL_STATE (default /tmp/biportal), BIPORTAL_PORT (8080),
 # BIPORTAL_FCGI_PORT (9000), BIPORTAL_SMTP_PORT (2525; set into the laid-out web.config).
 # SQLSTANDIN_PORT (1433) and SQLSTANDIN_RUN as for stubs/SqlServerStandIn/start.sh (the port is set into the laid-out web.config).
+# BIPORTAL_AS_PORT (8082) and BIPORTAL_RS_PORT (8081): the analysis-server and report-server stand-ins (xmla-site.sh).
 set -euo pipefail
 HERE="$(cd "$(dirname "$0")" && pwd)"
 ROOT="$(cd "$HERE/.." && pwd)"

@@ -6,11 +6,11 @@
 #  - lays out $STATE/xmla-maintenance: the XMLA gateway page alone, with a maintenance window all day,
 #    served as the application /XmlaMaintenance (XMLA_APPS, added to fastcgi-mono-server4's applications)
 # What each stand-in received: GET http://127.0.0.1:8082/_requests and http://127.0.0.1:8081/_requests.
-# Settings: BIPORTAL_AS_PORT (8082) and BIPORTAL_RS_PORT (8081), set into the laid-out web.config and SilverlightBI.xap.xml.
-AS_PORT="${BIPORTAL_AS_PORT:-8082}"
-RS_PORT="${BIPORTAL_RS_PORT:-8081}"
-sed -i "s|http://127.0.0.1:8082/|http://127.0.0.1:$AS_PORT/|g" "$SITE/web.config" "$SITE_WIN/web.config"
-sed -i "s|http://127.0.0.1:8081/|http://127.0.0.1:$RS_PORT/|g" "$SITE/ClientBin/SilverlightBI.xap.xml" "$SITE_WIN/ClientBin/SilverlightBI.xap.xml"
+# BIPORTAL_AS_PORT and BIPORTAL_RS_PORT move the two stand-ins (and the laid-out settings naming them).
+AS_PORT=${BIPORTAL_AS_PORT:-8082}
+RS_PORT=${BIPORTAL_RS_PORT:-8081}
+sed -i "s|127.0.0.1:8082/|127.0.0.1:$AS_PORT/|" "$SITE/web.config" "$SITE_WIN/web.config"
+sed -i "s|127.0.0.1:8081/|127.0.0.1:$RS_PORT/|" "$SITE/ClientBin/SilverlightBI.xap.xml" "$SITE_WIN/ClientBin/SilverlightBI.xap.xml"
 
 dotnet build "$HERE/XmlaWebService.csproj" -nologo -v q -o "$STATE/xmla-build" >"$STATE/logs/xmla-build.log" 2>&1 &&
   dotnet build "$HERE/SsasWebService.csproj" -nologo -v q -o "$STATE/xmla-build" >>"$STATE/logs/xmla-build.log" 2>&1 &&
