@@ -36,19 +36,8 @@ namespace SilverlightOlap.Tests
                 admin.Call("MembershipService", "SetUserRoles", ("username", "xmlaalice"), ("roleNames", new[] { "BI Portal Browsers" }));
             Xmla.CookieContainer = _site.LoggedIn("xmlaalice", Password).Cookies;
             Xmla.UseBrowserHttpStack = false;
-            WebRequest.RegisterPrefix(_site.BaseUrl, new BrowserStack());
-        }
-
-        /// <summary>The requests as the plug-in's HTTP stack sends them: with the browser's User-Agent
-        /// (the gateway tells OLAP clients from browsers by it).</summary>
-        class BrowserStack : IWebRequestCreate
-        {
-            public WebRequest Create(Uri uri)
-            {
-                var request = (HttpWebRequest)WebRequest.CreateDefault(uri);
-                request.UserAgent = "Mozilla/5.0 (SilverlightOlap tests)";
-                return request;
-            }
+            // As the companions' App registers the plug-in's own HTTP stack (UseClientHttp).
+            WebRequest.RegisterPrefix(_site.BaseUrl, System.Net.Browser.WebRequestCreator.ClientHttp);
         }
 
         static XElement Received(string marker, string requestType = null)
