@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using SilverlightBI.Tab;
 using System.Windows.Browser;
 using System.Collections.Generic;
 using SilverlightBI.Library;

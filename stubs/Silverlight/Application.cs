@@ -9,7 +9,7 @@ using System.Windows.Threading;
 
 namespace System.Windows
 {
-    public class SilverlightApplication : Application
+    public partial class SilverlightApplication : Application
     {
         UIElement rootVisual;
 
