@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 
@@ -10,8 +11,8 @@ namespace SilverlightOlap
 {
     /// <summary>
     /// The result as a column chart: one group of columns per row tuple, one series (colour) per
-    /// column tuple, scaled to the largest value; a click on a column raises DataPointClicked with
-    /// its row and column tuples.
+    /// column tuple, scaled to the largest value; a click on a column raises DataPointClicked for it
+    /// (its Tag: its row and column tuples).
     /// </summary>
     public class ChartControl : Grid
     {
@@ -26,7 +27,7 @@ namespace SilverlightOlap
         public Border ChartBackground { get; private set; }
         public Border Splitter { get; private set; }
         public Dictionary<string, bool> CustomChartYAxis { get; private set; }
-        public event EventHandler DataPointClicked;
+        public event MouseButtonEventHandler DataPointClicked;
 
         public ChartControl() : this(null, false)
         {
@@ -131,9 +132,8 @@ namespace SilverlightOlap
                     Canvas.SetLeft(column, bars ? 0 : c * band + band * 0.1 + s * size);
                     Canvas.SetTop(column, bars ? c * band + band * 0.1 + s * size : height - length);
                     ToolTipService.SetToolTip(column, (rowTuples.Count > 0 ? CellSet.Caption(rowTuples[c]) + " / " : "") + (columnTuples.Count > 0 ? CellSet.Caption(columnTuples[s]) + ": " : "") + cell.strFmtValue);
-                    var point = new[] { rowTuples.Count > 0 ? rowTuples[c] : null, columnTuples.Count > 0 ? columnTuples[s] : null };
-                    column.Tag = point;
-                    column.MouseLeftButtonDown += (o, e) => { if (DataPointClicked != null) DataPointClicked(point, EventArgs.Empty); };
+                    column.Tag = new[] { rowTuples.Count > 0 ? rowTuples[c] : null, columnTuples.Count > 0 ? columnTuples[s] : null };
+                    column.MouseLeftButtonDown += (o, e) => { if (DataPointClicked != null) DataPointClicked(o, e); };
                     plot.Children.Add(column);
                 }
             }
