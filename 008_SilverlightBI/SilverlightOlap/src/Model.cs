@@ -137,10 +137,14 @@ namespace SilverlightOlap
         [DataMember] public byte[] OptionsBytes { get; set; }
         [DataMember] public string filterSubspace { get; set; }
         [DataMember] public Dictionary<string, string> DictionaryCollection { get; set; }
+        [DataMember] public string Caption { get; set; }
+        [DataMember] public int SelectedIndex { get; set; }
+        [DataMember] public int LevelCount { get; set; }
 
         public AutoFilterState()
         {
             DictionaryCollection = new Dictionary<string, string>();
+            SelectedIndex = -1;
         }
     }
 }
