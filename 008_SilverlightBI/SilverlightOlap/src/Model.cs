@@ -90,6 +90,10 @@ namespace SilverlightOlap
         [DataMember] public string DefaultLevel { get; set; }
         [DataMember] public string LevelUniqueName { get; set; }
         [DataMember] public bool IsInverseSelection { get; set; }
+        /// <summary>A filter written as MDX by hand, and one holding a set taken from a result: 008's OLAP
+        /// report designer reads both from a report (this view makes neither).</summary>
+        [DataMember] public bool IsDirectMDX { get; set; }
+        [DataMember] public bool IsExtractedSet { get; set; }
 
         /// <summary>The hierarchy of a level, member or hierarchy unique name: its first two parts.</summary>
         public string Hierarchy
