@@ -19,9 +19,9 @@ PORT="${BIPORTAL_PORT:-8080}"
 FCGI_PORT="${BIPORTAL_FCGI_PORT:-9000}"
 SMTP_PORT="${BIPORTAL_SMTP_PORT:-2525}"
 mkdir -p "$STATE/logs" "$STATE/mail/new" "$STATE/mail/cur" "$STATE/mail/tmp" "$STATE/nginx" "$SITE/bin" "$SITE_WIN/bin"
-# One start at a time per state folder (test projects that use the site start it side by side).
-exec 9>"$STATE/start.lock"
-flock 9
+# One start at a time per state folder (test projects that use the site start it side by side); the
+# lock is held by flock itself, so the servers started below don't keep it.
+[ -n "${BIPORTAL_START_LOCKED:-}" ] || exec env BIPORTAL_START_LOCKED=1 flock -o "$STATE/start.lock" bash "$0" "$@"
 
 listening() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 wait_port() { for _ in $(seq 1 "${2:-60}"); do listening "$1" && return 0; sleep 1; done; echo "port $1 did not open" >&2; return 1; }
