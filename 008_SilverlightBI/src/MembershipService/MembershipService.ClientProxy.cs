@@ -1,8 +1,6 @@
 namespace SilverlightBI.MembershipService {
     
     
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class MembershipServiceSoapClient : System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>, SilverlightBI.MembershipService.MembershipServiceSoap {
 
         public void DeleteUsersAsync(ArrayOfString usernames, bool deleteAllRelatedData, object userState) {
@@ -247,9 +245,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnGetAllUsers2Completed(object state) {
-            if ((this.GetAllUsers2Completed != null)) {
+            if ((this.bgq != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.GetAllUsers2Completed(this, new SilverlightBI.MembershipService.GetAllUsers2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgq(this, new SilverlightBI.MembershipService.GetAllUsers2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -311,9 +309,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnFindUsersByNameCompleted(object state) {
-            if ((this.FindUsersByNameCompleted != null)) {
+            if ((this.bgr != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.FindUsersByNameCompleted(this, new SilverlightBI.MembershipService.FindUsersByNameCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgr(this, new SilverlightBI.MembershipService.FindUsersByNameCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -381,9 +379,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnFindUsersByName2Completed(object state) {
-            if ((this.FindUsersByName2Completed != null)) {
+            if ((this.bgs != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.FindUsersByName2Completed(this, new SilverlightBI.MembershipService.FindUsersByName2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgs(this, new SilverlightBI.MembershipService.FindUsersByName2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -446,9 +444,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnFindUsersByEmailCompleted(object state) {
-            if ((this.FindUsersByEmailCompleted != null)) {
+            if ((this.bgt != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.FindUsersByEmailCompleted(this, new SilverlightBI.MembershipService.FindUsersByEmailCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgt(this, new SilverlightBI.MembershipService.FindUsersByEmailCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -516,9 +514,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnFindUsersByEmail2Completed(object state) {
-            if ((this.FindUsersByEmail2Completed != null)) {
+            if ((this.bgu != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.FindUsersByEmail2Completed(this, new SilverlightBI.MembershipService.FindUsersByEmail2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgu(this, new SilverlightBI.MembershipService.FindUsersByEmail2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

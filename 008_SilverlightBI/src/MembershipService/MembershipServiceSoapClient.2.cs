@@ -672,9 +672,9 @@ namespace SilverlightBI.MembershipService {
         /// when at least one handler is attached; otherwise the results are dropped.
         /// </summary>
         private void OnGetAuthenticationModeCompleted(object state) {
-            // bge is read twice, once here and once at the invocation below. A handler removed on
+            // The event field is read twice, once here and once at the invocation below. A handler removed on
             // another thread in between could leave the second read null.
-            if ((this.bge != null)) {
+            if ((this.GetAuthenticationModeCompleted != null)) {
                 // state is always the InvokeAsyncCompletedEventArgs built by ClientBase for this
                 // call, so the cast holds when this method is used as the InvokeAsync completion
                 // delegate.
@@ -682,7 +682,7 @@ namespace SilverlightBI.MembershipService {
                 // Results, Error, Cancelled and UserState are passed through unchanged. When Error
                 // is set, Results may be null, and reading the result from the event arguments
                 // then throws.
-                this.bge(this, new GetAuthenticationModeCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.GetAuthenticationModeCompleted(this, new GetAuthenticationModeCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

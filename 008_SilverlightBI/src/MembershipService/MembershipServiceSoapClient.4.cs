@@ -1,6 +1,4 @@
 namespace SilverlightBI.MembershipService {
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class MembershipServiceSoapClient : System.ServiceModel.ClientBase<MembershipServiceSoap>, MembershipServiceSoap {
         
         [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
@@ -37,9 +35,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnUpdateUserCompleted(object state) {
-            if ((this.UpdateUserCompleted != null)) {
+            if ((this.bgv != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.UpdateUserCompleted(this, new UpdateUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgv(this, new UpdateUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -106,9 +104,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnUpdateUser2Completed(object state) {
-            if ((this.UpdateUser2Completed != null)) {
+            if ((this.bgw != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.UpdateUser2Completed(this, new UpdateUser2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgw(this, new UpdateUser2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -174,9 +172,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnChangePasswordCompleted(object state) {
-            if ((this.ChangePasswordCompleted != null)) {
+            if ((this.bgx != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.ChangePasswordCompleted(this, new ChangePasswordCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgx(this, new ChangePasswordCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -240,9 +238,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnAddUsersToRolesCompleted(object state) {
-            if ((this.AddUsersToRolesCompleted != null)) {
+            if ((this.bgy != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.AddUsersToRolesCompleted(this, new AddUsersToRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgy(this, new AddUsersToRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -306,9 +304,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnRemoveUsersFromRolesCompleted(object state) {
-            if ((this.RemoveUsersFromRolesCompleted != null)) {
+            if ((this.bgz != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.RemoveUsersFromRolesCompleted(this, new RemoveUsersFromRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bgz(this, new RemoveUsersFromRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -372,9 +370,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnSetUserRolesCompleted(object state) {
-            if ((this.SetUserRolesCompleted != null)) {
+            if ((this.bha != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.SetUserRolesCompleted(this, new SetUserRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bha(this, new SetUserRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -434,9 +432,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnLoginNTUserCompleted(object state) {
-            if ((this.LoginNTUserCompleted != null)) {
+            if ((this.bhb != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.LoginNTUserCompleted(this, new LoginNTUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bhb(this, new LoginNTUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -498,9 +496,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnSetAuthCookieCompleted(object state) {
-            if ((this.SetAuthCookieCompleted != null)) {
+            if ((this.bhc != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.SetAuthCookieCompleted(this, new SetAuthCookieCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bhc(this, new SetAuthCookieCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

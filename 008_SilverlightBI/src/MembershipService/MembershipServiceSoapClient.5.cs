@@ -43,12 +43,12 @@ namespace SilverlightBI.MembershipService {
         private void OnGetUserAppSettingsCompleted(object state) {
             // With no subscriber the result is dropped; the call still ran and any error is lost,
             // so subscribe before calling GetUserAppSettingsAsync.
-            if ((this.GetUserAppSettingsCompleted != null)) {
+            if ((this.bhd != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
                 // e.Results holds the object[] from OnEndGetUserAppSettings; e.Error is set
                 // instead when the call faulted, and reading the result then throws inside the
                 // event args.
-                this.GetUserAppSettingsCompleted(this, new GetUserAppSettingsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bhd(this, new GetUserAppSettingsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -124,9 +124,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnGetUserRolesCompleted(object state) {
-            if ((this.GetUserRolesCompleted != null)) {
+            if ((this.bhe != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetUserRolesCompleted(this, new GetUserRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bhe(this, new GetUserRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -190,9 +190,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnGetRolesByUserNameCompleted(object state) {
-            if ((this.GetRolesByUserNameCompleted != null)) {
+            if ((this.bhf != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetRolesByUserNameCompleted(this, new GetRolesByUserNameCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bhf(this, new GetRolesByUserNameCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -256,9 +256,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnGetAllRolesCompleted(object state) {
-            if ((this.GetAllRolesCompleted != null)) {
+            if ((this.bhg != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetAllRolesCompleted(this, new GetAllRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bhg(this, new GetAllRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -322,9 +322,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnSendResetPasswordLinkCompleted(object state) {
-            if ((this.SendResetPasswordLinkCompleted != null)) {
+            if ((this.bhh != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.SendResetPasswordLinkCompleted(this, new SendResetPasswordLinkCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bhh(this, new SendResetPasswordLinkCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -396,9 +396,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnResetPasswordCompleted(object state) {
-            if ((this.ResetPasswordCompleted != null)) {
+            if ((this.bhi != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.ResetPasswordCompleted(this, new ResetPasswordCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.bhi(this, new ResetPasswordCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -441,9 +441,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnOpenCompleted(object state) {
-            if ((this.OpenCompleted != null)) {
+            if ((this.bhj != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.OpenCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.bhj(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -481,9 +481,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnCloseCompleted(object state) {
-            if ((this.CloseCompleted != null)) {
+            if ((this.bhk != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.CloseCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.bhk(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
 

@@ -269,6 +269,50 @@ namespace SilverlightBI.MembershipService {
         public event System.EventHandler<GetUser2CompletedEventArgs> GetUser2Completed;
 
         public event System.EventHandler<GetAllUsersCompletedEventArgs> GetAllUsersCompleted;
+
+        // Backing fields of the events whose add/remove accessors are in MembershipServiceSoapClient.2.cs.
+
+        private System.EventHandler<GetAllUsers2CompletedEventArgs> bgq;
+
+        private System.EventHandler<FindUsersByNameCompletedEventArgs> bgr;
+
+        private System.EventHandler<FindUsersByName2CompletedEventArgs> bgs;
+
+        private System.EventHandler<FindUsersByEmailCompletedEventArgs> bgt;
+
+        private System.EventHandler<FindUsersByEmail2CompletedEventArgs> bgu;
+
+        private System.EventHandler<UpdateUserCompletedEventArgs> bgv;
+
+        private System.EventHandler<UpdateUser2CompletedEventArgs> bgw;
+
+        private System.EventHandler<ChangePasswordCompletedEventArgs> bgx;
+
+        private System.EventHandler<AddUsersToRolesCompletedEventArgs> bgy;
+
+        private System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> bgz;
+
+        private System.EventHandler<SetUserRolesCompletedEventArgs> bha;
+
+        private System.EventHandler<LoginNTUserCompletedEventArgs> bhb;
+
+        private System.EventHandler<SetAuthCookieCompletedEventArgs> bhc;
+
+        private System.EventHandler<GetUserAppSettingsCompletedEventArgs> bhd;
+
+        private System.EventHandler<GetUserRolesCompletedEventArgs> bhe;
+
+        private System.EventHandler<GetRolesByUserNameCompletedEventArgs> bhf;
+
+        private System.EventHandler<GetAllRolesCompletedEventArgs> bhg;
+
+        private System.EventHandler<SendResetPasswordLinkCompletedEventArgs> bhh;
+
+        private System.EventHandler<ResetPasswordCompletedEventArgs> bhi;
+
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> bhj;
+
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> bhk;
     }
 }
 
