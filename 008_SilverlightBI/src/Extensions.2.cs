@@ -5,14 +5,12 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Xml.Linq;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Data;
 using System.Windows.Resources;
 using System.Security.Principal;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Xml.XPath;
 using SilverlightBI.Library;
-using Telerik.Windows.Controls.TreeView;
 
 namespace SilverlightBI
 {

@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Telerik.Windows.Controls;
+using ResizeMode = Telerik.Windows.Controls.ResizeMode;
 
 namespace SilverlightBI
 {

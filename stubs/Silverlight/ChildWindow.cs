@@ -25,7 +25,7 @@ namespace System.Windows.Controls
         Popup popup;
         bool? dialogResult;
 
-        public event CancelEventHandler Closing;
+        public event EventHandler<CancelEventArgs> Closing;
         public event EventHandler Closed;
 
         public ChildWindow()

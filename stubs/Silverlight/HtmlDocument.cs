@@ -59,7 +59,7 @@ namespace System.Windows.Browser
         }
     }
 
-    public class HtmlElement
+    public partial class HtmlElement
     {
         internal HtmlElement(string id)
         {

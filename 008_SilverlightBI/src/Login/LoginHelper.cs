@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Net;
@@ -798,10 +799,10 @@ namespace SilverlightBI.Login
             {
                 if (childWindow.DialogResult.Value)
                 {
-                    if (childWindowState == LoginRegistrationWindowState.AtSignIn)
+                    if (childWindowState == LoginRegistrationWindowState.AtLogin)
                     {
                         childWindow.LoginPanel.ValidationSummary.Errors.Clear();
-                        childWindow.LoginPanel.UpdateAllSources();
+                        childWindow.LoginPanel.UpdateAllSource();
                         if (childWindow.LoginPanel.ValidationSummary.HasDisplayedErrors)
                         {
                             // Cancel closing and stay at login
@@ -874,7 +875,7 @@ namespace SilverlightBI.Login
                     else if (childWindowState == LoginRegistrationWindowState.AtRegistration)
                     {
                         childWindow.RegistrationPanel.ValidationSummary.Errors.Clear();
-                        childWindow.RegistrationPanel.UpdateAllSources();
+                        childWindow.RegistrationPanel.UpdateAllSource();
                         if (childWindow.RegistrationPanel.ValidationSummary.HasDisplayedErrors)
                         {
                             // Cancel closing and stay at registration
