@@ -25,11 +25,7 @@ namespace SilverlightBI
 
 		public bool bMouseDown;
 
-		internal static SolidColorBrush solidBlack;
-
 		internal static SolidColorBrush solidGray;
-
-		internal static SolidColorBrush solidWhite;
 
 		internal static SolidColorBrush solidTransparent;
 
@@ -37,13 +33,9 @@ namespace SilverlightBI
 
 		internal static SolidColorBrush scaleBackgroundTemplate;
 
-		internal static Thickness thicknessZero;
-
 		internal static Thickness thickness08;
 
 		internal static Thickness thicknessOne;
-
-		internal static Thickness thicknessTwo;
 
 		internal static Thickness thicknessThree;
 
@@ -123,121 +115,14 @@ namespace SilverlightBI
 
 		private bool isBusy;
 
+		// Backing fields of the PropertyChanged and IViewer events (DashboardCanvasDesigner.13).
+		private PropertyChangedEventHandler ala;
+
+		private MessageEventHandler alb, alc, ald, ale;
+
+		private EventHandler alf, alg, alh, ali, alj, alk;
+
 		internal UserControl thisControl;
-
-		internal Grid LayoutRoot;
-
-		internal StackPanel spPlayInterval;
-
-		internal TextBlock tbPlayInterval;
-
-		internal NumericUpDown nudAutoPlayInterval;
-
-		internal StackPanel spAutoFilter;
-
-		public Grid grdMain;
-
-		internal WrapPanel DashboardToolbar;
-
-		internal ToolbarButton menuSave;
-
-		internal ToolbarButton menuSaveAs;
-
-		internal ToolbarButton menuNewGrid;
-
-		internal ToolbarButton menuNewChart;
-
-		internal ToolbarButton menuNewGauge;
-
-		internal ToolbarButton menuNewMap;
-
-		internal ToolbarButton menuNewHeatMap;
-
-		internal ToolbarButton menuNewTextbox;
-
-		internal ToolbarButton menuNewRectangle;
-
-		internal WrapPanel DashboardToolbarLayout;
-
-		internal ToolbarButton menuAlignLefts;
-
-		internal ToolbarButton menuAlignCenters;
-
-		internal ToolbarButton menuAlignRights;
-
-		internal ToolbarButton menuAlignTops;
-
-		internal ToolbarButton menuAlignMiddles;
-
-		internal ToolbarButton menuAlignBottoms;
-
-		internal ToolbarButton menuMakeSameWidth;
-
-		internal ToolbarButton menuMakeSameHeight;
-
-		internal ToolbarButton menuMakeSameSize;
-
-		internal ToolbarButton menuMakeHorizontalSpacingEqual;
-
-		internal ToolbarButton menuIncreaseHorizontalSpacing;
-
-		internal ToolbarButton menuDecreaseHorizontalSpacing;
-
-		internal ToolbarButton menuRemoveHorizontalSpacing;
-
-		internal ToolbarButton menuMakeVerticalSpacingEqual;
-
-		internal ToolbarButton menuIncreaseVerticalSpacing;
-
-		internal ToolbarButton menuDecreaseVerticalSpacing;
-
-		internal ToolbarButton menuRemoveVerticalSpacing;
-
-		internal ToolbarButton menuBringToFront;
-
-		internal ToolbarButton menuSendToBack;
-
-		internal ToolbarButton menuAlignToGrid;
-
-		internal ToolbarButton menuSizeToGrid;
-
-		internal ToolbarToggleButton menuLockObject;
-
-		internal ToolbarToggleButton menuSnapNone;
-
-		internal ToolbarToggleButton menuSnapToGrid;
-
-		internal ToolbarToggleButton menuSnapToObject;
-
-		internal ToolbarToggleButton menuAutoSize;
-
-		internal ToolbarButton menuChangeColor;
-
-		internal ToolbarButton menuClear;
-
-		internal ToolbarButton menuRefresh;
-
-		internal ToolbarButton menuPreview;
-
-		internal Grid DashboardGridLayout;
-
-		internal ColumnDefinition DashboardColDefinition;
-
-		internal ColumnDefinition PropertiesColDefinition;
-
-		internal ScrollViewer DashboardScrollViewer;
-
-		internal DropTarget DashboardDropTarget;
-
-		public Canvas DashboardCanvas;
-
-		internal ScaleTransform DashboardScaleTransform;
-
-		internal GridSplitter DashboardGridSplitter;
-
-		internal PropertyGrid DashboardPropertyGrid;
-
-		internal Canvas MainCanvas;
 
 		public bool IsExecutingRequest
 		{
@@ -448,6 +333,22 @@ namespace SilverlightBI
 			}
 		}
 
+		static DashboardCanvasDesigner()
+		{
+			solidGray = new SolidColorBrush(Colors.Gray);
+			solidTransparent = new SolidColorBrush(Colors.Transparent);
+			scaleBackgroundTemplate = new SolidColorBrush(Colors.LightGray);
+			thickness08 = new Thickness(0.8);
+			thicknessOne = new Thickness(1.0);
+			margin = new Thickness(3.0);
+			ni = CultureInfo.CurrentCulture.NumberFormat;
+			PartsSplitter2 = TalteVo.PartsSplitter2;
+			// XMLA Execute envelope: {0} SOAP header, {1} statement, {2} catalog properties,
+			// {3} locale, then CustomData and the timeout ({4} and {5}, or the timeout as {4}).
+			strExecutePayloadTemplate = "<Envelope xmlns=\"http://schemas.xmlsoap.org/soap/envelope/\">{0}<Body><Execute xmlns=\"urn:schemas-microsoft-com:xml-analysis\"><Command><Statement>{1}</Statement></Command><Properties><PropertyList>{2}{3}<CustomData>{4}</CustomData><Timeout>{5}</Timeout></PropertyList></Properties></Execute></Body></Envelope>";
+			strExecutePayloadTemplateNoCustData = "<Envelope xmlns=\"http://schemas.xmlsoap.org/soap/envelope/\">{0}<Body><Execute xmlns=\"urn:schemas-microsoft-com:xml-analysis\"><Command><Statement>{1}</Statement></Command><Properties><PropertyList>{2}{3}<Timeout>{4}</Timeout></PropertyList></Properties></Execute></Body></Envelope>";
+		}
+
 		public DashboardCanvasDesigner() : this(false)
 		{
 		}
@@ -547,6 +448,21 @@ namespace SilverlightBI
 
 		public void SetPagination()
 		{
+		}
+
+		/// <summary>
+		/// Save and Save As are the host's: they raise OnSaveReport and OnSaveAsReport.
+		/// </summary>
+		private void menuSave_Click(object sender, RoutedEventArgs e)
+		{
+			if (this.alg != null)
+				this.alg(this, EventArgs.Empty);
+		}
+
+		private void menuSaveAs_Click(object sender, RoutedEventArgs e)
+		{
+			if (this.alh != null)
+				this.alh(this, EventArgs.Empty);
 		}
 
 		internal FrameworkElement AddDashboardElement(FrameworkElement element, Point location = default(Point), double width = 400.0, double height = 300.0, int zIndex = -1, bool selectTheElement = true)

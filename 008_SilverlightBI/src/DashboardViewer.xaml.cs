@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using SilverlightMaps;
 using System.Linq;
 using System.IO;
-using SilverlightBI.Library.TalteVo;
+using static SilverlightBI.Library.TalteVo;
 
 namespace SilverlightBI
 {

@@ -26,7 +26,7 @@ using Telerik.Windows.Controls.Docking;
 
 namespace SilverlightBI
 {
-    public partial class CanvasReceiver : UserControl , IOpenSave, IMainPage, System.ComponentModel.INotifyPropertyChanged
+    public partial class DashboardCanvasDesigner : UserControl, IOpenSave, IMainPage, System.ComponentModel.INotifyPropertyChanged, IViewer
     {
         internal void InitGaugeValues(SilverlightGauges.Gauge gauge)
         {
@@ -772,65 +772,6 @@ namespace SilverlightBI
             indx = s.IndexOf("].", indx + 2);
             if (indx == -1) return s;
             return s.Substring(0, indx + 1);
-        }
-
-        static private string GetExpandedDimensionCreateCrossJoin(AppOptions options, string v_sDimId, List<PanelItem> hierachyLevels)
-        {
-            string ret = "";
-            Dictionary<string, ExpandedMember> expandedMembersChildrenClauses = null;
-            // Expansions are looked up by hierarchy name first, then by exact dimension-id key.
-            if (options.ExpandedMembers.ContainsKey(GetHierarchyFromString(v_sDimId)))
-                expandedMembersChildrenClauses = options.ExpandedMembers[GetHierarchyFromString(v_sDimId)];
-            if (expandedMembersChildrenClauses == null)
-            {
-                foreach (string key in options.ExpandedMembers.Keys)
-                {
-                    if (key == v_sDimId)
-                    {
-                        expandedMembersChildrenClauses = options.ExpandedMembers[key];
-                        break;
-                    }
-                }
-            }
-
-            if (IsContainedInSelection(v_sDimId, hierachyLevels))
-            {
-                if (expandedMembersChildrenClauses != null)
-                {
-                    foreach (string key in expandedMembersChildrenClauses.Keys)
-                    {
-                        // Only keys holding a "}*{" cross-join marker produce extra clauses.
-                        if (key.IndexOf("}*{") == -1) continue;
-                        ExpandedMember expandedMemberClauses = expandedMembersChildrenClauses[key];
-                        string UName = expandedMemberClauses.UName;
-                        string sBefore = expandedMemberClauses.Before;
-                        string sAfter = expandedMemberClauses.After;
-                        ret += "\n\t,{" + sBefore + UName + ".Children" + sAfter + "}";
-                    }
-                }
-            }
-            else
-            {
-                if (expandedMembersChildrenClauses != null)
-                {
-                    foreach (string key in expandedMembersChildrenClauses.Keys)
-                    {
-                        ExpandedMember expandedMemberClauses = expandedMembersChildrenClauses[key];
-                        string UName = expandedMemberClauses.UName;
-                        string sBefore = expandedMemberClauses.Before;
-                        string sAfter = expandedMemberClauses.After;
-                        string LName = expandedMemberClauses.LName;
-                        string sNextLevel = GetNextLevel(options, LName, hierachyLevels);
-                        // Descendants are added only when a next level exists and the key is a
-                        // cross-join key.
-                        if (sNextLevel != "" && key.IndexOf("}*{") > -1)
-                        {
-                            ret += "\n\t,{" + sBefore + "Descendants(" + UName + "," + sNextLevel + ")" + sAfter + "}";
-                        }
-                    }
-                }
-            }
-            return ret;
         }
 
     }
