@@ -12,7 +12,6 @@ using SilverlightBI.Library;
 
 using SilverlightOlap;
 using SilverlightCharts;
-using SilverlightCharts.Commons;
 
 using Tuple = SilverlightOlap.Tuple;
 

@@ -6,7 +6,6 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.ComponentModel;
-using CubeControlsLibrary;
 using SilverlightGauges;
 using SilverlightMaps;
 using SilverlightOlap;

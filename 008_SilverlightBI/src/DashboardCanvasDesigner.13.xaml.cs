@@ -12,9 +12,7 @@ using System.ComponentModel;
 using Telerik.Windows.Controls;
 using SilverlightBI.Library;
 using SilverlightOlap;
-using SilverlightOlap.Reports;
 using SilverlightBI.Utils;
-using SilverlightBI.Utils.DataSourceEditor;
 
 
 namespace SilverlightBI

@@ -10,18 +10,12 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Resources;
-using SilverlightBI.PivotViewer.Controls;
 using SilverlightOlap;
 using SilverlightGauges;
 using System.Xml.Linq;
 using SilverlightBI.Library;
-using System.Windows.Controls.Data;
-using SilverlightOlap.Dialogs;
 using SilverlightBI.Utils;
-using SilverlightBI.Library.Dashboards;
-using SilverlightBI.Library.DynamicDashboards.Items;
 using Telerik.Windows.Controls;
-using SilverlightBI.Library.DynamicDashboards;
 using Telerik.Windows.Controls.Docking;
 
 namespace SilverlightBI

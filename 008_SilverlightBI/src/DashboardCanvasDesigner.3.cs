@@ -12,8 +12,6 @@ using System.Windows.Markup;
 using System.ComponentModel;
 using System.Windows.Media;
 using SilverlightOlap;
-using RSExecutionService;
-using RSManagementService;
 using System.Xml.Linq;
 using SilverlightGauges;
 using System.Collections;
@@ -23,9 +21,7 @@ using SilverlightBI.Library;
 using SilverlightBI.Utils;
 using SilverlightBI.Helpers;
 using SLPropertyGrid;
-using SilverlightBI.Library.AgGrid;
 using PropertyTools = SLPropertyGrid.PropertyTools;
-using SilverlightMedia;
 using SilverlightSSRS;
 
 namespace SilverlightBI

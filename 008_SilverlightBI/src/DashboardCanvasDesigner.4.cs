@@ -13,29 +13,20 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using System.Windows.Controls.DataVisualization;
-using System.Windows.Controls.DataVisualization.Charting;
 using SilverlightOlap;
-using Microsoft.AnalysisServices.Xmla;
 using System.ServiceModel;
 using System.Xml.XPath;
-using System.Windows.Controls.Data;
 using SilverlightMaps;
 
 using System.ServiceModel.Channels;
-using System.Windows.Controls.DataVisualization;
-using System.Windows.Controls.DataVisualization.Charting;
-using Microsoft.Presentation.SilverlightExtensions;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using SilverlightBI.Library;
 using Telerik.Windows.Controls;
 using SilverlightDM;
-using SilverlightDM.Web;
 
 using SilverlightBI.Library.Resources;
-using SilverlightDM.Library;
 namespace SilverlightBI
 {
     public partial class DashboardCanvasDesigner : UserControl, IOpenSave, IMainPage, INotifyPropertyChanged, IViewer

@@ -9,8 +9,6 @@ using System.Windows.Browser;
 using System.Windows.Resources;
 using System.Runtime.Serialization.Json;
 using SilverlightOlap;
-using System.Windows.Controls.DataVisualization.Charting;
-using System.Windows.Controls.DataVisualization;
 using Telerik.Windows.Controls.Gauge;
 using SilverlightGauges;
 using SilverlightCharts;

@@ -20,12 +20,10 @@ namespace SilverlightBI
     using System.Xml.Linq;
     using System.Xml.Serialization;
     using Microsoft.Win32;
-    using SilverlightBI.Behaviors;
     using SilverlightBI.Library;
     using SilverlightBI.Library.GZip;
     using SilverlightBI.Utils;
     using SilverlightOlap;
-    using SilverlightBI.Security;
     using Telerik.Windows.Controls;
     using System.Collections.Generic;
     using Microsoft.Win32;
@@ -36,7 +34,6 @@ namespace SilverlightBI
     using System.Windows;
     using System.Xml.Linq;
     using System.IO.IsolatedStorage;
-    using Ionic.Zlib;
     using System.Text;
 
     public partial class DashboardCanvasDesigner : UserControl, IOpenSave, IMainPage, INotifyPropertyChanged, IViewer

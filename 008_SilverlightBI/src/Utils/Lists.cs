@@ -3,13 +3,10 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Browser;
-using System.Windows.Controls.DataVisualization;
-using System.Windows.Controls.DataVisualization.Charting;
 using System.ServiceModel;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Linq.Expressions;
-using System.Windows.Controls.Data;
 using Telerik.Windows.Controls;
 
 namespace SilverlightBI.Utils
