@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using SilverlightCharts;
 
 namespace SilverlightOlap
 {
@@ -76,7 +77,7 @@ namespace SilverlightOlap
         [DataMember] public Dictionary<int, int> ColumnColumns { get; set; }
         [DataMember] public Dictionary<int, int> ColumnRows { get; set; }
         [DataMember] public int RowRows { get; set; }
-        [DataMember] public string ChartType { get; set; }
+        [DataMember] public RenderAs ChartType { get; set; }
 
         // Map
         [DataMember] public bool MapShowMap { get; set; }
@@ -145,7 +146,7 @@ namespace SilverlightOlap
             AutoFiltersState = new List<AutoFilterState>();
             PlayInterval = 5;
             RowColumns = new Dictionary<int, int>(); ColumnColumns = new Dictionary<int, int>(); ColumnRows = new Dictionary<int, int>();
-            ChartType = "Column";
+            ChartType = RenderAs.Column;
             MapName = MapTitle = MapSubtitle = MapsLocationURL = GISEndpoint = GeoHierarchy = GeoMembers = "";
             BingSelectedMeasureUname = BingSelectedMeasureCaption = "";
             GeoMemberPos = -1;

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
+using SilverlightCharts;
 
 namespace SilverlightOlap
 {
@@ -13,7 +15,7 @@ namespace SilverlightOlap
     /// column tuple, scaled to the largest value; a click on a column raises DataPointClicked with
     /// its row and column tuples.
     /// </summary>
-    public class ChartControl : Grid
+    public partial class ChartControl : Grid
     {
         static readonly Color[] Palette = { Colors.SteelBlue, Colors.Orange, Colors.SeaGreen, Colors.Firebrick, Colors.MediumPurple, Colors.Goldenrod, Colors.Teal, Colors.Gray };
         readonly IMainPage page;
@@ -26,7 +28,7 @@ namespace SilverlightOlap
         public Border ChartBackground { get; private set; }
         public Border Splitter { get; private set; }
         public Dictionary<string, bool> CustomChartYAxis { get; private set; }
-        public event EventHandler DataPointClicked;
+        public event MouseButtonEventHandler DataPointClicked;
 
         public ChartControl() : this(null, false)
         {
@@ -42,10 +44,10 @@ namespace SilverlightOlap
             ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             Splitter = new Border { Width = 1, Background = new SolidColorBrush(Colors.LightGray) };
             ChartBackground = new Border { Background = new SolidColorBrush(Colors.White), Child = plot, Margin = new Thickness(4) };
-            foreach (var type in new[] { "Column", "Bar" })
+            foreach (var type in new[] { RenderAs.Column, RenderAs.Bar })
             {
                 var b = new RadioButton { Content = type, Margin = new Thickness(4), GroupName = "ChartType" + GetHashCode() };
-                b.Checked += (s, e) => { if (ChartOptions != null) ChartOptions.ChartType = (string)((RadioButton)s).Content; if (redraw != null) redraw(); };
+                b.Checked += (s, e) => { if (ChartOptions != null) ChartOptions.ChartType = (RenderAs)((RadioButton)s).Content; if (redraw != null) redraw(); };
                 options.Children.Add(b);
             }
             Place(options, 0, 0);
@@ -73,8 +75,8 @@ namespace SilverlightOlap
         /// <summary>Puts the options' chart type into the type buttons.</summary>
         public void SetOptions()
         {
-            string type = ChartOptions == null ? "Column" : ChartOptions.ChartType;
-            foreach (RadioButton b in options.Children) b.IsChecked = (string)b.Content == type;
+            RenderAs type = ChartOptions == null ? RenderAs.Column : ChartOptions.ChartType;
+            foreach (RadioButton b in options.Children) b.IsChecked = (RenderAs)b.Content == type;
         }
 
         public void ShowHideOptions(bool show)
@@ -110,7 +112,7 @@ namespace SilverlightOlap
             double max = cells.Values.Where(c => c.strValueType != "null").Select(c => Math.Abs(c.Value)).DefaultIfEmpty(0).Max();
             double width = plot.ActualWidth, height = plot.ActualHeight;
             if (max == 0 || width <= 0 || height <= 0) return;
-            bool bars = ChartOptions != null && ChartOptions.ChartType == "Bar";
+            bool bars = ChartOptions != null && ChartOptions.ChartType == RenderAs.Bar;
             double band = (bars ? height : width) / categories, size = band * 0.8 / series;
             for (int s = 0; s < series; s++)
             {
@@ -133,7 +135,7 @@ namespace SilverlightOlap
                     ToolTipService.SetToolTip(column, (rowTuples.Count > 0 ? CellSet.Caption(rowTuples[c]) + " / " : "") + (columnTuples.Count > 0 ? CellSet.Caption(columnTuples[s]) + ": " : "") + cell.strFmtValue);
                     var point = new[] { rowTuples.Count > 0 ? rowTuples[c] : null, columnTuples.Count > 0 ? columnTuples[s] : null };
                     column.Tag = point;
-                    column.MouseLeftButtonDown += (o, e) => { if (DataPointClicked != null) DataPointClicked(point, EventArgs.Empty); };
+                    column.MouseLeftButtonDown += (o, e) => { if (DataPointClicked != null) DataPointClicked(point, e); };
                     plot.Children.Add(column);
                 }
             }
