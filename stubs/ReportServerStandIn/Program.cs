@@ -261,7 +261,7 @@ namespace ReportServerStandIn
                     var device = Arg(call, "DeviceInfo");
                     if (!string.IsNullOrEmpty(device))
                     {
-                        var d = new XmlDocument();
+                        var d = new XmlDocument { PreserveWhitespace = true }; // a tab as FieldDelimiter is whitespace
                         d.LoadXml(device);
                         var fd = d.SelectSingleNode("//FieldDelimiter");
                         if (fd != null && fd.InnerText.Length > 0) delimiter = fd.InnerText;
