@@ -488,6 +488,27 @@ namespace SilverlightSSRS.ReportService {
 
         GetReportLinkResponse EndGetReportLink(System.IAsyncResult result);
 
+        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/ListSecureMethods", ReplyAction="*")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.FaultContractAttribute(typeof(SilverlightSSRS.ReportServerError), Name="ErrorCode", Namespace=SilverlightSSRS.ReportServerError.Namespace)]
+        System.IAsyncResult BeginListSecureMethods(ListSecureMethodsRequest request, System.AsyncCallback callback, object asyncState);
+
+        ListSecureMethodsResponse EndListSecureMethods(System.IAsyncResult result);
+
+        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/LogonUser", ReplyAction="*")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.FaultContractAttribute(typeof(SilverlightSSRS.ReportServerError), Name="ErrorCode", Namespace=SilverlightSSRS.ReportServerError.Namespace)]
+        System.IAsyncResult BeginLogonUser(LogonUserRequest request, System.AsyncCallback callback, object asyncState);
+
+        LogonUserResponse EndLogonUser(System.IAsyncResult result);
+
+        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/Logoff", ReplyAction="*")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.FaultContractAttribute(typeof(SilverlightSSRS.ReportServerError), Name="ErrorCode", Namespace=SilverlightSSRS.ReportServerError.Namespace)]
+        System.IAsyncResult BeginLogoff(LogoffRequest request, System.AsyncCallback callback, object asyncState);
+
+        LogoffResponse EndLogoff(System.IAsyncResult result);
+
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/PrepareQuery", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.FaultContractAttribute(typeof(SilverlightSSRS.ReportServerError), Name="ErrorCode", Namespace=SilverlightSSRS.ReportServerError.Namespace)]
@@ -2167,6 +2188,58 @@ namespace SilverlightSSRS.ReportService {
 
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
         public string Link;
+    }
+
+    [System.ServiceModel.MessageContractAttribute(WrapperName="ListSecureMethods", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
+    public partial class ListSecureMethodsRequest {
+
+
+        public ListSecureMethodsRequest() {
+        }
+    }
+
+    [System.ServiceModel.MessageContractAttribute(WrapperName="ListSecureMethodsResponse", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
+    public partial class ListSecureMethodsResponse {
+
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
+        [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)]
+        public string[] ListSecureMethodsResult;
+    }
+
+    [System.ServiceModel.MessageContractAttribute(WrapperName="LogonUser", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
+    public partial class LogonUserRequest {
+
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
+        public string userName;
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=1)]
+        public string password;
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=2)]
+        public string authority;
+
+        public LogonUserRequest() {
+        }
+
+        public LogonUserRequest(string userName, string password, string authority) {
+            this.userName = userName;
+            this.password = password;
+            this.authority = authority;
+        }
+    }
+
+    [System.ServiceModel.MessageContractAttribute(WrapperName="LogonUserResponse", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
+    public partial class LogonUserResponse {
+    }
+
+    [System.ServiceModel.MessageContractAttribute(WrapperName="Logoff", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
+    public partial class LogoffRequest {
+
+
+        public LogoffRequest() {
+        }
+    }
+
+    [System.ServiceModel.MessageContractAttribute(WrapperName="LogoffResponse", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
+    public partial class LogoffResponse {
     }
 
     [System.ServiceModel.MessageContractAttribute(WrapperName="PrepareQuery", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]

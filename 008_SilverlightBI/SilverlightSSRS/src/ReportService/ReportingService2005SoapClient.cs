@@ -419,6 +419,24 @@ namespace SilverlightSSRS.ReportService {
 
         private System.Threading.SendOrPostCallback onGetReportLinkCompletedDelegate;
 
+        private BeginOperationDelegate onBeginListSecureMethodsDelegate;
+
+        private EndOperationDelegate onEndListSecureMethodsDelegate;
+
+        private System.Threading.SendOrPostCallback onListSecureMethodsCompletedDelegate;
+
+        private BeginOperationDelegate onBeginLogonUserDelegate;
+
+        private EndOperationDelegate onEndLogonUserDelegate;
+
+        private System.Threading.SendOrPostCallback onLogonUserCompletedDelegate;
+
+        private BeginOperationDelegate onBeginLogoffDelegate;
+
+        private EndOperationDelegate onEndLogoffDelegate;
+
+        private System.Threading.SendOrPostCallback onLogoffCompletedDelegate;
+
         private BeginOperationDelegate onBeginPrepareQueryDelegate;
 
         private EndOperationDelegate onEndPrepareQueryDelegate;
@@ -598,6 +616,12 @@ namespace SilverlightSSRS.ReportService {
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CreateLinkedReportCompleted;
 
         public event System.EventHandler<GetReportLinkCompletedEventArgs> GetReportLinkCompleted;
+
+        public event System.EventHandler<ListSecureMethodsCompletedEventArgs> ListSecureMethodsCompleted;
+
+        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> LogonUserCompleted;
+
+        public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> LogoffCompleted;
 
         public event System.EventHandler<PrepareQueryCompletedEventArgs> PrepareQueryCompleted;
 
@@ -4617,6 +4641,167 @@ namespace SilverlightSSRS.ReportService {
                         Report}, this.onEndGetReportLinkDelegate, this.onGetReportLinkCompletedDelegate, userState);
         }
 
+        System.IAsyncResult ReportingService2005Soap.BeginListSecureMethods(ListSecureMethodsRequest request, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginListSecureMethods(request, callback, asyncState);
+        }
+
+        private System.IAsyncResult BeginListSecureMethods(System.AsyncCallback callback, object asyncState) {
+            ListSecureMethodsRequest inValue = new ListSecureMethodsRequest();
+            return ((ReportingService2005Soap)(this)).BeginListSecureMethods(inValue, callback, asyncState);
+        }
+
+        ListSecureMethodsResponse ReportingService2005Soap.EndListSecureMethods(System.IAsyncResult result) {
+            return base.Channel.EndListSecureMethods(result);
+        }
+
+        private string[] EndListSecureMethods(System.IAsyncResult result) {
+            ListSecureMethodsResponse retVal = ((ReportingService2005Soap)(this)).EndListSecureMethods(result);
+            return retVal.ListSecureMethodsResult;
+        }
+
+        private System.IAsyncResult OnBeginListSecureMethods(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            return this.BeginListSecureMethods(callback, asyncState);
+        }
+
+        private object[] OnEndListSecureMethods(System.IAsyncResult result) {
+            string[] retVal = this.EndListSecureMethods(result);
+            return new object[] {
+                    retVal};
+        }
+
+        private void OnListSecureMethodsCompleted(object state) {
+            if ((this.ListSecureMethodsCompleted != null)) {
+                InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
+                this.ListSecureMethodsCompleted(this, new ListSecureMethodsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+
+        public void ListSecureMethodsAsync() {
+            this.ListSecureMethodsAsync(null);
+        }
+
+        public void ListSecureMethodsAsync(object userState) {
+            if ((this.onBeginListSecureMethodsDelegate == null)) {
+                this.onBeginListSecureMethodsDelegate = new BeginOperationDelegate(this.OnBeginListSecureMethods);
+            }
+            if ((this.onEndListSecureMethodsDelegate == null)) {
+                this.onEndListSecureMethodsDelegate = new EndOperationDelegate(this.OnEndListSecureMethods);
+            }
+            if ((this.onListSecureMethodsCompletedDelegate == null)) {
+                this.onListSecureMethodsCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnListSecureMethodsCompleted);
+            }
+            base.InvokeAsync(this.onBeginListSecureMethodsDelegate, null, this.onEndListSecureMethodsDelegate, this.onListSecureMethodsCompletedDelegate, userState);
+        }
+
+        System.IAsyncResult ReportingService2005Soap.BeginLogonUser(LogonUserRequest request, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginLogonUser(request, callback, asyncState);
+        }
+
+        private System.IAsyncResult BeginLogonUser(string userName, string password, string authority, System.AsyncCallback callback, object asyncState) {
+            LogonUserRequest inValue = new LogonUserRequest();
+            inValue.userName = userName;
+            inValue.password = password;
+            inValue.authority = authority;
+            return ((ReportingService2005Soap)(this)).BeginLogonUser(inValue, callback, asyncState);
+        }
+
+        LogonUserResponse ReportingService2005Soap.EndLogonUser(System.IAsyncResult result) {
+            return base.Channel.EndLogonUser(result);
+        }
+
+        private void EndLogonUser(System.IAsyncResult result) {
+            LogonUserResponse retVal = ((ReportingService2005Soap)(this)).EndLogonUser(result);
+        }
+
+        private System.IAsyncResult OnBeginLogonUser(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            string userName = ((string)(inValues[0]));
+            string password = ((string)(inValues[1]));
+            string authority = ((string)(inValues[2]));
+            return this.BeginLogonUser(userName, password, authority, callback, asyncState);
+        }
+
+        private object[] OnEndLogonUser(System.IAsyncResult result) {
+            this.EndLogonUser(result);
+            return null;
+        }
+
+        private void OnLogonUserCompleted(object state) {
+            if ((this.LogonUserCompleted != null)) {
+                InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
+                this.LogonUserCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+            }
+        }
+
+        public void LogonUserAsync(string userName, string password, string authority) {
+            this.LogonUserAsync(userName, password, authority, null);
+        }
+
+        public void LogonUserAsync(string userName, string password, string authority, object userState) {
+            if ((this.onBeginLogonUserDelegate == null)) {
+                this.onBeginLogonUserDelegate = new BeginOperationDelegate(this.OnBeginLogonUser);
+            }
+            if ((this.onEndLogonUserDelegate == null)) {
+                this.onEndLogonUserDelegate = new EndOperationDelegate(this.OnEndLogonUser);
+            }
+            if ((this.onLogonUserCompletedDelegate == null)) {
+                this.onLogonUserCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnLogonUserCompleted);
+            }
+            base.InvokeAsync(this.onBeginLogonUserDelegate, new object[] {
+                        userName,
+                        password,
+                        authority}, this.onEndLogonUserDelegate, this.onLogonUserCompletedDelegate, userState);
+        }
+
+        System.IAsyncResult ReportingService2005Soap.BeginLogoff(LogoffRequest request, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginLogoff(request, callback, asyncState);
+        }
+
+        private System.IAsyncResult BeginLogoff(System.AsyncCallback callback, object asyncState) {
+            LogoffRequest inValue = new LogoffRequest();
+            return ((ReportingService2005Soap)(this)).BeginLogoff(inValue, callback, asyncState);
+        }
+
+        LogoffResponse ReportingService2005Soap.EndLogoff(System.IAsyncResult result) {
+            return base.Channel.EndLogoff(result);
+        }
+
+        private void EndLogoff(System.IAsyncResult result) {
+            LogoffResponse retVal = ((ReportingService2005Soap)(this)).EndLogoff(result);
+        }
+
+        private System.IAsyncResult OnBeginLogoff(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            return this.BeginLogoff(callback, asyncState);
+        }
+
+        private object[] OnEndLogoff(System.IAsyncResult result) {
+            this.EndLogoff(result);
+            return null;
+        }
+
+        private void OnLogoffCompleted(object state) {
+            if ((this.LogoffCompleted != null)) {
+                InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
+                this.LogoffCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+            }
+        }
+
+        public void LogoffAsync() {
+            this.LogoffAsync(null);
+        }
+
+        public void LogoffAsync(object userState) {
+            if ((this.onBeginLogoffDelegate == null)) {
+                this.onBeginLogoffDelegate = new BeginOperationDelegate(this.OnBeginLogoff);
+            }
+            if ((this.onEndLogoffDelegate == null)) {
+                this.onEndLogoffDelegate = new EndOperationDelegate(this.OnEndLogoff);
+            }
+            if ((this.onLogoffCompletedDelegate == null)) {
+                this.onLogoffCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnLogoffCompleted);
+            }
+            base.InvokeAsync(this.onBeginLogoffDelegate, null, this.onEndLogoffDelegate, this.onLogoffCompletedDelegate, userState);
+        }
+
         System.IAsyncResult ReportingService2005Soap.BeginPrepareQuery(PrepareQueryRequest request, System.AsyncCallback callback, object asyncState) {
             return base.Channel.BeginPrepareQuery(request, callback, asyncState);
         }
@@ -5585,6 +5770,45 @@ namespace SilverlightSSRS.ReportService {
             public GetReportLinkResponse EndGetReportLink(System.IAsyncResult result) {
                 object[] _args = new object[0];
                 GetReportLinkResponse _result = ((GetReportLinkResponse)(base.EndInvoke("GetReportLink", _args, result)));
+                return _result;
+            }
+
+            public System.IAsyncResult BeginListSecureMethods(ListSecureMethodsRequest request, System.AsyncCallback callback, object asyncState) {
+                object[] _args = new object[1];
+                _args[0] = request;
+                System.IAsyncResult _result = base.BeginInvoke("ListSecureMethods", _args, callback, asyncState);
+                return _result;
+            }
+
+            public ListSecureMethodsResponse EndListSecureMethods(System.IAsyncResult result) {
+                object[] _args = new object[0];
+                ListSecureMethodsResponse _result = ((ListSecureMethodsResponse)(base.EndInvoke("ListSecureMethods", _args, result)));
+                return _result;
+            }
+
+            public System.IAsyncResult BeginLogonUser(LogonUserRequest request, System.AsyncCallback callback, object asyncState) {
+                object[] _args = new object[1];
+                _args[0] = request;
+                System.IAsyncResult _result = base.BeginInvoke("LogonUser", _args, callback, asyncState);
+                return _result;
+            }
+
+            public LogonUserResponse EndLogonUser(System.IAsyncResult result) {
+                object[] _args = new object[0];
+                LogonUserResponse _result = ((LogonUserResponse)(base.EndInvoke("LogonUser", _args, result)));
+                return _result;
+            }
+
+            public System.IAsyncResult BeginLogoff(LogoffRequest request, System.AsyncCallback callback, object asyncState) {
+                object[] _args = new object[1];
+                _args[0] = request;
+                System.IAsyncResult _result = base.BeginInvoke("Logoff", _args, callback, asyncState);
+                return _result;
+            }
+
+            public LogoffResponse EndLogoff(System.IAsyncResult result) {
+                object[] _args = new object[0];
+                LogoffResponse _result = ((LogoffResponse)(base.EndInvoke("Logoff", _args, result)));
                 return _result;
             }
 

@@ -1,0 +1,405 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using SilverlightBI.Library;
+using SilverlightBI.SqlStorageDataService;
+
+namespace SilverlightBI.Helpers
+{
+    /// <summary>
+    /// The SQL Server reports storage (the portal's SqlStorageDataService) as the reports tree sees it: the user's
+    /// tree of folders and reports with the user's rights, a report's definition, and the saves, copies, moves and
+    /// deletes of items. Each call ends in its callback, on the proxy's completion (the caller's thread context);
+    /// a failure of the service (its Message, or no answer for a user not signed in) comes as the exception.
+    /// ReportsHelperSQL is the reports helper over it.
+    /// </summary>
+    public class ReportsRepositorySQL
+    {
+        /// <summary>Id of the storage's root folder; Public Reports, Shared Reports and Users Folders are 2, 3 and 4.</summary>
+        public const int RootFolderId = 1;
+
+        readonly SqlStorageDataServiceSoapClient _client;
+
+        public ReportsRepositorySQL(SqlStorageDataServiceSoapClient client)
+        {
+            _client = client;
+        }
+
+        public SqlStorageDataServiceSoapClient Client
+        {
+            get { return _client; }
+        }
+
+        #region Tree
+        /// <summary>
+        /// Reads the user's tree below the folder and puts it in place of the folder's children; with no folder, the
+        /// whole tree under a new root item. The callback gets the folder (or the root).
+        /// </summary>
+        public void ListChildren(ReportTreeItem folder, Action<Exception, ReportTreeItem> completed)
+        {
+            var token = new object();
+            EventHandler<GetReportsCompletedEventArgs> handler = null;
+            handler = (s, e) =>
+            {
+                if (e.UserState != token) return;
+                _client.GetReportsCompleted -= handler;
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null);
+                if (error != null)
+                {
+                    completed(error, folder);
+                    return;
+                }
+                completed(null, BuildTree(folder, e.Result));
+            };
+            _client.GetReportsCompleted += handler;
+            _client.GetReportsAsync(folder == null ? (int?)null : (int)folder.ID, token);
+        }
+
+        /// <summary>
+        /// The rows of a folder's tree (parents before children, the folder itself among them) as tree items: the
+        /// folder keeps its place and gets its rows' children; a missing folder becomes the root item.
+        /// </summary>
+        public static ReportTreeItem BuildTree(ReportTreeItem folder, IEnumerable<ReportItemEntity> rows)
+        {
+            var items = new Dictionary<int, ReportTreeItem>();
+            foreach (var row in rows)
+            {
+                ReportTreeItem parent;
+                items.TryGetValue(row.ParentId, out parent);
+                ReportTreeItem item;
+                if (folder != null && (int)folder.ID == row.Id)
+                {
+                    item = folder;
+                    Fill(item, row, item.Parent);
+                    item.Children.Clear();
+                }
+                else if (folder == null && parent == null && row.Id == RootFolderId)
+                {
+                    item = folder = ToTreeItem(row, null);
+                }
+                else if (parent != null)
+                {
+                    item = ToTreeItem(row, parent);
+                    parent.Children.Add(item);
+                    parent.HasChildren = true;
+                }
+                else
+                {
+                    continue;
+                }
+                items[row.Id] = item;
+            }
+            foreach (var item in items.Values)
+                item.StateEvent = ReportTreeItemStateEvent.LoadChildrenCompleted;
+            return folder;
+        }
+
+        /// <summary>A tree item from a storage row, under the given parent.</summary>
+        public static ReportTreeItem ToTreeItem(ReportItemEntity row, ReportTreeItem parent)
+        {
+            var item = new ReportTreeItem();
+            Fill(item, row, parent);
+            return item;
+        }
+
+        static void Fill(ReportTreeItem item, ReportItemEntity row, ReportTreeItem parent)
+        {
+            var type = row.IsReport ? (ReportTreeItemType)row.TypeID : ReportTreeItemType.Folder;
+            item.ID = row.Id;
+            item.ParentID = row.ParentId;
+            item.Parent = parent;
+            item.CustomerID = row.CustomerId;
+            item.ConfigurationID = row.ConfigurationId;
+            item.Depth = row.Depth;
+            item.DisplayName = row.Name;
+            item.Extension = row.Extension ?? string.Empty;
+            item.Description = row.Description;
+            item.Type = type;
+            item.TypeID = type;
+            item.NodeType = type;
+            item.StorageType = ReportTreeStorageType.SQLServer;
+            item.IsHidden = row.IsHidden;
+            item.IsDefault = row.IsDefault;
+            item.IsCompressed = row.IsCompressed;
+            item.CreatedBy = row.CreatedBy;
+            item.CreatedDate = row.CreatedDate;
+            item.ModifiedBy = row.ModifiedBy;
+            item.ModifiedDate = row.ModifiedDate;
+            item.Path = parent == null ? "/" : (parent.Path == "/" ? "" : parent.Path) + "/" + row.Name;
+            item.ItemPermissions = Permissions(row);
+        }
+
+        /// <summary>The storage's rights on a row under the report server's permission names.</summary>
+        public static List<string> Permissions(ReportItemEntity row)
+        {
+            var permissions = new List<string>();
+            if (row.Read == 1)
+                permissions.AddRange(new[] { "Read Properties", "Execute and View", "Read Report Definition" });
+            if (row.Create == 1)
+                permissions.AddRange(new[] { "Create Folder", "Create Report", "Create Resource" });
+            if (row.Update == 1)
+                permissions.AddRange(new[] { "Update Properties", "Update Definition" });
+            if (row.Delete == 1)
+                permissions.Add("Delete");
+            if (row.Owner == 1)
+                permissions.Add("Update Security Policies");
+            return permissions;
+        }
+        #endregion
+
+        #region Items
+        /// <summary>The item of the given id as the storage has it now (attributes and rights), not in a tree.</summary>
+        public void GetItemAttributes(int id, Action<Exception, ReportTreeItem> completed)
+        {
+            GetAttributes(id, (error, row) => completed(error, error == null ? ToTreeItem(row, null) : null));
+        }
+
+        void GetAttributes(int id, Action<Exception, ReportItemEntity> completed)
+        {
+            var token = new object();
+            EventHandler<GetReportAttributesCompletedEventArgs> handler = null;
+            handler = (s, e) =>
+            {
+                if (e.UserState != token) return;
+                _client.GetReportAttributesCompleted -= handler;
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null);
+                completed(error, error == null ? e.Result : null);
+            };
+            _client.GetReportAttributesCompleted += handler;
+            _client.GetReportAttributesAsync(id, token);
+        }
+
+        /// <summary>The saved item of the given id into the parent's tree: the given item again, or a new child.</summary>
+        void Saved(int id, ReportTreeItem item, ReportTreeItem parent, Action<Exception, ReportTreeItem> completed)
+        {
+            GetAttributes(id, (error, row) =>
+            {
+                if (error != null)
+                {
+                    completed(error, item);
+                    return;
+                }
+                if (item != null)
+                {
+                    Fill(item, row, parent);
+                }
+                else
+                {
+                    item = ToTreeItem(row, parent);
+                    parent.Children.Add(item);
+                    parent.HasChildren = true;
+                }
+                completed(null, item);
+            });
+        }
+
+        /// <summary>The stored bytes of a report.</summary>
+        public void GetReportDefinition(ReportTreeItem report, Action<Exception, byte[]> completed)
+        {
+            var token = new object();
+            EventHandler<GetReportDefinitionCompletedEventArgs> handler = null;
+            handler = (s, e) =>
+            {
+                if (e.UserState != token) return;
+                _client.GetReportDefinitionCompleted -= handler;
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null);
+                completed(error, error == null ? e.Result : null);
+            };
+            _client.GetReportDefinitionCompleted += handler;
+            _client.GetReportDefinitionAsync((int)report.ID, token);
+        }
+
+        /// <summary>
+        /// Saves a report: a new one into the folder (no report given), or the given report again. The callback gets
+        /// the saved report, in the folder's children for a new one.
+        /// </summary>
+        public void SaveReport(ReportTreeItem report, ReportTreeItem folder, int configurationId, string name, string description, byte[] definition,
+            ReportTreeItemType type, bool hidden, bool isDefault, bool compressed, string extension, Action<Exception, ReportTreeItem> completed)
+        {
+            var token = new object();
+            EventHandler<SaveReportCompletedEventArgs> handler = null;
+            handler = (s, e) =>
+            {
+                if (e.UserState != token) return;
+                _client.SaveReportCompleted -= handler;
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result <= 0);
+                if (error != null)
+                {
+                    completed(error, report);
+                    return;
+                }
+                Saved(e.Result, report, folder ?? report.Parent, completed);
+            };
+            _client.SaveReportCompleted += handler;
+            int folderId = folder != null ? (int)folder.ID : (int)report.ParentID;
+            _client.SaveReportAsync(report == null ? 0 : (int)report.ID, folderId, configurationId, name, description ?? string.Empty, definition,
+                (int)type, hidden, isDefault, compressed, extension, token);
+        }
+
+        /// <summary>
+        /// Saves a folder: a new one under the parent (no folder given), or the given folder's name and description.
+        /// The callback gets the folder, in the parent's children for a new one.
+        /// </summary>
+        public void SaveFolder(ReportTreeItem folderItem, ReportTreeItem parent, int customerId, string name, string description, Action<Exception, ReportTreeItem> completed)
+        {
+            var token = new object();
+            EventHandler<SaveFolderCompletedEventArgs> handler = null;
+            handler = (s, e) =>
+            {
+                if (e.UserState != token) return;
+                _client.SaveFolderCompleted -= handler;
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result <= 0);
+                if (error != null)
+                {
+                    completed(error, folderItem);
+                    return;
+                }
+                Saved(e.Result, folderItem, parent ?? folderItem.Parent, completed);
+            };
+            _client.SaveFolderCompleted += handler;
+            int parentId = parent != null ? (int)parent.ID : (int)folderItem.ParentID;
+            _client.SaveFolderAsync(folderItem == null ? 0 : (int)folderItem.ID, parentId, customerId, name, description ?? string.Empty, token);
+        }
+
+        /// <summary>Deletes a report, or a folder with everything below it, and takes it out of its parent's children.</summary>
+        public void DeleteItem(ReportTreeItem item, Action<Exception> completed)
+        {
+            var token = new object();
+            if (item.IsFolder)
+            {
+                EventHandler<DeleteFolderCompletedEventArgs> handler = null;
+                handler = (s, e) =>
+                {
+                    if (e.UserState != token) return;
+                    _client.DeleteFolderCompleted -= handler;
+                    Deleted(new[] { item }, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result), completed);
+                };
+                _client.DeleteFolderCompleted += handler;
+                _client.DeleteFolderAsync((int)item.ID, token);
+            }
+            else
+            {
+                EventHandler<DeleteReportCompletedEventArgs> handler = null;
+                handler = (s, e) =>
+                {
+                    if (e.UserState != token) return;
+                    _client.DeleteReportCompleted -= handler;
+                    Deleted(new[] { item }, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result), completed);
+                };
+                _client.DeleteReportCompleted += handler;
+                _client.DeleteReportAsync((int)item.ID, token);
+            }
+        }
+
+        /// <summary>Deletes the reports in one call and each folder after it; the first failure ends the deletes.</summary>
+        public void DeleteItems(IEnumerable<ReportTreeItem> items, Action<Exception> completed)
+        {
+            var reports = items.Where(i => !i.IsFolder).ToList();
+            var folders = new Queue<ReportTreeItem>(items.Where(i => i.IsFolder));
+            Action<Exception> next = null;
+            next = error =>
+            {
+                if (error != null || folders.Count == 0)
+                {
+                    completed(error);
+                    return;
+                }
+                DeleteItem(folders.Dequeue(), next);
+            };
+            if (reports.Count == 0)
+            {
+                next(null);
+                return;
+            }
+            var token = new object();
+            EventHandler<DeleteReportsCompletedEventArgs> handler = null;
+            handler = (s, e) =>
+            {
+                if (e.UserState != token) return;
+                _client.DeleteReportsCompleted -= handler;
+                Deleted(reports, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result), next);
+            };
+            _client.DeleteReportsCompleted += handler;
+            _client.DeleteReportsAsync(Ids(reports), token);
+        }
+
+        static void Deleted(IEnumerable<ReportTreeItem> items, Exception error, Action<Exception> completed)
+        {
+            if (error == null)
+                foreach (var item in items.ToList())
+                    item.Remove();
+            completed(error);
+        }
+
+        /// <summary>Copies the reports into the folder; the callback gets the copies, read back into the folder.</summary>
+        public void CopyItems(IEnumerable<ReportTreeItem> reports, ReportTreeItem destination, Action<Exception, IEnumerable<ReportTreeItem>> completed)
+        {
+            var token = new object();
+            EventHandler<CopyReportsCompletedEventArgs> handler = null;
+            handler = (s, e) =>
+            {
+                if (e.UserState != token) return;
+                _client.CopyReportsCompleted -= handler;
+                Transferred(null, destination, e.Error, e.Error == null ? e.Message : null, e.Error == null ? e.Result : null, completed);
+            };
+            _client.CopyReportsCompleted += handler;
+            _client.CopyReportsAsync(Ids(reports), (int)destination.ID, token);
+        }
+
+        /// <summary>
+        /// Moves the reports into the folder: they leave their folders' children, and the callback gets them as the
+        /// folder holds them now.
+        /// </summary>
+        public void MoveItems(IEnumerable<ReportTreeItem> reports, ReportTreeItem destination, Action<Exception, IEnumerable<ReportTreeItem>> completed)
+        {
+            var moved = reports.ToList();
+            var token = new object();
+            EventHandler<MoveReportsCompletedEventArgs> handler = null;
+            handler = (s, e) =>
+            {
+                if (e.UserState != token) return;
+                _client.MoveReportsCompleted -= handler;
+                Transferred(moved, destination, e.Error, e.Error == null ? e.Message : null, e.Error == null ? e.Result : null, completed);
+            };
+            _client.MoveReportsCompleted += handler;
+            _client.MoveReportsAsync(Ids(moved), (int)destination.ID, token);
+        }
+
+        /// <summary>After a copy or move (the service's comma-separated ids of the items in the folder): the folder is read again.</summary>
+        void Transferred(List<ReportTreeItem> moved, ReportTreeItem destination, Exception fault, string message, string ids,
+            Action<Exception, IEnumerable<ReportTreeItem>> completed)
+        {
+            var newIds = (ids ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(x => int.Parse(x.Trim(), CultureInfo.InvariantCulture)).ToList();
+            Exception error = Failure(fault, message, fault == null && newIds.Count == 0);
+            if (error != null)
+            {
+                completed(error, null);
+                return;
+            }
+            if (moved != null)
+                foreach (var item in moved)
+                    if (item.Parent != destination) item.Remove();
+            ListChildren(destination, (error2, folder) =>
+                completed(error2, error2 != null ? null : newIds.Select(id => folder.FindChild(x => (int)x.ID == id)).Where(x => x != null).ToList()));
+        }
+        #endregion
+
+        static ArrayOfInt Ids(IEnumerable<ReportTreeItem> items)
+        {
+            var ids = new ArrayOfInt();
+            ids.AddRange(items.Select(i => (int)i.ID));
+            return ids;
+        }
+
+        /// <summary>The failure of a call: the proxy's error, the service's message, or no answer (a user not signed in).</summary>
+        static Exception Failure(Exception error, string message, bool noAnswer)
+        {
+            if (error != null) return error;
+            if (!string.IsNullOrEmpty(message)) return new Exception(message);
+            if (noAnswer) return new Exception("The reports storage gave no answer: the user is not signed in or not approved.");
+            return null;
+        }
+    }
+}
