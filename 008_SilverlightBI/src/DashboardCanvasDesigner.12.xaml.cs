@@ -10,6 +10,7 @@ using SilverlightGauges;
 using SilverlightMaps;
 using SilverlightOlap;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightCharts;
 using SilverlightBI.Utils;
 

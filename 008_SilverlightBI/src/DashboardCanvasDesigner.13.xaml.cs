@@ -11,6 +11,7 @@ using System.Windows.Threading;
 using System.ComponentModel;
 using Telerik.Windows.Controls;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightOlap;
 using SilverlightBI.Utils;
 

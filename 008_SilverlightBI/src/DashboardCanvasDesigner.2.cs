@@ -11,6 +11,7 @@ using System.Windows.Media.Animation;
 using SilverlightOlap;
 using System.Windows.Browser;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SLToolbar;
 
 namespace SilverlightBI

@@ -18,6 +18,7 @@ using System.Collections;
 using SilverlightMaps;
 using System.IO;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightBI.Utils;
 using SilverlightBI.Helpers;
 using SLPropertyGrid;

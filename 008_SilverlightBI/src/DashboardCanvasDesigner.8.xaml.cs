@@ -21,6 +21,7 @@ namespace SilverlightBI
     using System.Xml.Serialization;
     using Microsoft.Win32;
     using SilverlightBI.Library;
+    using TalteVo = SilverlightBI.Library.TalteVo;
     using SilverlightBI.Library.GZip;
     using SilverlightBI.Utils;
     using SilverlightOlap;

@@ -1,5 +1,6 @@
 using TeltaTia;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightBI.Utils;
 using SilverlightGauges;
 using SilverlightMaps;

@@ -13,6 +13,7 @@ using System.Xml.Linq;
 using System.ComponentModel;
 using System.Linq;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightOlap;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;

@@ -16,6 +16,7 @@ using System.Xml.Linq;
 using System.IO;
 using SilverlightBI.Helpers;
 using SilverlightBI.Library;
+using ContextMenu = SilverlightBI.Library.ContextMenu;
 using SilverlightBI.Controls;
 
 namespace SilverlightBI

@@ -5,6 +5,7 @@ using System.Windows.Media;
 using Telerik.Windows.Controls;
 using SilverlightBI.Library;
 
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightOlap;
 
 

@@ -19,6 +19,7 @@ using Telerik.Windows.Controls;
 
 using TeltaTia;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightBI.SqlStorageDataService;
 using SilverlightSSRS.ReportService;
 using SilverlightOlap;

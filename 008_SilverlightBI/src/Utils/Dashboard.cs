@@ -9,6 +9,7 @@ using System.Windows.Media.Imaging;
 using System.IO;
 using System.Linq;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightSSRS;
 using SilverlightBI.Views;
 using SilverlightOlap;
