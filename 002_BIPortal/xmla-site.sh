@@ -3,6 +3,8 @@
 #  - starts the analysis-server stand-in (XMLA, 127.0.0.1:8082, as SSASConnectionString and LocalCubeEndpoint
 #    in web.config say) and the report-server stand-in (SOAP, 127.0.0.1:8081, as SSRSEndpoint in
 #    ClientBin/SilverlightBI.xap.xml says; its reports' queries go to SqlStorageConnectionString)
+#  - builds the Office renderer's stand-in (stubs/OfficeService) into $SITE/bin and serves it as
+#    /Services/OfficeService.asmx (the client's OfficeViewer: GetXamlFromFile)
 #  - lays out $STATE/xmla-maintenance: the XMLA gateway page alone, with a maintenance window all day,
 #    served as the application /XmlaMaintenance (XMLA_APPS, added to fastcgi-mono-server4's applications)
 # What each stand-in received: GET http://127.0.0.1:8082/_requests and http://127.0.0.1:8081/_requests.
@@ -15,8 +17,10 @@ sed -i "s|127.0.0.1:8081/|127.0.0.1:$RS_PORT/|" "$SITE/ClientBin/SilverlightBI.x
 dotnet build "$HERE/XmlaWebService.csproj" -nologo -v q -o "$STATE/xmla-build" >"$STATE/logs/xmla-build.log" 2>&1 &&
   dotnet build "$HERE/SsasWebService.csproj" -nologo -v q -o "$STATE/xmla-build" >>"$STATE/logs/xmla-build.log" 2>&1 &&
   dotnet build "$ROOT/stubs/AnalysisServicesStandIn/AnalysisServicesStandIn.csproj" -nologo -v q -o "$STATE/standins/as" >>"$STATE/logs/xmla-build.log" 2>&1 &&
-  dotnet build "$ROOT/stubs/ReportServerStandIn/ReportServerStandIn.csproj" -nologo -v q -o "$STATE/standins/rs" >>"$STATE/logs/xmla-build.log" 2>&1 ||
+  dotnet build "$ROOT/stubs/ReportServerStandIn/ReportServerStandIn.csproj" -nologo -v q -o "$STATE/standins/rs" >>"$STATE/logs/xmla-build.log" 2>&1 &&
+  dotnet build "$ROOT/stubs/OfficeService/OfficeService.StandIn.csproj" -nologo -v q -o "$STATE/xmla-build" >>"$STATE/logs/xmla-build.log" 2>&1 ||
   { cat "$STATE/logs/xmla-build.log" >&2; exit 1; }
+cp "$ROOT/stubs/OfficeService/OfficeService.asmx" "$SITE/Services/"
 # What the portal's own build holds already (BIPortal.dll and its packages) stays as that build made it.
 for f in "$STATE/xmla-build"/*.dll; do
   [ -f "$STATE/build/$(basename "$f")" ] && continue
