@@ -24,7 +24,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using SilverlightBI.Library;
 using Telerik.Windows.Controls;
-using SilverlightDM;
 
 using SilverlightBI.Library.Resources;
 namespace SilverlightBI

@@ -13,7 +13,6 @@ using Telerik.Windows.Controls.Gauge;
 using SilverlightGauges;
 using SilverlightCharts;
 using SilverlightMaps;
-using SilverlightDM;
 using System.Xml.Serialization;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Charting;

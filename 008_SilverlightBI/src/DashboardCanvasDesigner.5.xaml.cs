@@ -15,7 +15,6 @@ using SilverlightOlap;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using System.Windows.Threading;
-using SilverlightDM;
 
 namespace SilverlightBI
 {

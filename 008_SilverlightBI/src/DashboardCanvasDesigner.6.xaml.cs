@@ -19,7 +19,6 @@ using SilverlightSSRS;
 using SilverlightMaps;
 using SilverlightCharts;
 using SilverlightGauges;
-using SilverlightDM;
 using SilverlightBI.Library;
 using SilverlightBI.Utils;
 

@@ -22,7 +22,6 @@ namespace SilverlightBI {
 	using SilverlightSSRS;
 	using SilverlightCharts;
 	using SilverlightGauges;
-	using SilverlightDM;
 
 	using Telerik.Windows.Controls;
 

@@ -43,7 +43,6 @@ using System.ComponentModel;
 
 using System.Xml.Linq;
 
-using SilverlightDM;
 
 using SilverlightGauges;
 
