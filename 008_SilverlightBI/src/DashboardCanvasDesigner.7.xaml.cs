@@ -14,7 +14,6 @@ namespace SilverlightBI {
 	using System.ComponentModel;
 	using System.Windows.Browser;
 	using System.Text;
-	using System.Windows.Interactivity;
 
 	using SilverlightMaps;
 	using SilverlightMaps.SlData;

@@ -15,7 +15,6 @@ namespace SilverlightBI
 #if !LowFeatures
     using System.Windows.Documents;
 #endif
-    using System.Windows.Interactivity;
     using System.Windows.Threading;
     using System.Xml.Linq;
     using System.Xml.Serialization;
