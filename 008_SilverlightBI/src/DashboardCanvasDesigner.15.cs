@@ -16,7 +16,6 @@ using System.Xml.Linq;
 using SilverlightBI.Library;
 using SilverlightBI.Utils;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Docking;
 
 namespace SilverlightBI
 {

@@ -9,13 +9,11 @@ using System.Windows.Browser;
 using System.Windows.Resources;
 using System.Runtime.Serialization.Json;
 using SilverlightOlap;
-using Telerik.Windows.Controls.Gauge;
 using SilverlightGauges;
 using SilverlightCharts;
 using SilverlightMaps;
 using System.Xml.Serialization;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Charting;
 using SilverlightBI.Library;
 
 namespace SilverlightBI

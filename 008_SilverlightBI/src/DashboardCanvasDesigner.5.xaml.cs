@@ -7,13 +7,10 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using SilverlightGauges;
-using Telerik.Windows.Controls.Docking;
-using Telerik.Windows.Data;
 using SilverlightBI.Library;
 using System.ComponentModel;
 using SilverlightOlap;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.GridView;
 using System.Windows.Threading;
 
 namespace SilverlightBI

@@ -12,7 +12,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Docking;
 
 using SilverlightOlap;
 using SilverlightSSRS;

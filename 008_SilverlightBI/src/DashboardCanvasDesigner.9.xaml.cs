@@ -25,7 +25,6 @@ using System.Xml.Linq;
 
 using Telerik.Windows.Controls;
 
-using Telerik.Windows.Controls.DragDrop;
 
 using System.Collections.Generic;
 
@@ -34,7 +33,6 @@ using System.Linq;
 
 using Telerik.Windows.Controls;
 
-using Telerik.Windows.Controls.DragDrop;
 
 using System.ComponentModel;
 
@@ -54,7 +52,6 @@ using SilverlightBI.Library;
 
 using SilverlightBI.Utils;
 
-using Telerik.Windows.Controls.Docking;
 
 using SilverlightCharts;
 

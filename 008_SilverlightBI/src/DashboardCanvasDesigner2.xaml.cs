@@ -16,7 +16,6 @@ using SilverlightBI.Library;
 using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightOlap;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Data;
 using SilverlightMaps;
 
 namespace SilverlightBI
