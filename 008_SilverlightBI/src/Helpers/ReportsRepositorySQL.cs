@@ -38,6 +38,12 @@ namespace SilverlightBI.Helpers
         /// </summary>
         public void ListChildren(ReportTreeItem folder, Action<Exception, ReportTreeItem> completed)
         {
+            GetRows(folder == null ? (int?)null : (int)folder.ID, (error, rows) => completed(error, error != null ? folder : BuildTree(folder, rows)));
+        }
+
+        /// <summary>The user's rows of the tree below a folder (the folder first), or of the whole tree.</summary>
+        void GetRows(int? folderId, Action<Exception, ReportItemEntity[]> completed)
+        {
             var token = new object();
             EventHandler<GetReportsCompletedEventArgs> handler = null;
             handler = (s, e) =>
@@ -45,15 +51,10 @@ namespace SilverlightBI.Helpers
                 if (e.UserState != token) return;
                 _client.GetReportsCompleted -= handler;
                 Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null);
-                if (error != null)
-                {
-                    completed(error, folder);
-                    return;
-                }
-                completed(null, BuildTree(folder, e.Result));
+                completed(error, error == null ? e.Result : null);
             };
             _client.GetReportsCompleted += handler;
-            _client.GetReportsAsync(folder == null ? (int?)null : (int)folder.ID, token);
+            _client.GetReportsAsync(folderId, token);
         }
 
         /// <summary>
@@ -170,10 +171,10 @@ namespace SilverlightBI.Helpers
             _client.GetReportAttributesAsync(id, token);
         }
 
-        /// <summary>The saved item of the given id into the parent's tree: the given item again, or a new child.</summary>
-        void Saved(int id, ReportTreeItem item, ReportTreeItem parent, Action<Exception, ReportTreeItem> completed)
+        /// <summary>The saved item of the given id (a report's attributes, a folder's row) into the parent's tree: the given item again, or a new child.</summary>
+        void Saved(int id, ReportTreeItem item, ReportTreeItem parent, bool folder, Action<Exception, ReportTreeItem> completed)
         {
-            GetAttributes(id, (error, row) =>
+            Action<Exception, ReportItemEntity> read = (error, row) =>
             {
                 if (error != null)
                 {
@@ -191,7 +192,15 @@ namespace SilverlightBI.Helpers
                     parent.HasChildren = true;
                 }
                 completed(null, item);
-            });
+            };
+            if (folder)
+                GetRows(id, (error, rows) =>
+                {
+                    var row = error == null ? rows.FirstOrDefault(r => r.Id == id) : null;
+                    read(error ?? Failure(null, null, row == null), row);
+                });
+            else
+                GetAttributes(id, read);
         }
 
         /// <summary>The stored bytes of a report.</summary>
@@ -229,7 +238,7 @@ namespace SilverlightBI.Helpers
                     completed(error, report);
                     return;
                 }
-                Saved(e.Result, report, folder ?? report.Parent, completed);
+                Saved(e.Result, report, folder ?? report.Parent, false, completed);
             };
             _client.SaveReportCompleted += handler;
             int folderId = folder != null ? (int)folder.ID : (int)report.ParentID;
@@ -255,7 +264,7 @@ namespace SilverlightBI.Helpers
                     completed(error, folderItem);
                     return;
                 }
-                Saved(e.Result, folderItem, parent ?? folderItem.Parent, completed);
+                Saved(e.Result, folderItem, parent ?? folderItem.Parent, true, completed);
             };
             _client.SaveFolderCompleted += handler;
             int parentId = parent != null ? (int)parent.ID : (int)folderItem.ParentID;

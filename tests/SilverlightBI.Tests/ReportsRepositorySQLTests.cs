@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using SilverlightBI.Helpers;
+using SilverlightBI.Library;
+using Xunit;
+
+namespace SilverlightBI.Tests
+{
+    /// <summary>The SQL Server reports storage as ReportsHelperSQL calls it, against the portal's SqlStorageDataService.</summary>
+    [Collection("portal site")]
+    public class ReportsRepositorySQLTests
+    {
+        readonly ReportsRepositorySQL m_repository;
+
+        public ReportsRepositorySQLTests(PortalFixture portal)
+        {
+            m_repository = new ReportsRepositorySQL(portal.StorageClient(PortalFixture.AdminUser, PortalFixture.AdminPassword));
+        }
+
+        ReportTreeItem SharedReports()
+        {
+            var root = PortalFixture.Wait<ReportTreeItem>(done => m_repository.ListChildren(null, done));
+            return root.FindChild(x => x.Path == "/Shared Reports");
+        }
+
+        static string NewName(string prefix)
+        {
+            return prefix + " " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        [Fact]
+        public void TheTreeHasTheStoragesFoldersWithTheUsersRights()
+        {
+            var root = PortalFixture.Wait<ReportTreeItem>(done => m_repository.ListChildren(null, done));
+
+            Assert.Equal("/", root.Path);
+            Assert.Equal(new[] { "/Public Reports", "/Shared Reports", "/Users Folders" }, root.Children.Where(c => c.IsFolder).Select(c => c.Path).Take(3));
+            var shared = root.FindChild(x => x.ID == 3);
+            Assert.Same(root, shared.Parent);
+            Assert.True(shared.CanCreateReport);
+            Assert.False(shared.CanDelete);   // a system folder
+
+            var again = PortalFixture.Wait<ReportTreeItem>(done => m_repository.ListChildren(shared, done));
+            Assert.Same(shared, again);
+            Assert.Same(root, again.Parent);
+        }
+
+        [Fact]
+        public void ASavedReportLoadsBackWithItsBytes()
+        {
+            var shared = SharedReports();
+            byte[] definition = Encoding.UTF8.GetBytes("<Dashboard Name=\"Sales\" />");
+            string name = NewName("Sales board");
+
+            var saved = PortalFixture.Wait<ReportTreeItem>(done =>
+                m_repository.SaveReport(null, shared, 0, name, "weekly", definition, ReportTreeItemType.Dashboard, false, false, false, "dbr", done));
+
+            Assert.Contains(saved, shared.Children);
+            Assert.Equal("/Shared Reports/" + name, saved.Path);
+            Assert.Equal(ReportTreeItemType.Dashboard, saved.Type);
+            Assert.Equal("weekly", saved.Description);
+            Assert.Equal(definition, PortalFixture.Wait<byte[]>(done => m_repository.GetReportDefinition(saved, done)));
+        }
+
+        [Fact]
+        public void ReportsAreCopiedMovedAndDeletedWithTheirFolder()
+        {
+            var shared = SharedReports();
+            var folder = PortalFixture.Wait<ReportTreeItem>(done => m_repository.SaveFolder(null, shared, 0, NewName("Quarter"), "", done));
+            string name = NewName("Totals");
+            var report = PortalFixture.Wait<ReportTreeItem>(done =>
+                m_repository.SaveReport(null, shared, 0, name, "", new byte[] { 1, 2, 3 }, ReportTreeItemType.Report, false, false, false, "", done));
+            var other = PortalFixture.Wait<ReportTreeItem>(done =>
+                m_repository.SaveReport(null, shared, 0, NewName("Margins"), "", new byte[] { 4 }, ReportTreeItemType.Report, false, false, false, "", done));
+
+            var copies = PortalFixture.Wait<IEnumerable<ReportTreeItem>>(done => m_repository.CopyItems(new[] { report }, folder, done)).ToList();
+            Assert.Equal(name, Assert.Single(copies).DisplayName);
+            Assert.NotEqual(report.ID, copies[0].ID);
+            Assert.Contains(report, shared.Children);
+
+            var moved = PortalFixture.Wait<IEnumerable<ReportTreeItem>>(done => m_repository.MoveItems(new[] { other }, folder, done)).ToList();
+            Assert.DoesNotContain(other, shared.Children);
+            Assert.Equal(other.ID, Assert.Single(moved).ID);
+            Assert.Equal(2, folder.Children.Count);
+
+            PortalFixture.Wait(done => m_repository.DeleteItems(new[] { folder }, done));
+            Assert.DoesNotContain(folder, shared.Children);
+            var listed = PortalFixture.Wait<ReportTreeItem>(done => m_repository.ListChildren(shared, done));
+            Assert.Null(listed.FindChild(x => x.ID == folder.ID || x.ID == other.ID, true));
+            Assert.NotNull(listed.FindChild(x => x.ID == report.ID));
+        }
+    }
+}
