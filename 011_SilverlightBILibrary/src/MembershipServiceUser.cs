@@ -23,5 +23,6 @@ namespace SilverlightBI.Library
         public string PasswordQuestion { get; set; }
         public string ProviderName { get; set; }
         public bool IsAdmin { get; set; }
+        public MembershipServiceCustomer Customer { get; set; }
     }
 }

@@ -11,7 +11,6 @@ using System.Collections.ObjectModel;
 using SilverlightBI.Library;
 using SilverlightSSRS;
 using SilverlightSSRS.ReportService;
-using SilverlightSSRS.ReportExecution2005;
 
 namespace SilverlightBI.Helpers
 {

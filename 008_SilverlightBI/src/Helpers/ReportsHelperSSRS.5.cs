@@ -60,7 +60,7 @@ namespace SilverlightBI.Helpers
                 throw new Exception("Please, configure the SSRSEndpoint option in the xap.xml file");
             }
 
-            _client = this.CreateServiceClient();
+            _client = CreateServiceClient();
             _clientEx = this.CreateServiceClientEx();
          
 
@@ -75,6 +75,9 @@ namespace SilverlightBI.Helpers
         /// <param name="userState">The user state.</param>
         public void ListChildren(ReportTreeItem parentFolderItem, object userState=null)
         {
+            // A null folder stands for the root, which the first listing puts in ItemsSource.
+            parentFolderItem = parentFolderItem ?? this.GetOrCreateRootItem();
+
             BackgroundWorker worker = new BackgroundWorker();
             worker.DoWork+=new DoWorkEventHandler(ListChildren_DoWork);
 
@@ -149,7 +152,7 @@ namespace SilverlightBI.Helpers
 
             // Both the folder item and the caller's user state travel as the WCF user state, so
             // the completion handler can recover them; a null folder is listed as "/".
-            this._client.ExecuteAsyncRepeatedly(() => this._client.ListChildrenAsync(folderPath , true ,new object[] { parentFolderItem,  userState }),
+            this._client.ExecuteAsyncRepeatedly<SilverlightSSRS.ReportService.ReportingService2005Soap, SilverlightSSRS.ReportService.ListChildrenCompletedEventArgs>(() => this._client.ListChildrenAsync(folderPath , true ,new object[] { parentFolderItem,  userState }),
                     (handler) => this._client.ListChildrenCompleted += handler,
                     this.client_ListChildrenCompleted,
                     "ListChildrenCompleted",
@@ -488,7 +491,7 @@ namespace SilverlightBI.Helpers
 
             // Unlike ListChildren this does not take LoadingReports; the existing children are
             // only reconciled with the server list.
-            _client.ExecuteAsyncRepeatedly(() => _client.ListChildrenAsync(folderPath, false, new object[] { parentFolderItem, userState}),
+            _client.ExecuteAsyncRepeatedly<SilverlightSSRS.ReportService.ReportingService2005Soap, SilverlightSSRS.ReportService.ListChildrenCompletedEventArgs>(() => _client.ListChildrenAsync(folderPath, false, new object[] { parentFolderItem, userState}),
              (handler) => _client.ListChildrenCompleted += handler,
              this.client_SynchronizeChildrenCompleted,
             "ListChildrenCompleted",
@@ -700,7 +703,7 @@ namespace SilverlightBI.Helpers
 
                 // The item, the update flag and the user state travel as the WCF user state, in
                 // that order, and are read back by index in the completion handler.
-                this._client.ExecuteAsyncRepeatedly(() => this._client.DeleteItemAsync(reportItem.Path, new object[] { reportItem, updateChildrenCollection, userState }),
+                this._client.ExecuteAsyncRepeatedly<SilverlightSSRS.ReportService.ReportingService2005Soap, System.ComponentModel.AsyncCompletedEventArgs>(() => this._client.DeleteItemAsync(reportItem.Path, new object[] { reportItem, updateChildrenCollection, userState }),
                  (handler) => this._client.DeleteItemCompleted += handler,
                  this.client_DeleteItemCompleted,
                  "DeleteItemCompleted",
@@ -846,11 +849,14 @@ namespace SilverlightBI.Helpers
                     int countNonCompleted = 0;
                     int countCompleted = 0;
 
-                    ServiceCallsManager.CallbackFunction callback = new ServiceCallsManager.CallbackFunction((index, item, results) =>
+                    // The manager hands each item in turn (args.Source) and waits for args.Completed: the item
+                    // is deleted on the server and its result recorded.
+                    ServiceCallsManager.CallbackFunction callback = new ServiceCallsManager.CallbackFunction((sender, args) =>
                     {
-
-                        // The report was successfully deleted if there weren't any faults
-                        var error = results != null ? results[0] as Exception : null;
+                      var item = (ReportTreeItem)args.Source;
+                      this.Invoke<System.ComponentModel.AsyncCompletedEventArgs>(h => this._client.DeleteItemCompleted += h, h => this._client.DeleteItemCompleted -= h,
+                        t => this._client.DeleteItemAsync(item.Path, t), (results, error) =>
+                      {
 
 
                         // Callbacks may arrive from several calls, so the shared lists and
@@ -870,8 +876,8 @@ namespace SilverlightBI.Helpers
                                 errorMessages.AppendFormat(" > {0} [ {1}]\n", item.Name, this.ProcessSoapFaultRequest(error).Message);
                             }
                         }
-
-
+                        args.Completed = true;
+                      });
                     });
 
                     ServiceCallsManager manager = new ServiceCallsManager();

@@ -9,9 +9,7 @@ using System.Windows;
 
 using System.Windows.Browser;
 using SilverlightBI.Library;
-using SilverlightBI.Reports.Services.ReportService;
 
-using SilverlightSSRS.ReportService;
 
 namespace SilverlightBI.Helpers
 {
@@ -24,9 +22,8 @@ namespace SilverlightBI.Helpers
         public void CopyItem(ReportTreeItem reportItem, ReportTreeItem destinationFolderItem, string newNameOfItems, 
             bool updateDestinationFolder, object userState)
         {
-            // The five-argument overload only acts when the destination's child permissions are
-            // not yet fetched: it fetches them, then calls itself again with a null new name and
-            // user state. When they are already fetched, nothing in this method runs.
+            // When the destination's child permissions are not yet fetched, it fetches them, then
+            // calls itself again with a null new name and user state; once they are, it copies.
             if (!destinationFolderItem.ChildrenPermissionsRetreived)
             {
                 var itemsWithoutPermissions = new List<ReportTreeItem>()
@@ -60,6 +57,10 @@ namespace SilverlightBI.Helpers
                 };
 
                 tempBw.RunWorkerAsync();
+            }
+            else
+            {
+                this.CopyItemCore(reportItem, destinationFolderItem, newNameOfItems ?? reportItem.DisplayName, updateDestinationFolder, userState);
             }
         }
 
@@ -257,7 +258,7 @@ namespace SilverlightBI.Helpers
         public void MoveReport(ReportTreeItem reportItem, ReportTreeItem destinationFolderItem, bool updateDestinationFolder, object userState)
         {
             // Like CopyItem, this only fetches the destination's child permissions and then
-            // retries. When they are already fetched, no move happens here.
+            // retries; once they are fetched, it moves.
             if (!destinationFolderItem.ChildrenPermissionsRetreived)
             {
                 var itemsWithoutPermissions = new List<ReportTreeItem>()
@@ -287,6 +288,10 @@ namespace SilverlightBI.Helpers
                 };
 
                 tempBw.RunWorkerAsync();
+            }
+            else
+            {
+                this.MoveReportCore(reportItem, destinationFolderItem, updateDestinationFolder, userState);
             }
         }
 

@@ -60,7 +60,7 @@ namespace SilverlightBI.Helpers
                 return;
             }
             this.Store(null, folderItem, reportName, reportDescription, reportDefinition, type, hidden, isCompressed, extension, updateDestinationFolder,
-                (error, item) => this.CreateItemCompleted.RaiseEvent(this, error, item, userState));
+                (error, item) => this.CreateItemCompleted.RaiseEvent(this, error, item, userState), false);
         }
 
         public void SaveReport(ReportTreeItem reportItem, ReportTreeItem parentFolderItem, int configurationId, string reportName, string reportDescription, byte[] reportDefinition,
@@ -81,11 +81,11 @@ namespace SilverlightBI.Helpers
 
         /// <summary>
         /// Writes an item to the catalogue: a report definition with CreateReport, any other file as a resource named
-        /// with its extension, both over an item of that name; then its description and hidden flag. A new item
+        /// with its extension (over an item of that name when overwrite); then its description and hidden flag. A new item
         /// joins the folder's children (when asked), an existing one takes the new values.
         /// </summary>
         private void Store(ReportTreeItem reportItem, ReportTreeItem folderItem, string name, string description, byte[] definition, ReportTreeItemType type,
-            bool hidden, bool compressed, string extension, bool updateFolder, Action<Exception, ReportTreeItem> completed)
+            bool hidden, bool compressed, string extension, bool updateFolder, Action<Exception, ReportTreeItem> completed, bool overwrite = true)
         {
             bool rdl = IsReportDefinition(type, extension);
             string fileName = rdl || extension.IsNullOrEmpty() ? name : name + "." + extension;
@@ -122,10 +122,10 @@ namespace SilverlightBI.Helpers
             };
             if (rdl)
                 this.Invoke<CreateReportCompletedEventArgs>(h => _client.CreateReportCompleted += h, h => _client.CreateReportCompleted -= h,
-                    t => _client.CreateReportAsync(fileName, ParentPath(folderItem), true, definition, properties, t), (e, error) => stored(error));
+                    t => _client.CreateReportAsync(fileName, ParentPath(folderItem), overwrite, definition, properties, t), (e, error) => stored(error));
             else
                 this.Invoke<System.ComponentModel.AsyncCompletedEventArgs>(h => _client.CreateResourceCompleted += h, h => _client.CreateResourceCompleted -= h,
-                    t => _client.CreateResourceAsync(fileName, ParentPath(folderItem), true, definition, MimeType(extension), properties, t), (e, error) => stored(error));
+                    t => _client.CreateResourceAsync(fileName, ParentPath(folderItem), overwrite, definition, MimeType(extension), properties, t), (e, error) => stored(error));
         }
 
         private static string MimeType(string extension)
@@ -143,6 +143,49 @@ namespace SilverlightBI.Helpers
                 case "wmv": return "video/x-ms-wmv";
                 default: return "application/octet-stream";
             }
+        }
+
+        /// <summary>
+        /// Copies an item into the folder under the given name: the report server has no copy, so the item's
+        /// definition (or a resource's contents) is read and stored there as a new item.
+        /// </summary>
+        private void CopyItemCore(ReportTreeItem reportItem, ReportTreeItem destinationFolderItem, string name, bool updateDestinationFolder, object userState)
+        {
+            EventHandler<CompletedEventArgs> read = null;
+            read = (s, e) =>
+            {
+                if (e.UserState != read) return;
+                this.GetReportDefinitionCompleted -= read;
+                if (e.Error != null)
+                {
+                    this.CopyItemCompleted.RaiseEvent(this, e.Error, reportItem, userState);
+                    return;
+                }
+                this.Store(null, destinationFolderItem, name, reportItem.Description, (byte[])e.Result, reportItem.Type, reportItem.IsHidden, reportItem.IsCompressed,
+                    reportItem.Extension, updateDestinationFolder, (error, copy) => this.CopyItemCompleted.RaiseEvent(this, error, error == null ? copy : reportItem, userState), false);
+            };
+            this.GetReportDefinitionCompleted += read;
+            this.GetReportDefinition(reportItem, read);
+        }
+
+        /// <summary>Moves an item into the folder (MoveItem to its path there); the tree follows.</summary>
+        private void MoveReportCore(ReportTreeItem reportItem, ReportTreeItem destinationFolderItem, bool updateDestinationFolder, object userState)
+        {
+            string target = ChildPath(destinationFolderItem, reportItem.Extension.IsNullOrEmpty() || IsReportDefinition(reportItem.Type, reportItem.Extension) ? reportItem.DisplayName : reportItem.Name);
+            this.Invoke<System.ComponentModel.AsyncCompletedEventArgs>(h => _client.MoveItemCompleted += h, h => _client.MoveItemCompleted -= h,
+                t => _client.MoveItemAsync(reportItem.Path, target, t),
+                (e, error) =>
+                {
+                    if (error == null)
+                    {
+                        reportItem.Remove();
+                        reportItem.Path = target;
+                        reportItem.Parent = destinationFolderItem;
+                        reportItem.ParentID = destinationFolderItem.ID;
+                        if (updateDestinationFolder) destinationFolderItem.Children.Add(reportItem);
+                    }
+                    this.MoveReportCompleted.RaiseEvent(this, error, reportItem, userState);
+                });
         }
 
         /// <summary>The stored bytes of an item: a report's definition, a resource's contents (the event's Result).</summary>

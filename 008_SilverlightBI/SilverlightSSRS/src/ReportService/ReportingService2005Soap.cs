@@ -152,6 +152,13 @@ namespace SilverlightSSRS.ReportService {
 
         GetReportDataSourcesResponse EndGetReportDataSources(System.IAsyncResult result);
 
+        [System.ServiceModel.OperationContractAttribute(Name="GetReportDataSources", AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/GetReportDataSources", ReplyAction="*")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [System.ServiceModel.FaultContractAttribute(typeof(SilverlightSSRS.ReportServerError), Name="ErrorCode", Namespace=SilverlightSSRS.ReportServerError.Namespace)]
+        System.IAsyncResult BeginGetItemDataSources(GetItemDataSourcesRequest request, System.AsyncCallback callback, object asyncState);
+
+        GetItemDataSourcesResponse EndGetItemDataSources(System.IAsyncResult result);
+
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/SetReportDataSources", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.FaultContractAttribute(typeof(SilverlightSSRS.ReportServerError), Name="ErrorCode", Namespace=SilverlightSSRS.ReportServerError.Namespace)]
@@ -1026,6 +1033,28 @@ namespace SilverlightSSRS.ReportService {
 
     [System.ServiceModel.MessageContractAttribute(WrapperName="GetReportDataSourcesResponse", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
     public partial class GetReportDataSourcesResponse {
+
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
+        [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)]
+        public DataSource[] DataSources;
+    }
+
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetReportDataSources", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
+    public partial class GetItemDataSourcesRequest {
+
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
+        public string Report;
+
+        public GetItemDataSourcesRequest() {
+        }
+
+        public GetItemDataSourcesRequest(string Report) {
+            this.Report = Report;
+        }
+    }
+
+    [System.ServiceModel.MessageContractAttribute(WrapperName="GetReportDataSourcesResponse", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
+    public partial class GetItemDataSourcesResponse {
 
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
         [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)]

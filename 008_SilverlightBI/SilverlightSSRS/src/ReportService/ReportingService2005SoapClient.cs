@@ -131,6 +131,12 @@ namespace SilverlightSSRS.ReportService {
 
         private System.Threading.SendOrPostCallback onGetReportDataSourcesCompletedDelegate;
 
+        private BeginOperationDelegate onBeginGetItemDataSourcesDelegate;
+
+        private EndOperationDelegate onEndGetItemDataSourcesDelegate;
+
+        private System.Threading.SendOrPostCallback onGetItemDataSourcesCompletedDelegate;
+
         private BeginOperationDelegate onBeginSetReportDataSourcesDelegate;
 
         private EndOperationDelegate onEndSetReportDataSourcesDelegate;
@@ -520,6 +526,8 @@ namespace SilverlightSSRS.ReportService {
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> DisableDataSourceCompleted;
 
         public event System.EventHandler<GetReportDataSourcesCompletedEventArgs> GetReportDataSourcesCompleted;
+
+        public event System.EventHandler<GetItemDataSourcesCompletedEventArgs> GetItemDataSourcesCompleted;
 
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> SetReportDataSourcesCompleted;
 
@@ -1842,6 +1850,61 @@ namespace SilverlightSSRS.ReportService {
             }
             base.InvokeAsync(this.onBeginGetReportDataSourcesDelegate, new object[] {
                         Report}, this.onEndGetReportDataSourcesDelegate, this.onGetReportDataSourcesCompletedDelegate, userState);
+        }
+
+        System.IAsyncResult ReportingService2005Soap.BeginGetItemDataSources(GetItemDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginGetItemDataSources(request, callback, asyncState);
+        }
+
+        private System.IAsyncResult BeginGetItemDataSources(string Report, System.AsyncCallback callback, object asyncState) {
+            GetItemDataSourcesRequest inValue = new GetItemDataSourcesRequest();
+            inValue.Report = Report;
+            return ((ReportingService2005Soap)(this)).BeginGetItemDataSources(inValue, callback, asyncState);
+        }
+
+        GetItemDataSourcesResponse ReportingService2005Soap.EndGetItemDataSources(System.IAsyncResult result) {
+            return base.Channel.EndGetItemDataSources(result);
+        }
+
+        private DataSource[] EndGetItemDataSources(System.IAsyncResult result) {
+            GetItemDataSourcesResponse retVal = ((ReportingService2005Soap)(this)).EndGetItemDataSources(result);
+            return retVal.DataSources;
+        }
+
+        private System.IAsyncResult OnBeginGetItemDataSources(object[] inValues, System.AsyncCallback callback, object asyncState) {
+            string Report = ((string)(inValues[0]));
+            return this.BeginGetItemDataSources(Report, callback, asyncState);
+        }
+
+        private object[] OnEndGetItemDataSources(System.IAsyncResult result) {
+            DataSource[] retVal = this.EndGetItemDataSources(result);
+            return new object[] {
+                    retVal};
+        }
+
+        private void OnGetItemDataSourcesCompleted(object state) {
+            if ((this.GetItemDataSourcesCompleted != null)) {
+                InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
+                this.GetItemDataSourcesCompleted(this, new GetItemDataSourcesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+            }
+        }
+
+        public void GetItemDataSourcesAsync(string Report) {
+            this.GetItemDataSourcesAsync(Report, null);
+        }
+
+        public void GetItemDataSourcesAsync(string Report, object userState) {
+            if ((this.onBeginGetItemDataSourcesDelegate == null)) {
+                this.onBeginGetItemDataSourcesDelegate = new BeginOperationDelegate(this.OnBeginGetItemDataSources);
+            }
+            if ((this.onEndGetItemDataSourcesDelegate == null)) {
+                this.onEndGetItemDataSourcesDelegate = new EndOperationDelegate(this.OnEndGetItemDataSources);
+            }
+            if ((this.onGetItemDataSourcesCompletedDelegate == null)) {
+                this.onGetItemDataSourcesCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetItemDataSourcesCompleted);
+            }
+            base.InvokeAsync(this.onBeginGetItemDataSourcesDelegate, new object[] {
+                        Report}, this.onEndGetItemDataSourcesDelegate, this.onGetItemDataSourcesCompletedDelegate, userState);
         }
 
         System.IAsyncResult ReportingService2005Soap.BeginSetReportDataSources(SetReportDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
@@ -5146,6 +5209,19 @@ namespace SilverlightSSRS.ReportService {
             public GetReportDataSourcesResponse EndGetReportDataSources(System.IAsyncResult result) {
                 object[] _args = new object[0];
                 GetReportDataSourcesResponse _result = ((GetReportDataSourcesResponse)(base.EndInvoke("GetReportDataSources", _args, result)));
+                return _result;
+            }
+
+            public System.IAsyncResult BeginGetItemDataSources(GetItemDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
+                object[] _args = new object[1];
+                _args[0] = request;
+                System.IAsyncResult _result = base.BeginInvoke("GetReportDataSources", _args, callback, asyncState);
+                return _result;
+            }
+
+            public GetItemDataSourcesResponse EndGetItemDataSources(System.IAsyncResult result) {
+                object[] _args = new object[0];
+                GetItemDataSourcesResponse _result = ((GetItemDataSourcesResponse)(base.EndInvoke("GetReportDataSources", _args, result)));
                 return _result;
             }
 

@@ -196,6 +196,23 @@ namespace SilverlightSSRS.ReportService {
         }
     }
 
+    public partial class GetItemDataSourcesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+
+        private object[] results;
+
+        public GetItemDataSourcesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        public DataSource[] Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((DataSource[])(this.results[0]));
+            }
+        }
+    }
+
     public partial class GetSystemPermissionsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
 
         private object[] results;
