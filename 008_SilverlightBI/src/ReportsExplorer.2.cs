@@ -14,7 +14,6 @@ using System.Windows.Resources;
 using TeltaTia;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Extensions;
 
 using System.ComponentModel;
 using System.IO;

@@ -17,14 +17,8 @@ using SilverlightBI.Controls;
 using SilverlightBI.Helpers;
 using SilverlightBI.Library;
 using SilverlightBI.Library.GZip;
-using SilverlightBI.OlapService;
-using SilverlightBI.Pages;
-using SilverlightMaps.Controls.Common;
-using SilverlightMaps.Controls.Dialogs;
-using SilverlightMaps.Library;
 using SilverlightSSRS.ReportService;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Docking;
 
 namespace SilverlightBI
 {

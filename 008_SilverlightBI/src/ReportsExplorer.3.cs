@@ -16,15 +16,7 @@ using SilverlightSSRS.ReportService;
 using SilverlightSSRS.ReportExecutionService;
 using System.ComponentModel;
 using System.Globalization;
-using Telerik.Windows.Documents.TextProperties;
-using SilverlightBI.Properties;
-using Telerik.Windows;
-using Telerik.Windows.Controls.Input;
-using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.Animation;
-using System.Text.RegularExpressions;
 #if SILVERLIGHT
-using System.Windows.Browser;
 #endif
 
 namespace SilverlightBI
@@ -32,7 +24,7 @@ namespace SilverlightBI
     public partial class ReportsExplorer : UserControl, INotifyPropertyChanged
     {
         static int appTopRecords = 10;
-        private static Dictionary<String, Dictionary<string, DataSourceCredentials>> credentials = new Dictionary<string, Dictionary<string, DataSourceCredentials>>();
+        private static Dictionary<String, Dictionary<string, SilverlightSSRS.ReportExecutionService.DataSourceCredentials>> credentials = new Dictionary<string, Dictionary<string, SilverlightSSRS.ReportExecutionService.DataSourceCredentials>>();
 
         #region Refresh
         void RefreshFolder()

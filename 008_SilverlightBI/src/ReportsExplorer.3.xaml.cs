@@ -11,21 +11,11 @@ using SilverlightSSRS.ReportService;
 using System.Windows.Markup;
 using System.Xml.Linq;
 using Telerik.Windows.Controls;
-using SilverlightSSRS.Properties;
-using Telerik.Windows.Controls.TreeView;
 using System.ComponentModel;
 using System.Windows.Browser;
 using System.Text;
-using Telerik.Windows.Controls.Charting;
 using SilverlightOlap;
-using SilverlightBI.Helpers.Filtering;
-using Telerik.Windows.Data;
-using Telerik.Windows.Controls.GridView;
 using System.IO;
-using Telerik.Windows.Controls.Spreadsheet.FormatConverters;
-using System.Windows.Interactivity;
-using Telerik.Windows.Controls.DataVisualization.Maps;
-using Telerik.Windows.Controls.DataVisualization.Maps.UI;
 using TeltaTia;
 
 namespace SilverlightBI

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.ComponentModel.Composition;
-using System.Linq;
-using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -17,24 +14,13 @@ using System.Security.Authentication;
 using System.IO;
 
 using Telerik.Windows;
-using Telerik.Windows.Data;
-using Telerik.Windows.Controls.ScheduleView;
-using Telerik.Windows.Controls.ImageEditor;
-using Telerik.Windows.Input.Touch;
-using Telerik.Windows.Input;
-using Telerik.Windows.Controls.Data.ColorPicker;
 using SilverlightBI.Library;
-using SilverlightBI.Helpers;
-using SilverlightBI.Helpers.WebDAV;
-using SilverlightSSRS;
-using SilverlightSSRS.ReportService;
 
 
 
 
 namespace SilverlightBI
 {
-    using Library = SilverlightBI.Library;
 
     public partial class ReportsExplorer : UserControl, INotifyPropertyChanged
     {

@@ -1,18 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Interactivity;
-using Telerik.Windows;
-using Telerik.Windows.Controls;
-using Docking = Telerik.Windows.Controls.Docking;
-using SilverlightBI.Library;
 using SilverlightSSRS.ReportService;
-using SilverlightSSRS.AdministrationService;
-using SilverlightSSRS.ReportService.ManageModel;
-using SilverlightSSRS.ManagementService;
-using SilverlightBI.Helpers;
-using SilverlightOlap.ExecuteService;
-using SilverlightDM.DataExtensionService;
-using SilverlightBI.Library.ReportEditing;
 
 
 

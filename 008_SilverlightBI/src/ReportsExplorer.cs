@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Controls;
-using SilverlightRSC;
-using SilverlightBI.Library;
-using System.Xml.Linq;
 using SilverlightSSRS.ReportService;
 using SilverlightBI.Helpers;
 using SilverlightSSRS.ReportExecutionService;
@@ -11,6 +8,7 @@ using System.Text;
 using System.ServiceModel;
 using System.ComponentModel;
 using System.Collections.Generic;
+using SilverlightBI.Library;
 
 namespace SilverlightBI
 {

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.ComponentModel;
+using SilverlightBI.Library;
+using TeltaTia;
 using System;
 
 using System.Windows;
@@ -6,16 +9,10 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
-using SilverlightBI.Library;
-using Telerik.Windows;
 using System.Text.RegularExpressions;
 using System.Windows.Browser;
-using Telerik.Windows.Controls.DragDrop;
 using SilverlightBI.Helpers;
-using System.ComponentModel;
 using System.IO;
-using TeltaTia;
 
 namespace SilverlightBI
 {
@@ -418,7 +415,6 @@ namespace SilverlightBI
         /// </summary>
         private string ToolbarVisibilityMask = default(string);
 
-        private ProgressIndicator ProgressWindow;
 
         private bool _CtrlIsDown;
         private bool _ShiftIsDown;
