@@ -145,13 +145,6 @@ namespace SilverlightSSRS.ReportService {
 
         DisableDataSourceResponse EndDisableDataSource(System.IAsyncResult result);
 
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/GetReportDataSources", ReplyAction="*")]
-        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
-        [System.ServiceModel.FaultContractAttribute(typeof(SilverlightSSRS.ReportServerError), Name="ErrorCode", Namespace=SilverlightSSRS.ReportServerError.Namespace)]
-        System.IAsyncResult BeginGetReportDataSources(GetReportDataSourcesRequest request, System.AsyncCallback callback, object asyncState);
-
-        GetReportDataSourcesResponse EndGetReportDataSources(System.IAsyncResult result);
-
         [System.ServiceModel.OperationContractAttribute(Name="GetReportDataSources", AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/GetReportDataSources", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.FaultContractAttribute(typeof(SilverlightSSRS.ReportServerError), Name="ErrorCode", Namespace=SilverlightSSRS.ReportServerError.Namespace)]
@@ -1015,28 +1008,6 @@ namespace SilverlightSSRS.ReportService {
 
     [System.ServiceModel.MessageContractAttribute(WrapperName="DisableDataSourceResponse", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
     public partial class DisableDataSourceResponse {
-    }
-
-    [System.ServiceModel.MessageContractAttribute(WrapperName="GetReportDataSources", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
-    public partial class GetReportDataSourcesRequest {
-
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
-        public string Report;
-
-        public GetReportDataSourcesRequest() {
-        }
-
-        public GetReportDataSourcesRequest(string Report) {
-            this.Report = Report;
-        }
-    }
-
-    [System.ServiceModel.MessageContractAttribute(WrapperName="GetReportDataSourcesResponse", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
-    public partial class GetReportDataSourcesResponse {
-
-        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
-        [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)]
-        public DataSource[] DataSources;
     }
 
     [System.ServiceModel.MessageContractAttribute(WrapperName="GetReportDataSources", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]

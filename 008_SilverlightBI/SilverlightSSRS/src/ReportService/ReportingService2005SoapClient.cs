@@ -125,12 +125,6 @@ namespace SilverlightSSRS.ReportService {
 
         private System.Threading.SendOrPostCallback onDisableDataSourceCompletedDelegate;
 
-        private BeginOperationDelegate onBeginGetReportDataSourcesDelegate;
-
-        private EndOperationDelegate onEndGetReportDataSourcesDelegate;
-
-        private System.Threading.SendOrPostCallback onGetReportDataSourcesCompletedDelegate;
-
         private BeginOperationDelegate onBeginGetItemDataSourcesDelegate;
 
         private EndOperationDelegate onEndGetItemDataSourcesDelegate;
@@ -524,8 +518,6 @@ namespace SilverlightSSRS.ReportService {
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> EnableDataSourceCompleted;
 
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> DisableDataSourceCompleted;
-
-        public event System.EventHandler<GetReportDataSourcesCompletedEventArgs> GetReportDataSourcesCompleted;
 
         public event System.EventHandler<GetItemDataSourcesCompletedEventArgs> GetItemDataSourcesCompleted;
 
@@ -1795,61 +1787,6 @@ namespace SilverlightSSRS.ReportService {
             }
             base.InvokeAsync(this.onBeginDisableDataSourceDelegate, new object[] {
                         DataSource}, this.onEndDisableDataSourceDelegate, this.onDisableDataSourceCompletedDelegate, userState);
-        }
-
-        System.IAsyncResult ReportingService2005Soap.BeginGetReportDataSources(GetReportDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
-            return base.Channel.BeginGetReportDataSources(request, callback, asyncState);
-        }
-
-        private System.IAsyncResult BeginGetReportDataSources(string Report, System.AsyncCallback callback, object asyncState) {
-            GetReportDataSourcesRequest inValue = new GetReportDataSourcesRequest();
-            inValue.Report = Report;
-            return ((ReportingService2005Soap)(this)).BeginGetReportDataSources(inValue, callback, asyncState);
-        }
-
-        GetReportDataSourcesResponse ReportingService2005Soap.EndGetReportDataSources(System.IAsyncResult result) {
-            return base.Channel.EndGetReportDataSources(result);
-        }
-
-        private DataSource[] EndGetReportDataSources(System.IAsyncResult result) {
-            GetReportDataSourcesResponse retVal = ((ReportingService2005Soap)(this)).EndGetReportDataSources(result);
-            return retVal.DataSources;
-        }
-
-        private System.IAsyncResult OnBeginGetReportDataSources(object[] inValues, System.AsyncCallback callback, object asyncState) {
-            string Report = ((string)(inValues[0]));
-            return this.BeginGetReportDataSources(Report, callback, asyncState);
-        }
-
-        private object[] OnEndGetReportDataSources(System.IAsyncResult result) {
-            DataSource[] retVal = this.EndGetReportDataSources(result);
-            return new object[] {
-                    retVal};
-        }
-
-        private void OnGetReportDataSourcesCompleted(object state) {
-            if ((this.GetReportDataSourcesCompleted != null)) {
-                InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetReportDataSourcesCompleted(this, new GetReportDataSourcesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
-            }
-        }
-
-        public void GetReportDataSourcesAsync(string Report) {
-            this.GetReportDataSourcesAsync(Report, null);
-        }
-
-        public void GetReportDataSourcesAsync(string Report, object userState) {
-            if ((this.onBeginGetReportDataSourcesDelegate == null)) {
-                this.onBeginGetReportDataSourcesDelegate = new BeginOperationDelegate(this.OnBeginGetReportDataSources);
-            }
-            if ((this.onEndGetReportDataSourcesDelegate == null)) {
-                this.onEndGetReportDataSourcesDelegate = new EndOperationDelegate(this.OnEndGetReportDataSources);
-            }
-            if ((this.onGetReportDataSourcesCompletedDelegate == null)) {
-                this.onGetReportDataSourcesCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetReportDataSourcesCompleted);
-            }
-            base.InvokeAsync(this.onBeginGetReportDataSourcesDelegate, new object[] {
-                        Report}, this.onEndGetReportDataSourcesDelegate, this.onGetReportDataSourcesCompletedDelegate, userState);
         }
 
         System.IAsyncResult ReportingService2005Soap.BeginGetItemDataSources(GetItemDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
@@ -5196,19 +5133,6 @@ namespace SilverlightSSRS.ReportService {
             public DisableDataSourceResponse EndDisableDataSource(System.IAsyncResult result) {
                 object[] _args = new object[0];
                 DisableDataSourceResponse _result = ((DisableDataSourceResponse)(base.EndInvoke("DisableDataSource", _args, result)));
-                return _result;
-            }
-
-            public System.IAsyncResult BeginGetReportDataSources(GetReportDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
-                object[] _args = new object[1];
-                _args[0] = request;
-                System.IAsyncResult _result = base.BeginInvoke("GetReportDataSources", _args, callback, asyncState);
-                return _result;
-            }
-
-            public GetReportDataSourcesResponse EndGetReportDataSources(System.IAsyncResult result) {
-                object[] _args = new object[0];
-                GetReportDataSourcesResponse _result = ((GetReportDataSourcesResponse)(base.EndInvoke("GetReportDataSources", _args, result)));
                 return _result;
             }
 

@@ -179,23 +179,6 @@ namespace SilverlightSSRS.ReportService {
         }
     }
 
-    public partial class GetReportDataSourcesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
-
-        private object[] results;
-
-        public GetReportDataSourcesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
-                base(exception, cancelled, userState) {
-            this.results = results;
-        }
-
-        public DataSource[] Result {
-            get {
-                base.RaiseExceptionIfNecessary();
-                return ((DataSource[])(this.results[0]));
-            }
-        }
-    }
-
     public partial class GetItemDataSourcesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
 
         private object[] results;
