@@ -47,6 +47,28 @@ namespace TeltaTia
             return new string(chars);
         }
 
+        public static bool IsNull(this object value)
+        {
+            return value == null;
+        }
+
+        public static bool IsNotNull(this object value)
+        {
+            return value != null;
+        }
+
+        /// <summary>Whether the value is one of the given ones.</summary>
+        public static bool IsIn<T>(this T value, params T[] values)
+        {
+            return values.Contains(value);
+        }
+
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items.ToList())
+                action(item);
+        }
+
         public static void RemoveRange<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
             foreach (var item in items.ToList())

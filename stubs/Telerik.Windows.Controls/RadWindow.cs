@@ -32,7 +32,7 @@ namespace Telerik.Windows.Controls
         public bool? DialogResult { get; set; }
     }
 
-    public class RadWindow : HeaderedContentControl
+    public partial class RadWindow : HeaderedContentControl
     {
         const string ChromeXaml =
             "<ControlTemplate xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation' xmlns:x='http://schemas.microsoft.com/winfx/2006/xaml' TargetType='HeaderedContentControl'>" +
@@ -164,7 +164,7 @@ namespace Telerik.Windows.Controls
             area.Children.Clear();
             popup = null;
             if (Closed != null)
-                Closed(this, new WindowClosedEventArgs());
+                Closed(this, new WindowClosedEventArgs { DialogResult = DialogResult });
         }
 
         protected virtual void OnWindowStateChanged(EventArgs args)
