@@ -1,10 +1,11 @@
 // Stands in for the report server (SQL Server Reporting Services, native mode): a plain SOAP endpoint on
 // 127.0.0.1 answering the ReportService2005.asmx calls that the portal relays (ListChildren, GetItemType,
 // GetProperties, GetReportDefinition, GetDataSourceContents, CreateFolder, CreateReport, DeleteItem,
-// LogonUser, Logoff) and the ReportExecution2005.asmx calls of the e-mail delivery extension (LoadReport,
-// LoadReportDefinition, Render). The catalogue is a folder (sub-folders, *.rdl reports, *.rsds data sources)
-// read into memory at start. No renderer is rebuilt: Render runs the first data set's query through
-// System.Data.SqlClient and returns its values as delimited text. Every request is recorded with its cookies;
+// LogonUser, Logoff) and the ReportExecution2005.asmx calls of the e-mail delivery extension and the client's
+// report viewer (LoadReport, LoadReportDefinition, SetExecutionParameters, Render). The catalogue is a folder
+// (sub-folders, *.rdl reports, *.rsds data sources) read into memory at start. No renderer is rebuilt: Render
+// runs the first data set's query through System.Data.SqlClient, with the report's parameter values
+// (ReportParameters.cs), and returns its values as delimited text, XML, or plain XAML pages. Every request is recorded with its cookies;
 // GET /_requests returns the record.
 //
 // Usage: mono ReportServerStandIn.exe <port> [catalogFolder] [connectionString for every data source]
@@ -36,7 +37,7 @@ namespace ReportServerStandIn
         public SoapFault(string code, string message) : base(message) { Code = code; }
     }
 
-    class Program
+    partial class Program
     {
         const string Ns = "http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices";
         static readonly Dictionary<string, CatalogItem> Catalog = new Dictionary<string, CatalogItem>(StringComparer.OrdinalIgnoreCase);
@@ -242,12 +243,10 @@ namespace ReportServerStandIn
                     string id = Guid.NewGuid().ToString("N");
                     lock (Executions) { Executions[id] = rdl; lastExecution = id; }
                     headers = "<ExecutionHeader xmlns=\"" + Ns + "\"><ExecutionID>" + id + "</ExecutionID></ExecutionHeader>";
-                    return "<executionInfo><HasSnapshot>false</HasSnapshot><NeedsProcessing>true</NeedsProcessing><AllowQueryExecution>true</AllowQueryExecution>" +
-                        "<CredentialsRequired>false</CredentialsRequired><ParametersRequired>false</ParametersRequired><ExpirationDateTime>" + DateTime.Now.AddMinutes(20).ToString("o") +
-                        "</ExpirationDateTime><ExecutionDateTime>" + DateTime.Now.ToString("o") + "</ExecutionDateTime><NumPages>1</NumPages><HasDocumentMap>false</HasDocumentMap>" +
-                        "<ExecutionID>" + id + "</ExecutionID><ReportPath>" + Esc(method == "LoadReport" ? Arg(call, "Report") : "") + "</ReportPath><AutoRefreshInterval>0</AutoRefreshInterval></executionInfo>" +
-                        (method == "LoadReportDefinition" ? "<warnings />" : "");
+                    return ExecutionInfoXml(id, method == "LoadReport" ? Arg(call, "Report") : "") + (method == "LoadReportDefinition" ? "<warnings />" : "");
                 }
+                case "SetExecutionParameters":
+                    return SetExecutionParameters(call, executionId ?? lastExecution ?? "");
                 case "Render":
                 {
                     byte[] rdl;
@@ -255,8 +254,8 @@ namespace ReportServerStandIn
                         if (!Executions.TryGetValue(executionId ?? lastExecution ?? "", out rdl))
                             throw new SoapFault("rsExecutionNotFound", "Execution '" + executionId + "' cannot be found.");
                     string format = (Arg(call, "Format") ?? "").ToUpperInvariant();
-                    if (format != "CSV" && format != "XML")
-                        throw new SoapFault("rsRenderingExtensionNotFound", "The rendering extension '" + format + "' is not available in this stand-in (CSV and XML are).");
+                    if (format != "CSV" && format != "XML" && format != "XAML")
+                        throw new SoapFault("rsRenderingExtensionNotFound", "The rendering extension '" + format + "' is not available in this stand-in (CSV, XML and XAML are).");
                     string delimiter = ",";
                     var device = Arg(call, "DeviceInfo");
                     if (!string.IsNullOrEmpty(device))
@@ -266,9 +265,10 @@ namespace ReportServerStandIn
                         var fd = d.SelectSingleNode("//FieldDelimiter");
                         if (fd != null && fd.InnerText.Length > 0) delimiter = fd.InnerText;
                     }
-                    string text = RenderData(rdl, format, delimiter);
+                    string id = executionId ?? lastExecution;
+                    string text = format == "XAML" ? Xaml(RenderData(rdl, "CSV", "\t", id)) : RenderData(rdl, format, delimiter, id);
                     return "<Result>" + Convert.ToBase64String(Encoding.UTF8.GetBytes(text)) + "</Result><Extension>" + format.ToLowerInvariant() +
-                        "</Extension><MimeType>" + (format == "CSV" ? "text/csv" : "text/xml") + "</MimeType><Encoding>utf-8</Encoding><Warnings /><StreamIds />";
+                        "</Extension><MimeType>" + (format == "CSV" ? "text/csv" : format == "XAML" ? "application/xaml+xml" : "text/xml") + "</MimeType><Encoding>utf-8</Encoding><Warnings /><StreamIds />";
                 }
                 default:
                     throw new SoapFault("rsOperationNotSupported", "The operation '" + method + "' is not supported by this report server stand-in.");
@@ -283,7 +283,7 @@ namespace ReportServerStandIn
         }
 
         // Runs the report's first data set and writes its fields, one row a line.
-        static string RenderData(byte[] rdlBytes, string format, string delimiter)
+        static string RenderData(byte[] rdlBytes, string format, string delimiter, string executionId)
         {
             var rdl = new XmlDocument { XmlResolver = null };
             rdl.LoadXml(Encoding.UTF8.GetString(rdlBytes).TrimStart('\uFEFF'));
@@ -314,6 +314,7 @@ namespace ReportServerStandIn
                 using (var conn = new SqlConnection(connection))
                 using (var cmd = new SqlCommand(command, conn))
                 {
+                    AddParameters(cmd, rdl, dataSet, executionId);
                     conn.Open();
                     using (var reader = cmd.ExecuteReader())
                     {
