@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
-using System.Windows.Media.Imaging;
 using SilverlightBI.Library;
 using SilverlightSSRS.ReportExecutionService;
 using ReportParameter = SilverlightSSRS.ReportService.ReportParameter;
@@ -568,23 +567,7 @@ namespace SilverlightSSRS
         {
             if (isBusy || !isLoaded || pages.Count == 0)
                 return null;
-            var page = pages[currentPage];
-            double w = page.ActualWidth, h = page.ActualHeight;
-            if (w <= 0 || h <= 0)
-                return null;
-            double scale = Math.Min(width / w, height / h);
-            var visual = new DrawingVisual();
-            using (var dc = visual.RenderOpen())
-                dc.DrawRectangle(new VisualBrush(page), null, new Rect(0, 0, w * scale, h * scale));
-            var bitmap = new RenderTargetBitmap(Math.Max(1, (int)(w * scale)), Math.Max(1, (int)(h * scale)), 96, 96, PixelFormats.Pbgra32);
-            bitmap.Render(visual);
-            var encoder = new JpegBitmapEncoder { QualityLevel = Math.Max(1, Math.Min(100, compressionRation)) };
-            encoder.Frames.Add(BitmapFrame.Create(bitmap));
-            using (var ms = new MemoryStream())
-            {
-                encoder.Save(ms);
-                return ms.ToArray();
-            }
+            return Thumbnail.Jpeg(pages[currentPage], width, height, compressionRation);
         }
 
         void Fail(Exception error)
