@@ -11,7 +11,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using SilverlightBI.Library;
-using SilverlightBI.ReportServices2005;
 using Colors = System.Windows.Media.Colors;
 using TextBox = System.Windows.Controls.TextBox;
 using System.Windows.Printing;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using SilverlightOlap;
-using System.Windows.Controls.Toolkit;
 using SilverlightBI.Library;
 using System.Windows.Browser;
 

@@ -14,6 +14,12 @@ namespace System.Windows.Controls
             set { dialog.Filter = value; }
         }
 
+        public int FilterIndex
+        {
+            get { return dialog.FilterIndex; }
+            set { dialog.FilterIndex = value; }
+        }
+
         public string DefaultExt
         {
             get { return dialog.DefaultExt; }
