@@ -7,7 +7,7 @@ namespace SilverlightBI.Library
     /// image, ...), as the client's pages open it: the item and its definition in, notices and save requests
     /// out, and a thumbnail of what it shows.
     /// </summary>
-    public interface IViewer
+    public partial interface IViewer
     {
         ReportTreeItem ReportItem { get; set; }
         /// <summary>Whether the host must read the item's definition (bytes) before LoadReport.</summary>

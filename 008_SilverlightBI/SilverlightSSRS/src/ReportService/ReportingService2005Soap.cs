@@ -145,12 +145,12 @@ namespace SilverlightSSRS.ReportService {
 
         DisableDataSourceResponse EndDisableDataSource(System.IAsyncResult result);
 
-        [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/GetReportDataSources", ReplyAction="*")]
+        [System.ServiceModel.OperationContractAttribute(Name="GetReportDataSources", AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/GetReportDataSources", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
         [System.ServiceModel.FaultContractAttribute(typeof(SilverlightSSRS.ReportServerError), Name="ErrorCode", Namespace=SilverlightSSRS.ReportServerError.Namespace)]
-        System.IAsyncResult BeginGetReportDataSources(GetReportDataSourcesRequest request, System.AsyncCallback callback, object asyncState);
+        System.IAsyncResult BeginGetItemDataSources(GetItemDataSourcesRequest request, System.AsyncCallback callback, object asyncState);
 
-        GetReportDataSourcesResponse EndGetReportDataSources(System.IAsyncResult result);
+        GetItemDataSourcesResponse EndGetItemDataSources(System.IAsyncResult result);
 
         [System.ServiceModel.OperationContractAttribute(AsyncPattern=true, Action="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/SetReportDataSources", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
@@ -1011,21 +1011,21 @@ namespace SilverlightSSRS.ReportService {
     }
 
     [System.ServiceModel.MessageContractAttribute(WrapperName="GetReportDataSources", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
-    public partial class GetReportDataSourcesRequest {
+    public partial class GetItemDataSourcesRequest {
 
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
         public string Report;
 
-        public GetReportDataSourcesRequest() {
+        public GetItemDataSourcesRequest() {
         }
 
-        public GetReportDataSourcesRequest(string Report) {
+        public GetItemDataSourcesRequest(string Report) {
             this.Report = Report;
         }
     }
 
     [System.ServiceModel.MessageContractAttribute(WrapperName="GetReportDataSourcesResponse", WrapperNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsWrapped=true)]
-    public partial class GetReportDataSourcesResponse {
+    public partial class GetItemDataSourcesResponse {
 
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Order=0)]
         [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)]

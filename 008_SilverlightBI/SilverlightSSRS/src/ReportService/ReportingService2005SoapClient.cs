@@ -125,11 +125,11 @@ namespace SilverlightSSRS.ReportService {
 
         private System.Threading.SendOrPostCallback onDisableDataSourceCompletedDelegate;
 
-        private BeginOperationDelegate onBeginGetReportDataSourcesDelegate;
+        private BeginOperationDelegate onBeginGetItemDataSourcesDelegate;
 
-        private EndOperationDelegate onEndGetReportDataSourcesDelegate;
+        private EndOperationDelegate onEndGetItemDataSourcesDelegate;
 
-        private System.Threading.SendOrPostCallback onGetReportDataSourcesCompletedDelegate;
+        private System.Threading.SendOrPostCallback onGetItemDataSourcesCompletedDelegate;
 
         private BeginOperationDelegate onBeginSetReportDataSourcesDelegate;
 
@@ -519,7 +519,7 @@ namespace SilverlightSSRS.ReportService {
 
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> DisableDataSourceCompleted;
 
-        public event System.EventHandler<GetReportDataSourcesCompletedEventArgs> GetReportDataSourcesCompleted;
+        public event System.EventHandler<GetItemDataSourcesCompletedEventArgs> GetItemDataSourcesCompleted;
 
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> SetReportDataSourcesCompleted;
 
@@ -1789,59 +1789,59 @@ namespace SilverlightSSRS.ReportService {
                         DataSource}, this.onEndDisableDataSourceDelegate, this.onDisableDataSourceCompletedDelegate, userState);
         }
 
-        System.IAsyncResult ReportingService2005Soap.BeginGetReportDataSources(GetReportDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
-            return base.Channel.BeginGetReportDataSources(request, callback, asyncState);
+        System.IAsyncResult ReportingService2005Soap.BeginGetItemDataSources(GetItemDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
+            return base.Channel.BeginGetItemDataSources(request, callback, asyncState);
         }
 
-        private System.IAsyncResult BeginGetReportDataSources(string Report, System.AsyncCallback callback, object asyncState) {
-            GetReportDataSourcesRequest inValue = new GetReportDataSourcesRequest();
+        private System.IAsyncResult BeginGetItemDataSources(string Report, System.AsyncCallback callback, object asyncState) {
+            GetItemDataSourcesRequest inValue = new GetItemDataSourcesRequest();
             inValue.Report = Report;
-            return ((ReportingService2005Soap)(this)).BeginGetReportDataSources(inValue, callback, asyncState);
+            return ((ReportingService2005Soap)(this)).BeginGetItemDataSources(inValue, callback, asyncState);
         }
 
-        GetReportDataSourcesResponse ReportingService2005Soap.EndGetReportDataSources(System.IAsyncResult result) {
-            return base.Channel.EndGetReportDataSources(result);
+        GetItemDataSourcesResponse ReportingService2005Soap.EndGetItemDataSources(System.IAsyncResult result) {
+            return base.Channel.EndGetItemDataSources(result);
         }
 
-        private DataSource[] EndGetReportDataSources(System.IAsyncResult result) {
-            GetReportDataSourcesResponse retVal = ((ReportingService2005Soap)(this)).EndGetReportDataSources(result);
+        private DataSource[] EndGetItemDataSources(System.IAsyncResult result) {
+            GetItemDataSourcesResponse retVal = ((ReportingService2005Soap)(this)).EndGetItemDataSources(result);
             return retVal.DataSources;
         }
 
-        private System.IAsyncResult OnBeginGetReportDataSources(object[] inValues, System.AsyncCallback callback, object asyncState) {
+        private System.IAsyncResult OnBeginGetItemDataSources(object[] inValues, System.AsyncCallback callback, object asyncState) {
             string Report = ((string)(inValues[0]));
-            return this.BeginGetReportDataSources(Report, callback, asyncState);
+            return this.BeginGetItemDataSources(Report, callback, asyncState);
         }
 
-        private object[] OnEndGetReportDataSources(System.IAsyncResult result) {
-            DataSource[] retVal = this.EndGetReportDataSources(result);
+        private object[] OnEndGetItemDataSources(System.IAsyncResult result) {
+            DataSource[] retVal = this.EndGetItemDataSources(result);
             return new object[] {
                     retVal};
         }
 
-        private void OnGetReportDataSourcesCompleted(object state) {
-            if ((this.GetReportDataSourcesCompleted != null)) {
+        private void OnGetItemDataSourcesCompleted(object state) {
+            if ((this.GetItemDataSourcesCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.GetReportDataSourcesCompleted(this, new GetReportDataSourcesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.GetItemDataSourcesCompleted(this, new GetItemDataSourcesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
-        public void GetReportDataSourcesAsync(string Report) {
-            this.GetReportDataSourcesAsync(Report, null);
+        public void GetItemDataSourcesAsync(string Report) {
+            this.GetItemDataSourcesAsync(Report, null);
         }
 
-        public void GetReportDataSourcesAsync(string Report, object userState) {
-            if ((this.onBeginGetReportDataSourcesDelegate == null)) {
-                this.onBeginGetReportDataSourcesDelegate = new BeginOperationDelegate(this.OnBeginGetReportDataSources);
+        public void GetItemDataSourcesAsync(string Report, object userState) {
+            if ((this.onBeginGetItemDataSourcesDelegate == null)) {
+                this.onBeginGetItemDataSourcesDelegate = new BeginOperationDelegate(this.OnBeginGetItemDataSources);
             }
-            if ((this.onEndGetReportDataSourcesDelegate == null)) {
-                this.onEndGetReportDataSourcesDelegate = new EndOperationDelegate(this.OnEndGetReportDataSources);
+            if ((this.onEndGetItemDataSourcesDelegate == null)) {
+                this.onEndGetItemDataSourcesDelegate = new EndOperationDelegate(this.OnEndGetItemDataSources);
             }
-            if ((this.onGetReportDataSourcesCompletedDelegate == null)) {
-                this.onGetReportDataSourcesCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetReportDataSourcesCompleted);
+            if ((this.onGetItemDataSourcesCompletedDelegate == null)) {
+                this.onGetItemDataSourcesCompletedDelegate = new System.Threading.SendOrPostCallback(this.OnGetItemDataSourcesCompleted);
             }
-            base.InvokeAsync(this.onBeginGetReportDataSourcesDelegate, new object[] {
-                        Report}, this.onEndGetReportDataSourcesDelegate, this.onGetReportDataSourcesCompletedDelegate, userState);
+            base.InvokeAsync(this.onBeginGetItemDataSourcesDelegate, new object[] {
+                        Report}, this.onEndGetItemDataSourcesDelegate, this.onGetItemDataSourcesCompletedDelegate, userState);
         }
 
         System.IAsyncResult ReportingService2005Soap.BeginSetReportDataSources(SetReportDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
@@ -5136,16 +5136,16 @@ namespace SilverlightSSRS.ReportService {
                 return _result;
             }
 
-            public System.IAsyncResult BeginGetReportDataSources(GetReportDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginGetItemDataSources(GetItemDataSourcesRequest request, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = request;
                 System.IAsyncResult _result = base.BeginInvoke("GetReportDataSources", _args, callback, asyncState);
                 return _result;
             }
 
-            public GetReportDataSourcesResponse EndGetReportDataSources(System.IAsyncResult result) {
+            public GetItemDataSourcesResponse EndGetItemDataSources(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                GetReportDataSourcesResponse _result = ((GetReportDataSourcesResponse)(base.EndInvoke("GetReportDataSources", _args, result)));
+                GetItemDataSourcesResponse _result = ((GetItemDataSourcesResponse)(base.EndInvoke("GetReportDataSources", _args, result)));
                 return _result;
             }
 

@@ -179,11 +179,11 @@ namespace SilverlightSSRS.ReportService {
         }
     }
 
-    public partial class GetReportDataSourcesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class GetItemDataSourcesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
 
         private object[] results;
 
-        public GetReportDataSourcesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        public GetItemDataSourcesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
