@@ -18,14 +18,6 @@ namespace SilverlightBI
     Queried
   }
 
-  public enum MinimizedPositions
-  {
-    Top,
-    Right,
-    Bottom,
-    Left
-  }
-
   enum OperationType
   {
     Add,
@@ -35,13 +27,6 @@ namespace SilverlightBI
     Rename,
     Refresh,
     Unknown
-  }
-
-  public enum PanelState
-  {
-    Restored,
-    Maximized,
-    Minimized
   }
 
   enum RecurrenceTypeEnum 

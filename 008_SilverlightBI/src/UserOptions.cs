@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using SLPropertyGrid;
+using SilverlightBI.Library;
 using SilverlightBI.Library.Resources;
 
 namespace SilverlightBI
