@@ -37,10 +37,8 @@ sed -i "s|key=\"SMTPServerPort\" value=\"[0-9]*\"|key=\"SMTPServerPort\" value=\
 sed -i "s|Data Source=127.0.0.1,1433;|Data Source=127.0.0.1,${SQLSTANDIN_PORT:-1433};|" "$SITE/web.config" "$SITE_WIN/web.config"
 # The Silverlight client that the root page (Default.aspx) hosts: SilverlightBI.xap (Silverlight.props packs it)
 # in ClientBin/, beside its settings SilverlightBI.xap.xml.
-if [ -f "$ROOT/008_SilverlightBI/SilverlightBI.csproj" ]; then
-  dotnet build "$ROOT/008_SilverlightBI/SilverlightBI.csproj" -nologo -v q >"$STATE/logs/xap-build.log" 2>&1 || { cat "$STATE/logs/xap-build.log" >&2; exit 1; }
-  for d in "$SITE" "$SITE_WIN"; do cp "$ROOT/008_SilverlightBI/bin/Debug/net48/SilverlightBI.xap" "$d/ClientBin/"; done
-fi
+dotnet build "$ROOT/008_SilverlightBI/SilverlightBI.csproj" -nologo -v q >"$STATE/logs/xap-build.log" 2>&1 || { cat "$STATE/logs/xap-build.log" >&2; exit 1; }
+for d in "$SITE" "$SITE_WIN"; do cp "$ROOT/008_SilverlightBI/bin/Debug/net48/SilverlightBI.xap" "$d/ClientBin/"; done
 changed=0
 for f in "$STATE/build"/*.dll; do
   cmp -s "$f" "$SITE/bin/$(basename "$f")" || { cp "$f" "$SITE/bin/"; changed=1; }
