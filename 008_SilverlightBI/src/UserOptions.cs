@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using SLPropertyGrid;
 using SilverlightBI.Library;
+using EditorAttribute = SLPropertyGrid.EditorAttribute;
 using SilverlightBI.Library.Resources;
 
 namespace SilverlightBI
