@@ -51,12 +51,20 @@ namespace SilverlightBI
             // TargetName.
             hlbEula.NavigateUri = new Uri(string.Format("{0}/Documents/EULA.txt", App.TheApp.WebRootUrl));
 
+            // The logo's pixels give the size of the picture the ripples are drawn on.
+            LoadBackgroundImage();
+
             surface = new PngEncoder(width, height);
 
             // Let's draw something
             renderer = new Renderer(width, height);
 
             renderer.Splash(100, 100, 1);
+
+            mainTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(50) };
+            mainTimer.Tick += mainTimer_Tick;
+            mainTimer.Start();
+            Closed += (s, e) => mainTimer.Stop();
 
             try
             {

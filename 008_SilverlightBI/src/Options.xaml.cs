@@ -248,7 +248,7 @@ namespace SilverlightBI
         {
             var cmb = sender as ComboBox;
             if (cmb == null) return;
-            // The cast relies on the item order Left, Right, Top, Bottom matching the
+            // The cast relies on the item order Top, Right, Bottom, Left matching the
             // MinimizedPositions values.
             setMinimizedPanelsPosition((MinimizedPositions)cmb.SelectedIndex);
         }
