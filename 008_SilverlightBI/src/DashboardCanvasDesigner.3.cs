@@ -12,20 +12,17 @@ using System.Windows.Markup;
 using System.ComponentModel;
 using System.Windows.Media;
 using SilverlightOlap;
-using RSExecutionService;
-using RSManagementService;
 using System.Xml.Linq;
 using SilverlightGauges;
 using System.Collections;
 using SilverlightMaps;
 using System.IO;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightBI.Utils;
 using SilverlightBI.Helpers;
 using SLPropertyGrid;
-using SilverlightBI.Library.AgGrid;
 using PropertyTools = SLPropertyGrid.PropertyTools;
-using SilverlightMedia;
 using SilverlightSSRS;
 
 namespace SilverlightBI

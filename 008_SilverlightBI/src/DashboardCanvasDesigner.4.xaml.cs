@@ -9,16 +9,11 @@ using System.Windows.Browser;
 using System.Windows.Resources;
 using System.Runtime.Serialization.Json;
 using SilverlightOlap;
-using System.Windows.Controls.DataVisualization.Charting;
-using System.Windows.Controls.DataVisualization;
-using Telerik.Windows.Controls.Gauge;
 using SilverlightGauges;
 using SilverlightCharts;
 using SilverlightMaps;
-using SilverlightDM;
 using System.Xml.Serialization;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Charting;
 using SilverlightBI.Library;
 
 namespace SilverlightBI

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Animation;
-using System.Windows.Interactivity;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
@@ -19,6 +18,7 @@ using Telerik.Windows.Controls;
 
 using TeltaTia;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightBI.SqlStorageDataService;
 using SilverlightSSRS.ReportService;
 using SilverlightOlap;
