@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using SilverlightBI.Library;
+using TeltaTia;
 using MembershipUserEx = SilverlightBI.MembershipService.MembershipUserEx;
 using MembershipCustomerEx = SilverlightBI.SqlStorageDataService.MembershipCustomerEx;
 
