@@ -19,9 +19,9 @@ PORT="${BIPORTAL_PORT:-8080}"
 FCGI_PORT="${BIPORTAL_FCGI_PORT:-9000}"
 SMTP_PORT="${BIPORTAL_SMTP_PORT:-2525}"
 mkdir -p "$STATE/logs" "$STATE/mail/new" "$STATE/mail/cur" "$STATE/mail/tmp" "$STATE/nginx" "$SITE/bin" "$SITE_WIN/bin"
-# One start at a time per state folder (test projects that use the site start it side by side).
-exec 9>"$STATE/start.lock"
-flock 9
+# One start at a time per state folder (test projects that use the site start it side by side); the
+# lock is held by flock itself, so the servers started below don't keep it.
+[ -n "${BIPORTAL_START_LOCKED:-}" ] || exec env BIPORTAL_START_LOCKED=1 flock -o "$STATE/start.lock" bash "$0" "$@"
 
 listening() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 wait_port() { for _ in $(seq 1 "${2:-60}"); do listening "$1" && return 0; sleep 1; done; echo "port $1 did not open" >&2; return 1; }
@@ -38,6 +38,10 @@ sed -i 's|<authentication mode="Forms">|<authentication mode="Windows">|' "$SITE
 sed -i 's|</authentication>|&\n    <httpModules><add name="WindowsAuthentication" type="WindowsAuthenticationStandIn.WindowsAuthenticationModule, WindowsAuthentication.StandIn" /></httpModules>|' "$SITE_WIN/web.config"
 sed -i "s|key=\"SMTPServerPort\" value=\"[0-9]*\"|key=\"SMTPServerPort\" value=\"$SMTP_PORT\"|" "$SITE/web.config" "$SITE_WIN/web.config"
 sed -i "s|Data Source=127.0.0.1,1433;|Data Source=127.0.0.1,${SQLSTANDIN_PORT:-1433};|" "$SITE/web.config" "$SITE_WIN/web.config"
+# The Silverlight client that the root page (Default.aspx) hosts: SilverlightBI.xap (Silverlight.props packs it)
+# in ClientBin/, beside its settings SilverlightBI.xap.xml.
+dotnet build "$ROOT/008_SilverlightBI/SilverlightBI.csproj" -nologo -v q >"$STATE/logs/xap-build.log" 2>&1 || { cat "$STATE/logs/xap-build.log" >&2; exit 1; }
+for d in "$SITE" "$SITE_WIN"; do cp "$ROOT/008_SilverlightBI/bin/Debug/net48/SilverlightBI.xap" "$d/ClientBin/"; done
 changed=0
 for f in "$STATE/build"/*.dll; do
   cmp -s "$f" "$SITE/bin/$(basename "$f")" || { cp "$f" "$SITE/bin/"; changed=1; }
