@@ -8,5 +8,18 @@ namespace SilverlightBI
         public string DisplayName { get; set; }
 
         public ReportTreeItemType TypeID { get; set; }
+
+        // What a dashboard grid cell keeps of the report item it shows (DashboardGridDesigner,
+        // Utils/Dashboard): ids, place in the repository and the item's own content.
+        public int ID { get; set; }
+        public int ParentID { get; set; }
+        public string RID { get; set; }
+        public string Description { get; set; }
+        public string Path { get; set; }
+        public string FullPath { get; set; }
+        public string Extension { get; set; }
+        public object Content { get; set; }
+        public bool IsHidden { get; set; }
+        public bool IsDefault { get; set; }
     }
 }
