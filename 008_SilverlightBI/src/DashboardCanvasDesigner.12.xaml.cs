@@ -6,11 +6,11 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.ComponentModel;
-using CubeControlsLibrary;
 using SilverlightGauges;
 using SilverlightMaps;
 using SilverlightOlap;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightCharts;
 using SilverlightBI.Utils;
 

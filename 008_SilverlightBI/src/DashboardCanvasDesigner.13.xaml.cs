@@ -11,10 +11,9 @@ using System.Windows.Threading;
 using System.ComponentModel;
 using Telerik.Windows.Controls;
 using SilverlightBI.Library;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightOlap;
-using SilverlightOlap.Reports;
 using SilverlightBI.Utils;
-using SilverlightBI.Utils.DataSourceEditor;
 
 
 namespace SilverlightBI

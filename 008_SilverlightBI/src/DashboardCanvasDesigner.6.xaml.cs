@@ -12,14 +12,12 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Docking;
 
 using SilverlightOlap;
 using SilverlightSSRS;
 using SilverlightMaps;
 using SilverlightCharts;
 using SilverlightGauges;
-using SilverlightDM;
 using SilverlightBI.Library;
 using SilverlightBI.Utils;
 

@@ -25,7 +25,6 @@ using System.Xml.Linq;
 
 using Telerik.Windows.Controls;
 
-using Telerik.Windows.Controls.DragDrop;
 
 using System.Collections.Generic;
 
@@ -34,7 +33,6 @@ using System.Linq;
 
 using Telerik.Windows.Controls;
 
-using Telerik.Windows.Controls.DragDrop;
 
 using System.ComponentModel;
 
@@ -43,7 +41,6 @@ using System.ComponentModel;
 
 using System.Xml.Linq;
 
-using SilverlightDM;
 
 using SilverlightGauges;
 
@@ -55,7 +52,6 @@ using SilverlightBI.Library;
 
 using SilverlightBI.Utils;
 
-using Telerik.Windows.Controls.Docking;
 
 using SilverlightCharts;
 
