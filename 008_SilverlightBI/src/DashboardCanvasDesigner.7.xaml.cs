@@ -156,22 +156,21 @@ namespace SilverlightBI {
 					new GradientStop { Color = (map.Configuration.BGColor as GradientBrush).GradientStops [0].Color, Offset = (map.Configuration.BGColor as GradientBrush).GradientStops [0].Offset },
 					new GradientStop { Color = (map.Configuration.BGColor as GradientBrush).GradientStops [1].Color, Offset = (map.Configuration.BGColor as GradientBrush).GradientStops [1].Offset }
 				}, 0) { StartPoint = new Point (map.Configuration.BGColor.StartPoint.X, map.Configuration.BGColor.StartPoint.Y), EndPoint = new Point (map.Configuration.BGColor.EndPoint.X, map.Configuration.BGColor.EndPoint.Y), Opacity = map.Configuration.BGColor.Opacity };
-				// A null colour option leaves the stop's current colour in place, so settings
-				// saved without these colours restore without losing the map's defaults.
+				// AppOptions always holds these colours (its defaults when a saved report had none).
 				if (options.MapBGColor != null)
-					(map.Configuration.BGColor as GradientBrush).GradientStops [0].Color = options.MapBGColor.Value;
+					(map.Configuration.BGColor as GradientBrush).GradientStops [0].Color = options.MapBGColor;
 				if (options.MapBGColorEnd != null)
-					(map.Configuration.BGColor as GradientBrush).GradientStops [1].Color = options.MapBGColorEnd.Value;
+					(map.Configuration.BGColor as GradientBrush).GradientStops [1].Color = options.MapBGColorEnd;
 				if (options.MapHoverColor != null)
-					(map.Configuration.HoverColor as GradientBrush).GradientStops [0].Color = options.MapHoverColor.Value;
+					(map.Configuration.HoverColor as GradientBrush).GradientStops [0].Color = options.MapHoverColor;
 				if (options.MapHoverColorEnd != null)
-					(map.Configuration.HoverColor as GradientBrush).GradientStops [1].Color = options.MapHoverColorEnd.Value;
+					(map.Configuration.HoverColor as GradientBrush).GradientStops [1].Color = options.MapHoverColorEnd;
 				if (options.MapFillColor != null)
-					(map.Configuration.FillColor as GradientBrush).GradientStops [0].Color = options.MapFillColor.Value;
+					(map.Configuration.FillColor as GradientBrush).GradientStops [0].Color = options.MapFillColor;
 				if (options.MapFillColorEnd != null)
-					(map.Configuration.FillColor as GradientBrush).GradientStops [1].Color = options.MapFillColorEnd.Value;
+					(map.Configuration.FillColor as GradientBrush).GradientStops [1].Color = options.MapFillColorEnd;
 				if (options.MapBorderColor != null)
-					map.Configuration.BorderColor.Color = options.MapBorderColor.Value;
+					map.Configuration.BorderColor.Color = options.MapBorderColor;
 			} catch (Exception) {
 			}
 		}

@@ -3,6 +3,7 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows.Media;
 using SilverlightBI.Library;
+using SilverlightSSRS;
 
 namespace SilverlightBI
 {
