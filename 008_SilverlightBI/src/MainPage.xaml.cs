@@ -26,7 +26,6 @@ using System.Windows.Threading;
 using System.Xml.Linq;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using System.Windows.Interactivity;
 using SilverlightBI.Library;
 using TeltaTia;
 using SilverlightOlap;
@@ -34,26 +33,12 @@ using SilverlightSSRS;
 using SilverlightBI.MembershipService;
 using SilverlightBI.Login;
 using SilverlightDM;
-using System.Windows.Controls.DataVisualization.Charting;
 using System.Globalization;
 using System.Collections.Concurrent;
 using SilverlightBI.Views;
-using SilverlightBI.Encryption;
-using CommonLibrary.Helpers;
 using SilverlightBI.Helpers;
-using SilverlightSSRS.SilverlightPersonalization;
 using SilverlightSSRS.ReportService;
 using SilverlightSSRS.ReportExecutionService;
-using Telerik.Windows.Controls.ChartView;
-using System.Windows.Controls.Navigation;
-using Telerik.Charting;
-using Telerik.Windows.Controls.Calendar;
-using Telerik.Windows.Data;
-using Telerik.Windows.DragDrop;
-using Telerik.Windows.Documents;
-using Telerik.Windows.Documents.FormatProviders.Html;
-using Telerik.Windows.Documents.Events;
-using Telerik.Windows.Media;
 
 namespace SilverlightBI
 {
