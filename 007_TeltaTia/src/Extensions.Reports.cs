@@ -13,9 +13,54 @@ namespace TeltaTia
             return string.IsNullOrEmpty(value);
         }
 
-        public static bool EqualsX(this string value, string other, StringComparison comparison)
+        public static bool IsNullOrWhiteSpace(this string value)
+        {
+            return string.IsNullOrWhiteSpace(value);
+        }
+
+        public static bool EqualsX(this string value, string other, StringComparison comparison = StringComparison.OrdinalIgnoreCase)
         {
             return string.Equals(value, other, comparison);
+        }
+
+        /// <summary>Whether the list holds the value, ignoring case.</summary>
+        public static bool ContainsX(this IEnumerable<string> values, string value)
+        {
+            return values != null && values.Any(v => string.Equals(v, value, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>The string after the last occurrence of start ("DOMAIN\\user" to "user"); the string when it has none.</summary>
+        public static string TrimStartTo(this string value, string start, StringComparison comparison = StringComparison.OrdinalIgnoreCase)
+        {
+            if (value == null || string.IsNullOrEmpty(start)) return value;
+            int i = value.LastIndexOf(start, comparison);
+            return i < 0 ? value : value.Substring(i + start.Length);
+        }
+
+        /// <summary>Shows the element, or collapses it.</summary>
+        public static void SetVisibility(this System.Windows.UIElement element, bool visible)
+        {
+            element.Visibility = visible ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+        }
+
+        /// <summary>The first element of the given type in the visual tree below the element (any level when recursive), or null.</summary>
+        public static T GetFirstVisualChild<T>(this System.Windows.DependencyObject element, bool recursive = true) where T : System.Windows.DependencyObject
+        {
+            return element.GetVisualChildren<T>(recursive).FirstOrDefault();
+        }
+
+        /// <summary>The elements of the given type in the visual tree below the element (all levels when recursive, else its children).</summary>
+        public static List<T> GetVisualChildren<T>(this System.Windows.DependencyObject element, bool recursive = true) where T : System.Windows.DependencyObject
+        {
+            var found = new List<T>();
+            int count = System.Windows.Media.VisualTreeHelper.GetChildrenCount(element);
+            for (int i = 0; i < count; i++)
+            {
+                var child = System.Windows.Media.VisualTreeHelper.GetChild(element, i);
+                if (child is T) found.Add((T)child);
+                if (recursive) found.AddRange(child.GetVisualChildren<T>(true));
+            }
+            return found;
         }
 
         public static bool Contains(this string value, string part, StringComparison comparison)
@@ -24,11 +69,28 @@ namespace TeltaTia
         }
 
         /// <summary>The string up to and including the last occurrence of end ("http://h/a/b.asmx" to "http://h/a/"); the string when it has none.</summary>
-        public static string TrimEndTo(this string value, string end, StringComparison comparison)
+        public static string TrimEndTo(this string value, string end, StringComparison comparison = StringComparison.OrdinalIgnoreCase)
         {
             if (value == null || string.IsNullOrEmpty(end)) return value;
             int i = value.LastIndexOf(end, comparison);
             return i < 0 ? value : value.Substring(0, i + end.Length);
+        }
+
+        /// <summary>The boolean the text holds ("true"/"false", any case), or the default when it holds none.</summary>
+        public static bool ToBoolean(this string value)
+        {
+            return value.ToBoolean(false);
+        }
+
+        public static string Join(this IEnumerable<string> values, string separator)
+        {
+            return string.Join(separator, values);
+        }
+
+        public static bool ToBoolean(this string value, bool defaultValue)
+        {
+            bool result;
+            return bool.TryParse(value == null ? null : value.Trim(), out result) ? result : defaultValue;
         }
 
         /// <summary>The integer the text holds, or the default when it holds none.</summary>
@@ -80,6 +142,16 @@ namespace TeltaTia
         {
             var others = other.ToList();
             return items.Where(x => !others.Any(y => equals(x, y)));
+        }
+    }
+
+    /// <summary>Membership tests of values in a set of others.</summary>
+    public static class ComparableExtensions
+    {
+        /// <summary>Whether the value is none of the given ones.</summary>
+        public static bool IsNotIn<T>(this T value, params T[] values)
+        {
+            return !values.Contains(value);
         }
     }
 }

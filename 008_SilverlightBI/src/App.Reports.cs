@@ -25,6 +25,12 @@ namespace SilverlightBI
             get { return GetAppConfigValue<bool>("CompressReportBeforeSaving", true); }
         }
 
+        /// <summary>The culture report parameters' dates and numbers are written in: the user's (the options' language, set at log-in).</summary>
+        public static System.Globalization.CultureInfo RegionalCulture
+        {
+            get { return System.Globalization.CultureInfo.CurrentCulture; }
+        }
+
         /// <summary>The report server's address as the setting gives it.</summary>
         public string _SSRSEndpoint
         {

@@ -55,6 +55,8 @@ namespace SilverlightBI
     Weekly =  4,
     MonthlyOnDays = 5,
     MonthlyOnWeek = 6,
+    /// <summary>A schedule of no stated type: the e-mail service's entity default, weekly.</summary>
+    Pattern = Weekly,
   }
 
   public enum ReportsExplorerDialogTypeEnum

@@ -47,7 +47,8 @@ namespace SilverlightBI
         {
             Button1 = 0,
             Button2 = 1,
-            Button3 = 2
+            Button3 = 2,
+            First = Button1
         }
 
         public enum Images

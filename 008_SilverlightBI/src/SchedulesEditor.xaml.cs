@@ -17,7 +17,6 @@ namespace SilverlightBI
   using System.Windows.Media.Imaging;
   using TeltaTia;
   using SilverlightBI.Controls;
-  using SilverlightBI.Dashboards;
   using SilverlightBI.EMailService;
   using SilverlightBI.Helpers;
   using SilverlightBI.Library;

@@ -572,7 +572,7 @@ namespace SilverlightBI
                                        MessageWindow.Images.Question,
                                        MessageWindow.DefaultButton.First,
                                        new string[] { "GreenButton", "RedButton" },
-                                       callback: (s1, e1) =>
+                                       button1Clicked: (s1, e1) =>
                                        {
                                            SetProgress(true);
 
@@ -649,7 +649,7 @@ namespace SilverlightBI
                                        MessageWindow.Images.Question,
                                        MessageWindow.DefaultButton.First,
                                        new string[] { "GreenButton", "RedButton" },
-                                       callback: (s1, e1) =>
+                                       button1Clicked: (s1, e1) =>
                                        {
                                            SetProgress(true);
 
@@ -772,7 +772,7 @@ namespace SilverlightBI
             // that DataContext here.
             stpInheritParent.SetVisibility(policies != null);
 
-            if (stpInheritParent.IsVisible())
+            if (stpInheritParent.Visibility == Visibility.Visible)
             {
                 chkInheritParent.IsChecked = policies.InheritParent;
                 tblInheritParent.Text = string.Format("Item security is {0}inherited from a parent item.",

@@ -1,4 +1,3 @@
-using SilverlightBI.Properties;
 
 namespace SilverlightBI
 {
@@ -11,7 +10,9 @@ namespace SilverlightBI
         /// Item is the first member, so an unset value means item security.
         /// </summary>
         Item,
-        System
+        System,
+        /// <summary>A report's security: an item's.</summary>
+        Report = Item
     }
 
     /// <summary>

@@ -113,6 +113,15 @@ namespace SilverlightBI {
 			return Add(null, callbackFn, callType, callbackInUIThread, waitForIDs);
 		}
 
+		/// <summary>An asynchronous call whose callback runs on the UI thread, after the calls of the given ids.</summary>
+		public int Add(CallbackFunction callbackFn, params int[] dependencyIds) {
+			return Add(null, callbackFn, CallType.Asynch, true, dependencyIds.Length > 0 ? dependencyIds : null);
+		}
+
+		public int Add(CallbackFunction callbackFn, int dependencyIds) {
+			return Add(callbackFn, new[] { dependencyIds });
+		}
+
 		public int Add(IEnumerable items, CallbackFunction callbackFn, CallType callType, bool callbackInUIThread = false, int[] waitForIDs = null) {
 			if (callbackFn == null)
 				throw new ArgumentNullException("callbackFn");

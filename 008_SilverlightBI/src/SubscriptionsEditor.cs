@@ -2,10 +2,8 @@ namespace SilverlightBI
 {
     using TeltaTia;
     using SilverlightBI.EMailService;
-    using SilverlightBI.FileSystemService;
     using SilverlightBI.Helpers;
     using SilverlightBI.Library;
-    using SilverlightBI.Properties;
     using SilverlightSSRS.ReportService;
     using System;
     using System.Collections;

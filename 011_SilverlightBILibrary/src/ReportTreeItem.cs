@@ -176,6 +176,8 @@ namespace SilverlightBI.Library
                 RaisePropertyChanged(string.Empty);
             }
         }
+        /// <summary>The user's system permissions (on the root item of a report server's tree); null while not known.</summary>
+        public List<string> SystemPermissions { get; set; }
         public ReportItemPermissionsStatus PermissionsStatus { get { return m_permissionsStatus; } set { m_permissionsStatus = value; RaisePropertyChanged("PermissionsStatus"); } }
         /// <summary>Whether the permissions of every child are known.</summary>
         public bool ChildrenPermissionsRetreived

@@ -13,6 +13,7 @@ namespace System.Windows.Controls
     {
         ObjectError = 1,
         PropertyError = 2,
+        Error = ObjectError,
     }
 
     public class ValidationSummaryItemSource

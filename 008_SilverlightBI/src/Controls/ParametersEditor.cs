@@ -197,7 +197,7 @@ namespace SilverlightBI.Controls
             // This box is shown only for nullable parameters. It starts checked only when the name
             // is among the original values and its value is null.
             ctrl.SetVisibility(param.Nullable);
-            if (ctrl.IsVisible())
+            if (ctrl.Visibility == Visibility.Visible)
                 ctrl.IsChecked = _OriginalParameterValues.ParamExists(param.Name) && _OriginalParameterValues.GetValue(param.Name) == null;
         }
 
@@ -303,7 +303,7 @@ namespace SilverlightBI.Controls
             // This box is shown only when the parameter has defaults. It starts checked when no
             // original value was supplied for the name.
             ctrl.SetVisibility(param.DefaultValues != null && param.DefaultValues.Length > 0);
-            if (ctrl.IsVisible())
+            if (ctrl.Visibility == Visibility.Visible)
                 ctrl.IsChecked = !_OriginalParameterValues.ParamExists(param.Name);
         }
 

@@ -388,7 +388,11 @@ namespace SilverlightBI.Helpers
                         t => _client.GetSystemPermissionsAsync(t),
                         (e2, error2) =>
                         {
-                            if (error2 == null) permissions.AddRange(e2.Result);
+                            if (error2 == null)
+                            {
+                                reportItem.SystemPermissions = e2.Result.ToList();
+                                permissions.AddRange(e2.Result);
+                            }
                             reportItem.ItemPermissions = permissions;
                             this.GetItemPermissionsCompleted.RaiseEvent(this, error2, reportItem, userState);
                         });

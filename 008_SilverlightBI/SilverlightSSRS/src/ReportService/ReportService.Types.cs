@@ -214,8 +214,15 @@ namespace SilverlightSSRS.ReportService {
         public string Description { get; set; }
     }
 
+    /// <summary>The report server's scopes; Item is the client's name for Catalog (an item's roles), sent as Catalog.</summary>
     [XmlType(Namespace = ReportServiceNamespace.Value)]
-    public enum SecurityScopeEnum { System, Catalog, Model, All }
+    public enum SecurityScopeEnum {
+        System,
+        Catalog,
+        Model,
+        All,
+        [XmlIgnore] Item = Catalog,
+    }
 
     [XmlType(Namespace = ReportServiceNamespace.Value)]
     public partial class Schedule {

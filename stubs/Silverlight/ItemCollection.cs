@@ -1,0 +1,14 @@
+// Stand-in for Silverlight's ItemCollection (System.Windows.Controls), which is a list of objects there (IList<object>,
+// so LINQ's operators apply to it): the operators the client calls on it, over WPF's ItemCollection.
+using System.Linq;
+
+namespace System.Windows.Controls
+{
+    public static class ItemCollectionExtensions
+    {
+        public static object FirstOrDefault(this ItemCollection items, Func<object, bool> predicate)
+        {
+            return items.Cast<object>().FirstOrDefault(predicate);
+        }
+    }
+}
