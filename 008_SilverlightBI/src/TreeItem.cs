@@ -8,5 +8,12 @@ namespace SilverlightBI
         public string DisplayName { get; set; }
 
         public ReportTreeItemType TypeID { get; set; }
+
+        public string Description { get; set; }
+
+        public System.Windows.Media.ImageSource DisplayImage { get; set; }
+
+        /// <summary>The node's item (a report's path, ...).</summary>
+        public object Tag { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace SilverlightBI.Library
     /// <summary>
     /// The application's busy indicator: a running progress bar with a caption, shown while IsActive.
     /// </summary>
-    public class Activity : Grid
+    public partial class Activity : Grid
     {
         public static readonly DependencyProperty IsActiveProperty = DependencyProperty.Register("IsActive", typeof(bool), typeof(Activity),
             new PropertyMetadata(false, (d, e) => ((Activity)d).Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed));

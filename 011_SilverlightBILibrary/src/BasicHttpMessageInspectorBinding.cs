@@ -56,6 +56,15 @@ namespace SilverlightBI.Library
         private readonly List<SoapHeader> _soapHeaders = new List<SoapHeader>();
         private string _serverVersion = string.Empty;
 
+        public BasicHttpMessageInspectorBinding()
+        {
+        }
+
+        public BasicHttpMessageInspectorBinding(BasicHttpSecurityMode securityMode)
+            : base(securityMode)
+        {
+        }
+
         public List<SoapHeader> SoapHeaders
         {
             get { return _soapHeaders; }
