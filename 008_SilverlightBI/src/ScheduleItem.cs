@@ -1675,7 +1675,7 @@ namespace SilverlightBI
 						// reversed, so dayArray[i] is bit i. Bit i maps to (DayOfWeek)i, with
 						// Sunday = 0. For example, 42 gives "0101010" reversed, which selects Mon,
 						// Wed and Fri.
-						var dayArray = int.Parse(Convert.ToString(dw, 2)).ToString("0000000").ToCharArray().Reverse().ToArray();
+						var dayArray = int.Parse(Convert.ToString(dw, 2)).ToString("0000000").Reverse().ToArray();
 						result = "At " + schedule.StartDate.ToShortTimeString() + " every ";
 						for (int i = 0; i < 7; i++)
 						{
@@ -1693,7 +1693,7 @@ namespace SilverlightBI
 						// This is the same technique as for the day mask, but padded to 12 digits
 						// for the months. long.Parse is used because a 12-digit binary string such
 						// as "111111111111" is too large for int.
-						var monthArrayDay = long.Parse(Convert.ToString(m, 2)).ToString("000000000000").ToCharArray().Reverse().ToArray();
+						var monthArrayDay = long.Parse(Convert.ToString(m, 2)).ToString("000000000000").Reverse().ToArray();
 						result = "At " + schedule.StartDate.ToShortTimeString() + " on day(s) " + ParseCalendarDays(schedule.DaysOfMonth) + " of ";
 						var mformat = new DateTimeFormatInfo();
 						for (int i = 0; i < 12; i++)
@@ -1715,9 +1715,9 @@ namespace SilverlightBI
 						break;
 					case RecurrenceTypeEnum.MonthlyOnWeek:
 						var m1 = schedule.Month.Value;
-						var monthArrayDay1 = long.Parse(Convert.ToString(m1, 2)).ToString("000000000000").ToCharArray().Reverse().ToArray();
+						var monthArrayDay1 = long.Parse(Convert.ToString(m1, 2)).ToString("000000000000").Reverse().ToArray();
 						var dw1 = schedule.DaysOfWeek.Value;
-						var dayArray1 = int.Parse(Convert.ToString(dw1, 2)).ToString("0000000").ToCharArray().Reverse().ToArray();
+						var dayArray1 = int.Parse(Convert.ToString(dw1, 2)).ToString("0000000").Reverse().ToArray();
 						var monthlyWeek = schedule.MonthlyWeek;
 						result = "At " + schedule.StartDate.ToShortTimeString() + " on the ";
 						switch (monthlyWeek)
