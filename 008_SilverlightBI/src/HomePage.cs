@@ -371,12 +371,12 @@ namespace SilverlightBI {
                 int idUserRoles = scManager.Add(sc_GetUserRoles, ServiceCallsManager.CallType.Asynch);
                 // This depends on idUserRoles, so the roles are set before the IsAdmin test in the
                 // key filter runs.
-                scManager.Add(sc_GetUserAppSettingsKeys, ServiceCallsManager.CallType.Asynch, true, idUserRoles);
+                scManager.Add(sc_GetUserAppSettingsKeys, ServiceCallsManager.CallType.Asynch, true, new[] { idUserRoles });
 
                 int idLoadReports = scManager.Add(sc_LoadReports, ServiceCallsManager.CallType.Asynch);
                 // This depends on idLoadReports because GetUserOptionsItem looks up the options
                 // item in the loaded report tree.
-                scManager.Add(sc_LoadUserOptions, ServiceCallsManager.CallType.Asynch, false, idLoadReports);
+                scManager.Add(sc_LoadUserOptions, ServiceCallsManager.CallType.Asynch, false, new[] { idLoadReports });
 
                 scManager.Completed += (s, e) => Dispatcher.BeginInvoke(new Action(() =>
                 {
@@ -421,14 +421,14 @@ namespace SilverlightBI {
                     int idUserRoles = scManager.Add(sc_GetUserRoles, ServiceCallsManager.CallType.Asynch);
                     // In Forms mode with a report server, the key filter still waits for the roles
                     // call.
-                    scManager.Add(sc_GetUserAppSettingsKeys, ServiceCallsManager.CallType.Asynch, false, idUserRoles);
+                    scManager.Add(sc_GetUserAppSettingsKeys, ServiceCallsManager.CallType.Asynch, false, new[] { idUserRoles });
                 }
                 // Here the roles come from report server permissions and can replace those set by
                 // sc_GetUserRoles.
                 scManager.Add(sc_GetUserRole, ServiceCallsManager.CallType.Asynch);
 
                 int idLoadReports = scManager.Add(sc_LoadReports, ServiceCallsManager.CallType.Asynch);
-                scManager.Add(sc_LoadUserOptions, ServiceCallsManager.CallType.Asynch, false, idLoadReports);
+                scManager.Add(sc_LoadUserOptions, ServiceCallsManager.CallType.Asynch, false, new[] { idLoadReports });
 
                 scManager.Completed += (s, e) => 
                     {

@@ -189,7 +189,7 @@ namespace Telerik.Windows.Controls
                 area.Children.Add(this.modal);
             }
             area.Children.Add(this);
-            popup = new Popup { Child = area, PlacementTarget = host, Placement = PlacementMode.Relative, StaysOpen = true, AllowsTransparency = true };
+            popup = new Popup { Child = area, PlacementTarget = host, Placement = System.Windows.Controls.Primitives.PlacementMode.Relative, StaysOpen = true, AllowsTransparency = true };
             popup.IsOpen = true;
             if (WindowStartupLocation == WindowStartupLocation.CenterScreen || WindowStartupLocation == WindowStartupLocation.CenterOwner)
             {
