@@ -393,7 +393,7 @@ namespace SilverlightBI
 				dragDockPanelHost.ItemsSource = panels;
 
 				dragDockPanelHost.DataContext = App.TheApp.LoginHelper;
-				dragDockPanelHost.SetBinding(DragDockPanelHost.VisibilityProperty, App.TheApp.LoginHelper.User, "IsApproved", BindingMode.OneWay, new TeltaTia.BooleanToVisibilityConverter());
+				dragDockPanelHost.SetBinding(DragDockPanelHost.VisibilityProperty, App.TheApp.LoginHelper.User, "IsApproved", new TeltaTia.BooleanToVisibilityConverter());
 
 				loadAppLogo("AppSettings/Logo.png", "AppSettings/LogoUrl.txt");
 			}
@@ -427,7 +427,7 @@ namespace SilverlightBI
 			var hashValue = App.GetQueryStringValue("hash");
 			if (!string.IsNullOrWhiteSpace(hashValue))
 			{
-				App.TheApp.LoginHelper.ShowChangePasswordWindow();
+				App.TheApp.LoginHelper.ShowChangePasswordWindow(false);
 			}
 			else
 			{
@@ -472,13 +472,13 @@ namespace SilverlightBI
 		{
 			switch (e.Key)
 			{
-				case Key.Ctrl:
+				case var _ when e.Key == Key.Ctrl:
 					_ctrlKeyIsDown = true;
 					break;
-				case Key.Shift:
+				case var _ when e.Key == Key.Shift:
 					_shiftKeyIsDown = true;
 					break;
-				case Key.Alt:
+				case var _ when e.Key == Key.Alt:
 					_altKeyIsDown = true;
 					break;
 				case Key.Left:
@@ -509,13 +509,13 @@ namespace SilverlightBI
 		{
 			switch (e.Key)
 			{
-				case Key.Ctrl:
+				case var _ when e.Key == Key.Ctrl:
 					_ctrlKeyIsDown = false;
 					break;
-				case Key.Shift:
+				case var _ when e.Key == Key.Shift:
 					_shiftKeyIsDown = false;
 					break;
-				case Key.Alt:
+				case var _ when e.Key == Key.Alt:
 					_altKeyIsDown = false;
 					break;
 			}
@@ -1959,7 +1959,7 @@ namespace SilverlightBI
 
 									var rb = new RadioButton();
 									rb.GroupName = "Perspectives";
-									rb.Content = g.Count() == 1 ? groupName : perspectiveName.SeparateWordsByCapitals();
+									rb.Content = g.Count() == 1 ? groupName : perspectiveName.SplitName();
 									rb.Tag = appConfig;
 									rb.IsChecked = bIsChecked;
 									rb.VerticalAlignment = VerticalAlignment.Center;
@@ -2019,7 +2019,7 @@ namespace SilverlightBI
 									return;
 								}
 
-								RadioButton rb = spPerspectives.FindChildren<RadioButton>().FirstOrDefault(x => x.IsChecked.Value);
+								RadioButton rb = spPerspectives.GetVisualChildren<RadioButton>(true).FirstOrDefault(x => x.IsChecked.Value);
 								if (rb != null)
 								{
 									e2.AllowClose = true;
@@ -2033,9 +2033,9 @@ namespace SilverlightBI
 
 							dw.OkClick += delegate(object s2, EventArgs e2)
 							{
-								RadioButton rb = spPerspectives.FindChildren<RadioButton>().FirstOrDefault(x => x.IsChecked.Value);
+								RadioButton rb = spPerspectives.GetVisualChildren<RadioButton>(true).FirstOrDefault(x => x.IsChecked.Value);
 
-								Dictionary<string, string> newAppConfig = App.TheApp.AppConfig.DeepCopy<Dictionary<string, string>>();
+								Dictionary<string, string> newAppConfig = new Dictionary<string, string>(App.TheApp.AppConfig);
 
 								var appConfig = rb.Tag as Dictionary<string, string>;
 								// Choosing the first configuration keeps the deep copy of the

@@ -13,13 +13,21 @@ namespace SilverlightBI.Library
             new PropertyMetadata(false, (d, e) => ((Activity)d).indicator.Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed));
 
         private readonly StackPanel indicator;
+        private readonly TextBlock caption;
+
+        /// <summary>The caption under the progress bar.</summary>
+        public string ActiveContent
+        {
+            get { return caption.Text; }
+            set { caption.Text = value ?? ""; }
+        }
 
         public Activity()
         {
             var panel = indicator = new StackPanel { HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center, Visibility = Visibility.Collapsed };
             Canvas.SetZIndex(panel, 1);
             panel.Children.Add(new ProgressBar { IsIndeterminate = true, Width = 150, Height = 12 });
-            panel.Children.Add(new TextBlock { Text = TalteVo.Translate("rsWorking", "Working..."), HorizontalAlignment = HorizontalAlignment.Center });
+            panel.Children.Add(caption = new TextBlock { Text = TalteVo.Translate("rsWorking", "Working..."), HorizontalAlignment = HorizontalAlignment.Center });
             Children.Add(panel);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 
 namespace SilverlightBI.Library
 {
@@ -23,6 +24,25 @@ namespace SilverlightBI.Library
         public string PasswordQuestion { get; set; }
         public string ProviderName { get; set; }
         public bool IsAdmin { get; set; }
+
+        private ObservableCollection<string> roles;
+
+        /// <summary>The user's roles (MembershipService's GetUserRoles); setting them also sets IsAdmin.</summary>
+        public ObservableCollection<string> Roles
+        {
+            get { return roles; }
+            set
+            {
+                roles = value;
+                if (value != null)
+                    IsAdmin = value.Contains("BI Portal Administrators");
+            }
+        }
+
+        public bool IsCustomerAdmin
+        {
+            get { return roles != null && roles.Contains("Customer Administrators"); }
+        }
         public MembershipServiceCustomer Customer { get; set; }
     }
 }

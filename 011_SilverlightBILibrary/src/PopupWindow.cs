@@ -17,7 +17,8 @@ namespace SilverlightBI.Library
             "<Border Background='White' BorderBrush='#FF7F9DB9' BorderThickness='1' CornerRadius='3'><DockPanel>" +
             "<Grid DockPanel.Dock='Top' Background='#FFDDEEFF'>" +
             "<TextBlock Text='{Binding Title, RelativeSource={RelativeSource TemplatedParent}}' FontWeight='Bold' Margin='6,3,24,3'/>" +
-            "<Button x:Name='CloseButton' Content='x' HorizontalAlignment='Right' Width='18' Height='16' Margin='3'/></Grid>" +
+            "<Button x:Name='CloseButton' Content='x' HorizontalAlignment='Right' Width='18' Height='16' Margin='3'/>" +
+            "<ToggleButton x:Name='PinButton' Content='Pin' Visibility='Collapsed' HorizontalAlignment='Right' Width='28' Height='16' Margin='3,3,24,3'/></Grid>" +
             "<ContentPresenter Margin='2'/></DockPanel></Border></ControlTemplate>";
 
         public static readonly DependencyProperty TitleProperty =

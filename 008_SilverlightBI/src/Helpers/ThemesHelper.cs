@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Resources;
 using System.Xml.Linq;
-using SilverlightBI.Dashboard;
 using System.Windows.Markup;
 
 namespace SilverlightBI.Helpers
