@@ -17,16 +17,11 @@ using SilverlightOlap;
 using TeltaTia;
 using SilverlightDM;
 using SilverlightSSRS;
-using Microsoft.Samples.GanttChart;
 using System.Threading.Tasks;
-using MaxTime.Plugins.Wikipedia;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
 using Telerik.Windows.Controls.Docking;
 using SilverlightSSRS.ReportService;
 using Telerik.Windows.Controls.Data.PropertyGrid;
-using MaxPivotGrid;
-using SilverlightSSRS.Controls;
 
 
 namespace SilverlightBI

@@ -15,12 +15,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Docking;
 using System.Dynamic;
 using SilverlightBI.Library;
-using Telerik.Windows.Controls.Navigation;
-using System.Windows.Interactivity;
-using System.Windows.Controls.DataVisualization;
 using System.Windows.Media.Imaging;
-using System.Windows.Controls.DataVisualization.Charting;
-using SilverlightBI.Library.Metadata.Reports;
 using System.Net;
 
 namespace SilverlightBI

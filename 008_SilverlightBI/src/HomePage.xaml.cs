@@ -21,7 +21,6 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using System.ComponentModel;
 using System.Windows.Resources;
-using System.Windows.Interactivity;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using TeltaTia;
