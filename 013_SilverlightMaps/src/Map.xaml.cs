@@ -192,7 +192,7 @@ namespace SilverlightMaps
         /// </summary>
         public void GetGisMapList(double longitude, double latitude, string data, Action<object> callback)
         {
-            GISMapServiceSoapClient client = CreateGisClient(Configuration.GISMapServiceEndpoint);
+            GISMapServiceSoapClient client = GisClient.Create(Configuration.GISMapServiceEndpoint);
             client.GetGISListCompleted += (s, e) =>
             {
                 IsActive = false;
@@ -201,19 +201,6 @@ namespace SilverlightMaps
             };
             IsActive = true;
             client.GetGISListAsync(longitude, latitude, data ?? "");
-        }
-
-        /// <summary>The client of the portal's map service at the endpoint (SOAP 1.1, any message size).</summary>
-        public static GISMapServiceSoapClient CreateGisClient(string endpoint)
-        {
-            BasicHttpBinding binding = new BasicHttpBinding(BasicHttpSecurityMode.None);
-            if (endpoint.StartsWith("https:", StringComparison.OrdinalIgnoreCase))
-                binding.Security.Mode = BasicHttpSecurityMode.Transport;
-            binding.MaxReceivedMessageSize = int.MaxValue;
-            binding.MaxBufferSize = int.MaxValue;
-            binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
-            binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
-            return new GISMapServiceSoapClient(binding, new EndpointAddress(endpoint));
         }
 
         private void LoadGis(string mapName, string endpoint, Action<GISMapServiceSoapClient> request, Action<GISMapServiceSoapClient> hook)
@@ -229,7 +216,7 @@ namespace SilverlightMaps
                 Redraw();
                 return;
             }
-            GISMapServiceSoapClient client = CreateGisClient(Configuration.GISMapServiceEndpoint);
+            GISMapServiceSoapClient client = GisClient.Create(Configuration.GISMapServiceEndpoint);
             hook(client);
             IsActive = true;
             request(client);
@@ -491,7 +478,7 @@ namespace SilverlightMaps
             string[] parts = name.Split('|');
             int level, id;
             if (parts.Length >= 2 && int.TryParse(parts[0], out level) && int.TryParse(parts[1], out id))
-                SetGisData(level, id, parts.Length > 2 ? parts[2] : "");
+                SetGisData(level, id, string.Join("|", parts.Skip(2)));
             else
                 SetGisDataByKey(name, null);
         }
@@ -662,11 +649,15 @@ namespace SilverlightMaps
             return (byte)Math.Round(from + (to - from) * f);
         }
 
-        /// <summary>Lists the series of the data in Series when the map's data has more than one.</summary>
+        /// <summary>Lists the series of the data in Series (shown when there is more than one).</summary>
         private void FillSeries()
         {
-            if (UseBingMaps && !seriesFilledHere && cbSeries.Items.Count > 0)
+            // On the Bing map the map's user lists the series (its measures) and applies them.
+            if (UseBingMaps)
+            {
+                seriesFilledHere = false;
                 return;
+            }
             Data first = Configuration.DataList.FirstOrDefault(d => d.SeriesLabels != null);
             string[] labels = first == null ? new string[0] : first.SeriesLabels;
             seriesFilledHere = true;
@@ -693,7 +684,7 @@ namespace SilverlightMaps
         private void cbSeries_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Series that the map's user filled (the Bing map's measures) are its own to apply.
-            if (seriesFilledHere && !UseBingMaps)
+            if (seriesFilledHere)
             {
                 ApplySeries();
                 UpdateLegend();
