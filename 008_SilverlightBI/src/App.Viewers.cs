@@ -14,6 +14,19 @@ namespace SilverlightBI
             get { return ReportsHelper.RequestRetries; }
         }
 
+        /// <summary>The report designers' skin (ReportOptions.Themes), the setting SsrsTheme.</summary>
+        public string SsrsTheme
+        {
+            get { return GetAppConfigValue<string>("SsrsTheme", "Default"); }
+        }
+
+        /// <summary>Whether the available values of a report's parameters are filtered by the user's context
+        /// (the members with data for the user), the setting UseContextFilter.</summary>
+        public bool UseContextFilter
+        {
+            get { return GetAppConfigValue<bool>("UseContextFilter", false); }
+        }
+
         /// <summary>Transport security when the application or the portal's services are reached over https.</summary>
         public BasicHttpSecurityMode SecurityMode
         {

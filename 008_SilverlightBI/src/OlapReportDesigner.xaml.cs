@@ -19,11 +19,9 @@ using SilverlightSSRS.ReportService;
 using SilverlightBI.Library;
 using System.ComponentModel;
 using System.Windows.Data;
-using System.Windows.Interactivity;
 using System.IO;
 using System.Windows.Input;
 using System.Threading;
-using Telerik.Windows.Data;
 
 namespace SilverlightBI
 {
@@ -1315,7 +1313,7 @@ namespace SilverlightBI
 
         #region Message events
 
-        private void cmbObjects_DropTargetDropped(object sender, DropEventArgs args)
+        private void cmbObjects_DropTargetDropped(object sender, SilverlightOlap.DropEventArgs args)
         {
             if (args == null || args.DragSource == null || args.DragSource.DraggingItems == null || args.DragSource.DraggingItems.Count == 0)
                 return;
@@ -1330,7 +1328,7 @@ namespace SilverlightBI
                     // A data source dropped before its children have loaded is retried. A
                     // background task polls every 100 ms until children appear, then replays the
                     // drop on the UI thread. If the children never load, the task keeps polling.
-                    Task.Factory.StartNew(() =>
+                    System.Threading.Tasks.Task.Factory.StartNew(() =>
                     {
                         while (reportItem.Children.Count == 0)
                             System.Threading.Thread.Sleep(100);

@@ -526,7 +526,7 @@ namespace SilverlightBI.Library
                         }
                 }
 
-                public static FrameworkElement CreateTreeItemHeader(string displayName, string image)
+                public static FrameworkElement CreateTreeItemHeader(this string displayName, string image)
                 {
                         StackPanel sp = new StackPanel() { Orientation = Orientation.Horizontal, Margin = TalteVo.treeItemMargin };
 
@@ -550,7 +550,7 @@ namespace SilverlightBI.Library
                 }
 
 
-                public static string GetXmlNodeValue(System.Xml.Linq.XElement node)
+                public static string GetXmlNodeValue(this System.Xml.Linq.XElement node)
                 {
                         if (node != null)
                                 return node.Value;
