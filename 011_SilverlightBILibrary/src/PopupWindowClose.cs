@@ -12,7 +12,7 @@ namespace SilverlightBI.Library
     {
         public event EventHandler PopupClosed;
 
-        public Panel OriginalParent { get; private set; }
+        public Panel OriginalParent { get; set; }
 
         public void Hide()
         {
