@@ -1,6 +1,6 @@
 // Stands in for the report server (SQL Server Reporting Services, native mode): a plain SOAP endpoint on
 // 127.0.0.1 answering the ReportService2005.asmx calls that the portal relays (ListChildren, GetItemType,
-// GetProperties, GetReportDefinition, GetDataSourceContents, CreateFolder, CreateReport, DeleteItem,
+// GetProperties, GetReportDefinition, GetDataSourceContents, CreateFolder, CreateReport, DeleteItem, PrepareQuery,
 // LogonUser, Logoff) and the ReportExecution2005.asmx calls of the e-mail delivery extension and the client's
 // report viewer (LoadReport, LoadReportDefinition, SetExecutionParameters, Render). The catalogue is a folder
 // (sub-folders, *.rdl reports, *.rsds data sources) read into memory at start. No renderer is rebuilt: Render
@@ -245,6 +245,8 @@ namespace ReportServerStandIn
                     headers = "<ExecutionHeader xmlns=\"" + Ns + "\"><ExecutionID>" + id + "</ExecutionID></ExecutionHeader>";
                     return ExecutionInfoXml(id, method == "LoadReport" ? Arg(call, "Report") : "") + (method == "LoadReportDefinition" ? "<warnings />" : "");
                 }
+                case "PrepareQuery":
+                    return PrepareQuery(call);
                 case "SetExecutionParameters":
                     return SetExecutionParameters(call, executionId ?? lastExecution ?? "");
                 case "Render":
