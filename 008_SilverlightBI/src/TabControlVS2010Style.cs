@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Input;
 
 namespace SilverlightBI
 {
