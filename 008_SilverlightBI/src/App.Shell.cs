@@ -76,6 +76,28 @@ namespace SilverlightBI
                 config[key] = value;
         }
 
+        /// <summary>The report server's address the report designers work against (SSRSEndpoint).</summary>
+        public string SSRSUri
+        {
+            get { return SSRSEndpoint; }
+        }
+
+        /// <summary>Size (pixels) and JPEG quality of the thumbnails saved with a report (settings ThumbnailWidth, ThumbnailHeight, ThumbnailCompressionRatio).</summary>
+        public static double ThumbnailWidth
+        {
+            get { return TheApp.GetAppConfigValue<double>("ThumbnailWidth", 160); }
+        }
+
+        public static double ThumbnailHeight
+        {
+            get { return TheApp.GetAppConfigValue<double>("ThumbnailHeight", 120); }
+        }
+
+        public static int ThumbnailCompressionRatio
+        {
+            get { return TheApp.GetAppConfigValue<int>("ThumbnailCompressionRatio", 75); }
+        }
+
         public bool IsWindowsAuthenticationMode
         {
             get { return AuthenticationMode == AuthenticationModeEnum.Windows; }

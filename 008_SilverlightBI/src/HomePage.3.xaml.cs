@@ -14,6 +14,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using SilverlightBI.Helpers;
 using SilverlightOlap;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using TeltaTia;
 using SilverlightDM;
 using SilverlightSSRS;
@@ -21,6 +22,7 @@ using System.Threading.Tasks;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Docking;
 using SilverlightSSRS.ReportService;
+using Task = System.Threading.Tasks.Task;
 using Telerik.Windows.Controls.Data.PropertyGrid;
 
 

@@ -300,7 +300,7 @@ namespace SilverlightBI
                 pane.DataContext = new RadPaneHeaderItem()
                 {
                     DisplayName = SilverlightBI.Library.TalteVo.Translate("rsNavigationTree", "Navigation Tree"),
-                    Source = "/SilverlightBI;component/Images/treeview.png"
+                    Source = new System.Uri("/SilverlightBI;component/Images/treeview.png", System.UriKind.Relative)
                 };
                 //Add RadPane to RadSplitContainer
                 var paneGroup = GetPaneGroup(LeftSplitContainer);
@@ -334,7 +334,7 @@ namespace SilverlightBI
                 pane.DataContext = new RadPaneHeaderItem()
                 {
                     DisplayName = SilverlightBI.Library.TalteVo.Translate("rsProperties", "Properties"),
-                    Source = "/SilverlightOlap;component/Images/properties.png"
+                    Source = new System.Uri("/SilverlightOlap;component/Images/properties.png", System.UriKind.Relative)
                 };
                 //Add RadPane to RadSplitContainer
                 var paneGroup = GetPaneGroup(LeftSplitContainer);

@@ -15,6 +15,8 @@ using SilverlightBI.Controls;
 using System.Threading.Tasks;
 using System.Windows.Browser;
 using SilverlightSSRS.ReportService;
+using Task = System.Threading.Tasks.Task;
+using CubeDesigner = SilverlightSSRS.CubeDesigner;
 using SilverlightBI.Library;
 using SilverlightBI.Helpers;
 using TeltaTia;

@@ -8,6 +8,7 @@ using System.Windows.Ink;
 using System.Windows.Shapes;
 using System.Windows.Browser;
 using Telerik.Windows.Controls;
+using HeaderedContentControl = Telerik.Windows.Controls.HeaderedContentControl;
 using SilverlightSSRS.ReportService;
 using Telerik.Windows.Controls.Docking;
 using SilverlightBI.Library;
@@ -17,6 +18,7 @@ using Telerik.Windows.Controls.Data.PropertyGrid;
 using System.ComponentModel;
 using SilverlightMaps;
 using SilverlightOlap;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightBI.Helpers;
 
 namespace SilverlightBI

@@ -12,6 +12,7 @@ using System.Windows.Controls.Primitives;
 using TeltaTia;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
+using ResizeMode = Telerik.Windows.Controls.ResizeMode;
 using Telerik.Windows.Controls.Docking;
 using System.Dynamic;
 using SilverlightBI.Library;

@@ -224,7 +224,7 @@ namespace SilverlightBI
         {
             InitializeMainMenuItems();
             Boolean progressIndicatorVisible = false;
-            if (ProgressWindow != null && ProgressWindow.IsVisible())
+            if (ProgressWindow != null && ProgressWindow.Visibility == Visibility.Visible)
             {
                 progressIndicatorVisible = true;
                 ProgressWindow.Hide();

@@ -2035,7 +2035,7 @@ namespace SilverlightBI
 							{
 								RadioButton rb = spPerspectives.GetVisualChildren<RadioButton>(true).FirstOrDefault(x => x.IsChecked.Value);
 
-								Dictionary<string, string> newAppConfig = new Dictionary<string, string>(App.TheApp.AppConfig);
+								Dictionary<string, string> newAppConfig = App.TheApp.AppConfig.DeepCopy<Dictionary<string, string>>();
 
 								var appConfig = rb.Tag as Dictionary<string, string>;
 								// Choosing the first configuration keeps the deep copy of the
