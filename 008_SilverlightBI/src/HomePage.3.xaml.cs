@@ -14,19 +14,16 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using SilverlightBI.Helpers;
 using SilverlightOlap;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using TeltaTia;
 using SilverlightDM;
 using SilverlightSSRS;
-using Microsoft.Samples.GanttChart;
 using System.Threading.Tasks;
-using MaxTime.Plugins.Wikipedia;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
 using Telerik.Windows.Controls.Docking;
 using SilverlightSSRS.ReportService;
+using Task = System.Threading.Tasks.Task;
 using Telerik.Windows.Controls.Data.PropertyGrid;
-using MaxPivotGrid;
-using SilverlightSSRS.Controls;
 
 
 namespace SilverlightBI

@@ -8,17 +8,17 @@ using System.Windows.Ink;
 using System.Windows.Shapes;
 using System.Windows.Browser;
 using Telerik.Windows.Controls;
+using HeaderedContentControl = Telerik.Windows.Controls.HeaderedContentControl;
 using SilverlightSSRS.ReportService;
-using Telerik.Windows.Controls.FieldList;
 using Telerik.Windows.Controls.Docking;
 using SilverlightBI.Library;
 using System.Xml.XPath;
 using TeltaTia;
-using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.Data.PropertyGrid;
 using System.ComponentModel;
 using SilverlightMaps;
 using SilverlightOlap;
+using TalteVo = SilverlightBI.Library.TalteVo;
 using SilverlightBI.Helpers;
 
 namespace SilverlightBI

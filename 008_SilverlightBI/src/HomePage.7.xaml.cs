@@ -12,15 +12,11 @@ using System.Windows.Controls.Primitives;
 using TeltaTia;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
+using ResizeMode = Telerik.Windows.Controls.ResizeMode;
 using Telerik.Windows.Controls.Docking;
 using System.Dynamic;
 using SilverlightBI.Library;
-using Telerik.Windows.Controls.Navigation;
-using System.Windows.Interactivity;
-using System.Windows.Controls.DataVisualization;
 using System.Windows.Media.Imaging;
-using System.Windows.Controls.DataVisualization.Charting;
-using SilverlightBI.Library.Metadata.Reports;
 using System.Net;
 
 namespace SilverlightBI

@@ -21,7 +21,6 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using System.ComponentModel;
 using System.Windows.Resources;
-using System.Windows.Interactivity;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using TeltaTia;
@@ -225,7 +224,7 @@ namespace SilverlightBI
         {
             InitializeMainMenuItems();
             Boolean progressIndicatorVisible = false;
-            if (ProgressWindow != null && ProgressWindow.IsVisible())
+            if (ProgressWindow != null && ProgressWindow.Visibility == Visibility.Visible)
             {
                 progressIndicatorVisible = true;
                 ProgressWindow.Hide();

@@ -21,5 +21,10 @@ namespace SilverlightBI
         public object Content { get; set; }
         public bool IsHidden { get; set; }
         public bool IsDefault { get; set; }
+
+        public System.Windows.Media.ImageSource DisplayImage { get; set; }
+
+        /// <summary>The node's item (a report's path, ...).</summary>
+        public object Tag { get; set; }
     }
 }
