@@ -615,7 +615,7 @@ namespace SilverlightBI
 			if (reportItem.Type == ReportTreeItemType.Datafile)
 			{
 				// Datafiles already hold results, so no report-definition request is made.
-				LoadDashboardElementFromReportResults(reportItem, null, lastDroppedPoint);
+				LoadDashboardElementFromReportResults(reportItem, null, lastDroppedPoint, true);
 
 				return;
 			}
@@ -693,7 +693,7 @@ namespace SilverlightBI
 
 					// The position is read when the reply arrives, so it is whatever
 					// lastDroppedPoint holds at that moment.
-					LoadDashboardElementFromReportResults(reportItem, (byte[])e1.Result, lastDroppedPoint);
+					LoadDashboardElementFromReportResults(reportItem, (byte[])e1.Result, lastDroppedPoint, true);
 				};
 				reportService.GetReportDefinitionCompleted += reportService_GetReportDefinitionCompleted;
 
@@ -855,7 +855,7 @@ namespace SilverlightBI
 							tiffV.OnError += new MessageEventHandler(reportViewer_ErrorEvent);
 							tiffV.OnMessage += new MessageEventHandler(reportViewer_MessageEvent);
 					
-							tiffV.LoadReportFromBytes(data, false, file.Name);
+							tiffV.LoadReportFromBytes(data, false, file.Name, null, null);
 							tiffV.Tag = new DashboardElementTag
 							{
 								TypeID = ReportTreeItemType.ImageTIFF, 

@@ -4,6 +4,7 @@ namespace SilverlightBI {
 	using System.Linq;
 	using System.Net;
 	using System.Windows;
+	using System.Windows.Markup;
 	using System.Windows.Controls;
 	using System.Windows.Documents;
 	using System.Windows.Ink;

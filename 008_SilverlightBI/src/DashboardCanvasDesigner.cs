@@ -314,7 +314,7 @@ namespace SilverlightBI
 			{
 				// Uses the backing field after the null check on ReportItem. This assumes the
 				// property returns that same field.
-				return (this.ReportItem != null && !string.IsNullOrEmpty(this._ReportItem.ID) && ComparableExtensions.IsIn<ViewerOpenMode>(this.OpenMode, new ViewerOpenMode[]
+				return (this.ReportItem != null && !string.IsNullOrEmpty((string)this._ReportItem.ID) && TeltaTia.Extensions.IsIn<ViewerOpenMode>(this.OpenMode, new ViewerOpenMode[]
 				{
 					ViewerOpenMode.ReportFromDashboard,
 					ViewerOpenMode.ReportFromObjects
@@ -326,7 +326,7 @@ namespace SilverlightBI
 		{
 			get
 			{
-				return (this.ReportItem != null && ComparableExtensions.IsIn<ViewerOpenMode>(this.OpenMode, new ViewerOpenMode[]
+				return (this.ReportItem != null && TeltaTia.Extensions.IsIn<ViewerOpenMode>(this.OpenMode, new ViewerOpenMode[]
 				{
 					ViewerOpenMode.ReportFromDashboard,
 					ViewerOpenMode.ReportFromObjects

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using SilverlightBI.Library;
+using TeltaTia;
 using SilverlightBI.Utils;
 using Telerik.Windows.Controls;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
+using System.Windows.Markup;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
@@ -215,7 +216,7 @@ namespace SilverlightBI
                         SetProgress(false);
                     }
                 };
-                reportsHelper.ListChildren();
+                reportsHelper.ListChildren(null);
             }
             else
             {

@@ -339,10 +339,10 @@ namespace SilverlightBI.Controls
 
                 // A new service client and handler are created per drop, so a completed event only
                 // reaches the tile that asked for it.
-                Data.GetReportDefinitionCompleted += (object sender1, GetReportDefinitionCompletedEventArgs e1) => {
+                Data.GetReportDefinitionCompleted += (object sender1, SilverlightBI.SqlStorageDataService.GetReportDefinitionCompletedEventArgs e1) => {
 
                             SetProgress(false);
-                            if (e1.Error != null || StringExtensions.IsNotNullNorEmpty(e1.Message))
+                            if (e1.Error != null || TeltaTia.Extensions.IsNotNullNorEmpty(e1.Message))
                             {
                                 MessageWindow.ShowWarning(e1.Error ?? new Exception(e1.Message), "Drop Grid Item");                                
                                 return;
