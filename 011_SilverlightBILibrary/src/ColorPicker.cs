@@ -8,18 +8,35 @@ namespace SilverlightBI.Library
 {
     /// <summary>
     /// A dialog to pick a colour: sliders for red, green, blue and alpha over a preview, started from
-    /// the colour Show is given. OK raises OkClicked with the chosen Color as sender.
+    /// the colour Show is given. OK raises OkClicked with the chosen Color as sender, and ColorSelected
+    /// with the colour.
     /// </summary>
     public class ColorPicker
     {
         private readonly Slider[] sliders = new Slider[4];
         private readonly Border preview = new Border { Height = 40, Margin = new Thickness(3), BorderBrush = new SolidColorBrush(Colors.Black), BorderThickness = new Thickness(1) };
+        private Color selectedColor = Colors.White;
+
+        public delegate void ColorSelectedHandler(Color color);
 
         public event EventHandler OkClicked;
 
+        public event ColorSelectedHandler ColorSelected;
+
+        /// <summary>The colour of the sliders while the dialog is open; before, the colour it starts from.</summary>
         public Color SelectedColor
         {
-            get { return Color.FromArgb((byte)sliders[3].Value, (byte)sliders[0].Value, (byte)sliders[1].Value, (byte)sliders[2].Value); }
+            get { return sliders[0] == null ? selectedColor : Color.FromArgb((byte)sliders[3].Value, (byte)sliders[0].Value, (byte)sliders[1].Value, (byte)sliders[2].Value); }
+            set
+            {
+                selectedColor = value;
+                if (sliders[0] == null)
+                    return;
+                sliders[0].Value = value.R;
+                sliders[1].Value = value.G;
+                sliders[2].Value = value.B;
+                sliders[3].Value = value.A;
+            }
         }
 
         public void Show(Color color)
@@ -45,8 +62,13 @@ namespace SilverlightBI.Library
             DialogWindow dialog = new DialogWindow();
             dialog.Closed += (s, e) =>
             {
-                if (dialog.DialogResult == true && OkClicked != null)
-                    OkClicked(SelectedColor, EventArgs.Empty);
+                if (dialog.DialogResult != true)
+                    return;
+                Color chosen = SelectedColor;
+                if (OkClicked != null)
+                    OkClicked(chosen, EventArgs.Empty);
+                if (ColorSelected != null)
+                    ColorSelected(chosen);
             };
             dialog.Show(TalteVo.Translate("rsColor", "Color"), panel);
         }

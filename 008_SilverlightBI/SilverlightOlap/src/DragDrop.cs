@@ -20,14 +20,6 @@ namespace SilverlightOlap
         void Drop(IDragable draggedControl, MouseButtonEventArgs mouseButtonArgs);
     }
 
-    public class DropEventArgs : EventArgs
-    {
-        public IDragable DragSource { get; set; }
-        public MouseEventArgs MouseEventArgs { get; set; }
-    }
-
-    public delegate void DropEventHandler(object sender, DropEventArgs e);
-
     /// <summary>
     /// A hierarchy, level, measure or member placed on rows, columns or filters (or being dragged
     /// there from the cube tree): shows its caption, drags to another place, is removed with its x,
