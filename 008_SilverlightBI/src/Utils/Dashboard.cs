@@ -865,9 +865,9 @@ namespace SilverlightBI.Utils
                                 // Members are keyed by UName: blank names are dropped, and for a
                                 // duplicate name the last item wins.
                                 if (autoFilter.State.DictionaryCollection.ContainsKey(i.UName))
-                                    autoFilter.State.DictionaryCollection[i.UName] = i.Caption;
+                                    autoFilter.State.DictionaryCollection[i.UName] = i;
                                 else
-                                    autoFilter.State.DictionaryCollection.Add(i.UName, i.Caption);
+                                    autoFilter.State.DictionaryCollection.Add(i.UName, i);
                             }
                         }
                         // SelectedIndex is only overwritten when something is selected, so with no
