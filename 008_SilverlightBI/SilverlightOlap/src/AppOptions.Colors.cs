@@ -1,10 +1,14 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Media;
+using SilverlightMaps.SlData;
 
 namespace SilverlightOlap
 {
     // The colours of AppOptions and RawCell are kept as ARGB numbers, so the options and the cells
-    // load where WPF is absent (the XMLA, MDX and cell-set code runs under Mono); these are their Color views.
+    // load where WPF is absent (the XMLA, MDX and cell-set code runs under Mono); these are their Color views,
+    // and so are the series colours and the map markers (SilverlightMaps' Marker) kept.
     public partial class AppOptions
     {
         [DataMember(Name = "MapBGColor")] uint MapBGColorArgb;
@@ -32,8 +36,36 @@ namespace SilverlightOlap
         [DataMember(Name = "BaseFontColor")] uint BaseFontColorArgb;
         public Color BaseFontColor { get { return ToColor(BaseFontColorArgb); } set { BaseFontColorArgb = ToArgb(value); } }
 
+        /// <summary>The chart's colour of a series (by its key), as a stored report gives it.</summary>
+        [DataMember(Name = "MembersColors")] Dictionary<string, uint> MembersColorsArgb;
+        public Dictionary<string, Color> MembersColors
+        {
+            get { return MembersColorsArgb.ToDictionary(c => c.Key, c => ToColor(c.Value)); }
+            set { MembersColorsArgb = value == null ? new Dictionary<string, uint>() : value.ToDictionary(c => c.Key, c => ToArgb(c.Value)); }
+        }
+
+        /// <summary>The markers the user placed on the map, by map name and marker ID.</summary>
+        [DataMember(Name = "MapMarkers")] List<MapMarkerState> MapMarkersState;
+        public Dictionary<string, Dictionary<int, Marker>> MapMarkers
+        {
+            get
+            {
+                return MapMarkersState.GroupBy(m => m.MapName ?? "").ToDictionary(g => g.Key,
+                    g => g.ToDictionary(m => m.ID, m => new Marker(m.ID, m.X, m.Y, m.Label, ToColor(m.ShapeColor), m.Radius, m.Description)));
+            }
+            set
+            {
+                MapMarkersState = value == null ? new List<MapMarkerState>() : value.SelectMany(map => map.Value.Values.Select(m => new MapMarkerState
+                {
+                    MapName = map.Key, ID = m.ID, X = m.X, Y = m.Y, Label = m.Label, Description = m.Description, ShapeColor = ToArgb(m.ShapeColor), Radius = m.Radius
+                })).ToList();
+            }
+        }
+
         void InitColors()
         {
+            MembersColorsArgb = new Dictionary<string, uint>();
+            MapMarkersState = new List<MapMarkerState>();
             MapBGColorArgb = 0xFFE6F0FA;
             MapBGColorEndArgb = 0xFFFFFFFF;
             MapHoverColorArgb = 0xFFFFD700;
@@ -50,6 +82,20 @@ namespace SilverlightOlap
 
         internal static Color ToColor(uint argb) { return Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb); }
         internal static uint ToArgb(Color c) { return (uint)c.A << 24 | (uint)c.R << 16 | (uint)c.G << 8 | c.B; }
+    }
+
+    /// <summary>A map marker as AppOptions keeps it.</summary>
+    [DataContract]
+    public class MapMarkerState
+    {
+        [DataMember] public string MapName { get; set; }
+        [DataMember] public int ID { get; set; }
+        [DataMember] public double X { get; set; }
+        [DataMember] public double Y { get; set; }
+        [DataMember] public string Label { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public uint ShapeColor { get; set; }
+        [DataMember] public int Radius { get; set; }
     }
 
     public partial class RawCell

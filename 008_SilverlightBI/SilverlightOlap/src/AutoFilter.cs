@@ -64,10 +64,38 @@ namespace SilverlightOlap
             listBox.SelectionChanged += (s, e) =>
             {
                 if (filling) return;
-                State.DictionaryCollection = listBox.SelectedItems.Cast<Item>().ToDictionary(i => i.UName, i => i.Caption);
+                State.SelectedIndexes = Enumerable.Range(0, DataCollection.Count).Where(i => listBox.SelectedItems.Contains(DataCollection[i])).ToList();
                 State.SelectedIndex = listBox.SelectedIndex;
                 Changed();
             };
+            // A saved filter lists its saved members (an empty list is read from the server: GetHierarchyMembers).
+            if (State.DictionaryCollection.Count > 0)
+                Fill(State.DictionaryCollection.Values.ToList(), PickedUNames());
+        }
+
+        /// <summary>The unique names of the members the state has picked (SelectedIndexes, else SelectedIndex).</summary>
+        List<string> PickedUNames()
+        {
+            var listed = State.DictionaryCollection.Keys.ToList();
+            var indexes = State.SelectedIndexes.Count > 0 ? State.SelectedIndexes : new List<int> { State.SelectedIndex };
+            return indexes.Where(i => i >= 0 && i < listed.Count).Select(i => listed[i]).ToList();
+        }
+
+        void Fill(List<Item> members, List<string> picked)
+        {
+            filling = true;
+            DataCollection.Clear();
+            State.DictionaryCollection = new Dictionary<string, Item>();
+            foreach (var i in members)
+            {
+                DataCollection.Add(i);
+                if (!string.IsNullOrWhiteSpace(i.UName)) State.DictionaryCollection[i.UName] = i;
+            }
+            State.LevelCount = DataCollection.Select(i => i.LevelNumber).Distinct().Count();
+            foreach (var i in DataCollection.Where(i => picked.Contains(i.UName))) listBox.SelectedItems.Add(i);
+            State.SelectedIndexes = Enumerable.Range(0, DataCollection.Count).Where(i => picked.Contains(DataCollection[i].UName)).ToList();
+            scrollBar.Maximum = Math.Max(0, DataCollection.Count - 1);
+            filling = false;
         }
 
         public bool UseForFiltering
@@ -101,14 +129,8 @@ namespace SilverlightOlap
             {
                 var answer = state[1] as XDocument;
                 if (answer == null) return;
-                filling = true;
-                DataCollection.Clear();
-                foreach (var t in CellSet.Parse(answer).RowTuples)
-                    DataCollection.Add(new Item { UName = t.Members[0].strUName, Caption = t.Members[0].strCaption, LevelNumber = t.Members[0].nLNum });
-                State.LevelCount = DataCollection.Select(i => i.LevelNumber).Distinct().Count();
-                foreach (var i in DataCollection.Where(i => State.DictionaryCollection.ContainsKey(i.UName))) listBox.SelectedItems.Add(i);
-                scrollBar.Maximum = Math.Max(0, DataCollection.Count - 1);
-                filling = false;
+                var picked = DataCollection.Count > 0 ? CurrentMembersUNames : PickedUNames();
+                Fill(CellSet.Parse(answer).RowTuples.Select(t => new Item { UName = t.Members[0].strUName, Caption = t.Members[0].strCaption, LevelNumber = t.Members[0].nLNum }).ToList(), picked);
             }));
         }
 

@@ -140,14 +140,25 @@ namespace SilverlightOlap
         [DataMember] public string Database { get; set; }
         [DataMember] public byte[] OptionsBytes { get; set; }
         [DataMember] public string filterSubspace { get; set; }
-        [DataMember] public Dictionary<string, string> DictionaryCollection { get; set; }
+        /// <summary>The hierarchy's members listed, by unique name.</summary>
+        [DataMember] public Dictionary<string, Item> DictionaryCollection { get; set; }
         [DataMember] public string Caption { get; set; }
         [DataMember] public int SelectedIndex { get; set; }
+        /// <summary>The picked members' places in the list.</summary>
+        [DataMember] public List<int> SelectedIndexes { get; set; }
         [DataMember] public int LevelCount { get; set; }
 
         public AutoFilterState()
         {
-            DictionaryCollection = new Dictionary<string, string>();
+            Init(default(StreamingContext));
+        }
+
+        /// <summary>Defaults, also for members that a stored dashboard lacks (the serializer runs no constructor).</summary>
+        [OnDeserializing]
+        void Init(StreamingContext context)
+        {
+            DictionaryCollection = new Dictionary<string, Item>();
+            SelectedIndexes = new List<int>();
             SelectedIndex = -1;
         }
     }
