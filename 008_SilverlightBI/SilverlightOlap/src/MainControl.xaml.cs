@@ -59,7 +59,6 @@ namespace SilverlightOlap
             Toolbar.menuConnect.Click += (s, e) => ShowConnect();
             Toolbar.menuOpen.Click += (s, e) => { if (OnOpenReport != null) OnOpenReport(this, EventArgs.Empty); };
             Toolbar.menuSave.Click += (s, e) => { if (OnSaveReport != null) OnSaveReport(this, EventArgs.Empty); };
-            Toolbar.menuSaveAs.Click += (s, e) => { if (OnSaveReport != null) OnSaveReport(this, EventArgs.Empty); };
             Toolbar.menuSnapshot.Click += (s, e) => Snapshot();
             Toolbar.menuExecute.Click += (s, e) => BuildAndExecuteMdx();
             Toolbar.menuClear.Click += (s, e) => ClearResults();
@@ -68,6 +67,7 @@ namespace SilverlightOlap
             cbCubes.SelectionChanged += cbCubes_SelectionChanged;
             MouseMove += MainControl_MouseMove;
             MouseLeftButtonUp += MainControl_MouseLeftButtonUp;
+            InitViewer();
         }
 
         public static CookieContainer CookieContainer
@@ -469,6 +469,7 @@ namespace SilverlightOlap
             chart.ChartOptions = AppOptions;
             chart.SetOptions();
             chart.Draw(LastCellSet.Cells, LastCellSet.RowTuples, LastCellSet.ColumnTuples);
+            if (tabResults.SelectedItem == tabMap) DrawMap();
             Toolbar.menuSave.FontWeight = savedHash != null && savedHash != ReportHash() ? FontWeights.Bold : FontWeights.Normal;
         }
 
@@ -518,12 +519,14 @@ namespace SilverlightOlap
         {
             tbStatus.Text = busy ? TalteVo.Translate("rsWorking", "Working...") : "";
             Cursor = busy ? Cursors.Wait : null;
+            RaiseBusy(busy);
         }
 
         public void RaiseErrorEvent(string message)
         {
             tbStatus.Text = message;
-            SilverlightBI.Library.TalteVo.NotifyBox(message);
+            if (OnError != null) OnError(this, message);
+            else if (ShowMessages) SilverlightBI.Library.TalteVo.NotifyBox(message);
         }
 
         #endregion

@@ -9,7 +9,7 @@ namespace SilverlightOlap
     /// <summary>The analysis view's toolbar; MainControl wires its buttons.</summary>
     public class OlapToolbar : StackPanel
     {
-        public readonly Button menuConnect, menuOpen, menuSave, menuSaveAs, menuSnapshot, menuExecute, menuSwap, menuClear;
+        public readonly Button menuConnect, menuOpen, menuSave, menuSaveAs, menuSnapshot, menuExecute, menuSwap, menuClear, menuLoadOptions, menuSaveOptions;
         public readonly CheckBox chkNonEmpty;
 
         public OlapToolbar()
@@ -25,7 +25,10 @@ namespace SilverlightOlap
             menuClear = Add("rsClear", "Clear");
             chkNonEmpty = new CheckBox { Content = TalteVo.Translate("rsNonEmpty", "Non Empty"), IsChecked = true, Margin = new Thickness(6, 4, 2, 2), VerticalAlignment = VerticalAlignment.Center };
             Children.Add(chkNonEmpty);
-            menuSaveAs.Visibility = menuSnapshot.Visibility = Visibility.Collapsed;
+            // The view's settings kept for the user (shown while the host listens: MainControl.OnLoadOptions/OnSaveOptions).
+            menuLoadOptions = Add("rsLoadOptions", "Load Options");
+            menuSaveOptions = Add("rsSaveOptions", "Save Options");
+            menuSaveAs.Visibility = menuSnapshot.Visibility = menuLoadOptions.Visibility = menuSaveOptions.Visibility = Visibility.Collapsed;
         }
 
         Button Add(string resName, string text)
