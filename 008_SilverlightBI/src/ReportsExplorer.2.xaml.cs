@@ -19,6 +19,7 @@ using SilverlightBI.Library;
 using SilverlightBI.Library.GZip;
 using SilverlightSSRS.ReportService;
 using Telerik.Windows.Controls;
+using Task = System.Threading.Tasks.Task;
 
 namespace SilverlightBI
 {
@@ -767,7 +768,7 @@ namespace SilverlightBI
 				ReportTreeItem rti = ReportsHelper.RootItem.FindChild(x => x.ID == (ObjectID)item.ID);
 				if (rti == null) return;
 
-				if (aaz != null) aaz(this, aay.CreateEventArgs(rti));
+				if (ItemDoubleClicked != null) ItemDoubleClicked(this, ItemDoubleClicked.CreateEventArgs(rti));
 			};
 			ed.RowDoubleClicked += rowDoubleClicked;
 

@@ -16,6 +16,9 @@ using SilverlightSSRS.ReportService;
 using SilverlightSSRS.ReportExecutionService;
 using System.ComponentModel;
 using System.Globalization;
+using Telerik.Windows;
+using System.Text.RegularExpressions;
+using System.Windows.Browser;
 #if SILVERLIGHT
 #endif
 
@@ -483,7 +486,7 @@ namespace SilverlightBI
                                 DialogWindow dw = (DialogWindow)s3;
                                 switch (dw.DialogResult)
                                 {
-                                    case DialogResult.OK:
+                                    case true:
                                         {
                                             ProgressWindow.Show();
                                             ReportsHelperSSRS helper = new ReportsHelperSSRS();
@@ -499,7 +502,7 @@ namespace SilverlightBI
                                                         else
                                                         {
                                                             MessageWindow.ShowInformation(String.Format(TalteVo.Translate("rsSetHistoryLimit", "The number of Snapshots for Report:'{0}' is set to: {1}."), reportItem.Path, bUseSystem ? TalteVo.Translate("rSystemSettings", "System Settings") : Convert.ToInt32(nud.Value).ToString())
-                                                                , () => { });
+                                                                );
                                                             dw.Close();
                                                         }
                                                     }

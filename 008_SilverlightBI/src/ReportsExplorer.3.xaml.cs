@@ -11,12 +11,14 @@ using SilverlightSSRS.ReportService;
 using System.Windows.Markup;
 using System.Xml.Linq;
 using Telerik.Windows.Controls;
+using Task = System.Threading.Tasks.Task;
 using System.ComponentModel;
 using System.Windows.Browser;
 using System.Text;
 using SilverlightOlap;
 using System.IO;
 using TeltaTia;
+using TalteVo = SilverlightBI.Library.TalteVo;
 
 namespace SilverlightBI
 {

@@ -15,6 +15,11 @@ using System.IO;
 
 using Telerik.Windows;
 using SilverlightBI.Library;
+using System.Linq;
+using System.Text;
+using SilverlightBI.Helpers;
+using SilverlightSSRS;
+using SilverlightSSRS.ReportService;
 
 
 

@@ -1,6 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using SilverlightSSRS.ReportService;
+using Telerik.Windows;
+using Telerik.Windows.Controls;
+using SilverlightBI.Library;
+using SilverlightBI.Helpers;
 
 
 

@@ -9,6 +9,8 @@ using System.ServiceModel;
 using System.ComponentModel;
 using System.Collections.Generic;
 using SilverlightBI.Library;
+using SilverlightRSC;
+using System.Xml.Linq;
 
 namespace SilverlightBI
 {

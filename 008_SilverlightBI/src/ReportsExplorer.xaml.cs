@@ -9,10 +9,12 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.DragDrop;
 using System.Text.RegularExpressions;
 using System.Windows.Browser;
 using SilverlightBI.Helpers;
 using System.IO;
+using Telerik.Windows;
 
 namespace SilverlightBI
 {

@@ -1,4 +1,5 @@
 using Telerik.Windows.Controls;
+using HierarchicalDataTemplate = Telerik.Windows.Controls.HierarchicalDataTemplate;
 using System.Windows;
 using System;
 using SilverlightBI.Library;

@@ -22,6 +22,7 @@ namespace SilverlightBI
   using SilverlightBI.Library;
   using SilverlightSSRS.ReportService;
   using Telerik.Windows.Controls;
+  using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 
   #endregion
 

@@ -1292,5 +1292,14 @@ namespace SilverlightBI
                                           };
                 dlg.ShowDialog();
             }
+
+        /// <summary>The editor in a window of its own (its Close button closes it), as the explorer and the browser open it.</summary>
+        public RadWindowEx CreateWindow(string headerText = null, string headerImageUri = null, double width = 900, double height = 700,
+            RadWindowEx.SystemButtons systemButtonsMask = RadWindowEx.SystemButtons.All)
+        {
+            var wnd = new RadWindowEx(headerText, headerImageUri, width, height, systemButtonsMask) { Content = this };
+            this.CloseButton.Click += (s1, e1) => wnd.Close();
+            return wnd;
+        }
     }
 }

@@ -16,6 +16,7 @@ using SilverlightBI.Library;
 using SilverlightBI.Helpers;
 using SilverlightSSRS.ReportService;
 using Telerik.Windows.Controls;
+using SelectionChangedEventHandler = System.Windows.Controls.SelectionChangedEventHandler;
 using SilverlightSSRS;
 using SilverlightBI;
 using _Application = SilverlightBI.Application;

@@ -45,6 +45,15 @@ namespace SilverlightBI.Library
         /// <summary>Id of the report an item stands for (a dashboard element's report).</summary>
         public ObjectID RID { get { return m_rid; } set { m_rid = value; RaisePropertyChanged("RID"); } }
         public ReportTreeItem Parent { get; set; }
+
+        /// <summary>The top of the item's tree (the item itself when it has no parent).</summary>
+        public ReportTreeItem Root
+        {
+            get { var item = this; while (item.Parent != null) item = item.Parent; return item; }
+        }
+
+        /// <summary>What the explorer keeps on an item it made itself (a data source's node: the query it stands for).</summary>
+        public object Tag { get; set; }
         public int Depth { get; set; }
         public int CustomerID { get; set; }
         public int ConfigurationID { get; set; }
@@ -159,10 +168,13 @@ namespace SilverlightBI.Library
         #endregion
 
         #region Permissions
-        /// <summary>Whether rights apply to the item (catalogue items; not the metadata nodes the explorer adds).</summary>
+        bool? m_hasPermissions;
+
+        /// <summary>Whether rights apply to the item (catalogue items; not the metadata nodes the explorer adds, which it sets false).</summary>
         public bool HasPermissions
         {
-            get { return m_type != ReportTreeItemType.Server && m_type != ReportTreeItemType.AsCubeProperties && m_type != ReportTreeItemType.AsCubePropertyInfo && m_type != ReportTreeItemType.AsMeasureGroup && m_type != ReportTreeItemType.AsMeasure && m_type != ReportTreeItemType.AsDimensionSchema; }
+            set { m_hasPermissions = value; }
+            get { return m_hasPermissions ?? m_type != ReportTreeItemType.Server && m_type != ReportTreeItemType.AsCubeProperties && m_type != ReportTreeItemType.AsCubePropertyInfo && m_type != ReportTreeItemType.AsMeasureGroup && m_type != ReportTreeItemType.AsMeasure && m_type != ReportTreeItemType.AsDimensionSchema; }
         }
 
         /// <summary>The report server's names of the operations the user may do on the item; null while not known.</summary>

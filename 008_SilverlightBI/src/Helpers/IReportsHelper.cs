@@ -628,5 +628,35 @@ namespace SilverlightBI.Helpers
         bool HasEmailService
         { get; }
 
+
+        /// <summary>
+        /// Occurs when a folder's items have been listed again
+        /// </summary>
+        event EventHandler<CompletedEventArgs<ReportTreeItem>> GetChildrenCompleted;
+
+        /// <summary>
+        /// Lists a folder's items again (the explorer's refresh)
+        /// </summary>
+        void GetChildren(ReportTreeItem folderItem, object userState = null);
+
+        /// <summary>
+        /// Occurs when a report's execution setting has been changed
+        /// </summary>
+        event EventHandler<CompletedEventArgs> SetExecutionOptionsCompleted;
+
+        /// <summary>
+        /// Sets how a report runs: live, or as snapshots on a schedule
+        /// </summary>
+        void SetExecutionOptions(string report, ExecutionSettingEnum executionSetting, ScheduleItem schedule = null, object userState = null);
+
+        /// <summary>
+        /// Occurs when a report's history limit has been retrieved
+        /// </summary>
+        event EventHandler<CompletedEventArgs<GetReportHistoryLimitCompletedEventArgs>> GetReportHistoryLimitCompleted;
+
+        /// <summary>
+        /// Retrieves how many snapshots a report's history keeps
+        /// </summary>
+        void GetReportHistoryLimit(string report, object userState = null);
     }
 }

@@ -397,5 +397,20 @@ namespace SilverlightBI.Helpers
         public void UpdateItemPolicies(string item, Policy[] policies, object userState = null) { this.UpdateItemPoliciesCompleted.RaiseEvent(this, NotSupported("Security policies"), item, userState); }
         public void InheritParentSecurity(string item, object userState = null) { this.InheritParentSecurityCompleted.RaiseEvent(this, NotSupported("Security policies"), item, userState); }
         #endregion
+
+        #region The explorer's calls
+        public event EventHandler<CompletedEventArgs<ReportTreeItem>> GetChildrenCompleted;
+        public event EventHandler<CompletedEventArgs> SetExecutionOptionsCompleted;
+        public event EventHandler<CompletedEventArgs<GetReportHistoryLimitCompletedEventArgs>> GetReportHistoryLimitCompleted;
+
+        /// <summary>The folder's items listed again from the repository.</summary>
+        public void GetChildren(ReportTreeItem folderItem, object userState = null)
+        {
+            _repository.ListChildren(folderItem, (error, folder) => this.GetChildrenCompleted.RaiseEvent(this, error, folder, userState));
+        }
+
+        public void SetExecutionOptions(string report, ExecutionSettingEnum executionSetting, ScheduleItem schedule = null, object userState = null) { this.SetExecutionOptionsCompleted.RaiseEvent(this, NotSupported("A report's execution setting"), null, userState); }
+        public void GetReportHistoryLimit(string report, object userState = null) { this.GetReportHistoryLimitCompleted.RaiseEvent(this, NotSupported("A report's history"), null, userState); }
+        #endregion
     }
 }

@@ -542,7 +542,7 @@ namespace SilverlightBI.Helpers
         public void CreateSubscription(SubscriptionItem subscriptionItem, object userState = null)
         {
             this.Invoke<CreateSubscriptionCompletedEventArgs>(h => _client.CreateSubscriptionCompleted += h, h => _client.CreateSubscriptionCompleted -= h,
-                t => _client.CreateSubscriptionAsync(subscriptionItem.Report, DeliverySettings(subscriptionItem), subscriptionItem.Description, subscriptionItem.EventType,
+                t => _client.CreateSubscriptionAsync(subscriptionItem.Path, DeliverySettings(subscriptionItem), subscriptionItem.Description, subscriptionItem.EventType,
                     subscriptionItem.MatchData, ParameterValues(subscriptionItem), t),
                 (e, error) =>
                 {
@@ -554,7 +554,7 @@ namespace SilverlightBI.Helpers
         public void CreateDataDrivenSubscription(SubscriptionItem subscriptionItem, object userState = null)
         {
             this.Invoke<CreateDataDrivenSubscriptionCompletedEventArgs>(h => _client.CreateDataDrivenSubscriptionCompleted += h, h => _client.CreateDataDrivenSubscriptionCompleted -= h,
-                t => _client.CreateDataDrivenSubscriptionAsync(subscriptionItem.Report, DeliverySettings(subscriptionItem), subscriptionItem.DataRetrievalPlan, subscriptionItem.Description,
+                t => _client.CreateDataDrivenSubscriptionAsync(subscriptionItem.Path, DeliverySettings(subscriptionItem), subscriptionItem.DataRetrievalPlan, subscriptionItem.Description,
                     subscriptionItem.EventType, subscriptionItem.MatchData, subscriptionItem.Parameters, t),
                 (e, error) =>
                 {

@@ -215,5 +215,74 @@ namespace SilverlightBI.Helpers
                 (e, error) => this.ListExtensionsCompleted.RaiseEvent(this, error, error == null ? e.Result : null, userState));
         }
         #endregion
+
+        #region The explorer's calls
+        /// <summary>Occurs when GetChildren has listed a folder's items again.</summary>
+        public event EventHandler<CompletedEventArgs<ReportTreeItem>> GetChildrenCompleted;
+        /// <summary>Occurs when GetScheduleList has listed the shared schedules a report can run on.</summary>
+        public event EventHandler<CompletedEventArgs<ObservableCollection<ScheduleItem>>> GetScheduleListCompleted;
+        /// <summary>Occurs when SetCachingSchedules has put a report on snapshots of a shared schedule.</summary>
+        public event EventHandler<CompletedEventArgs> SetCachingSchedulesCompleted;
+        /// <summary>Occurs when ListSubscriptionsUsingDataSource has listed the subscriptions on a shared data source.</summary>
+        public event EventHandler<CompletedEventArgs<ListSubscriptionsUsingDataSourceCompletedEventArgs>> ListSubscriptionsUsingDataSourceCompleted;
+
+        /// <summary>The folder's items listed again from the server (ListChildren under the explorer's refresh).</summary>
+        public void GetChildren(ReportTreeItem folderItem, object userState = null)
+        {
+            EventHandler<CompletedEventArgs<ReportTreeItem>> listed = null;
+            var marker = new object();
+            listed = (s, e) =>
+            {
+                if (e.UserState != marker) return;
+                this.ListChildrenCompleted -= listed;
+                this.GetChildrenCompleted.RaiseEvent(this, e.Error, e.Result, userState);
+            };
+            this.ListChildrenCompleted += listed;
+            this.ListChildren(folderItem, marker);
+        }
+
+        /// <summary>The shared schedules the report's snapshots can be put on (the report's path kept as the state).</summary>
+        public void GetScheduleList(string report, object userState = null)
+        {
+            this.Invoke<ListSchedulesCompletedEventArgs>(h => _client.ListSchedulesCompleted += h, h => _client.ListSchedulesCompleted -= h,
+                t => _client.ListSchedulesAsync(t),
+                (e, error) => this.GetScheduleListCompleted.RaiseEvent(this, error,
+                    error == null ? new ObservableCollection<ScheduleItem>(e.Result.Select(s => ScheduleItem.CreateInstance(s))) : null, userState ?? report));
+        }
+
+        /// <summary>The report's execution as snapshots on the first of the schedules (a report runs on one).</summary>
+        public void SetCachingSchedules(string report, ObservableCollection<ScheduleItem> schedules, object userState = null)
+        {
+            var schedule = schedules == null ? null : schedules.FirstOrDefault(x => x != null);
+            ScheduleDefinitionOrReference item = schedule == null ? (ScheduleDefinitionOrReference)new NoSchedule()
+                : schedule.ScheduleID != null ? new ScheduleReference { ScheduleID = schedule.ScheduleID }
+                : (schedule.Instance as Schedule) != null ? ((Schedule)schedule.Instance).Definition : new NoSchedule();
+            this.Invoke<AsyncCompletedEventArgs>(h => _client.SetExecutionOptionsCompleted += h, h => _client.SetExecutionOptionsCompleted -= h,
+                t => _client.SetExecutionOptionsAsync(report, ExecutionSettingEnum.Snapshot, item, t),
+                (e, error) => this.SetCachingSchedulesCompleted.RaiseEvent(this, error, report, userState));
+        }
+
+        /// <summary>The execution setting with the schedule as the caller built it (its Item, or none when empty).</summary>
+        public void SetExecutionOptions(string report, ExecutionSettingEnum executionSetting, ScheduleDefinitionOrReference schedule, object userState)
+        {
+            var item = schedule == null ? null : schedule.Item ?? (schedule.GetType() == typeof(ScheduleDefinitionOrReference) ? null : schedule);
+            this.Invoke<AsyncCompletedEventArgs>(h => _client.SetExecutionOptionsCompleted += h, h => _client.SetExecutionOptionsCompleted -= h,
+                t => _client.SetExecutionOptionsAsync(report, executionSetting, item ?? (executionSetting == ExecutionSettingEnum.Live ? null : new NoSchedule()), t),
+                (e, error) => this.SetExecutionOptionsCompleted.RaiseEvent(this, error, report, userState));
+        }
+
+        /// <summary>SetReportHistoryLimit with the limit before the system flag.</summary>
+        public void SetReportHistoryLimit(string report, int historyLimit, bool useSystem, object userState = null)
+        {
+            this.SetReportHistoryLimit(report, useSystem, historyLimit, userState);
+        }
+
+        public void ListSubscriptionsUsingDataSource(string dataSource, object userState = null)
+        {
+            this.Invoke<ListSubscriptionsUsingDataSourceCompletedEventArgs>(h => _client.ListSubscriptionsUsingDataSourceCompleted += h, h => _client.ListSubscriptionsUsingDataSourceCompleted -= h,
+                t => _client.ListSubscriptionsUsingDataSourceAsync(dataSource, t),
+                (e, error) => this.ListSubscriptionsUsingDataSourceCompleted.RaiseEvent(this, error, error == null ? e : null, userState));
+        }
+        #endregion
     }
 }
