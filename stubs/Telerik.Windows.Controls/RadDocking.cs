@@ -420,18 +420,4 @@ namespace Telerik.Windows.Controls
     public class RadDocumentPane : RadPane
     {
     }
-
-    public static class ParentOfTypeExtensions
-    {
-        /// <summary>The nearest element of type T above this one.</summary>
-        public static T ParentOfType<T>(this DependencyObject element) where T : DependencyObject
-        {
-            for (var e = element == null ? null : RadDocking.Up(element); e != null; e = RadDocking.Up(e))
-            {
-                if (e is T)
-                    return (T)e;
-            }
-            return null;
-        }
-    }
 }
