@@ -37,12 +37,6 @@ namespace TeltaTia
             return !string.IsNullOrWhiteSpace(value);
         }
 
-        /// <summary>The arguments a handler of the event takes for the given result.</summary>
-        public static GenericEventArgs<T> CreateEventArgs<T>(this EventHandler<GenericEventArgs<T>> handler, T result)
-        {
-            return new GenericEventArgs<T>(result);
-        }
-
         /// <summary>The size scaled by the factor (both sides).</summary>
         public static Size Change(this Size size, double factor)
         {

@@ -20,6 +20,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Automation.Provider;
 using System.Xml.Linq;
 using Telerik.Windows.Controls;
+using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 using System.Windows.Shapes;
 using TreeView = System.Windows.Controls.TreeView;
 using System.Globalization;

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
+using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 
 namespace SilverlightBI
 {
