@@ -7,7 +7,7 @@ namespace SilverlightBI.Library
     /// The application's busy indicator: a running progress bar with a caption, shown over the Activity's
     /// content (the page laid out inside it, which stays shown) while IsActive.
     /// </summary>
-    public class Activity : Grid
+    public partial class Activity : Grid
     {
         public static readonly DependencyProperty IsActiveProperty = DependencyProperty.Register("IsActive", typeof(bool), typeof(Activity),
             new PropertyMetadata(false, (d, e) => ((Activity)d).indicator.Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed));
