@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using BIPortal.Tests;
 using SilverlightBI.Helpers;
 using SilverlightBI.Library;
 using Xunit;
@@ -9,19 +10,44 @@ using Xunit;
 namespace SilverlightBI.Tests
 {
     /// <summary>The SQL Server reports storage as ReportsHelperSQL calls it, against the portal's SqlStorageDataService.</summary>
-    [Collection("portal site")]
+    [Collection("BIPortal site")]
     public class ReportsRepositorySQLTests
     {
         readonly ReportsRepositorySQL m_repository;
 
-        public ReportsRepositorySQLTests(PortalFixture portal)
+        public ReportsRepositorySQLTests(SiteFixture site)
         {
-            m_repository = new ReportsRepositorySQL(portal.StorageClient(PortalFixture.AdminUser, PortalFixture.AdminPassword));
+            var clients = new Clients(site);
+            clients.LogIn(SiteFixture.AdminUser, SiteFixture.AdminPassword);
+            m_repository = new ReportsRepositorySQL(clients.Storage());
+        }
+
+        /// <summary>Waits for a repository call to end in its callback (on the thread pool, as Clients.Await).</summary>
+        static T Wait<T>(Action<Action<Exception, T>> call)
+        {
+            var done = new System.Threading.Tasks.TaskCompletionSource<T>();
+            var context = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                call((error, result) => { if (error != null) done.TrySetException(error); else done.TrySetResult(result); });
+            }
+            finally
+            {
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            }
+            Assert.True(done.Task.Wait(TimeSpan.FromSeconds(120)), "no answer within two minutes");
+            return done.Task.Result;
+        }
+
+        static void Wait(Action<Action<Exception>> call)
+        {
+            Wait<object>(done => call(error => done(error, null)));
         }
 
         ReportTreeItem SharedReports()
         {
-            var root = PortalFixture.Wait<ReportTreeItem>(done => m_repository.ListChildren(null, done));
+            var root = Wait<ReportTreeItem>(done => m_repository.ListChildren(null, done));
             return root.FindChild(x => x.Path == "/Shared Reports");
         }
 
@@ -33,7 +59,7 @@ namespace SilverlightBI.Tests
         [Fact]
         public void TheTreeHasTheStoragesFoldersWithTheUsersRights()
         {
-            var root = PortalFixture.Wait<ReportTreeItem>(done => m_repository.ListChildren(null, done));
+            var root = Wait<ReportTreeItem>(done => m_repository.ListChildren(null, done));
 
             Assert.Equal("/", root.Path);
             Assert.Equal(new[] { "/Public Reports", "/Shared Reports", "/Users Folders" }, root.Children.Where(c => c.IsFolder).Select(c => c.Path).Take(3));
@@ -42,7 +68,7 @@ namespace SilverlightBI.Tests
             Assert.True(shared.CanCreateReport);
             Assert.False(shared.CanDelete);   // a system folder
 
-            var again = PortalFixture.Wait<ReportTreeItem>(done => m_repository.ListChildren(shared, done));
+            var again = Wait<ReportTreeItem>(done => m_repository.ListChildren(shared, done));
             Assert.Same(shared, again);
             Assert.Same(root, again.Parent);
         }
@@ -54,40 +80,40 @@ namespace SilverlightBI.Tests
             byte[] definition = Encoding.UTF8.GetBytes("<Dashboard Name=\"Sales\" />");
             string name = NewName("Sales board");
 
-            var saved = PortalFixture.Wait<ReportTreeItem>(done =>
+            var saved = Wait<ReportTreeItem>(done =>
                 m_repository.SaveReport(null, shared, 0, name, "weekly", definition, ReportTreeItemType.Dashboard, false, false, false, "dbr", done));
 
             Assert.Contains(saved, shared.Children);
             Assert.Equal("/Shared Reports/" + name, saved.Path);
             Assert.Equal(ReportTreeItemType.Dashboard, saved.Type);
             Assert.Equal("weekly", saved.Description);
-            Assert.Equal(definition, PortalFixture.Wait<byte[]>(done => m_repository.GetReportDefinition(saved, done)));
+            Assert.Equal(definition, Wait<byte[]>(done => m_repository.GetReportDefinition(saved, done)));
         }
 
         [Fact]
         public void ReportsAreCopiedMovedAndDeletedWithTheirFolder()
         {
             var shared = SharedReports();
-            var folder = PortalFixture.Wait<ReportTreeItem>(done => m_repository.SaveFolder(null, shared, 0, NewName("Quarter"), "", done));
+            var folder = Wait<ReportTreeItem>(done => m_repository.SaveFolder(null, shared, 0, NewName("Quarter"), "", done));
             string name = NewName("Totals");
-            var report = PortalFixture.Wait<ReportTreeItem>(done =>
+            var report = Wait<ReportTreeItem>(done =>
                 m_repository.SaveReport(null, shared, 0, name, "", new byte[] { 1, 2, 3 }, ReportTreeItemType.Report, false, false, false, "", done));
-            var other = PortalFixture.Wait<ReportTreeItem>(done =>
+            var other = Wait<ReportTreeItem>(done =>
                 m_repository.SaveReport(null, shared, 0, NewName("Margins"), "", new byte[] { 4 }, ReportTreeItemType.Report, false, false, false, "", done));
 
-            var copies = PortalFixture.Wait<IEnumerable<ReportTreeItem>>(done => m_repository.CopyItems(new[] { report }, folder, done)).ToList();
+            var copies = Wait<IEnumerable<ReportTreeItem>>(done => m_repository.CopyItems(new[] { report }, folder, done)).ToList();
             Assert.Equal(name, Assert.Single(copies).DisplayName);
             Assert.NotEqual(report.ID, copies[0].ID);
             Assert.Contains(report, shared.Children);
 
-            var moved = PortalFixture.Wait<IEnumerable<ReportTreeItem>>(done => m_repository.MoveItems(new[] { other }, folder, done)).ToList();
+            var moved = Wait<IEnumerable<ReportTreeItem>>(done => m_repository.MoveItems(new[] { other }, folder, done)).ToList();
             Assert.DoesNotContain(other, shared.Children);
             Assert.Equal(other.ID, Assert.Single(moved).ID);
             Assert.Equal(2, folder.Children.Count);
 
-            PortalFixture.Wait(done => m_repository.DeleteItems(new[] { folder }, done));
+            Wait(done => m_repository.DeleteItems(new[] { folder }, done));
             Assert.DoesNotContain(folder, shared.Children);
-            var listed = PortalFixture.Wait<ReportTreeItem>(done => m_repository.ListChildren(shared, done));
+            var listed = Wait<ReportTreeItem>(done => m_repository.ListChildren(shared, done));
             Assert.Null(listed.FindChild(x => x.ID == folder.ID || x.ID == other.ID, true));
             Assert.NotNull(listed.FindChild(x => x.ID == report.ID));
         }
