@@ -153,5 +153,11 @@ namespace TeltaTia
         {
             return !values.Contains(value);
         }
+
+        /// <summary>Whether the value is one of the given ones (called by its class' name: as an extension it would clash with Extensions.IsIn).</summary>
+        public static bool IsIn<T>(T value, params T[] values)
+        {
+            return values.Contains(value);
+        }
     }
 }
