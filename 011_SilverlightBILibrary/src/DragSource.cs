@@ -29,14 +29,6 @@ namespace SilverlightBI.Library
         public FrameworkElement DraggingContentControl { get; set; }
     }
 
-    public class DropEventArgs : EventArgs
-    {
-        public DragSource DragSource { get; set; }
-        public MouseEventArgs MouseEventArgs { get; set; }
-    }
-
-    public delegate void DropEventHandler(object sender, DropEventArgs e);
-
     /// <summary>
     /// Content that can be dragged: once the mouse moves a few pixels with the button down,
     /// DragStarting lets the handler give the picture to drag and the items (DraggingItems); the

@@ -7,6 +7,15 @@ using SilverlightBI.Library;
 
 namespace SilverlightOlap
 {
+    /// <summary>Items of a DragSource let go over a DropTarget: the source (its DraggingItems) and the mouse.</summary>
+    public class DropEventArgs : System.EventArgs
+    {
+        public DragSource DragSource { get; set; }
+        public MouseEventArgs MouseEventArgs { get; set; }
+    }
+
+    public delegate void DropEventHandler(object sender, DropEventArgs e);
+
     /// <summary>
     /// A dashboard element's frame on the designer's canvas (or the canvas' own): holds the element
     /// (Content, a Border around ChildElement), stands at Left/Top with its ZIndex, takes the items
