@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Input;
 using SilverlightBI.Library;
 using SilverlightSSRS.ReportService;
 using System.Collections.Generic;

@@ -7,8 +7,8 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using Telerik.Windows.Controls.Scheduler;
 using Telerik.Windows.Controls;
+using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 using SilverlightBI.Library;
 
 namespace SilverlightBI

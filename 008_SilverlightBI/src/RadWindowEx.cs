@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media.Imaging;
+using SilverlightBI.Library;
 using Telerik.Windows.Controls;
 
 namespace SilverlightBI
@@ -40,7 +41,7 @@ namespace SilverlightBI
             "<StackPanel DockPanel.Dock='Bottom' Orientation='Horizontal' HorizontalAlignment='Right' Margin='6'>" +
             "<Button x:Name='PART_OkButton' Content='OK' Width='75' Margin='3'/>" +
             "<Button x:Name='PART_CancelButton' Content='Cancel' Width='75' Margin='3'/></StackPanel>" +
-            "<ContentPresenter/></DockPanel></Border></ControlTemplate>";
+            "<Grid x:Name='PART_ProgressHost'><ContentPresenter/></Grid></DockPanel></Border></ControlTemplate>";
 
         public RadWindowEx(SystemButtons systemButtons)
         {
@@ -59,6 +60,22 @@ namespace SilverlightBI
             Height = height;
             if (!string.IsNullOrEmpty(headerImageUri))
                 Icon = new Image { Source = new BitmapImage(new Uri(headerImageUri, UriKind.RelativeOrAbsolute)), Width = 16, Height = 16 };
+        }
+
+        ProgressIndicator _progressWindow;
+
+        /// <summary>The busy indicator over the window's content (made with the window's template).</summary>
+        public ProgressIndicator ProgressWindow
+        {
+            get
+            {
+                if (_progressWindow == null)
+                {
+                    ApplyTemplate();
+                    _progressWindow = new ProgressIndicator(GetTemplateChild("PART_ProgressHost") as Panel);
+                }
+                return _progressWindow;
+            }
         }
 
         /// <summary>The buttons the window shows.</summary>

@@ -8,7 +8,8 @@ namespace SilverlightBI.Library
 {
     /// <summary>
     /// A dialog to pick a colour: sliders for red, green, blue and alpha over a preview, started from
-    /// the colour Show is given. OK raises OkClicked with the chosen Color as sender.
+    /// the colour Show is given. OK raises OkClicked with the chosen Color as sender. ShowWithExpression
+    /// adds a box for an expression that gives the colour instead (a report's colour expression).
     /// </summary>
     public class ColorPicker
     {
@@ -17,9 +18,23 @@ namespace SilverlightBI.Library
 
         public event EventHandler OkClicked;
 
+        private TextBox expressionBox;
+
+        /// <summary>The expression given (empty: the colour of the sliders); null unless shown with an expression.</summary>
+        public string Expression
+        {
+            get { return expressionBox == null ? null : expressionBox.Text; }
+        }
+
         public Color SelectedColor
         {
             get { return Color.FromArgb((byte)sliders[3].Value, (byte)sliders[0].Value, (byte)sliders[1].Value, (byte)sliders[2].Value); }
+        }
+
+        public void ShowWithExpression(Color color, string expression)
+        {
+            expressionBox = new TextBox { Text = expression ?? string.Empty, Margin = new Thickness(3), AcceptsReturn = true, TextWrapping = TextWrapping.Wrap, MinHeight = 40 };
+            Show(color);
         }
 
         public void Show(Color color)
@@ -42,6 +57,11 @@ namespace SilverlightBI.Library
             }
             preview.Background = new SolidColorBrush(color);
             panel.Children.Add(preview);
+            if (expressionBox != null)
+            {
+                panel.Children.Add(new TextBlock { Text = TalteVo.Translate("rsExpression", "Expression"), Margin = new Thickness(3) });
+                panel.Children.Add(expressionBox);
+            }
             DialogWindow dialog = new DialogWindow();
             dialog.Closed += (s, e) =>
             {

@@ -268,6 +268,12 @@ namespace SilverlightBI.Library
                         }
                 }
 
+                /// <summary>Translate with a control's content or header (its text) as the default.</summary>
+                public static string Translate(string resName, object resDefaultValue)
+                {
+                    return Translate(resName, resDefaultValue == null ? null : resDefaultValue.ToString());
+                }
+
                 public static string Translate(string resName, string resDefaultValue)
                 {
                         string resValue;
