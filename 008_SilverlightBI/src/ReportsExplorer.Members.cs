@@ -45,7 +45,8 @@ namespace SilverlightBI
         {
             InitializeComponent();
             this.ProgressWindow = new ProgressIndicator(this.LayoutRoot);
-            this.SetToolbarVisibilityMask(null);
+            // Every button but the hide button, which the XAML keeps collapsed; hosts set their own mask.
+            this.SetToolbarVisibilityMask("011111111111");
 
             this.SearchGridContextMenu = new MenuItemsCollection
             {
