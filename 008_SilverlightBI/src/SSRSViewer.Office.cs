@@ -20,12 +20,12 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Automation.Provider;
 using System.Xml.Linq;
 using Telerik.Windows.Controls;
-using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 using System.Windows.Shapes;
 using TreeView = System.Windows.Controls.TreeView;
 using System.Globalization;
 using SilverlightBI.OfficeService;
 using ListBox = System.Windows.Controls.ListBox;
+using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 
 namespace SilverlightBI
     {
