@@ -9,8 +9,8 @@ namespace SilverlightBI.Library
     /// <summary>
     /// A dialog to pick a colour: sliders for red, green, blue and alpha over a preview, started from
     /// the colour Show is given. OK raises OkClicked with the chosen Color as sender, and ColorSelected
-    /// with the colour. ShowWithExpression adds a box for an expression that gives the colour instead (a
-    /// report's colour expression).
+    /// with the colour. ShowWithExpression adds a box for an expression that gives the colour instead
+    /// (a report's colour expression).
     /// </summary>
     public class ColorPicker
     {
