@@ -26,7 +26,6 @@ using TreeView = System.Windows.Controls.TreeView;
 using System.Globalization;
 using SilverlightBI.OfficeService;
 using ListBox = System.Windows.Controls.ListBox;
-using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 
 namespace SilverlightBI
     {
