@@ -1,7 +1,7 @@
-// Stand-in for Telerik's drag-and-drop manager (Telerik.Windows.DragDrop: DragDropManager, DragEventArgs,
-// DragEventHandler) as 008 SilverlightBI calls it, built on WPF's drag and drop: a drop or drag-over handler
-// added to an element makes it accept drops and is called with the dragged data (what the drag source put in
-// WPF's data object: the dragged items) and the pointer's position.
+// Stand-in for Telerik's DragDropManager (Telerik.Windows.DragDrop), the newer drag-and-drop API: handlers of a
+// drag over and a drop on an element, on WPF's own drag and drop; the drag's data is the payload the source put in
+// the data object (its first format); the pointer's position relative to an element (the dashboard designer's drop).
+using System;
 using System.Collections.Generic;
 using System.Windows;
 
@@ -9,26 +9,21 @@ namespace Telerik.Windows.DragDrop
 {
     public delegate void DragEventHandler(object sender, DragEventArgs e);
 
-    public class DragEventArgs : RoutedEventArgs
+    public class DragEventArgs : RadRoutedEventArgs
     {
         private readonly System.Windows.DragEventArgs inner;
 
-        public DragEventArgs(System.Windows.DragEventArgs inner)
+        public DragEventArgs(System.Windows.DragEventArgs e)
+            : base(e.RoutedEvent, e.OriginalSource)
         {
-            this.inner = inner;
-            var data = inner.Data;
-            var formats = data == null ? null : data.GetFormats();
-            Data = formats == null || formats.Length == 0 ? null : data.GetData(formats[0]);
+            this.inner = e;
+            var formats = e.Data.GetFormats();
+            this.Data = formats.Length > 0 ? e.Data.GetData(formats[0]) : null;
+            this.Effects = e.Effects;
         }
 
-        /// <summary>The dragged data: the drag source's items.</summary>
         public object Data { get; private set; }
-
-        public DragDropEffects Effects
-        {
-            get { return inner.Effects; }
-            set { inner.Effects = value; }
-        }
+        public DragDropEffects Effects { get; set; }
 
         public Point GetPosition(IInputElement relativeTo)
         {
@@ -38,56 +33,52 @@ namespace Telerik.Windows.DragDrop
 
     public static class DragDropManager
     {
-        // The WPF handler made for each (element, Telerik handler), so that Remove finds it.
-        private static readonly Dictionary<KeyValuePair<UIElement, DragEventHandler>, System.Windows.DragEventHandler> dropHandlers =
-            new Dictionary<KeyValuePair<UIElement, DragEventHandler>, System.Windows.DragEventHandler>();
-        private static readonly Dictionary<KeyValuePair<UIElement, DragEventHandler>, System.Windows.DragEventHandler> dragOverHandlers =
-            new Dictionary<KeyValuePair<UIElement, DragEventHandler>, System.Windows.DragEventHandler>();
+        static readonly Dictionary<Tuple<UIElement, Delegate>, System.Windows.DragEventHandler> Handlers = new Dictionary<Tuple<UIElement, Delegate>, System.Windows.DragEventHandler>();
 
-        public static void AddDropHandler(UIElement element, DragEventHandler handler)
+        static System.Windows.DragEventHandler Wrap(UIElement element, DragEventHandler handler)
         {
-            Add(element, handler, UIElement.DropEvent, dropHandlers);
+            System.Windows.DragEventHandler wrapper = (s, e) =>
+            {
+                var args = new DragEventArgs(e);
+                handler(s, args);
+                e.Effects = args.Effects;
+                e.Handled = args.Handled;
+            };
+            Handlers[Tuple.Create(element, (Delegate)handler)] = wrapper;
+            return wrapper;
         }
 
-        public static void RemoveDropHandler(UIElement element, DragEventHandler handler)
+        static System.Windows.DragEventHandler Unwrap(UIElement element, DragEventHandler handler)
         {
-            Remove(element, handler, UIElement.DropEvent, dropHandlers);
+            System.Windows.DragEventHandler wrapper;
+            var key = Tuple.Create(element, (Delegate)handler);
+            if (Handlers.TryGetValue(key, out wrapper))
+                Handlers.Remove(key);
+            return wrapper;
         }
 
         public static void AddDragOverHandler(UIElement element, DragEventHandler handler)
         {
-            Add(element, handler, UIElement.DragOverEvent, dragOverHandlers);
+            element.AllowDrop = true;
+            element.DragOver += Wrap(element, handler);
+        }
+
+        public static void AddDropHandler(UIElement element, DragEventHandler handler)
+        {
+            element.AllowDrop = true;
+            element.Drop += Wrap(element, handler);
         }
 
         public static void RemoveDragOverHandler(UIElement element, DragEventHandler handler)
         {
-            Remove(element, handler, UIElement.DragOverEvent, dragOverHandlers);
+            var wrapper = Unwrap(element, handler);
+            if (wrapper != null) element.DragOver -= wrapper;
         }
 
-        private static void Add(UIElement element, DragEventHandler handler, RoutedEvent routedEvent,
-            Dictionary<KeyValuePair<UIElement, DragEventHandler>, System.Windows.DragEventHandler> handlers)
+        public static void RemoveDropHandler(UIElement element, DragEventHandler handler)
         {
-            var key = new KeyValuePair<UIElement, DragEventHandler>(element, handler);
-            if (handlers.ContainsKey(key)) return;
-            System.Windows.DragEventHandler wpfHandler = (s, e) =>
-            {
-                var args = new DragEventArgs(e) { RoutedEvent = e.RoutedEvent, Source = e.Source };
-                handler(s, args);
-                e.Handled = args.Handled;
-            };
-            handlers[key] = wpfHandler;
-            element.AllowDrop = true;
-            element.AddHandler(routedEvent, wpfHandler);
-        }
-
-        private static void Remove(UIElement element, DragEventHandler handler, RoutedEvent routedEvent,
-            Dictionary<KeyValuePair<UIElement, DragEventHandler>, System.Windows.DragEventHandler> handlers)
-        {
-            var key = new KeyValuePair<UIElement, DragEventHandler>(element, handler);
-            System.Windows.DragEventHandler wpfHandler;
-            if (!handlers.TryGetValue(key, out wpfHandler)) return;
-            handlers.Remove(key);
-            element.RemoveHandler(routedEvent, wpfHandler);
+            var wrapper = Unwrap(element, handler);
+            if (wrapper != null) element.Drop -= wrapper;
         }
     }
 }
