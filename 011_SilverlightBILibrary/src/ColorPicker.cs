@@ -9,7 +9,8 @@ namespace SilverlightBI.Library
     /// <summary>
     /// A dialog to pick a colour: sliders for red, green, blue and alpha over a preview, started from
     /// the colour Show is given. OK raises OkClicked with the chosen Color as sender, and ColorSelected
-    /// with the colour.
+    /// with the colour. ShowWithExpression adds a box for an expression that gives the colour instead
+    /// (a report's colour expression).
     /// </summary>
     public class ColorPicker
     {
@@ -22,6 +23,14 @@ namespace SilverlightBI.Library
         public event EventHandler OkClicked;
 
         public event ColorSelectedHandler ColorSelected;
+
+        private TextBox expressionBox;
+
+        /// <summary>The expression given (empty: the colour of the sliders); null unless shown with an expression.</summary>
+        public string Expression
+        {
+            get { return expressionBox == null ? null : expressionBox.Text; }
+        }
 
         /// <summary>The colour of the sliders while the dialog is open; before, the colour it starts from.</summary>
         public Color SelectedColor
@@ -37,6 +46,12 @@ namespace SilverlightBI.Library
                 sliders[2].Value = value.B;
                 sliders[3].Value = value.A;
             }
+        }
+
+        public void ShowWithExpression(Color color, string expression)
+        {
+            expressionBox = new TextBox { Text = expression ?? string.Empty, Margin = new Thickness(3), AcceptsReturn = true, TextWrapping = TextWrapping.Wrap, MinHeight = 40 };
+            Show(color);
         }
 
         public void Show(Color color)
@@ -59,6 +74,11 @@ namespace SilverlightBI.Library
             }
             preview.Background = new SolidColorBrush(color);
             panel.Children.Add(preview);
+            if (expressionBox != null)
+            {
+                panel.Children.Add(new TextBlock { Text = TalteVo.Translate("rsExpression", "Expression"), Margin = new Thickness(3) });
+                panel.Children.Add(expressionBox);
+            }
             DialogWindow dialog = new DialogWindow();
             dialog.Closed += (s, e) =>
             {
