@@ -183,12 +183,12 @@ namespace SilverlightBI
                             return;
 
                         // create document pane
-                        CreateDocumentPane(reportItem, openMode, srcReportItem);
+                        CreateDocumentPane(reportItem, openMode, null, srcReportItem.Path, (string)srcReportItem.ID);
 
-                        wnd.Hide();
+                        wnd.Close();
                     };
                     // define handlers
-                    selector.btnClose.Click += (s, args) => { wnd.Hide(); };
+                    selector.btnClose.Click += (s, args) => { wnd.Close(); };
                     // show
                     wnd.ShowDialog();
 
