@@ -513,7 +513,7 @@ namespace SilverlightBI
         {
             string xaml = @"
 				<Border xmlns:x=""http://schemas.microsoft.com/winfx/2006/xaml"" xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" 
-						xmlns:helpers=""clr-namespace:SilverlightBI.Helpers;assembly=SilverlightBI""
+						xmlns:helpers=""clr-namespace:SilverlightBI;assembly=SilverlightBI""
 						BorderBrush=""Gray"" BorderThickness=""1"" CornerRadius=""3"" Background=""White"" Padding=""3 0 3 1"">
 					<Border.Resources>
 						<helpers:ReportTreeItemImageConverter x:Key=""ReportTreeItemImageConverter"" />

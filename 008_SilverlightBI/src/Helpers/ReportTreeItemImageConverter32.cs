@@ -5,7 +5,6 @@ using System.Globalization;
 using SilverlightOlap;
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
-using Telerik.Windows.Controls.TreeView;
 using SilverlightBI.Library;
 namespace SilverlightBI.Helpers
 {

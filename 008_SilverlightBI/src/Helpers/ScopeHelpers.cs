@@ -1,5 +1,4 @@
 using System;
-using SilverlightBI.Properties;
 
 namespace SilverlightBI.Helpers
 {
