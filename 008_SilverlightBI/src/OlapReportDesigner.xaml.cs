@@ -22,6 +22,7 @@ using System.Windows.Data;
 using System.IO;
 using System.Windows.Input;
 using System.Threading;
+using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;
 
 namespace SilverlightBI
 {
