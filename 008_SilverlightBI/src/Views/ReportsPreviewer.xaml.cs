@@ -256,13 +256,13 @@ namespace SilverlightBI.Views
                 ri.Path = reportItem.Path;
                 ri.Name = reportItem.DisplayName;
                 ri.FullName = reportItem.FullDisplayName;
-                ri.Id = reportItem.ID;
+                ri.Id = (string)reportItem.ID;
                 ri.ModifiedBy = reportItem.ModifiedBy;
                 ri.ModifiedDate = reportItem.ModifiedDate;
                 ri.CreationDate = reportItem.CreatedDate;
                 ri.CreatedBy = reportItem.CreatedBy;
                 ri.Hidden = reportItem.IsHidden;
-                ri.Size = (long)reportItem.Size;
+                ri.Size = reportItem.Size;
                 ri.Type = reportItem.Type;
                 ri.MimeType = reportItem.MimeType;
                 ri.VirtualPath = reportItem.VirtualPath;
