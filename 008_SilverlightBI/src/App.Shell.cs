@@ -13,6 +13,17 @@ namespace SilverlightBI
     /// </summary>
     public partial class App
     {
+        /// <summary>
+        /// Puts MainPage in the root Grid once the settings and the authentication mode are known (its
+        /// log-in starts when it loads); settings read again later (after a log-out) keep the page there.
+        /// </summary>
+        private void ShowMainPage()
+        {
+            var root = RootVisual as Grid;
+            if (root != null && !root.Children.OfType<MainPage>().Any())
+                root.Children.Add(new MainPage());
+        }
+
         /// <summary>The panel maximized after log-in (a panel's Name, e.g. "ReportsBrowser"); the last one when none.</summary>
         public string DefaultPanel
         {

@@ -364,6 +364,7 @@ namespace SilverlightBI
             else
             {
                 TalteVo.NotifyBox(e.Error.Message);
+                ShowMainPage();
             }
         }
 
@@ -423,10 +424,13 @@ namespace SilverlightBI
                 if (e.Error != null || e.Message.IsNotNullNorEmpty())
                 {
                     MessageWindow.ShowWarning(e.Error ?? new Exception(e.Message), "Authentication Mode");
-                    return;
                 }
-                AuthenticationMode = string.Equals(e.Result, "Windows", StringComparison.OrdinalIgnoreCase)
-                    ? AuthenticationModeEnum.Windows : AuthenticationModeEnum.Forms;
+                else
+                {
+                    AuthenticationMode = string.Equals(e.Result, "Windows", StringComparison.OrdinalIgnoreCase)
+                        ? AuthenticationModeEnum.Windows : AuthenticationModeEnum.Forms;
+                }
+                ShowMainPage();
             };
             client.GetAuthenticationModeAsync();
         }
