@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using SilverlightBI.Helpers;
 
 namespace SilverlightBI
 {
@@ -20,8 +21,11 @@ namespace SilverlightBI
         private void ShowMainPage()
         {
             var root = RootVisual as Grid;
-            if (root != null && !root.Children.OfType<MainPage>().Any())
-                root.Children.Add(new MainPage());
+            if (root == null || root.Children.OfType<MainPage>().Any())
+                return;
+            // The themes the options offer (Themes/AvailableThemes.txt, shipped in the xap).
+            ThemesHelper.LoadAllAvailableThemes();
+            root.Children.Add(new MainPage());
         }
 
         /// <summary>The panel maximized after log-in (a panel's Name, e.g. "ReportsBrowser"); the last one when none.</summary>

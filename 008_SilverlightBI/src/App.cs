@@ -210,6 +210,8 @@ namespace SilverlightBI
             this.Startup += this.Application_Startup;
             this.Exit += this.Application_Exit;
             this.UnhandledException += this.Application_UnhandledException;
+
+            InitializeComponent();
         }
 
         /// <summary>
