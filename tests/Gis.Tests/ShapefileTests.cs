@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text;
 using Gis.Converters;
 using Gis.Data.ShapeClient;
 using Gis.Geometries;
@@ -63,7 +64,7 @@ namespace Gis.Tests
                     reader.GetSchemaTable().Rows.Cast<DataRow>().Select(r => (string)r["ColumnName"]));
                 Assert.True(reader.Read());
                 Assert.Equal("région 0", reader.GetString(reader.GetOrdinal("NAME")));
-                Assert.Equal(-1, reader.GetInt32(reader.GetOrdinal("POP")));
+                Assert.Equal(-1L, reader.GetInt64(reader.GetOrdinal("POP")));
                 Assert.Equal("POLYGON((0 0,0 10,10 10,10 0,0 0))", _wkt.Write(reader.GetGeometry()));
                 Envelope extent = reader.GetExtent();
                 Assert.Equal(new[] { 0d, 0, 110, 108 }, new[] { extent.MinX, extent.MinY, extent.MaxX, extent.MaxY });
@@ -73,7 +74,7 @@ namespace Gis.Tests
             Assert.Equal(3, new ShapeDataAdapter(path).Fill(set));
             DataRow row = set.Tables["regions"].Rows[1];
             Assert.Equal(1.23456, row["AREA"]);
-            Assert.Equal(999, row["POP"]);
+            Assert.Equal(999L, row["POP"]);
             Assert.Equal(true, row["CAPITAL"]);
             Assert.Equal(new DateTime(1901, 2, 3), row["FOUNDED"]);
             Assert.IsType<MultiPolygon>(row["GeometryData"]);
@@ -81,7 +82,7 @@ namespace Gis.Tests
             List<Feature> features = new FeatureCollection(path).ToList();
             Assert.Equal(3, features.Count);
             Assert.Equal("région 2", features[2].Attributes["NAME"]);
-            Assert.Equal(1999, features[2].Attributes["POP"]);
+            Assert.Equal(1999L, features[2].Attributes["POP"]);
             Assert.Equal("POLYGON((100 100,105 108,110 100,100 100))", _wkt.Write(features[2].Geometry));
         }
 
@@ -121,11 +122,26 @@ namespace Gis.Tests
             }
         }
 
-        /// <summary>A one-record file of the given point type: X 1, Y 2, then the ordinates given.</summary>
+        [Fact]
+        public void NumberPastInt32_FillsItsRow()
+        {
+            // POP is N(11), as DbfWriter writes an Int32; in the last record, CAPITAL and FOUNDED (9 bytes) follow it.
+            string path = WritePolygons(), dbf = Path.ChangeExtension(path, "dbf");
+            byte[] bytes = File.ReadAllBytes(dbf);
+            Encoding.ASCII.GetBytes("12345678901").CopyTo(bytes, bytes.Length - 9 - 11);
+            File.WriteAllBytes(dbf, bytes);
+            DataSet set = new DataSet();
+            Assert.Equal(3, new ShapeDataAdapter(path).Fill(set));
+            Assert.Equal(12345678901L, set.Tables["regions"].Rows[2]["POP"]);
+        }
+
+        /// <summary>A one-record file of the given point type: X 1, Y 2, then the ordinates given. A multipoint
+        /// type holds that one point after its box and count, and each ordinate as a block (range, value).</summary>
         private string WritePoint(ShapeType type, params double[] ordinates)
         {
             string path = Path.Combine(_dir, type + ".shp");
-            int words = 10 + 4 * ordinates.Length;
+            bool multi = (int)type % 10 == 8;
+            int words = multi ? 28 + 12 * ordinates.Length : 10 + 4 * ordinates.Length;
             foreach (bool index in new[] { false, true })
                 using (BinaryWriter w = new BinaryWriter(File.Create(index ? Path.ChangeExtension(path, "shx") : path)))
                 {
@@ -139,22 +155,62 @@ namespace Gis.Tests
                     w.Write(IPAddress.HostToNetworkOrder(words));
                     if (index) continue;
                     w.Write((int)type);
+                    if (multi) { foreach (double d in new[] { 1.0, 2, 1, 2 }) w.Write(d); w.Write(1); }
                     w.Write(1.0);
                     w.Write(2.0);
-                    foreach (double d in ordinates) w.Write(d);
+                    foreach (double d in ordinates)
+                        for (int i = 0; i < (multi ? 3 : 1); i++) w.Write(d);
                 }
             return path;
         }
 
-        [Fact]
-        public void PointZAndPointM_ReadTheirOrdinates()
+        [Theory]
+        [InlineData(ShapeType.PointZ, ShapeType.PointM)]
+        [InlineData(ShapeType.MultiPointZ, ShapeType.MultiPointM)]
+        public void PointZAndPointM_ReadTheirOrdinates(ShapeType zType, ShapeType mType)
         {
-            Point z = (Point)new FeatureCollection(WritePoint(ShapeType.PointZ, 3, 4)).Single().Geometry;
-            Point m = (Point)new FeatureCollection(WritePoint(ShapeType.PointM, 9)).Single().Geometry;
+            Func<ShapeType, double[], Point> read = (type, ordinates) =>
+            {
+                Geometry g = new FeatureCollection(WritePoint(type, ordinates)).Single().Geometry;
+                return g as Point ?? ((MultiPoint)g).Geometries.Single();
+            };
+            Point z = read(zType, new double[] { 3, 4 }), m = read(mType, new double[] { 9 });
             Assert.Equal(new[] { 1d, 2, 3, 4 }, new[] { z.X, z.Y, z.Z, z.M });
             Assert.True(double.IsNaN(m.Z));
             Assert.Equal(9, m.M);
         }
+
+        [Fact]
+        public void PointZWriter_WritesZAndM()
+        {
+            string path = Path.Combine(_dir, "written.shp");
+            ShapeWriter writer = new ShapeWriter(path, ShapeType.PointZ, null);
+            writer.Open();
+            writer.WriteFeature(new Point(new Coordinate(1, 2, 3, 4)), null);
+            writer.Close();
+            using (ShapeReader reader = new ShapeReader(path))
+            {
+                Assert.True(reader.Read());
+                Point p = (Point)reader.GetGeometry();
+                Assert.Equal(new[] { 1d, 2, 3, 4, 3 }, new[] { p.X, p.Y, p.Z, p.M, reader.GetExtent().MaxZ });
+            }
+        }
+
+        [Fact]
+        public void ReopenedWriter_StartsItsExtentsAnew()
+        {
+            string path = Path.Combine(_dir, "reopened.shp");
+            ShapeWriter writer = new ShapeWriter(path, ShapeType.Point, null);
+            foreach (double xy in new[] { 100d, 1 })
+            {
+                writer.Open();
+                writer.WriteFeature(new Point(new Coordinate(xy, xy)), null);
+                writer.Close();
+            }
+            using (ShapeReader reader = new ShapeReader(path))
+                Assert.Equal(new[] { 1d, 1, 1, 1 }, new[] { reader.GetExtent().MinX, reader.GetExtent().MinY, reader.GetExtent().MaxX, reader.GetExtent().MaxY });
+        }
+
         [Fact]
         public void Files_FollowTheShapefileAndDbaseLayouts()
         {
@@ -178,6 +234,18 @@ namespace Gis.Tests
             Assert.Equal(0x0D, dbf[headerLength - 1]);
             Assert.Equal((byte)' ', dbf[headerLength]);
             Assert.Equal(headerLength + 3 * recordLength, dbf.Length);
+        }
+
+        [Fact]
+        public void OverlongText_IsCutBetweenWholeCharacters()
+        {
+            string path = Path.Combine(_dir, "names.shp");
+            ShapeWriter writer = new ShapeWriter(path, ShapeType.Point, new[] { new DataColumn("NAME", typeof(string)) });
+            writer.Open();
+            writer.WriteFeature(new Point(new Coordinate(1, 2)), new Dictionary<string, object> { { "NAME", string.Concat(Enumerable.Repeat("\U0001F600", 100)) } });
+            writer.Close();
+            // 63 characters of four UTF-8 bytes fill 252 of the field's 255 bytes.
+            Assert.Equal(string.Concat(Enumerable.Repeat("\U0001F600", 63)), (string)new FeatureCollection(path).Single().Attributes["NAME"]);
         }
     }
 }

@@ -131,8 +131,8 @@ namespace Gis.Tests
 
             List<object[]> rows = Query("SELECT id, name, area, pop, capital, founded, ST_AsText(geom), ST_SRID(geom), ST_Area(geom) FROM regions ORDER BY id");
             Assert.Equal(3, rows.Count);
-            Assert.Equal(new object[] { 1, "region 0", 0d, 0, false, new DateTime(1900, 2, 3), "POLYGON((0 0,0 10,10 10,10 0,0 0))", 4326, 100d }, rows[0]);
-            Assert.Equal(new object[] { 2, "region 1", 1.25, 1000, true, 4326, 65d }, new[] { rows[1][0], rows[1][1], rows[1][2], rows[1][3], rows[1][4], rows[1][7], rows[1][8] });
+            Assert.Equal(new object[] { 1, "region 0", 0d, 0L, false, new DateTime(1900, 2, 3), "POLYGON((0 0,0 10,10 10,10 0,0 0))", 4326, 100d }, rows[0]);
+            Assert.Equal(new object[] { 2, "region 1", 1.25, 1000L, true, 4326, 65d }, new[] { rows[1][0], rows[1][1], rows[1][2], rows[1][3], rows[1][4], rows[1][7], rows[1][8] });
             Assert.StartsWith("MULTIPOLYGON", (string)rows[1][6]);
             Assert.Equal("CHECK ((st_srid(geom) = 4326))", Query("SELECT pg_get_constraintdef(oid) FROM pg_constraint WHERE conname = 'enforce_srid_geometry_regions'")[0][0]);
             Assert.Contains("USING gist (geom)", (string)Query("SELECT indexdef FROM pg_indexes WHERE indexname = 'regions_geom_sidx'")[0][0]);

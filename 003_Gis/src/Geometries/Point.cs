@@ -18,7 +18,7 @@ namespace Gis.Geometries
 
         public override Envelope GetEnvelope()
         {
-            return new Envelope(X, Y, X, Y);
+            return new Envelope(X, Y, X, Y, Z, Z, M, M);
         }
     }
 }

@@ -9,9 +9,9 @@ namespace Gis.Data.Dbase
 {
     /// <summary>
     /// Reads the attribute rows of a dBASE III (.dbf) file. Field types: C gives string, N gives
-    /// double with decimals or else int (up to 11 characters, as DbfWriter writes an Int32; a value
-    /// past int's range gives long) or long, F gives float, L gives bool and D gives DateTime.
-    /// Blank numbers, dates and logicals give DBNull.
+    /// double with decimals or else int (up to 9 characters) or long (wider, so that every value the
+    /// width allows fits; DbfWriter's 11-character Int32 fields read as long), F gives float, L gives
+    /// bool and D gives DateTime. Blank numbers, dates and logicals give DBNull.
     /// </summary>
     internal class DbaseTable
     {
@@ -84,7 +84,7 @@ namespace Gis.Data.Dbase
             {
                 case 'N':
                     if (f.Decimals > 0) return typeof(double);
-                    return f.Length <= 11 ? typeof(int) : typeof(long);
+                    return f.Length <= 9 ? typeof(int) : typeof(long);
                 case 'F': return typeof(float);
                 case 'L': return typeof(bool);
                 case 'D': return typeof(DateTime);
@@ -133,9 +133,9 @@ namespace Gis.Data.Dbase
                     ? (object)d : DBNull.Value;
             }
             int i;
-            if (f.DataType == typeof(int) && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
-                return i;
-            if (f.DataType == typeof(int) || f.DataType == typeof(long))
+            if (f.DataType == typeof(int))
+                return int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ? (object)i : DBNull.Value;
+            if (f.DataType == typeof(long))
             {
                 long l;
                 return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out l) ? (object)l : DBNull.Value;

@@ -418,7 +418,7 @@ namespace Gis.Data.Dbase
         private byte[] PadOutStringToByteArray(string s, byte maxLength)
         {
             s = PadOutString(s, maxLength);
-            while (System.Text.Encoding.UTF8.GetByteCount(s) > maxLength)
+            while (System.Text.Encoding.UTF8.GetByteCount(s) > maxLength || (s.Length > 0 && char.IsHighSurrogate(s[s.Length - 1])))
                 s = s.Substring(0, s.Length - 1);
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(s);
             Array.Resize(ref bytes, maxLength);

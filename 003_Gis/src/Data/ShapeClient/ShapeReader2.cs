@@ -190,7 +190,7 @@ namespace Gis.Data.ShapeClient {
 				case ShapeType.Point:
 					return GetPoint(offset + 8 + length, type, searchBox);
 				case ShapeType.MultiPoint:
-					return GetMultiPoint(length, type, searchBox);
+					return GetMultiPoint(offset + 8 + length, type, searchBox);
 				default:
 					if (tShapeType <= ShapeType.Point)
 						throw new NotSupportedException("Shape type " + type + " not supported");
@@ -248,9 +248,10 @@ namespace Gis.Data.ShapeClient {
 			for (int i = 0; i < numPoints; i++)
 				mpoints.Geometries.Add(new Point() { Coordinate = GetPoint() });
 
-			// Read z and m extension if present
-			if (shapeType == ShapeType.MultiPointM || shapeType == ShapeType.MultiPointZ) {
-				if (numPoints * 8 + 16 < stopOffset) {
+			// Read z and m extension if present: MultiPointZ holds a Z block and then an M block,
+			// MultiPointM an M block only.
+			if (shapeType == ShapeType.MultiPointZ) {
+				if (_readerMain.BaseStream.Position + 16 + 8 * numPoints <= stopOffset) {
 					_readerMain.ReadDouble();
 					_readerMain.ReadDouble();
 
@@ -262,7 +263,7 @@ namespace Gis.Data.ShapeClient {
 				}
 			}
 
-			if (shapeType == ShapeType.MultiPointM && numPoints * 8 + 16 < stopOffset) {
+			if ((shapeType == ShapeType.MultiPointM || shapeType == ShapeType.MultiPointZ) && _readerMain.BaseStream.Position + 16 + 8 * numPoints <= stopOffset) {
 				_readerMain.ReadDouble();
 				_readerMain.ReadDouble();
 

@@ -164,6 +164,8 @@ namespace Gis.Data.ShapeClient
         private void _writePoint(Point p)
         {
             _writePoint(p.Coordinate);
+            if (_shapeType == ShapeType.PointZ) _shpWriter.Write(p.Z);
+            if (_shapeType == ShapeType.PointZ || _shapeType == ShapeType.PointM) _shpWriter.Write(p.M);
         }
 
         /// <summary>
@@ -400,8 +402,9 @@ namespace Gis.Data.ShapeClient
             _shpWriter = new BinaryWriter(shpStream, System.Text.Encoding.Unicode);
             _writeHeader(_shxWriter);
             _writeHeader(_shpWriter);
-            // Record numbers restart at 1 for each Open.
+            // Record numbers restart at 1 and the extents start anew for each Open.
             this._recordNumber = 1;
+            this._extents = null;
 
             if (_schema != null) _dbfWriter = new DbfWriter(Path.ChangeExtension(_filename, "dbf"), _schema);
         }
