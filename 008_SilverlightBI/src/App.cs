@@ -411,7 +411,9 @@ namespace SilverlightBI
             }
             catch (Exception ex)
             {
+                // The page comes without the settings, as when they cannot be downloaded.
                 TalteVo.NotifyBox("Invalid Config file: " + ex.Message);
+                ShowMainPage();
                 return;
             }
             LoadAuthenticationMode();

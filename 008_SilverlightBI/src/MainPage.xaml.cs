@@ -422,8 +422,13 @@ namespace SilverlightBI
 
 			dragDockPanelHost.PanelStateChanged += new EventHandler<DragDockPanelHost.PanelStateChangedEventArgs>(dragDockPanelHost_PanelStateChanged);
 
-			// A "hash" query value opens the change-password window only; no login handlers are
-			// attached and no session check runs.
+			App.TheApp.LoginHelper.PropertyChanged += LoginHelper_PropertyChanged;
+			App.TheApp.LoginHelper.LoginCompleted += LoginHelper_LoginCompleted;
+			App.TheApp.LoginHelper.IsLoggedInCompleted += LoginHelper_IsLoggedInCompleted;
+			App.TheApp.LoginHelper.LogoutCompleted += LoginHelper_LogoutCompleted;
+
+			// A "hash" query value opens the change-password window in place of the session check;
+			// the log-in window that follows the reset leads to the panels through the handlers above.
 			var hashValue = App.GetQueryStringValue("hash");
 			if (!string.IsNullOrWhiteSpace(hashValue))
 			{
@@ -431,11 +436,6 @@ namespace SilverlightBI
 			}
 			else
 			{
-				App.TheApp.LoginHelper.PropertyChanged += LoginHelper_PropertyChanged;
-				App.TheApp.LoginHelper.LoginCompleted += LoginHelper_LoginCompleted;
-				App.TheApp.LoginHelper.IsLoggedInCompleted += LoginHelper_IsLoggedInCompleted;
-				App.TheApp.LoginHelper.LogoutCompleted += LoginHelper_LogoutCompleted;
-
 				App.TheApp.LoginHelper.IsLoggedIn(true);
 			}
 		}
