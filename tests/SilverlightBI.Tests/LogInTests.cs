@@ -2,7 +2,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Text;
 using BIPortal.Tests;
+using SilverlightBI.Helpers;
+using SilverlightBI.Library;
 using SilverlightBI.AuthenticationService;
 using SilverlightBI.MembershipService;
 using SilverlightBI.SqlStorageDataService;
@@ -107,25 +110,24 @@ namespace SilverlightBI.Tests
         }
 
         [Fact]
-        public void Folder_tree_holds_the_system_folders_and_the_users_own()
+        public void The_first_read_of_the_tree_makes_the_users_folders_where_options_are_saved()
         {
             var clients = new Clients(_site);
             string user = clients.Register("sl", Password);
-            var storage = clients.Storage();
-            var prepared = Clients.Await<PrepareUserFoldersCompletedEventArgs>(h => storage.PrepareUserFoldersCompleted += h, () => storage.PrepareUserFoldersAsync(user));
-            Assert.True(prepared.Result, prepared.Message);
+            // MainPage's report tree call: ReportsHelperSQL reads the whole tree through the repository.
+            var repository = new ReportsRepositorySQL(clients.Storage(), user);
+            var root = ReportsRepositorySQLTests.Wait<ReportTreeItem>(done => repository.ListChildren(null, done));
+            // Where ReportsHelper.GetMyReportsItem looks for it.
+            var myReports = root.Find(x => x.IsFolder && x.Path == "/Users Folders/" + user + "/My Reports", true);
+            Assert.NotNull(myReports);
 
-            storage = clients.Storage();
-            var r = Clients.Await<GetReportsCompletedEventArgs>(h => storage.GetReportsCompleted += h, () => storage.GetReportsAsync(null));
-            Assert.Equal("", r.Message ?? "");
-            var byName = r.Result.GroupBy(i => i.Name).ToDictionary(g => g.Key, g => g.First());
-            Assert.Equal(("/1/", 0), (byName["Root"].Lineage, byName["Root"].Depth));
-            Assert.Equal(("/1/2/", 1, false), (byName["Public Reports"].Lineage, byName["Public Reports"].Depth, byName["Public Reports"].IsReport));
-            Assert.Equal("/1/3/", byName["Shared Reports"].Lineage);
-            Assert.Equal("/1/4/", byName["Users Folders"].Lineage);
-            var own = byName[user];
-            Assert.Equal((4, 2), (own.ParentId, own.Depth));
-            Assert.Contains(r.Result, i => i.ParentId == own.Id && i.Name == "My Reports");
+            // Options' OK saves the options as the hidden BIPortalOptions of My Reports; the next start finds it there.
+            ReportsRepositorySQLTests.Wait<ReportTreeItem>(done => repository.SaveReport(null, myReports, 0, "BIPortalOptions", "",
+                Encoding.UTF8.GetBytes("<options />"), ReportTreeItemType.QueryReport, true, false, false, "xml", done));
+            root = ReportsRepositorySQLTests.Wait<ReportTreeItem>(done => repository.ListChildren(null, done));
+            var mine = root.FindChild(x => x.Path == "/Users Folders/" + user, true);
+            var options = Assert.Single(mine.Children, x => x.DisplayName == "My Reports").FindChild(x => x.IsHidden && x.DisplayName == "BIPortalOptions");
+            Assert.Equal("<options />", Encoding.UTF8.GetString(ReportsRepositorySQLTests.Wait<byte[]>(done => repository.GetReportDefinition(options, done))));
         }
     }
 }

@@ -19,11 +19,11 @@ namespace SilverlightBI.Tests
         {
             var clients = new Clients(site);
             clients.LogIn(SiteFixture.AdminUser, SiteFixture.AdminPassword);
-            m_repository = new ReportsRepositorySQL(clients.Storage());
+            m_repository = new ReportsRepositorySQL(clients.Storage(), SiteFixture.AdminUser);
         }
 
         /// <summary>Waits for a repository call to end in its callback (on the thread pool, as Clients.Await).</summary>
-        static T Wait<T>(Action<Action<Exception, T>> call)
+        internal static T Wait<T>(Action<Action<Exception, T>> call)
         {
             var done = new System.Threading.Tasks.TaskCompletionSource<T>();
             var context = System.Threading.SynchronizationContext.Current;

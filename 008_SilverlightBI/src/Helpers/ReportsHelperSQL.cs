@@ -67,7 +67,7 @@ namespace SilverlightBI.Helpers
 
         public ReportsHelperSQL()
         {
-            _repository = new ReportsRepositorySQL(App.CreateSqlStorageDataServiceSoapClient());
+            _repository = new ReportsRepositorySQL(App.CreateSqlStorageDataServiceSoapClient(), App.TheApp.LoginHelper.User.UserName);
         }
 
         public App.ReportsStorageEnum ReportsStorageType

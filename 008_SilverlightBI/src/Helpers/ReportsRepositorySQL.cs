@@ -20,10 +20,13 @@ namespace SilverlightBI.Helpers
         public const int RootFolderId = 1;
 
         readonly SqlStorageDataServiceSoapClient _client;
+        readonly string _userName;
 
-        public ReportsRepositorySQL(SqlStorageDataServiceSoapClient client)
+        /// <summary>The storage through the client, for the signed-in user of that name (whose own folders it prepares).</summary>
+        public ReportsRepositorySQL(SqlStorageDataServiceSoapClient client, string userName)
         {
             _client = client;
+            _userName = userName;
         }
 
         public SqlStorageDataServiceSoapClient Client
@@ -34,11 +37,39 @@ namespace SilverlightBI.Helpers
         #region Tree
         /// <summary>
         /// Reads the user's tree below the folder and puts it in place of the folder's children; with no folder, the
-        /// whole tree under a new root item. The callback gets the folder (or the root).
+        /// whole tree under a new root item, once the user's own folders (Users Folders/&lt;user&gt; with My Reports
+        /// and My Subscriptions) are made where missing. The callback gets the folder (or the root).
         /// </summary>
         public void ListChildren(ReportTreeItem folder, Action<Exception, ReportTreeItem> completed)
         {
-            GetRows(folder == null ? (int?)null : (int)folder.ID, (error, rows) => completed(error, error != null ? folder : BuildTree(folder, rows)));
+            Action<Exception, ReportItemEntity[]> read = (error, rows) => completed(error, error != null ? folder : BuildTree(folder, rows));
+            if (folder != null)
+            {
+                GetRows((int)folder.ID, read);
+                return;
+            }
+            PrepareUserFolders(error =>
+            {
+                if (error != null)
+                    read(error, null);
+                else
+                    GetRows(null, read);
+            });
+        }
+
+        /// <summary>Makes the user's own folders where missing (the service keeps those that are there).</summary>
+        void PrepareUserFolders(Action<Exception> completed)
+        {
+            var token = new object();
+            EventHandler<PrepareUserFoldersCompletedEventArgs> handler = null;
+            handler = (s, e) =>
+            {
+                if (e.UserState != token) return;
+                _client.PrepareUserFoldersCompleted -= handler;
+                completed(Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result));
+            };
+            _client.PrepareUserFoldersCompleted += handler;
+            _client.PrepareUserFoldersAsync(_userName, token);
         }
 
         /// <summary>The user's rows of the tree below a folder (the folder first), or of the whole tree.</summary>
