@@ -34,8 +34,16 @@ namespace SilverlightBI
             }
         }
 
+        /// <summary>
+        /// Checks the property's data annotations against its new value (a broken one throws ValidationException). The
+        /// errors the setter added for the earlier value go first: the setter adds again those its new value still breaks.
+        /// </summary>
         protected void ValidateProperty(string propertyName, object value)
         {
+            if (_errors.Remove(propertyName))
+            {
+                RaiseErrorsChanged(propertyName);
+            }
             Validator.ValidateProperty(value, new ValidationContext(this, null, null) { MemberName = propertyName });
         }
 

@@ -26,7 +26,7 @@ namespace SilverlightBI.Tests
             Assert.Equal("'Confirm Password' does not match 'Password'.", broken.Single().ErrorMessage);
             Assert.Equal("ConfirmPassword", broken.Single().MemberNames.Single());
 
-            info.Password = "abcd#2";
+            info.ConfirmPassword = "abcd#1";
             Assert.Empty(info.GetValidationResults());
             Assert.Equal("alice@example.test", info.UserName);
         }
