@@ -302,7 +302,6 @@ namespace SilverlightMaps
                     continue;
                 entity.EntityPath.Data = group;
                 entity.BingPath = isGIS ? rings : null;
-                entity.EntityData = pnlMapContainer.GetDataByPathID(entity.ID, entity.ShortName, entity.LongName);
                 entity.LabelData = entity.LongName;
                 bounds.Union(group.Bounds);
                 entities.Add(entity);
@@ -458,6 +457,9 @@ namespace SilverlightMaps
         /// <summary>Draws the map named in Configuration from the cache again, with the current data.</summary>
         private void Redraw()
         {
+            // Each area takes its values from the current DataList (a cached map keeps its shapes only).
+            foreach (Entity entity in appCache.dbMapCache.GetMap(MultiMapIndex, Configuration.MapName).Entities)
+                entity.EntityData = pnlMapContainer.GetDataByPathID(entity.ID, entity.ShortName, entity.LongName);
             FillSeries();
             BuildColorRanges();
             pnlMapContainer.bNeedsRedrawing = true;
@@ -714,13 +716,12 @@ namespace SilverlightMaps
 
         /// <summary>
         /// Adds the marker or changes it (MarkerEditor's OK). A new marker stands where it was asked
-        /// for: the position on the map canvas, kept in the units MapContainer.MarkerDraw places it by.
+        /// for: the position on the map canvas, kept as the point of the map there (longitude/latitude
+        /// in GIS mode), as the coordinates panel shows it.
         /// </summary>
         public void UpdateMarker(int id, int radius, Color color, string label, Point position, string description)
         {
-            Point point = new Point(position.X / pnlMapContainer.zoomFactor, position.Y / pnlMapContainer.zoomFactor);
-            if (Configuration.UseGIS && !UseBingMaps)
-                point = Functions.PointToGis(point);
+            Point point = pnlMapContainer.MapPoint(position);
             Marker marker;
             if (Configuration.Markers.TryGetValue(id, out marker))
             {

@@ -1070,8 +1070,8 @@ namespace SilverlightMaps
                 // The marker point is the centre of the bullet: the grid is shifted left by half
                 // the label width and up by the bullet radius plus label height. Before layout the
                 // label's ActualWidth and ActualHeight are 0.
-                Canvas.SetLeft(grid, mkPoint.X * zoomFactor - txtMarkerLabel.ActualWidth / 2);
-                Canvas.SetTop(grid, mkPoint.Y * zoomFactor - (zoom * markerBullet.Height / 2) - (zoom * txtMarkerLabel.ActualHeight));
+                Canvas.SetLeft(grid, (mkPoint.X - mapData.OriginalX) * zoomFactor - txtMarkerLabel.ActualWidth / 2);
+                Canvas.SetTop(grid, (mkPoint.Y - mapData.OriginalY) * zoomFactor - (zoom * markerBullet.Height / 2) - (zoom * txtMarkerLabel.ActualHeight));
             }
         }
 
@@ -1178,15 +1178,14 @@ namespace SilverlightMaps
                         }
                     }
                     Marker marker = MainMap.Configuration.Markers[id];
-                    // The drop point is turned back into unscaled map units by dividing by
-                    // zoomFactor. For example, a drop at x 300 with grab offset 20, label width 40
-                    // and zoomFactor 2 stores (300 - 20 + 20) / 2 = 150.
-                    marker.X = (p.X - deltaX + text.ActualWidth / 2) / zoomFactor;
-                    marker.Y = (p.Y - deltaY + text.ActualHeight + ellipse.Height / 2) / zoomFactor;
-                    // The grid is then placed again from the stored point, using the same formula
-                    // as MarkerDraw.
-                    Canvas.SetLeft(grid, marker.X * zoomFactor - text.ActualWidth / 2);
-                    Canvas.SetTop(grid, marker.Y * zoomFactor - ellipse.Height / 2 - text.ActualHeight);
+                    // The bullet's centre on the canvas is stored as the point of the map there
+                    // (MapPoint), and the grid is placed again from it as MarkerDraw places it.
+                    Point centre = new Point(p.X - deltaX + text.ActualWidth / 2, p.Y - deltaY + text.ActualHeight + ellipse.Height / 2);
+                    Point point = MapPoint(centre);
+                    marker.X = point.X;
+                    marker.Y = point.Y;
+                    Canvas.SetLeft(grid, centre.X - text.ActualWidth / 2);
+                    Canvas.SetTop(grid, centre.Y - ellipse.Height / 2 - text.ActualHeight);
                 }
             }
             e.Handled = true;
@@ -2711,6 +2710,16 @@ namespace SilverlightMaps
         {
             // Leaving the wheel restarts the hide timer instead of hiding it at once.
             dtNavWheelHider.Start();
+        }
+
+        /// <summary>
+        /// The point of the map at a position on pnlMap: in map units (divided by zoomFactor, the
+        /// map origin added), as longitude/latitude in GIS mode; what the coordinates panel shows.
+        /// </summary>
+        internal Point MapPoint(Point position)
+        {
+            Point p = new Point((position.X / zoomFactor) + mapData.OriginalX, (position.Y / zoomFactor) + mapData.OriginalY);
+            return MainMap.Configuration.UseGIS && !MainMap.UseBingMaps ? Functions.PointToGis(p) : p;
         }
 
         private void pnlMap_MouseMove(object sender, MouseEventArgs e)
