@@ -12,8 +12,8 @@ namespace SilverlightOlap
 {
     /// <summary>
     /// The result as a column chart: one group of columns per row tuple, one series (colour) per
-    /// column tuple, scaled to the largest value; a click on a column raises DataPointClicked for it
-    /// (its Tag: its row and column tuples).
+    /// column tuple, scaled from the smallest (negative) value to the largest; a click on a column
+    /// raises DataPointClicked for it (its Tag: its row and column tuples).
     /// </summary>
     public partial class ChartControl : Grid
     {
@@ -109,11 +109,14 @@ namespace SilverlightOlap
             plot.Children.Clear();
             legend.Children.Clear();
             int series = Math.Max(1, columnTuples.Count), categories = Math.Max(1, rowTuples.Count);
-            double max = cells.Values.Where(c => c.strValueType != "null").Select(c => Math.Abs(c.Value)).DefaultIfEmpty(0).Max();
+            var values = cells.Values.Where(c => c.strValueType != "null").Select(c => c.Value).DefaultIfEmpty(0).ToList();
+            double max = Math.Max(0, values.Max()), min = Math.Min(0, values.Min()), range = max - min;
             double width = plot.ActualWidth, height = plot.ActualHeight;
-            if (max == 0 || width <= 0 || height <= 0) return;
+            if (range == 0 || width <= 0 || height <= 0) return;
             bool bars = ChartOptions != null && ChartOptions.ChartType == RenderAs.Bar;
             double band = (bars ? height : width) / categories, size = band * 0.8 / series;
+            // The axis (value 0): positive values go up from it (right for bars), negative ones down (left).
+            double extent = (bars ? width : height) - 4, axis = bars ? -min / range * extent : height + min / range * extent;
             for (int s = 0; s < series; s++)
             {
                 var brush = new SolidColorBrush(Palette[s % Palette.Length]);
@@ -128,10 +131,10 @@ namespace SilverlightOlap
                 {
                     RawCell cell;
                     if (!cells.TryGetValue(c * series + s, out cell) || cell.strValueType == "null") continue;
-                    double length = Math.Abs(cell.Value) / max * ((bars ? width : height) - 4);
+                    double length = Math.Abs(cell.Value) / range * extent;
                     var column = new Rectangle { Fill = brush, Width = bars ? length : size, Height = bars ? size : length };
-                    Canvas.SetLeft(column, bars ? 0 : c * band + band * 0.1 + s * size);
-                    Canvas.SetTop(column, bars ? c * band + band * 0.1 + s * size : height - length);
+                    Canvas.SetLeft(column, bars ? (cell.Value < 0 ? axis - length : axis) : c * band + band * 0.1 + s * size);
+                    Canvas.SetTop(column, bars ? c * band + band * 0.1 + s * size : (cell.Value < 0 ? axis : axis - length));
                     ToolTipService.SetToolTip(column, (rowTuples.Count > 0 ? CellSet.Caption(rowTuples[c]) + " / " : "") + (columnTuples.Count > 0 ? CellSet.Caption(columnTuples[s]) + ": " : "") + cell.strFmtValue);
                     column.Tag = new[] { rowTuples.Count > 0 ? rowTuples[c] : null, columnTuples.Count > 0 ? columnTuples[s] : null };
                     column.MouseLeftButtonDown += (o, e) => { if (DataPointClicked != null) DataPointClicked(o, e); };
