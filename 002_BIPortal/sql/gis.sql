@@ -156,13 +156,16 @@ $$ LANGUAGE sql STABLE;
 
 -- Sample map: the country Northland (1) and, one level down, its regions North (11, with a lake
 -- as a hole, a wavy coast) and South (12, with an island), the river Long (13), the capital (14)
--- and the region Fens (15), whose shape is not known.
+-- and the region Fens (15), whose shape is not known; beside Northland the countries Westland (24)
+-- and Eastland (189), the key that 013 SilverlightMaps' App opens at its start.
 INSERT INTO GisRegions (Id, ParentId, Level, ShortName, LongName, Type, Geom) VALUES
     (1, 0, 1, 'NL', 'Northland', 'Country', ST_GeomFromText('POLYGON((10 50,14 50,14 54,10 54,10 50))', 4326)),
     (11, 1, 2, 'N', 'North (old)', 'Region', ST_GeomFromText('POLYGON((10 52,14 52,14 54,13.5 54.01,13 54,12.5 54.01,12 54,11.5 54.01,11 54,10.5 54.01,10 54,10 52),(11 53,11 53.5,11.5 53.5,11.5 53,11 53))', 4326)),
     (12, 1, 2, 'S', 'South', 'Region', ST_GeomFromText('MULTIPOLYGON(((10 50,14 50,14 52,10 52,10 50)),((14.5 50.5,15 50.5,15 51,14.5 51,14.5 50.5)))', 4326)),
     (13, 1, 2, 'L', 'Long', 'River', ST_GeomFromText('LINESTRING(10.5 50.2,12 51.5,13.8 53.9)', 4326)),
     (14, 1, 2, 'C', 'Capital', 'City', ST_GeomFromText('POINT(12 52.5)', 4326)),
-    (15, 1, 2, 'F', 'Fens', 'Region', NULL)
+    (15, 1, 2, 'F', 'Fens', 'Region', NULL),
+    (24, 0, 1, 'WL', 'Westland', 'Country', ST_GeomFromText('POLYGON((6 50,10 50,10 54,6 54,6 50))', 4326)),
+    (189, 0, 1, 'EL', 'Eastland', 'Country', ST_GeomFromText('POLYGON((15.5 50,19 50,19 54,15.5 54,15.5 50))', 4326))
 ON CONFLICT (Id) DO UPDATE SET ParentId = EXCLUDED.ParentId, Level = EXCLUDED.Level, ShortName = EXCLUDED.ShortName,
     LongName = EXCLUDED.LongName, Type = EXCLUDED.Type, Geom = EXCLUDED.Geom;
