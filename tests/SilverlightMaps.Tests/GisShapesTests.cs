@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using SilverlightMaps.GISMapService;
@@ -80,6 +81,22 @@ namespace SilverlightMaps.Tests
 
             Assert.Equal(NorthRings, Points(paths[0].Element(t + "Xaml").Elements().Select(x => x.Value)));
             Assert.Equal(SouthRings, Points(paths[1].Element(t + "Xaml").Elements().Select(x => x.Value)));
+        }
+
+        [Fact]
+        public void The_XML_map_beside_the_xaps_holds_the_areas_its_list_names()
+        {
+            // Map.LoadXmlMapsList reads ClientBin/maps.xml; Map.SetMapData the map's <name>.xml as a List<GISPath>.
+            string clientBin = _endpoint.Replace("Services/GISMapService.asmx", "ClientBin/");
+            var map = XElement.Parse(new WebClient().DownloadString(clientBin + "maps.xml")).Elements("Map").Single(m => (string)m.Attribute("Name") == "World");
+            List<GISPath> paths;
+            using (var stream = new WebClient().OpenRead(clientBin + "world.xml"))
+                paths = (List<GISPath>)new DataContractSerializer(typeof(List<GISPath>)).ReadObject(stream);
+
+            Assert.Equal(map.Elements("Area").Select(a => (string)a.Attribute("ID")), paths.Select(p => p.ID));
+            Assert.Equal(new[] { "north", "south" }, map.Elements("Area").Select(a => (string)a.Attribute("Key")));
+            Assert.Equal("0,200 400,200 400,0 350,-1 300,0 250,-1 200,0 150,-1 100,0 50,-1 0,0 0,200 | 100,100 100,50 150,50 150,100 100,100", Points(paths[0].Xaml));
+            Assert.Equal(2, GisShapeDecoder.DecodeFigures(paths[1].Xaml.Single()).Count);   // South and its island
         }
 
         [Fact]

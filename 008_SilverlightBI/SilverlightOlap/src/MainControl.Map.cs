@@ -35,9 +35,13 @@ namespace SilverlightOlap
 
         CellSet mapDrawnFor;
 
-        /// <summary>The map is drawn when its tab is shown (again when the results change).</summary>
+        /// <summary>
+        /// The map is drawn when its tab is shown (again when the results change). The list of XML maps
+        /// (maps.xml beside the application) is loaded at once, as the dashboards load it for their maps.
+        /// </summary>
         void InitMap()
         {
+            Map.LoadXmlMapsList();
             tabResults.SelectionChanged += (s, e) =>
             {
                 if (e.OriginalSource == tabResults && tabResults.SelectedItem == tabMap && mapDrawnFor != LastCellSet) DrawMap();
@@ -111,6 +115,8 @@ namespace SilverlightOlap
                 Map.Configuration.DataList.Add(new Data(areaId, values, member.strCaption, series, formatted, Functions.SetLinearGradient(color, color),
                     new string[otherTuples.Count], new string[otherTuples.Count], new string[otherTuples.Count]));
             }
+            // The maps' location is the host's setting, as the dashboards take App's.
+            options.MapsLocationURL = Config("MapsLocationURL", "");
             Map.SetMapData(options.MapsLocationURL, mapKey);
         }
 
