@@ -191,10 +191,10 @@ namespace SilverlightBI.Library
         /// <summary>The user's system permissions (on the root item of a report server's tree); null while not known.</summary>
         public List<string> SystemPermissions { get; set; }
         public ReportItemPermissionsStatus PermissionsStatus { get { return m_permissionsStatus; } set { m_permissionsStatus = value; RaisePropertyChanged("PermissionsStatus"); } }
-        /// <summary>Whether the permissions of every child are known.</summary>
+        /// <summary>Whether the permissions that rule the item's new children (the folder's own: creating, copying or moving into it) are known.</summary>
         public bool ChildrenPermissionsRetreived
         {
-            get { return m_children.Where(c => c.HasPermissions).All(c => c.ItemPermissions != null) && (ItemPermissions != null || !HasPermissions); }
+            get { return ItemPermissions != null || !HasPermissions; }
         }
 
         bool Allowed(string permission)

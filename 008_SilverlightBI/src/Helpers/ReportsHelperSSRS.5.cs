@@ -152,7 +152,7 @@ namespace SilverlightBI.Helpers
 
             // Both the folder item and the caller's user state travel as the WCF user state, so
             // the completion handler can recover them; a null folder is listed as "/".
-            this._client.ExecuteAsyncRepeatedly<SilverlightSSRS.ReportService.ReportingService2005Soap, SilverlightSSRS.ReportService.ListChildrenCompletedEventArgs>(() => this._client.ListChildrenAsync(folderPath , true ,new object[] { parentFolderItem,  userState }),
+            this._client.ExecuteAsyncRepeatedly<SilverlightSSRS.ReportService.ReportingService2005Soap, SilverlightSSRS.ReportService.ListChildrenCompletedEventArgs>(() => this._client.ListChildrenAsync(folderPath , false ,new object[] { parentFolderItem,  userState }),
                     (handler) => this._client.ListChildrenCompleted += handler,
                     this.client_ListChildrenCompleted,
                     "ListChildrenCompleted",

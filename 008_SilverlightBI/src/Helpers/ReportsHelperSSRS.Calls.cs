@@ -82,7 +82,8 @@ namespace SilverlightBI.Helpers
         /// <summary>
         /// Writes an item to the catalogue: a report definition with CreateReport, any other file as a resource named
         /// with its extension (over an item of that name when overwrite); then its description and hidden flag. A new item
-        /// joins the folder's children (when asked), an existing one takes the new values.
+        /// joins the folder's children (when asked), an existing one takes the new values; an existing one saved under
+        /// another name (a rename) is moved there first, as the report server renames an item.
         /// </summary>
         private void Store(ReportTreeItem reportItem, ReportTreeItem folderItem, string name, string description, byte[] definition, ReportTreeItemType type,
             bool hidden, bool compressed, string extension, bool updateFolder, Action<Exception, ReportTreeItem> completed, bool overwrite = true)
@@ -120,12 +121,21 @@ namespace SilverlightBI.Helpers
                     item.ItemPermissions = folderItem.ItemPermissions;
                 completed(null, item);
             };
-            if (rdl)
-                this.Invoke<CreateReportCompletedEventArgs>(h => _client.CreateReportCompleted += h, h => _client.CreateReportCompleted -= h,
-                    t => _client.CreateReportAsync(fileName, ParentPath(folderItem), overwrite, definition, properties, t), (e, error) => stored(error));
+            Action write = () =>
+            {
+                if (rdl)
+                    this.Invoke<CreateReportCompletedEventArgs>(h => _client.CreateReportCompleted += h, h => _client.CreateReportCompleted -= h,
+                        t => _client.CreateReportAsync(fileName, ParentPath(folderItem), overwrite, definition, properties, t), (e, error) => stored(error));
+                else
+                    this.Invoke<System.ComponentModel.AsyncCompletedEventArgs>(h => _client.CreateResourceCompleted += h, h => _client.CreateResourceCompleted -= h,
+                        t => _client.CreateResourceAsync(fileName, ParentPath(folderItem), overwrite, definition, MimeType(extension), properties, t), (e, error) => stored(error));
+            };
+            string target = ChildPath(folderItem, fileName);
+            if (reportItem == null || reportItem.Path.IsNullOrEmpty() || string.Equals(reportItem.Path, target, StringComparison.Ordinal))
+                write();
             else
-                this.Invoke<System.ComponentModel.AsyncCompletedEventArgs>(h => _client.CreateResourceCompleted += h, h => _client.CreateResourceCompleted -= h,
-                    t => _client.CreateResourceAsync(fileName, ParentPath(folderItem), overwrite, definition, MimeType(extension), properties, t), (e, error) => stored(error));
+                this.Invoke<System.ComponentModel.AsyncCompletedEventArgs>(h => _client.MoveItemCompleted += h, h => _client.MoveItemCompleted -= h,
+                    t => _client.MoveItemAsync(reportItem.Path, target, t), (e, error) => { if (error != null) stored(error); else write(); });
         }
 
         private static string MimeType(string extension)
@@ -147,10 +157,19 @@ namespace SilverlightBI.Helpers
 
         /// <summary>
         /// Copies an item into the folder under the given name: the report server has no copy, so the item's
-        /// definition (or a resource's contents) is read and stored there as a new item.
+        /// definition (or a resource's contents) is read (its permissions first, when not known) and stored there as a new item.
         /// </summary>
         private void CopyItemCore(ReportTreeItem reportItem, ReportTreeItem destinationFolderItem, string name, bool updateDestinationFolder, object userState)
         {
+            if (reportItem.ItemPermissions == null && reportItem.HasPermissions)
+            {
+                this.ReadPermissions(reportItem, error =>
+                {
+                    if (error != null) this.CopyItemCompleted.RaiseEvent(this, error, reportItem, userState);
+                    else this.CopyItemCore(reportItem, destinationFolderItem, name, updateDestinationFolder, userState);
+                });
+                return;
+            }
             EventHandler<CompletedEventArgs> read = null;
             read = (s, e) =>
             {
@@ -354,9 +373,40 @@ namespace SilverlightBI.Helpers
                 (e, error) => this.SetItemPropertiesCompleted.RaiseEvent(this, error, reportItem, userState));
         }
 
-        /// <summary>The user's permissions on the item (on the root, with the system permissions too).</summary>
+        /// <summary>
+        /// The user's permissions on the item (on the root, with the system permissions too). With no item (DeleteItems asks
+        /// so before it deletes), those of every item of the tree not known yet, in one event once all are read; an item
+        /// whose permissions cannot be read gets none.
+        /// </summary>
         public void GetItemPermissions(ReportTreeItem reportItem, object userState = null)
         {
+            if (reportItem == null && ReportsHelper.RootItem != null)
+            {
+                var items = ReportsHelper.RootItem.FindAllChildren(x => x.HasPermissions && x.ItemPermissions == null, true).ToList();
+                if (ReportsHelper.RootItem.ItemPermissions == null) items.Add(ReportsHelper.RootItem);
+                int pending = items.Count + 1;
+                Exception failure = null;
+                Action<Exception> done = error =>
+                {
+                    lock (items)
+                    {
+                        failure = failure ?? error;
+                        if (--pending > 0) return;
+                    }
+                    this.GetItemPermissionsCompleted.RaiseEvent(this, failure, null, userState);
+                };
+                foreach (var item in items)
+                {
+                    var each = item;
+                    this.ReadPermissions(each, error =>
+                    {
+                        if (each.ItemPermissions == null) each.ItemPermissions = new List<string>();
+                        done(error);
+                    });
+                }
+                done(null);
+                return;
+            }
             try
             {
                 this.GetItemPermissionsValidation(reportItem);
@@ -366,6 +416,11 @@ namespace SilverlightBI.Helpers
                 this.GetItemPermissionsCompleted.RaiseEvent(this, ex, reportItem, userState);
                 return;
             }
+            this.ReadPermissions(reportItem, error => this.GetItemPermissionsCompleted.RaiseEvent(this, error, reportItem, userState));
+        }
+
+        private void ReadPermissions(ReportTreeItem reportItem, Action<Exception> completed)
+        {
             reportItem.PermissionsStatus = ReportItemPermissionsStatus.Requested;
             this.Invoke<GetPermissionsCompletedEventArgs>(h => _client.GetPermissionsCompleted += h, h => _client.GetPermissionsCompleted -= h,
                 t => _client.GetPermissionsAsync(ParentPath(reportItem), t),
@@ -374,14 +429,14 @@ namespace SilverlightBI.Helpers
                     if (error != null)
                     {
                         reportItem.PermissionsStatus = ReportItemPermissionsStatus.Initial;
-                        this.GetItemPermissionsCompleted.RaiseEvent(this, error, reportItem, userState);
+                        completed(error);
                         return;
                     }
                     var permissions = e.Result.ToList();
                     if (ParentPath(reportItem) != "/")
                     {
                         reportItem.ItemPermissions = permissions;
-                        this.GetItemPermissionsCompleted.RaiseEvent(this, null, reportItem, userState);
+                        completed(null);
                         return;
                     }
                     this.Invoke<GetSystemPermissionsCompletedEventArgs>(h => _client.GetSystemPermissionsCompleted += h, h => _client.GetSystemPermissionsCompleted -= h,
@@ -394,7 +449,7 @@ namespace SilverlightBI.Helpers
                                 permissions.AddRange(e2.Result);
                             }
                             reportItem.ItemPermissions = permissions;
-                            this.GetItemPermissionsCompleted.RaiseEvent(this, error2, reportItem, userState);
+                            completed(error2);
                         });
                 });
         }

@@ -156,6 +156,22 @@ namespace SilverlightBI.Helpers
                 (e, error) => this.SetDataSourceContentsCompleted.RaiseEvent(this, error, definition, userState));
         }
 
+        /// <summary>The data sources of a report: each by its name, a shared one's reference or the report's own definition.</summary>
+        public void GetItemDataSources(string item, object userState = null)
+        {
+            this.Invoke<GetItemDataSourcesCompletedEventArgs>(h => _client.GetItemDataSourcesCompleted += h, h => _client.GetItemDataSourcesCompleted -= h,
+                t => _client.GetItemDataSourcesAsync(item, t),
+                (e, error) => this.GetItemDataSourcesCompleted.RaiseEvent(this, error, error == null ? e : null, userState));
+        }
+
+        /// <summary>The report's data sources replaced by those given (by their names).</summary>
+        public void SetItemDataSources(string item, DataSource[] dataSources, object userState = null)
+        {
+            this.Invoke<AsyncCompletedEventArgs>(h => _client.SetReportDataSourcesCompleted += h, h => _client.SetReportDataSourcesCompleted -= h,
+                t => _client.SetReportDataSourcesAsync(item, dataSources, t),
+                (e, error) => this.SetItemDataSourcesCompleted.RaiseEvent(this, error, dataSources, userState));
+        }
+
         /// <summary>A shared data source of the given name in the parent folder (over one of that name).</summary>
         public void CreateDataSource(string name, string parent, DataSourceDefinition definition, object userState = null)
         {
