@@ -2,7 +2,8 @@
 #  - builds the XMLA pages' assemblies (XmlaWebService.csproj, SsasWebService.csproj) into $SITE/bin
 #  - starts the analysis-server stand-in (XMLA, 127.0.0.1:8082, as SSASConnectionString and LocalCubeEndpoint
 #    in web.config say) and the report-server stand-in (SOAP, 127.0.0.1:8081, as SSRSEndpoint in
-#    ClientBin/SilverlightBI.xap.xml says; its reports' queries go to SqlStorageConnectionString)
+#    ClientBin/SilverlightBI.xap.xml says; its reports' queries go to SqlStorageConnectionString, its LogonUser checks
+#    the portal's membership with the site's web.config)
 #  - builds the Office renderer's stand-in (stubs/OfficeService) into $SITE/bin and serves it as
 #    /Services/OfficeService.asmx (the client's OfficeViewer: GetXamlFromFile)
 #  - lays out $STATE/xmla-maintenance: the XMLA gateway page alone, with a maintenance window all day,
@@ -34,7 +35,7 @@ if ! listening "$AS_PORT"; then
 fi
 if ! listening "$RS_PORT"; then
   sqlconn=$(sed -n 's/.*name="SqlStorageConnectionString" connectionString="\([^"]*\)".*/\1/p' "$SITE/web.config")
-  nohup mono "$STATE/standins/rs/ReportServerStandIn.exe" "$RS_PORT" "$STATE/standins/rs/catalog" "$sqlconn" \
+  nohup mono "$STATE/standins/rs/ReportServerStandIn.exe" "$RS_PORT" "$STATE/standins/rs/catalog" "$sqlconn" "$SITE/web.config" \
     >"$STATE/logs/report-standin.log" 2>&1 </dev/null &
   echo $! >"$STATE/report-standin.pid"
   wait_port "$RS_PORT" 30

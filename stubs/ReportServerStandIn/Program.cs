@@ -1,14 +1,15 @@
 // Stands in for the report server (SQL Server Reporting Services, native mode): a plain SOAP endpoint on
-// 127.0.0.1 answering the ReportService2005.asmx calls that the portal relays (ListChildren, GetItemType,
-// GetProperties, GetReportDefinition, GetDataSourceContents, CreateFolder, CreateReport, DeleteItem, PrepareQuery,
-// LogonUser, Logoff) and the ReportExecution2005.asmx calls of the e-mail delivery extension and the client's
-// report viewer (LoadReport, LoadReportDefinition, SetExecutionParameters, Render). The catalogue is a folder
-// (sub-folders, *.rdl reports, *.rsds data sources) read into memory at start. No renderer is rebuilt: Render
-// runs the first data set's query through System.Data.SqlClient, with the report's parameter values
-// (ReportParameters.cs), and returns its values as delimited text, XML, or plain XAML pages. Every request is recorded with its cookies;
-// GET /_requests returns the record.
+// 127.0.0.1 answering the ReportService2005.asmx calls that the portal relays and the client sends (the catalogue's
+// items here; PrepareQuery; LogonUser, Logoff; the rest of the catalogue's store in Catalog.cs) and the
+// ReportExecution2005.asmx calls of the e-mail delivery extension and the client's report viewer (LoadReport,
+// LoadReportDefinition, SetExecutionParameters, Render). The catalogue is a folder (sub-folders, *.rdl reports,
+// *.rsds data sources, other files as resources; its ReportServer.xml the server's own rows) read into memory at
+// start. No renderer is rebuilt: Render runs the first data set's query through System.Data.SqlClient, with the
+// report's parameter values (ReportParameters.cs), and returns its fields' values as delimited text, XML, or plain
+// XAML pages. Every request is recorded with its cookies; GET /_requests returns the record.
 //
-// Usage: mono ReportServerStandIn.exe <port> [catalogFolder] [connectionString for every data source]
+// Usage: mono ReportServerStandIn.exe <port> [catalogFolder] [connectionString for every data source and the
+//        membership] [web.config whose membership settings LogonUser checks passwords with]
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -23,9 +24,16 @@ namespace ReportServerStandIn
 {
     class CatalogItem
     {
-        public string Path, Type, CreatedBy = "", ModifiedBy = "", Description = "";
+        public string Path, Type, CreatedBy = "", ModifiedBy = "", Description = "", MimeType;
         public byte[] Content;
+        public bool Hidden;
         public DateTime Created = DateTime.Now, Modified = DateTime.Now;
+        public DateTime? ExecutionDate;
+        public CatalogItem Link;
+        /// <summary>What the client set on the item, by operation (policies, data sources, options), as it sent it.</summary>
+        public readonly Dictionary<string, string> Slots = new Dictionary<string, string>();
+        public readonly Dictionary<string, string> Properties = new Dictionary<string, string>();
+        public readonly List<KeyValuePair<string, DateTime>> History = new List<KeyValuePair<string, DateTime>>();
         public string Id = Guid.NewGuid().ToString();
         public string Name { get { return Path == "/" ? "" : Path.Substring(Path.LastIndexOf('/') + 1); } }
         public string Parent { get { int i = Path.LastIndexOf('/'); return i <= 0 ? "/" : Path.Substring(0, i); } }
@@ -51,8 +59,10 @@ namespace ReportServerStandIn
             int port = args.Length > 0 ? int.Parse(args[0]) : 8081;
             string folder = args.Length > 1 ? args[1] : System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "catalog");
             connectionOverride = args.Length > 2 ? args[2] : null;
+            membershipConfig = args.Length > 3 ? args[3] : null;
             Catalog["/"] = new CatalogItem { Path = "/", Type = "Folder" };
             if (Directory.Exists(folder)) Load(folder, "");
+            LoadServer(System.IO.Path.Combine(folder, "ReportServer.xml"));
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
@@ -72,7 +82,7 @@ namespace ReportServerStandIn
                 Catalog[p] = new CatalogItem { Path = p, Type = "Folder" };
                 Load(d, p);
             }
-            foreach (var f in Directory.GetFiles(dir))
+            foreach (var f in Directory.GetFiles(dir).Where(f => path != "" || System.IO.Path.GetFileName(f) != "ReportServer.xml"))
             {
                 string ext = System.IO.Path.GetExtension(f).ToLowerInvariant();
                 string type = ext == ".rdl" ? "Report" : ext == ".rsds" ? "DataSource" : "Resource";
@@ -184,8 +194,10 @@ namespace ReportServerStandIn
                     {
                         { "ID", item.Id }, { "Name", item.Name }, { "Path", item.Path }, { "Type", item.Type }, { "Description", item.Description },
                         { "CreationDate", item.Created.ToString("o") }, { "ModifiedDate", item.Modified.ToString("o") }, { "CreatedBy", item.CreatedBy },
-                        { "ModifiedBy", item.ModifiedBy }, { "Size", (item.Content == null ? 0 : item.Content.Length).ToString() }, { "Hidden", "False" }
+                        { "ModifiedBy", item.ModifiedBy }, { "Size", (item.Content == null ? 0 : item.Content.Length).ToString() }, { "Hidden", item.Hidden ? "True" : "False" }
                     };
+                    if (item.MimeType != null) all["MimeType"] = item.MimeType;
+                    foreach (var p in item.Properties) all[p.Key] = p.Value;
                     var asked = call.SelectNodes("*[local-name()='Properties']/*[local-name()='Property']/*[local-name()='Name']").Cast<XmlNode>().Select(n => n.InnerText).ToList();
                     var names = asked.Count > 0 ? asked.Where(all.ContainsKey) : all.Keys;
                     return "<Values>" + string.Concat(names.Select(n => "<Property><Name>" + n + "</Name><Value>" + Esc(all[n]) + "</Value></Property>")) + "</Values>";
@@ -198,38 +210,34 @@ namespace ReportServerStandIn
                     d.LoadXml(Encoding.UTF8.GetString(Find(Arg(call, "DataSource"), "DataSource").Content).TrimStart('\uFEFF'));
                     var sb = new StringBuilder("<Definition>");
                     foreach (XmlNode n in d.DocumentElement.ChildNodes)
-                        if (n is XmlElement) sb.Append("<" + n.LocalName + ">" + Esc(n.InnerText) + "</" + n.LocalName + ">");
+                        if (n is XmlElement) sb.Append("<" + n.LocalName + ">" + Esc(n.InnerText == "True" || n.InnerText == "False" ? n.InnerText.ToLowerInvariant() : n.InnerText) + "</" + n.LocalName + ">");
                     return sb.Append("</Definition>").ToString();
                 }
                 case "CreateFolder":
                 case "CreateReport":
                 {
                     bool folder = method == "CreateFolder";
-                    var parent = Find(Arg(call, "Parent"), "Folder");
-                    string path = (parent.Path == "/" ? "" : parent.Path) + "/" + Arg(call, folder ? "Folder" : "Report");
-                    lock (Catalog)
-                    {
-                        if (Catalog.ContainsKey(path) && (folder || !string.Equals(Arg(call, "Overwrite"), "true", StringComparison.OrdinalIgnoreCase)))
-                            throw new SoapFault("rsItemAlreadyExists", "An item with the name '" + path + "' already exists.");
-                        Catalog[path] = new CatalogItem { Path = path, Type = folder ? "Folder" : "Report", CreatedBy = user, ModifiedBy = user,
-                            Content = folder ? null : Convert.FromBase64String(Arg(call, "Definition") ?? "") };
-                    }
+                    Create(call, ChildPath(call, folder ? "Folder" : "Report"), folder ? "Folder" : "Report", folder ? null : Convert.FromBase64String(Arg(call, "Definition") ?? ""), user);
                     return folder ? "" : "<Warnings />";
                 }
                 case "DeleteItem":
                 {
                     var item = Find(Arg(call, "Item"));
                     lock (Catalog)
+                    {
                         foreach (var key in Catalog.Keys.Where(k => k.Equals(item.Path, StringComparison.OrdinalIgnoreCase) || k.StartsWith(item.Path + "/", StringComparison.OrdinalIgnoreCase)).ToList())
                             Catalog.Remove(key);
+                        Subscriptions.RemoveAll(x => !Catalog.ContainsValue(x.Report));
+                    }
                     return "";
                 }
                 case "LogonUser":
                 {
-                    // The report server hands the credentials to its security extension; this stand-in has none
-                    // and issues its session cookie for the named user.
+                    // The report server hands the credentials to its security extension, which checks them against the
+                    // portal's membership (Catalog.cs); its session cookie names the user.
                     string name = Arg(call, "userName");
-                    if (string.IsNullOrEmpty(name)) throw new SoapFault("rsLogonFailed", "Logon failed.");
+                    if (string.IsNullOrEmpty(name) || !ValidUser(name, Arg(call, "password") ?? ""))
+                        throw new SoapFault("rsLogonFailed", "Logon failed.");
                     ctx.Response.AppendHeader("Set-Cookie", "sqlAuthCookie=" + Convert.ToBase64String(Encoding.UTF8.GetBytes(name + "|" + Guid.NewGuid())) + "; path=/; HttpOnly");
                     return "";
                 }
@@ -273,15 +281,17 @@ namespace ReportServerStandIn
                         "</Extension><MimeType>" + (format == "CSV" ? "text/csv" : format == "XAML" ? "application/xaml+xml" : "text/xml") + "</MimeType><Encoding>utf-8</Encoding><Warnings /><StreamIds />";
                 }
                 default:
-                    throw new SoapFault("rsOperationNotSupported", "The operation '" + method + "' is not supported by this report server stand-in.");
+                    return Manage(method, call, user) ?? throw new SoapFault("rsOperationNotSupported", "The operation '" + method + "' is not supported by this report server stand-in.");
             }
         }
 
         static string ItemXml(CatalogItem i)
         {
             return "<CatalogItem><ID>" + i.Id + "</ID><Name>" + Esc(i.Name) + "</Name><Path>" + Esc(i.Path) + "</Path><Type>" + i.Type + "</Type>" +
-                "<Size>" + (i.Content == null ? 0 : i.Content.Length) + "</Size><Hidden>false</Hidden><CreationDate>" + i.Created.ToString("o") + "</CreationDate><ModifiedDate>" +
-                i.Modified.ToString("o") + "</ModifiedDate><CreatedBy>" + Esc(i.CreatedBy) + "</CreatedBy><ModifiedBy>" + Esc(i.ModifiedBy) + "</ModifiedBy></CatalogItem>";
+                "<Size>" + (i.Content == null ? 0 : i.Content.Length) + "</Size><Description>" + Esc(i.Description) + "</Description><Hidden>" + Bool(i.Hidden) + "</Hidden><CreationDate>" +
+                i.Created.ToString("o") + "</CreationDate><ModifiedDate>" + i.Modified.ToString("o") + "</ModifiedDate><CreatedBy>" + Esc(i.CreatedBy) + "</CreatedBy><ModifiedBy>" +
+                Esc(i.ModifiedBy) + "</ModifiedBy>" + (i.MimeType != null ? "<MimeType>" + Esc(i.MimeType) + "</MimeType>" : "") +
+                (i.ExecutionDate != null ? "<ExecutionDate>" + i.ExecutionDate.Value.ToString("o") + "</ExecutionDate>" : "") + "</CatalogItem>";
         }
 
         // Runs the report's first data set and writes its fields, one row a line.
@@ -302,6 +312,8 @@ namespace ReportServerStandIn
                 string p = reference.InnerText.StartsWith("/") ? reference.InnerText : "/" + reference.InnerText;
                 var def = new XmlDocument();
                 def.LoadXml(Encoding.UTF8.GetString(Find(p, "DataSource").Content).TrimStart('\uFEFF'));
+                if (string.Equals(Text(def.DocumentElement, "Enabled"), "False", StringComparison.OrdinalIgnoreCase))
+                    throw new SoapFault("rsDataSourceDisabled", "The data source '" + p + "' is disabled.");
                 if (connection == null) connection = def.SelectSingleNode("//*[local-name()='ConnectString']").InnerText;
             }
             else if (connection == null)
@@ -320,8 +332,6 @@ namespace ReportServerStandIn
                     conn.Open();
                     using (var reader = cmd.ExecuteReader())
                     {
-                        if (fields.Count == 0)
-                            for (int i = 0; i < reader.FieldCount; i++) fields.Add(new { Name = reader.GetName(i), Column = reader.GetName(i) });
                         if (format == "CSV") sb.Append(string.Join(delimiter, fields.Select(f => f.Name))).Append("\r\n");
                         else sb.Append("<Report><" + dataSet.Attributes["Name"].Value + ">");
                         while (reader.Read())

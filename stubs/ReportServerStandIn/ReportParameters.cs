@@ -90,11 +90,23 @@ namespace ReportServerStandIn
                 else ExecutionPaths.TryGetValue(executionId, out reportPath);
             }
             var parameters = ReportParameters(Rdl(executionId));
+            bool required;
+            string xml = ParametersXml(parameters, p => ValuesOf(p, executionId), out required);
+            return "<executionInfo><HasSnapshot>false</HasSnapshot><NeedsProcessing>true</NeedsProcessing><AllowQueryExecution>true</AllowQueryExecution>" +
+                "<CredentialsRequired>false</CredentialsRequired><ParametersRequired>" + Bool(required) + "</ParametersRequired><ExpirationDateTime>" + DateTime.Now.AddMinutes(20).ToString("o") +
+                "</ExpirationDateTime><ExecutionDateTime>" + DateTime.Now.ToString("o") + "</ExecutionDateTime><NumPages>1</NumPages>" +
+                (parameters.Count > 0 ? "<Parameters>" + xml + "</Parameters>" : "") + "<HasDocumentMap>false</HasDocumentMap>" +
+                "<ExecutionID>" + executionId + "</ExecutionID><ReportPath>" + Esc(reportPath) + "</ReportPath><AutoRefreshInterval>0</AutoRefreshInterval></executionInfo>";
+        }
+
+        /// <summary>The report parameters with their values (ExecutionInfo's and GetReportParameters' ReportParameter); required: one lacks a value.</summary>
+        static string ParametersXml(List<ReportParameterDefinition> parameters, Func<ReportParameterDefinition, List<string>> valuesOf, out bool required)
+        {
             var sb = new StringBuilder();
-            bool required = false;
+            required = false;
             foreach (var p in parameters)
             {
-                var values = ValuesOf(p, executionId);
+                var values = valuesOf(p);
                 bool missing = values.Count == 0 && !p.Nullable;
                 required |= missing;
                 sb.Append("<ReportParameter><Name>" + Esc(p.Name) + "</Name><Type>" + Esc(p.DataType) + "</Type><Nullable>" + Bool(p.Nullable) + "</Nullable><AllowBlank>" +
@@ -107,11 +119,7 @@ namespace ReportServerStandIn
                     sb.Append("<DefaultValues>" + string.Concat(values.Select(v => "<Value>" + Esc(v) + "</Value>")) + "</DefaultValues>");
                 sb.Append("<State>" + (missing ? "MissingValidValue" : "HasValidValue") + "</State></ReportParameter>");
             }
-            return "<executionInfo><HasSnapshot>false</HasSnapshot><NeedsProcessing>true</NeedsProcessing><AllowQueryExecution>true</AllowQueryExecution>" +
-                "<CredentialsRequired>false</CredentialsRequired><ParametersRequired>" + Bool(required) + "</ParametersRequired><ExpirationDateTime>" + DateTime.Now.AddMinutes(20).ToString("o") +
-                "</ExpirationDateTime><ExecutionDateTime>" + DateTime.Now.ToString("o") + "</ExecutionDateTime><NumPages>1</NumPages>" +
-                (parameters.Count > 0 ? "<Parameters>" + sb + "</Parameters>" : "") + "<HasDocumentMap>false</HasDocumentMap>" +
-                "<ExecutionID>" + executionId + "</ExecutionID><ReportPath>" + Esc(reportPath) + "</ReportPath><AutoRefreshInterval>0</AutoRefreshInterval></executionInfo>";
+            return sb.ToString();
         }
 
         static string Bool(bool b)

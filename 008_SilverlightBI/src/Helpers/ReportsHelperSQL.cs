@@ -299,14 +299,16 @@ namespace SilverlightBI.Helpers
                 (error, item) => this.GetItemAttributesCompleted.RaiseEvent(this, error, item, userState));
         }
 
+        /// <summary>The properties the storage keeps of the item (its name, description, hidden flag, who made and changed it and when).</summary>
         public void GetItemProperties(ReportTreeItem reportItem, Property[] Properties, object userState = null)
         {
-            this.GetItemPropertiesCompleted.RaiseEvent(this, NotSupported("An item's properties"), null, userState);
+            _repository.GetProperties(reportItem, Properties, (error, values) => this.GetItemPropertiesCompleted.RaiseEvent(this, error, values, userState));
         }
 
+        /// <summary>The item's description (a report's hidden flag too) saved in the storage.</summary>
         public void SetItemProperties(ReportTreeItem reportItem, Property[] Properties, object userState = null)
         {
-            this.SetItemPropertiesCompleted.RaiseEvent(this, NotSupported("An item's properties"), reportItem, userState);
+            _repository.SetProperties(reportItem, Properties, (error, item) => this.SetItemPropertiesCompleted.RaiseEvent(this, error, reportItem, userState));
         }
 
         /// <summary>The storage gives an item's rights with the item: the tree item is read again.</summary>

@@ -4,14 +4,16 @@ using System.Globalization;
 using System.Linq;
 using SilverlightBI.Library;
 using SilverlightBI.SqlStorageDataService;
+using Property = SilverlightSSRS.ReportService.Property;
 
 namespace SilverlightBI.Helpers
 {
     /// <summary>
     /// The SQL Server reports storage (the portal's SqlStorageDataService) as the reports tree sees it: the user's
-    /// tree of folders and reports with the user's rights, a report's definition, and the saves, copies, moves and
-    /// deletes of items. Each call ends in its callback, on the proxy's completion (the caller's thread context);
-    /// a failure of the service (its Message, or no answer for a user not signed in) comes as the exception.
+    /// tree of folders and reports with the user's rights, a report's definition, the saves, copies, moves and
+    /// deletes of items, and the properties it keeps of them. Each call ends in its callback, on the proxy's
+    /// completion (the caller's thread context); a failure of the service (its Message, or what its empty answer
+    /// means) comes as the exception.
     /// ReportsHelperSQL is the reports helper over it.
     /// </summary>
     public class ReportsRepositorySQL
@@ -50,7 +52,7 @@ namespace SilverlightBI.Helpers
             {
                 if (e.UserState != token) return;
                 _client.GetReportsCompleted -= handler;
-                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null);
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null ? "The reports storage gave no folders: the user is not signed in or not approved." : null);
                 completed(error, error == null ? e.Result : null);
             };
             _client.GetReportsCompleted += handler;
@@ -164,7 +166,7 @@ namespace SilverlightBI.Helpers
             {
                 if (e.UserState != token) return;
                 _client.GetReportAttributesCompleted -= handler;
-                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null);
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null ? "The reports storage has no report " + id + " that the signed-in user may read." : null);
                 completed(error, error == null ? e.Result : null);
             };
             _client.GetReportAttributesCompleted += handler;
@@ -197,7 +199,7 @@ namespace SilverlightBI.Helpers
                 GetRows(id, (error, rows) =>
                 {
                     var row = error == null ? rows.FirstOrDefault(r => r.Id == id) : null;
-                    read(error ?? Failure(null, null, row == null), row);
+                    read(error ?? Failure(null, null, row == null ? "The reports storage has no folder " + id + " that the signed-in user may read." : null), row);
                 });
             else
                 GetAttributes(id, read);
@@ -212,7 +214,7 @@ namespace SilverlightBI.Helpers
             {
                 if (e.UserState != token) return;
                 _client.GetReportDefinitionCompleted -= handler;
-                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null);
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null ? "The reports storage has no definition of the report " + report.ID + " that the signed-in user may read." : null);
                 completed(error, error == null ? e.Result : null);
             };
             _client.GetReportDefinitionCompleted += handler;
@@ -232,7 +234,7 @@ namespace SilverlightBI.Helpers
             {
                 if (e.UserState != token) return;
                 _client.SaveReportCompleted -= handler;
-                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result <= 0);
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result <= 0 ? "The reports storage did not save the report '" + name + "': the user is not signed in or not approved." : null);
                 if (error != null)
                 {
                     completed(error, report);
@@ -258,7 +260,7 @@ namespace SilverlightBI.Helpers
             {
                 if (e.UserState != token) return;
                 _client.SaveFolderCompleted -= handler;
-                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result <= 0);
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result <= 0 ? "The reports storage did not save the folder '" + name + "': the user is not signed in or not approved." : null);
                 if (error != null)
                 {
                     completed(error, folderItem);
@@ -282,7 +284,7 @@ namespace SilverlightBI.Helpers
                 {
                     if (e.UserState != token) return;
                     _client.DeleteFolderCompleted -= handler;
-                    Deleted(new[] { item }, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result), completed);
+                    Deleted(new[] { item }, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result ? "The reports storage did not delete the item." : null), completed);
                 };
                 _client.DeleteFolderCompleted += handler;
                 _client.DeleteFolderAsync((int)item.ID, token);
@@ -294,7 +296,7 @@ namespace SilverlightBI.Helpers
                 {
                     if (e.UserState != token) return;
                     _client.DeleteReportCompleted -= handler;
-                    Deleted(new[] { item }, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result), completed);
+                    Deleted(new[] { item }, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result ? "The reports storage did not delete the item." : null), completed);
                 };
                 _client.DeleteReportCompleted += handler;
                 _client.DeleteReportAsync((int)item.ID, token);
@@ -327,7 +329,7 @@ namespace SilverlightBI.Helpers
             {
                 if (e.UserState != token) return;
                 _client.DeleteReportsCompleted -= handler;
-                Deleted(reports, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result), next);
+                Deleted(reports, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result ? "The reports storage did not delete the item." : null), next);
             };
             _client.DeleteReportsCompleted += handler;
             _client.DeleteReportsAsync(Ids(reports), token);
@@ -381,7 +383,8 @@ namespace SilverlightBI.Helpers
         {
             var newIds = (ids ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(x => int.Parse(x.Trim(), CultureInfo.InvariantCulture)).ToList();
-            Exception error = Failure(fault, message, fault == null && newIds.Count == 0);
+            Exception error = Failure(fault, message, fault == null && newIds.Count == 0
+                ? "No report was " + (moved == null ? "copied" : "moved") + " into the folder " + destination.ID + ": the user is not signed in or may not read the reports." : null);
             if (error != null)
             {
                 completed(error, null);
@@ -395,6 +398,67 @@ namespace SilverlightBI.Helpers
         }
         #endregion
 
+        #region Properties
+        /// <summary>
+        /// The properties the storage keeps of an item, under the report server's names (Name, Description, Hidden, CreatedBy,
+        /// CreationDate, ModifiedBy, ModifiedDate), read again (the item takes them too): those asked for, or all.
+        /// </summary>
+        public void GetProperties(ReportTreeItem item, Property[] asked, Action<Exception, Property[]> completed)
+        {
+            Saved((int)item.ID, item, item.Parent, item.IsFolder, (error, read) =>
+            {
+                if (error != null)
+                {
+                    completed(error, null);
+                    return;
+                }
+                var all = new[]
+                {
+                    new Property { Name = "Name", Value = read.DisplayName },
+                    new Property { Name = "Description", Value = read.Description ?? string.Empty },
+                    new Property { Name = "Hidden", Value = read.IsHidden ? "True" : "False" },
+                    new Property { Name = "CreatedBy", Value = read.CreatedBy },
+                    new Property { Name = "CreationDate", Value = read.CreatedDate.ToString("s", CultureInfo.InvariantCulture) },
+                    new Property { Name = "ModifiedBy", Value = read.ModifiedBy },
+                    new Property { Name = "ModifiedDate", Value = read.ModifiedDate.ToString("s", CultureInfo.InvariantCulture) }
+                };
+                completed(null, asked == null || asked.Length == 0 ? all
+                    : all.Where(p => asked.Any(a => string.Equals(a.Name, p.Name, StringComparison.OrdinalIgnoreCase))).ToArray());
+            });
+        }
+
+        /// <summary>
+        /// Saves the properties the storage keeps of an item: its Description, and a report's Hidden (with the report's
+        /// definition read again, as a save takes it); any other ends in NotSupportedException.
+        /// </summary>
+        public void SetProperties(ReportTreeItem item, Property[] properties, Action<Exception, ReportTreeItem> completed)
+        {
+            var others = properties.Where(p => p.Name != "Description" && (item.IsFolder || p.Name != "Hidden")).Select(p => p.Name).ToList();
+            if (others.Count > 0)
+            {
+                completed(new NotSupportedException("The SQL Server storage keeps no " + string.Join(", ", others) + " of " + (item.IsFolder ? "a folder." : "a report.")), item);
+                return;
+            }
+            var description = properties.LastOrDefault(p => p.Name == "Description");
+            var hidden = properties.LastOrDefault(p => p.Name == "Hidden");
+            string newDescription = description != null ? description.Value : item.Description;
+            if (item.IsFolder)
+            {
+                SaveFolder(item, item.Parent, item.CustomerID, item.DisplayName, newDescription, completed);
+                return;
+            }
+            bool isHidden = hidden != null ? string.Equals(hidden.Value, "True", StringComparison.OrdinalIgnoreCase) : item.IsHidden;
+            GetReportDefinition(item, (error, definition) =>
+            {
+                if (error != null)
+                    completed(error, item);
+                else
+                    SaveReport(item, item.Parent, item.ConfigurationID, item.DisplayName, newDescription, definition, item.Type, isHidden, item.IsDefault, item.IsCompressed,
+                        item.Extension, completed);
+            });
+        }
+        #endregion
+
         static ArrayOfInt Ids(IEnumerable<ReportTreeItem> items)
         {
             var ids = new ArrayOfInt();
@@ -402,12 +466,12 @@ namespace SilverlightBI.Helpers
             return ids;
         }
 
-        /// <summary>The failure of a call: the proxy's error, the service's message, or no answer (a user not signed in).</summary>
-        static Exception Failure(Exception error, string message, bool noAnswer)
+        /// <summary>The failure of a call: the proxy's error, the service's message, or what an empty answer of the call means (null: the answer is not empty).</summary>
+        static Exception Failure(Exception error, string message, string emptyAnswer)
         {
             if (error != null) return error;
             if (!string.IsNullOrEmpty(message)) return new Exception(message);
-            if (noAnswer) return new Exception("The reports storage gave no answer: the user is not signed in or not approved.");
+            if (emptyAnswer != null) return new Exception(emptyAnswer);
             return null;
         }
     }
