@@ -45,6 +45,23 @@ namespace SilverlightBI.Tests
         }
 
         [Fact]
+        public void The_report_server_signs_a_portal_user_in_with_the_portals_password_only()
+        {
+            string user = new Clients(_site).Register("rs", Password);
+            var reportServer = new SilverlightSSRS.ReportService.ReportingService2005SoapClient(new System.ServiceModel.BasicHttpBinding(), new System.ServiceModel.EndpointAddress(
+                "http://127.0.0.1:" + (System.Environment.GetEnvironmentVariable("BIPORTAL_RS_PORT") ?? "8081") + "/ReportServer/ReportService2005.asmx"));
+            System.ComponentModel.AsyncCompletedEventArgs wrong = null;
+            var done = new System.Threading.ManualResetEventSlim();
+            reportServer.LogonUserCompleted += (s, e) => { wrong = e; done.Set(); };
+            reportServer.LogonUserAsync(user, "wrong#pass9", null);
+            Assert.True(done.Wait(60000));
+            Assert.Equal("rsLogonFailed", Assert.IsType<System.ServiceModel.FaultException<SilverlightSSRS.ReportServerError>>(wrong.Error).Detail.ErrorCode);
+
+            reportServer = new SilverlightSSRS.ReportService.ReportingService2005SoapClient(reportServer.Endpoint.Binding, reportServer.Endpoint.Address);
+            Clients.Await<System.ComponentModel.AsyncCompletedEventArgs>(h => reportServer.LogonUserCompleted += h, () => reportServer.LogonUserAsync(user, Password, null));
+        }
+
+        [Fact]
         public void User_app_settings_are_the_portals_settings_file()
         {
             var clients = new Clients(_site);

@@ -5,6 +5,7 @@ using System.Text;
 using BIPortal.Tests;
 using SilverlightBI.Helpers;
 using SilverlightBI.Library;
+using Property = SilverlightSSRS.ReportService.Property;
 using Xunit;
 
 namespace SilverlightBI.Tests
@@ -38,6 +39,13 @@ namespace SilverlightBI.Tests
             }
             Assert.True(done.Task.Wait(TimeSpan.FromSeconds(120)), "no answer within two minutes");
             return done.Task.Result;
+        }
+
+        /// <summary>The failure a repository call ends in.</summary>
+        static Exception Failure<T>(Action<Action<Exception, T>> call)
+        {
+            var e = Assert.Throws<AggregateException>(() => Wait(call));
+            return e.InnerException;
         }
 
         static void Wait(Action<Action<Exception>> call)
@@ -117,5 +125,30 @@ namespace SilverlightBI.Tests
             Assert.Null(listed.FindChild(x => x.ID == folder.ID || x.ID == other.ID, true));
             Assert.NotNull(listed.FindChild(x => x.ID == report.ID));
         }
-    }
+    
+        [Fact]
+        public void ThePropertiesTheStorageKeepsAreSavedAndAnEmptyAnswerSaysWhatItMeans()
+        {
+            var shared = SharedReports();
+            var report = Wait<ReportTreeItem>(done =>
+                m_repository.SaveReport(null, shared, 0, NewName("Described"), "first", new byte[] { 7, 8 }, ReportTreeItemType.Report, false, false, false, "", done));
+
+            Wait<ReportTreeItem>(done => m_repository.SetProperties(report, new[] { new Property { Name = "Description", Value = "second" }, new Property { Name = "Hidden", Value = "True" } }, done));
+            var values = Wait<Property[]>(done => m_repository.GetProperties(report, new[] { new Property { Name = "Description" }, new Property { Name = "Hidden" } }, done));
+            Assert.Equal(new[] { "second", "True" }, values.Select(v => v.Value));
+            Assert.True(report.IsHidden);
+            Assert.Equal(new byte[] { 7, 8 }, Wait<byte[]>(done => m_repository.GetReportDefinition(report, done)));
+
+            var folder = Wait<ReportTreeItem>(done => m_repository.SaveFolder(null, shared, 0, NewName("Described folder"), "", done));
+            Wait<ReportTreeItem>(done => m_repository.SetProperties(folder, new[] { new Property { Name = "Description", Value = "Quarterly" } }, done));
+            var all = Wait<Property[]>(done => m_repository.GetProperties(folder, null, done));
+            Assert.Equal("Quarterly", all.Single(p => p.Name == "Description").Value);
+            Assert.Equal(folder.DisplayName, all.Single(p => p.Name == "Name").Value);
+            Assert.IsType<NotSupportedException>(Failure<ReportTreeItem>(done => m_repository.SetProperties(folder, new[] { new Property { Name = "Hidden", Value = "True" } }, done)));
+
+            Assert.Equal("The reports storage has no report 987654321 that the signed-in user may read.",
+                Failure<ReportTreeItem>(done => m_repository.GetItemAttributes(987654321, done)).Message);
+            Wait(done => m_repository.DeleteItems(new[] { report, folder }, done));
+        }
+}
 }

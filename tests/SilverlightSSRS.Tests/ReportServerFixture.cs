@@ -8,6 +8,7 @@ using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
 using SilverlightSSRS.ReportExecutionService;
+using SilverlightBI.Library;
 using SilverlightSSRS.ReportService;
 using Xunit;
 
@@ -16,7 +17,7 @@ namespace SilverlightSSRS.Tests
     /// <summary>
     /// The report-server stand-in (stubs/ReportServerStandIn with its sample catalogue) on a free loopback port, its
     /// data sources on the SQL Server stand-in (stubs/SqlServerStandIn/start.sh, port SQLSTANDIN_PORT or 1433) with
-    /// the database of customers.sql. Ended with the test collection.
+    /// the database of customers.sql (its rows and its membership user). Ended with the test collection.
     /// </summary>
     public sealed class ReportServerFixture : IDisposable
     {
@@ -57,6 +58,19 @@ namespace SilverlightSSRS.Tests
         public ReportingService2005SoapClient ReportService()
         {
             return new ReportingService2005SoapClient(new BasicHttpBinding { MaxReceivedMessageSize = 1 << 24 }, new EndpointAddress(ServerUrl + "ReportService2005.asmx"));
+        }
+
+        /// <summary>customers.sql's membership user, whom the catalogue's ReportServer.xml makes its administrator.</summary>
+        public const string User = "admin", Password = "admin#pass1";
+
+        /// <summary>A client as the reports helper makes it (its binding keeping the session's cookies), signed in with LogonUser unless no password is given.</summary>
+        public ReportingService2005SoapClient Session(string password = Password)
+        {
+            var client = new ReportingService2005SoapClient(new BasicHttpMessageInspectorBinding { MaxReceivedMessageSize = 1 << 24, EnableHttpCookieContainer = true },
+                new EndpointAddress(ServerUrl + "ReportService2005.asmx"));
+            if (password != null)
+                Assert.Null(Call<AsyncCompletedEventArgs>(h => client.LogonUserCompleted += h, () => client.LogonUserAsync(User, password, null)).Error);
+            return client;
         }
 
         public ReportExecutionServiceSoapClient ReportExecution()
