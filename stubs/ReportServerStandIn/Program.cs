@@ -247,7 +247,8 @@ namespace ReportServerStandIn
                 case "LoadReport":
                 case "LoadReportDefinition":
                 {
-                    byte[] rdl = method == "LoadReport" ? Find(Arg(call, "Report"), "Report").Content : Convert.FromBase64String(Arg(call, "Definition") ?? "");
+                    var report = method == "LoadReport" ? Report(Arg(call, "Report")) : null;   // a linked report runs its link's definition
+                    byte[] rdl = report != null ? (report.Link ?? report).Content : Convert.FromBase64String(Arg(call, "Definition") ?? "");
                     string id = Guid.NewGuid().ToString("N");
                     lock (Executions) { Executions[id] = rdl; lastExecution = id; }
                     headers = "<ExecutionHeader xmlns=\"" + Ns + "\"><ExecutionID>" + id + "</ExecutionID></ExecutionHeader>";
