@@ -68,7 +68,7 @@ namespace SilverlightBI.Helpers
             {
                 if (e.UserState != token) return;
                 _client.PrepareUserFoldersCompleted -= handler;
-                completed(Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result));
+                completed(Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result ? "The reports storage did not make the folders of the user '" + _userName + "'." : null));
             };
             _client.PrepareUserFoldersCompleted += handler;
             _client.PrepareUserFoldersAsync(_userName, token);
