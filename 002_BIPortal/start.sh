@@ -38,10 +38,17 @@ sed -i 's|<authentication mode="Forms">|<authentication mode="Windows">|' "$SITE
 sed -i 's|</authentication>|&\n    <httpModules><add name="WindowsAuthentication" type="WindowsAuthenticationStandIn.WindowsAuthenticationModule, WindowsAuthentication.StandIn" /></httpModules>|' "$SITE_WIN/web.config"
 sed -i "s|key=\"SMTPServerPort\" value=\"[0-9]*\"|key=\"SMTPServerPort\" value=\"$SMTP_PORT\"|" "$SITE/web.config" "$SITE_WIN/web.config"
 sed -i "s|Data Source=127.0.0.1,1433;|Data Source=127.0.0.1,${SQLSTANDIN_PORT:-1433};|" "$SITE/web.config" "$SITE_WIN/web.config"
-# The Silverlight client that the root page (Default.aspx) hosts: SilverlightBI.xap (Silverlight.props packs it)
-# in ClientBin/, beside its settings SilverlightBI.xap.xml.
-dotnet build "$ROOT/008_SilverlightBI/SilverlightBI.csproj" -nologo -v q >"$STATE/logs/xap-build.log" 2>&1 || { cat "$STATE/logs/xap-build.log" >&2; exit 1; }
-for d in "$SITE" "$SITE_WIN"; do cp "$ROOT/008_SilverlightBI/bin/Debug/net48/SilverlightBI.xap" "$d/ClientBin/"; done
+# The client settings name the site's own pages (the XMLA gateway) at 127.0.0.1:8080; the copy's, the copy's.
+sed -i "s|127.0.0.1:8080/|127.0.0.1:$PORT/|" "$SITE"/ClientBin/*.xml
+sed -i "s|127.0.0.1:8080/|127.0.0.1:$PORT/win/|" "$SITE_WIN"/ClientBin/*.xml
+# The Silverlight applications (Silverlight.props packs each xap) in ClientBin/, each beside its settings <xap>.xml
+# where its App reads one: SilverlightBI.xap, hosted by the root page (Default.aspx), and BICompanion.xap,
+# SysaBexCompanion.xap and SilverlightMaps.xap, hosted by BICompanion.html, SysaBexCompanion.html, SilverlightMaps.html.
+: >"$STATE/logs/xap-build.log"
+for app in 008_SilverlightBI/SilverlightBI 001_BICompanion/BICompanion 010_SysaBexCompanion/SysaBexCompanion 013_SilverlightMaps/SilverlightMaps; do
+  dotnet build "$ROOT/$app.csproj" -nologo -v q >>"$STATE/logs/xap-build.log" 2>&1 || { cat "$STATE/logs/xap-build.log" >&2; exit 1; }
+  for d in "$SITE" "$SITE_WIN"; do cp "$ROOT/$(dirname "$app")/bin/Debug/net48/$(basename "$app").xap" "$d/ClientBin/"; done
+done
 changed=0
 for f in "$STATE/build"/*.dll; do
   cmp -s "$f" "$SITE/bin/$(basename "$f")" || { cp "$f" "$SITE/bin/"; changed=1; }
@@ -103,8 +110,19 @@ http {
     server_name 127.0.0.1;
     root $SITE;
     index Mobile/Default.aspx;
+    # fastcgi-mono-server4 finds a folder's default page at SCRIPT_FILENAME, and redirects a folder's path
+    # without its trailing slash to HTTP_HOST (Debian's fastcgi_params give it without the port).
+    location /win/ {
+      alias $SITE_WIN/;
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param HTTP_HOST \$host:\$server_port;
+      fastcgi_param PATH_INFO "";
+      fastcgi_param SCRIPT_FILENAME \$request_filename;
+      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+    }
     location / {
       include /etc/nginx/fastcgi_params;
+      fastcgi_param HTTP_HOST \$host:\$server_port;
       fastcgi_param PATH_INFO "";
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
       fastcgi_pass 127.0.0.1:$FCGI_PORT;
@@ -130,16 +148,18 @@ done
 
 # 5. First accounts, made through the site's own MembershipService (an existing account is left
 #    as it is): the administrator (BIPORTAL_ADMIN_PASSWORD), put in the administrators role, and
-#    the demo account named by DemoAccount in ClientBin/SilverlightBI.xap.xml.
+#    the demo account named by DemoAccount in ClientBin/SilverlightBI.xap.xml, linked (at each start) to the
+#    customer of its e-mail domain, as the client links a registrant in demo mode.
 soap() {
   curl -s -H 'Content-Type: text/xml; charset=utf-8' -H "SOAPAction: \"http://teltatia.com/$1\"" \
     --data-binary "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><$1 xmlns=\"http://teltatia.com/\">$2</$1></soap:Body></soap:Envelope>" \
-    "http://127.0.0.1:$PORT/Services/MembershipService.asmx" >>"$STATE/logs/seed.log"
+    "http://127.0.0.1:$PORT/Services/${3:-MembershipService}.asmx" >>"$STATE/logs/seed.log"
 }
 ADMIN_PASSWORD="${BIPORTAL_ADMIN_PASSWORD:-admin#pass1}"
 demo=$(tr -d '\n' <"$SITE/ClientBin/SilverlightBI.xap.xml" | grep -o '<Key>DemoAccount</Key> *<Value>[^<]*' | sed 's/.*<Value>//')
 soap CreateUser2 "<username>admin</username><password>$ADMIN_PASSWORD</password><email>admin@localhost</email>"
-[ -n "$demo" ] && soap CreateUser2 "<username>${demo%%;*}</username><password>${demo#*;}</password><email>${demo%%;*}@localhost</email>"
+[ -n "$demo" ] && soap CreateUser2 "<username>${demo%%;*}</username><password>${demo#*;}</password><email>${demo%%;*}@localhost</email>" &&
+  soap SetUserCustomer "<userName>${demo%%;*}</userName><customerName>localhost</customerName>" SqlStorageDataService
 # (returns 3 when the administrator is already in the role)
 psql -q -h /var/run/postgresql -d BIPortal -tAc \
   "SELECT aspnet_UsersInRoles_AddUsersToRoles('/BIPortal', 'admin', 'BI Portal Administrators')" >>"$STATE/logs/seed.log"

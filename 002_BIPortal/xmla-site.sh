@@ -1,5 +1,5 @@
-# Sourced by start.sh after the site is laid out (uses HERE, ROOT, STATE, SITE, changed, listening, wait_port).
-#  - builds the XMLA pages' assemblies (XmlaWebService.csproj, SsasWebService.csproj) into $SITE/bin
+# Sourced by start.sh after the site is laid out (uses HERE, ROOT, STATE, SITE, SITE_WIN, changed, listening, wait_port).
+#  - builds the XMLA pages' assemblies (XmlaWebService.csproj, SsasWebService.csproj) into $SITE/bin and $SITE_WIN/bin
 #  - starts the analysis-server stand-in (XMLA, 127.0.0.1:8082, as SSASConnectionString and LocalCubeEndpoint
 #    in web.config say) and the report-server stand-in (SOAP, 127.0.0.1:8081, as SSRSEndpoint in
 #    ClientBin/SilverlightBI.xap.xml says; its reports' queries go to SqlStorageConnectionString)
@@ -20,11 +20,12 @@ dotnet build "$HERE/XmlaWebService.csproj" -nologo -v q -o "$STATE/xmla-build" >
   dotnet build "$ROOT/stubs/ReportServerStandIn/ReportServerStandIn.csproj" -nologo -v q -o "$STATE/standins/rs" >>"$STATE/logs/xmla-build.log" 2>&1 &&
   dotnet build "$ROOT/stubs/OfficeService/OfficeService.StandIn.csproj" -nologo -v q -o "$STATE/xmla-build" >>"$STATE/logs/xmla-build.log" 2>&1 ||
   { cat "$STATE/logs/xmla-build.log" >&2; exit 1; }
-cp "$ROOT/stubs/OfficeService/OfficeService.asmx" "$SITE/Services/"
+for d in "$SITE" "$SITE_WIN"; do cp "$ROOT/stubs/OfficeService/OfficeService.asmx" "$d/Services/"; done
 # What the portal's own build holds already (BIPortal.dll and its packages) stays as that build made it.
 for f in "$STATE/xmla-build"/*.dll; do
   [ -f "$STATE/build/$(basename "$f")" ] && continue
   cmp -s "$f" "$SITE/bin/$(basename "$f")" || { cp "$f" "$SITE/bin/"; changed=1; }
+  cp "$f" "$SITE_WIN/bin/"
 done
 
 if ! listening "$AS_PORT"; then

@@ -400,11 +400,14 @@ CREATE OR REPLACE FUNCTION sproc_Customers_Select() RETURNS TABLE ("CustomerId" 
     SELECT c.CustomerId, c.Name FROM Customers c ORDER BY c.CustomerId;
 $$ LANGUAGE sql STABLE;
 
--- New customer (CustomerID <= 0) or a new name; names are unique, case aside.
+-- New customer (CustomerID <= 0; of a name already taken, that customer, as a registrant in demo mode
+-- gets the customer of the e-mail domain) or a new name; names are unique, case aside.
 CREATE OR REPLACE FUNCTION sproc_Customer_Save(CustomerID integer, Name text, OUT NewCustomerID integer) AS $$
 #variable_conflict use_variable
 BEGIN
     IF coalesce(btrim(Name), '') = '' THEN RAISE EXCEPTION 'The customer name is empty.'; END IF;
+    NewCustomerID := (SELECT c.CustomerId FROM Customers c WHERE lower(c.Name) = lower(btrim(Name)) AND coalesce(CustomerID, 0) <= 0);
+    IF NewCustomerID IS NOT NULL THEN RETURN; END IF;
     IF EXISTS (SELECT 1 FROM Customers c WHERE lower(c.Name) = lower(btrim(Name)) AND c.CustomerId <> coalesce(CustomerID, 0)) THEN
         RAISE EXCEPTION 'A customer ''%'' already exists.', btrim(Name);
     END IF;

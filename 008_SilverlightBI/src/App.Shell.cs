@@ -91,10 +91,10 @@ namespace SilverlightBI
                 config[key] = value;
         }
 
-        /// <summary>The report server's address the report designers work against (SSRSEndpoint).</summary>
+        /// <summary>The report server's address the report designers work against (SSRSEndpoint without its page).</summary>
         public string SSRSUri
         {
-            get { return SSRSEndpoint; }
+            get { return SilverlightSSRS.ReportSession.ServerUrl(SSRSEndpoint); }
         }
 
         /// <summary>Size (pixels) and JPEG quality of the thumbnails saved with a report (settings ThumbnailWidth, ThumbnailHeight, ThumbnailCompressionRatio).</summary>

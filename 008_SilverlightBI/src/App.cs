@@ -153,20 +153,16 @@ namespace SilverlightBI
             get { return AuthenticationMode == AuthenticationModeEnum.Forms; }
         }
 
-        /// <summary>The report server's address (the setting SSRSEndpoint), ending with "/".</summary>
+        /// <summary>The report server's ReportService2005 service (the setting SSRSEndpoint, ".../ReportService2005.asmx").</summary>
         public string SSRSEndpoint
         {
-            get
-            {
-                var endpoint = GetAppConfigValue<string>("SSRSEndpoint", "").Trim();
-                return endpoint == "" || endpoint.EndsWith("/") ? endpoint : endpoint + "/";
-            }
+            get { return GetAppConfigValue<string>("SSRSEndpoint", ""); }
         }
 
-        /// <summary>The report server's ReportExecution2005 service.</summary>
+        /// <summary>The report server's ReportExecution2005 service: its page after SSRSUri (which ends with "/"), as AvailableValues adds it.</summary>
         public string SSRSExEndpoint
         {
-            get { return SSRSEndpoint + "ReportExecution2005.asmx"; }
+            get { return SSRSUri + AvailableValues.SSRSExPage; }
         }
 
         // The panels of the main page; each is shown unless its setting turns it off.

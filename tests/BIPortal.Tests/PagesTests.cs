@@ -50,6 +50,8 @@ namespace BIPortal.Tests
             Assert.Equal(302, r.Status);
             Assert.EndsWith("/Mobile/Default.aspx", r.Location);
             Assert.Contains("Logged in as demo", c.Page("Mobile/Default.aspx").Body);
+            // start.sh links the demo account to its e-mail domain's customer, without which the client shows no panels.
+            Assert.Equal("localhost", c.Call("SqlStorageDataService", "GetUserCustomer", ("userName", "demo"), ("bSetDefaultIfMissing", false)).Field("GetUserCustomerResult", "Name"));
         }
 
         [Fact]

@@ -37,6 +37,7 @@ namespace BIPortal.Tests
             Assert.Contains(items, i => i.Element(Rs + "Path").Value == "/Sales/Customers" && i.Element(Rs + "Type").Value == "Report");
             var received = LastReceived();
             Assert.Equal("ListChildren", received.Attribute("Method").Value);
+            Assert.Equal(new Uri(ReportServer + "ReportService2005.asmx").AbsolutePath, received.Attribute("Path").Value);
             Assert.Contains(cookie, received.Element("Cookie").Value);
 
             string envelope = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><GetProperties xmlns=\"" + Rs.NamespaceName +

@@ -110,9 +110,11 @@ namespace BIPortal.Tests
             Assert.Equal(new[] { "Nord" + tag, "South" + tag }, Names(all, "GetAllCustomersResult", "Name").Where(n => n.EndsWith(tag)));
             Assert.Equal("Default", Names(all, "GetAllCustomersResult", "Name")[0]);
 
-            // Mistake: a second customer of a name already taken (case aside).
-            var dup = c.Call(Service, "CreateCustomer", ("customerName", "south" + tag));
-            Assert.Equal("-1", dup.Text("CreateCustomerResult"));
+            // A new customer of a name already taken (case aside) is that customer (a registrant of the same
+            // e-mail domain in demo mode); mistake: renaming one to a name already taken.
+            Assert.Equal(south, NewCustomer(c, "south" + tag));
+            var dup = c.Call(Service, "SaveCustomer", ("customerId", north), ("customerName", "south" + tag));
+            Assert.Equal("-1", dup.Text("SaveCustomerResult"));
             Assert.Contains("already exists", dup.Text("Message"));
 
             Assert.True(Ok(c.Call(Service, "DeleteCustomer", ("customerId", south))).Bool("DeleteCustomerResult"));

@@ -4,14 +4,28 @@ using Xunit;
 namespace BIPortal.Tests
 {
     /// <summary>
-    /// MembershipService under Windows authentication: the site's copy at /win (same database and
-    /// application name, web.config authentication mode Windows).
+    /// The site's copy at /win (same database and application name, web.config authentication mode Windows):
+    /// its pages, and MembershipService under Windows authentication.
     /// </summary>
     [Collection("BIPortal site")]
     public class WindowsAuthenticationTests
     {
         readonly SiteFixture _site;
         public WindowsAuthenticationTests(SiteFixture site) { _site = site; }
+
+        [Fact]
+        public void Copy_answers_at_win_with_its_root_page_and_its_XMLA_pages()
+        {
+            var c = _site.NewClient();
+            var redirect = c.Page("win");
+            Assert.Equal(301, redirect.Status);
+            Assert.Equal(_site.BaseUrl + "win/", redirect.Location);
+            Assert.Contains("ClientBin/SilverlightBI.xap", c.Page("win/").Body);
+            // The page's assembly is in the copy's bin: it answers in XMLA.
+            var gateway = c.Page("win/XmlaWebService/XmlaWebService.aspx");
+            Assert.Equal(200, gateway.Status);
+            Assert.Contains("soap:Envelope", gateway.Body);
+        }
 
         [Fact]
         public void LoginNTUser_adds_the_Windows_identity_as_a_portal_user()

@@ -38,7 +38,7 @@ namespace SilverlightBI.Helpers
         /// <summary>A client of the report server's ReportService2005 (the SSRSEndpoint setting).</summary>
         public static ReportingService2005SoapClient CreateServiceClient()
         {
-            var client = new ReportingService2005SoapClient(CreateBinding(), new EndpointAddress(App.TheApp.SSRSEndpoint + "ReportService2005.asmx"));
+            var client = new ReportingService2005SoapClient(CreateBinding(), new EndpointAddress(App.TheApp.SSRSEndpoint));
             if (!App.TheApp.UseBrowserHttpStack)
                 client.CookieContainer = App.TheApp.SharedCookieContainer;
             return client;

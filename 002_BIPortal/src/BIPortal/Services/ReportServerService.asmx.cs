@@ -32,7 +32,8 @@ namespace BIPortal.Services
                 // Is null when the caller sent no forms cookie; the next property read then throws
                 // and the method returns an empty string.
                 HttpCookie ticketCookie = HttpContext.Current.Request.Cookies[FormsAuthentication.FormsCookieName];
-                var baseUrl = Global.BIPortalSettings["SSRSEndpoint"];
+                // The server's address: SSRSEndpoint names its ReportService2005.asmx.
+                var baseUrl = System.Text.RegularExpressions.Regex.Replace(Global.BIPortalSettings["SSRSEndpoint"], "ReportService2005\\.asmx$", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 if (!baseUrl.EndsWith("/"))
                 {
                     baseUrl = baseUrl + "/";
