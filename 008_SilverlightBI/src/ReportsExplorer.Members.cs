@@ -43,6 +43,10 @@ namespace SilverlightBI
 
         public ReportsExplorer()
         {
+            // The sources the XAML takes from the explorer's resources: a view for the tree (whose ItemsSource is set
+            // below) and the list the search grid starts with (each search sets its results).
+            this.Resources.Add("filter", new System.Windows.Data.CollectionViewSource());
+            this.Resources.Add("dataProvider", new ObservableCollection<ReportTreeItem>());
             InitializeComponent();
             this.ProgressWindow = new ProgressIndicator(this.LayoutRoot);
             // Every button but the hide button, which the XAML keeps collapsed; hosts set their own mask.
