@@ -86,15 +86,15 @@ namespace SilverlightBI.Library.Tests
             var cookies = new CookieContainer();
             var execution = new ReportExecutionServiceSoapClient(new BasicHttpMessageInspectorBinding { EnableHttpCookieContainer = true },
                 new EndpointAddress(m_server.ServerUrl + "ReportExecution2005.asmx")) { CookieContainer = cookies };
-            var logon = ReportServerFixture.Call<AsyncCompletedEventArgs>(h => execution.LogonUserCompleted += h, () => execution.LogonUserAsync("carol", "secret", ""));
+            var logon = ReportServerFixture.Call<AsyncCompletedEventArgs>(h => execution.LogonUserCompleted += h, () => execution.LogonUserAsync(ReportServerFixture.User, ReportServerFixture.Password, ""));
             Assert.Null(logon.Error);
 
             var catalogue = new ReportingService2005SoapClient(new BasicHttpMessageInspectorBinding { EnableHttpCookieContainer = true, MaxReceivedMessageSize = 1 << 24 },
                 new EndpointAddress(m_server.ServerUrl + "ReportService2005.asmx")) { CookieContainer = cookies };
-            var created = ReportServerFixture.Call<AsyncCompletedEventArgs>(h => catalogue.CreateFolderCompleted += h, () => catalogue.CreateFolderAsync("Carol's", "/", null));
+            var created = ReportServerFixture.Call<AsyncCompletedEventArgs>(h => catalogue.CreateFolderCompleted += h, () => catalogue.CreateFolderAsync("Signed in", "/", null));
             Assert.Null(created.Error);
             var listed = ReportServerFixture.Call<ListChildrenCompletedEventArgs>(h => catalogue.ListChildrenCompleted += h, () => catalogue.ListChildrenAsync("/", false));
-            Assert.Equal("carol", listed.Result.Single(i => i.Path == "/Carol's").CreatedBy);
+            Assert.Equal(ReportServerFixture.User, listed.Result.Single(i => i.Path == "/Signed in").CreatedBy);
         }
     }
 }
