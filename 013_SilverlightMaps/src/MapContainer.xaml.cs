@@ -2726,14 +2726,8 @@ namespace SilverlightMaps
         {
             if (MainMap.Configuration.UseGIS)
             {
-                Point p = e.GetPosition(pnlMap);
-                // Pointer position is turned into map units (divide by zoomFactor, add the map
-                // origin) and then into GIS coordinates, shown with 4 decimals.
-                p = new System.Windows.Point((p.X / zoomFactor) + mapData.OriginalX, (p.Y / zoomFactor) + mapData.OriginalY);
-                if (!MainMap.UseBingMaps && MainMap.Configuration.UseGIS)
-                {
-                    p = SilverlightMaps.Utils.Functions.PointToGis(p);
-                }
+                // The pointer's point of the map, shown with 4 decimals.
+                Point p = MapPoint(e.GetPosition(pnlMap));
                 tbLongitude.Text = (p.X).ToString("N4");
                 tbLatitude.Text = (p.Y).ToString("N4");
 
@@ -2744,12 +2738,7 @@ namespace SilverlightMaps
         {
             e.Handled = true;
             MainMap.IsActive = true;
-            Point p = e.GetPosition(pnlMap);
-            p = new Point((p.X / zoomFactor) + mapData.OriginalX, (p.Y / zoomFactor) + mapData.OriginalY);
-            if (!MainMap.UseBingMaps && MainMap.Configuration.UseGIS)
-            {
-                p = Functions.PointToGis(p);
-            }
+            Point p = MapPoint(e.GetPosition(pnlMap));
             // Clicks on empty map space drill down with "-1" as ID, parent and data, and carry
             // only the coordinates.
             MainMap.RunDrillDown(new PathClickArgs()
