@@ -196,6 +196,29 @@ namespace Gis.Tests
             }
         }
 
+        /// <summary>The header's Z and M ranges as written and read back: a Z type's M range holds its records' M, a type
+        /// without Z has a Z range of 0, and the M types' range stands in the M slot.</summary>
+        [Theory]
+        [InlineData(ShapeType.PointZ, 3, 7, -100, 0.75)]
+        [InlineData(ShapeType.PointM, 0, 0, -20, 30.5)]
+        [InlineData(ShapeType.MultiPointM, 0, 0, 0.5, 4.5)]
+        public void Header_HoldsTheZAndMRanges(ShapeType type, double minZ, double maxZ, double minM, double maxM)
+        {
+            string path = Path.Combine(_dir, type + ".shp");
+            MultiPoint points = new MultiPoint();
+            points.Geometries.Add(new Point(new Coordinate(1, 2, 3, minM)));
+            points.Geometries.Add(new Point(new Coordinate(2, 3, 7, maxM)));
+            ShapeWriter writer = new ShapeWriter(path, type, null);
+            writer.Open();
+            if (type == ShapeType.MultiPointM) writer.WriteFeature(points, null);
+            else foreach (Point p in points.Geometries) writer.WriteFeature(p, null);
+            writer.Close();
+            byte[] shp = File.ReadAllBytes(path);
+            Assert.Equal(new[] { minZ, maxZ, minM, maxM }, Enumerable.Range(0, 4).Select(i => BitConverter.ToDouble(shp, 68 + 8 * i)));
+            using (ShapeReader reader = new ShapeReader(path))
+                Assert.Equal(new[] { minM, maxM }, new[] { reader.GetExtent().MinM, reader.GetExtent().MaxM });
+        }
+
         [Fact]
         public void ReopenedWriter_StartsItsExtentsAnew()
         {

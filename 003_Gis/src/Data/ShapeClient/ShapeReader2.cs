@@ -538,8 +538,10 @@ namespace Gis.Data.ShapeClient {
 				GetExtent().MaxZ = _readerIndex.ReadDouble();
 			}
 
-			// Read the M values if the shapefile is Z or M
+			// Read the M values if the shapefile is Z or M; they follow the Z range's slot, which
+			// the M types leave unused.
 			if (GetShapeType() >= ShapeType.PointZ) {
+				_readerIndex.BaseStream.Seek(84, System.IO.SeekOrigin.Begin);
 				GetExtent().MinM = _readerIndex.ReadDouble();
 				GetExtent().MaxM = _readerIndex.ReadDouble();
 			}

@@ -200,16 +200,16 @@ namespace Gis.Data.ShapeClient
             return BitConverter.ToInt32(bytes, 0);
         }
         /// <summary>
-        /// The bounding box starts at byte 36 of the 100-byte header. Types below 10 get the Z
-        /// range zeroed, and types below 20 get the M range zeroed too. When _extents is set, those
-        /// zeros are written into it as well.
+        /// The bounding box starts at byte 36 of the 100-byte header. Types without Z (below 10 and
+        /// the M types) get the Z range zeroed, and types below 10 get the M range zeroed too. When
+        /// _extents is set, those zeros are written into it as well.
         /// </summary>
         private void _rewriteHeaderExtents(BinaryWriter writer)
         {
             writer.BaseStream.Seek(36, SeekOrigin.Begin);
             Envelope e = _extents ?? new Envelope(0,0,0,0,0,0,0,0);
-            if((int)_shapeType < 10) { e.MinZ = e.MaxZ = 0.0; }
-            if ((int)_shapeType < 20) { e.MinM = e.MaxM = 0.0; }
+            if((int)_shapeType < 10 || ((int)_shapeType > 20 && _shapeType != ShapeType.MultiPatch)) { e.MinZ = e.MaxZ = 0.0; }
+            if ((int)_shapeType < 10) { e.MinM = e.MaxM = 0.0; }
             writer.Write(e.MinX);
             writer.Write(e.MinY);
             writer.Write(e.MaxX);
