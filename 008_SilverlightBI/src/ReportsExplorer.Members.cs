@@ -120,7 +120,10 @@ namespace SilverlightBI
                 if (e.Error != null)
                     MessageWindow.ShowError(e.Error, "Reports Retrieval");
                 else
+                {
+                    invalidateItemsSource(ReportsHelper.RootItem);
                     this.SetDefaultExpandedItems();
+                }
             };
             helper.ListChildren(null);
         }
@@ -230,6 +233,8 @@ namespace SilverlightBI
                         reportItem.IsLoadOnDemandEnabled = true;
                         MessageWindow.ShowError(e1.Error, "Folder Retrieval");
                     }
+                    else
+                        invalidateItemsSource(reportItem);
                 };
                 helper.ListChildren(reportItem);
             }

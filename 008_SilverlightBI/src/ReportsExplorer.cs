@@ -27,7 +27,7 @@ namespace SilverlightBI
             if (reportItem == null)
                 return false;
 
-            if (reportItem.Type == ReportTreeItemType.DataReports)
+            if (reportItem.Type == ReportTreeItemType.DataSource)
             {
                 // A data source node first fetches its definition. The reply builds the Schemas or
                 // Cubes node and the Properties node.

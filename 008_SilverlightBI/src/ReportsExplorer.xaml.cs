@@ -188,12 +188,13 @@ namespace SilverlightBI
                         if (!this.ShowHiddenItems && rti.IsHidden)
                             return false;
 
-                        // Folders always pass so the tree stays navigable. DirectoryOnly lets
-                        // every non-hidden item through, and any other ReportType keeps items
-                        // whose type or extension matches. For example, with Extension "XLSX", an
-                        // item with extension "xlsx" passes, because the comparison ignores case.
-                        return this.ReportType == ReportTreeItemType.DirectoryOnly 
-                                || rti.Type == ReportTreeItemType.Directory
+                        // Folders always pass so the tree stays navigable. DirectoryOnly, Default
+                        // (the explorer's own) and All let every non-hidden item through, and any
+                        // other ReportType keeps items whose type or extension matches. For example,
+                        // with Extension "XLSX", an item with extension "xlsx" passes, because the
+                        // comparison ignores case.
+                        return this.ReportType.IsIn(ReportTreeItemType.DirectoryOnly, ReportTreeItemType.Default, ReportTreeItemType.All)
+                                || rti.IsFolder
                                 || rti.Type == this.ReportType
                                 || rti.Extension.EqualsX(this.Extension, StringComparison.OrdinalIgnoreCase);
                     };

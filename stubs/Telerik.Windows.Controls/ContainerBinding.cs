@@ -2,7 +2,8 @@
 // (Telerik.Windows.Controls), as the reports explorer's XAML declares them: how a tree's container of an item of
 // ItemType binds (its children from the item's member ItemsSourceProvider, its parts' bindings DisplayMemberBindings,
 // its header's Converter) and how the containers below it bind (RelatedBindings). BindingCollection makes the parts'
-// bindings from their paths (Value: the header text, ImagePath: the icon, AutomationId), keyed by part.
+// bindings from their paths or takes the binding given (Value: the header text, ImagePath: the icon, AutomationId),
+// keyed by part.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -27,15 +28,17 @@ namespace Telerik.Windows.Controls
     public class BindingCollection : MarkupExtension
     {
         public string Value { get; set; }
-        public string ImagePath { get; set; }
+        public object ImagePath { get; set; }
         public string AutomationId { get; set; }
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
             var bindings = new Dictionary<string, BindingBase>();
-            foreach (var part in new[] { Tuple.Create("Value", this.Value), Tuple.Create("ImagePath", this.ImagePath), Tuple.Create("AutomationId", this.AutomationId) })
-                if (!string.IsNullOrEmpty(part.Item2))
-                    bindings.Add(part.Item1, new Binding(part.Item2));
+            foreach (var part in new[] { Tuple.Create("Value", (object)this.Value), Tuple.Create("ImagePath", this.ImagePath), Tuple.Create("AutomationId", (object)this.AutomationId) })
+                if (part.Item2 is BindingBase)
+                    bindings.Add(part.Item1, (BindingBase)part.Item2);
+                else if (!string.IsNullOrEmpty(part.Item2 as string))
+                    bindings.Add(part.Item1, new Binding((string)part.Item2));
             return bindings;
         }
     }
