@@ -852,7 +852,7 @@ namespace SilverlightBI
             }
             else
             {
-                bool report = item.Type == ReportTreeItemType.SSRSReport || item.Type == ReportTreeItemType.Report || item.IsLinkedReport;
+                bool report = item.Type == ReportTreeItemType.SSRSReport || item.Type == ReportTreeItemType.Report || item.Type == ReportTreeItemType.RdlFile || item.IsLinkedReport;
                 menu.Add(Entry(ContextMenuOperations.OpenItem, "Open", item.CanRead));
                 menu.Add(Entry(ContextMenuOperations.OpenItemInNewTab, "Open in New Tab", item.CanRead));
                 menu.Add(Entry(ContextMenuOperations.ViewInReportsPreviewer, "View in Reports Previewer", item.CanRead));

@@ -97,8 +97,11 @@ namespace ReportServerStandIn
                         return "<Contents>" + Convert.ToBase64String(item.Content ?? new byte[0]) + "</Contents><MimeType>" + Esc(item.MimeType) + "</MimeType>";
                     }
                     case "CreateLinkedReport":
-                        Create(call, ChildPath(call, "Report"), "LinkedReport", null, user).Link = Find(Arg(call, "Link"), "Report");
+                    {
+                        var link = Find(Arg(call, "Link"), "Report");
+                        Create(call, ChildPath(call, "Report"), "LinkedReport", null, user).Link = link;
                         return "";
+                    }
                     case "GetReportLink":
                         return "<Link>" + Esc(Find(path, "LinkedReport").Link.Path) + "</Link>";
                     case "ListDependentItems":

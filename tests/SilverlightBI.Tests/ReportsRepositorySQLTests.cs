@@ -148,6 +148,10 @@ namespace SilverlightBI.Tests
 
             Assert.Equal("The reports storage has no report 987654321 that the signed-in user may read.",
                 Failure<ReportTreeItem>(done => m_repository.GetItemAttributes(987654321, done)).Message);
+            Assert.Equal("The reports storage has no folder 987654321 that the signed-in user may read.",
+                Failure<ReportTreeItem>(done => m_repository.ListChildren(new ReportTreeItem { ID = 987654321, Type = ReportTreeItemType.Folder }, done)).Message);
+            Assert.Equal("The reports storage has no report 987654321 that the signed-in user may read.",
+                Failure<object>(done => m_repository.DeleteItems(new[] { report, new ReportTreeItem { ID = 987654321, Type = ReportTreeItemType.Report } }, error => done(error, null))).Message);
             Wait(done => m_repository.DeleteItems(new[] { report, folder }, done));
         }
 }

@@ -225,6 +225,9 @@ namespace SilverlightBI.Helpers
             //run in a UI thread
             mainThreadDispatcher.BeginInvoke(() =>
             {
+                // The listing has ended (answer, error or cancel): the next one may start.
+                ReportsHelper.LoadingReports.Set();
+
                 ReportTreeItem parentFolderItem = ((object[])e.UserState)[0] as ReportTreeItem;
 
                 object userState = ((object[])e.UserState)[1] as object;
@@ -263,6 +266,10 @@ namespace SilverlightBI.Helpers
                         });
                         results.Children.AddRangeUnique(items);
 
+                        // The listed items' rights, read as the explorer's refresh reads them; one that cannot be
+                        // read stays unknown (and is read again when asked for).
+                        foreach (var item in results.Children.Where(x => x.HasPermissions && x.ItemPermissions == null).ToList())
+                            this.ReadPermissions(item, error => { });
 
                         // If it's an empty folder, disable load on demand
                         if (results.Children.Count == 0)
@@ -461,7 +468,7 @@ namespace SilverlightBI.Helpers
                 ModifiedDate = catalogItem.ModifiedDate,
                 MimeType = catalogItem.MimeType,
                 Size = catalogItem.Size,
-                IsLoadOnDemandEnabled = itemType == ReportTreeItemType.DataSource
+                IsLoadOnDemandEnabled = itemType == ReportTreeItemType.DataSource || itemType == ReportTreeItemType.Folder
 
             };
             return trtiItem;
@@ -786,7 +793,7 @@ namespace SilverlightBI.Helpers
             try
             {
                 // Where is lazy; the filter runs again each time the sequence is enumerated.
-                var itemsWithoutPermissions = reportItems.Where(item => item.ItemPermissions == null);
+                var itemsWithoutPermissions = reportItems.Where(item => item.HasPermissions && item.ItemPermissions == null);
 
                 if (itemsWithoutPermissions.Count() > 0)
                 {
@@ -807,14 +814,17 @@ namespace SilverlightBI.Helpers
                                 Deployment.Current.Dispatcher.BeginInvoke(() =>
                                 {
                                     // The retry passes no user state, so the final
-                                    // DeleteItemsCompleted carries null.
-                                    this.DeleteItems(reportItems);
+                                    // DeleteItemsCompleted carries null. Rights that could not
+                                    // be read end the delete with the error.
+                                    if (e2.Error != null && itemsWithoutPermissions.Any()) this.DeleteItemsCompleted.RaiseEvent(this, e2.Error, reportItems, userState);
+                                    else this.DeleteItems(reportItems);
                                 });
                                 return;
                             }
 
 
-                            this.DeleteItems(reportItems);
+                            if (e2.Error != null && itemsWithoutPermissions.Any()) this.DeleteItemsCompleted.RaiseEvent(this, e2.Error, reportItems, userState);
+                            else this.DeleteItems(reportItems);
                         };
 
                         this.GetItemPermissionsCompleted += b;

@@ -83,6 +83,25 @@ namespace SilverlightBI.Helpers
         /// </summary>
         public void CopyItems(IEnumerable<ReportTreeItem> reportItems, ReportTreeItem destinationFolderItem, object userState)
         {
+            // As MoveReports, the destination's permissions are read first: CopyItem would post its retry after them to
+            // the thread that waits below for the copies. A failed read ends the copy with its error.
+            if (!destinationFolderItem.ChildrenPermissionsRetreived)
+            {
+                EventHandler<CompletedEventArgs<ReportTreeItem>> read = null;
+                read = (s1, e1) =>
+                {
+                    this.GetItemPermissionsCompleted -= read;
+                    Deployment.Current.Dispatcher.BeginInvoke(() =>
+                    {
+                        if (e1.Error != null) this.CopyItemsCompleted.RaiseEvent(this, e1.Error, new List<ReportTreeItem>(), userState);
+                        else this.CopyItems(reportItems, destinationFolderItem, userState);
+                    });
+                };
+                this.GetItemPermissionsCompleted += read;
+                this.GetItemPermissions(destinationFolderItem);
+                return;
+            }
+
             var lockObject = new object();
             var noncompletedItems = new StringBuilder();
             var errorMessages = new StringBuilder();

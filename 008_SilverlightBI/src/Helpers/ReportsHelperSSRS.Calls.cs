@@ -187,7 +187,10 @@ namespace SilverlightBI.Helpers
             this.GetReportDefinition(reportItem, read);
         }
 
-        /// <summary>Moves an item into the folder (MoveItem to its path there); the tree follows.</summary>
+        /// <summary>
+        /// Moves an item into the folder (MoveItem to its path there); the tree follows when asked, else the caller moves it
+        /// there (MoveReports takes it out of its folder and lists the folder again).
+        /// </summary>
         private void MoveReportCore(ReportTreeItem reportItem, ReportTreeItem destinationFolderItem, bool updateDestinationFolder, object userState)
         {
             string target = ChildPath(destinationFolderItem, reportItem.Extension.IsNullOrEmpty() || IsReportDefinition(reportItem.Type, reportItem.Extension) ? reportItem.DisplayName : reportItem.Name);
@@ -195,13 +198,13 @@ namespace SilverlightBI.Helpers
                 t => _client.MoveItemAsync(reportItem.Path, target, t),
                 (e, error) =>
                 {
-                    if (error == null)
+                    if (error == null) reportItem.Path = target;
+                    if (error == null && updateDestinationFolder)
                     {
                         reportItem.Remove();
-                        reportItem.Path = target;
                         reportItem.Parent = destinationFolderItem;
                         reportItem.ParentID = destinationFolderItem.ID;
-                        if (updateDestinationFolder) destinationFolderItem.Children.Add(reportItem);
+                        destinationFolderItem.Children.Add(reportItem);
                     }
                     this.MoveReportCompleted.RaiseEvent(this, error, reportItem, userState);
                 });
@@ -375,8 +378,8 @@ namespace SilverlightBI.Helpers
 
         /// <summary>
         /// The user's permissions on the item (on the root, with the system permissions too). With no item (DeleteItems asks
-        /// so before it deletes), those of every item of the tree not known yet, in one event once all are read; an item
-        /// whose permissions cannot be read gets none.
+        /// so before it deletes), those of every item of the tree not known yet, in one event once all are read, with the
+        /// first failure; an item whose permissions cannot be read stays without (not known).
         /// </summary>
         public void GetItemPermissions(ReportTreeItem reportItem, object userState = null)
         {
@@ -396,14 +399,7 @@ namespace SilverlightBI.Helpers
                     this.GetItemPermissionsCompleted.RaiseEvent(this, failure, null, userState);
                 };
                 foreach (var item in items)
-                {
-                    var each = item;
-                    this.ReadPermissions(each, error =>
-                    {
-                        if (each.ItemPermissions == null) each.ItemPermissions = new List<string>();
-                        done(error);
-                    });
-                }
+                    this.ReadPermissions(item, done);
                 done(null);
                 return;
             }

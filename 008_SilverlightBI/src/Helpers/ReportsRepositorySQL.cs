@@ -74,7 +74,10 @@ namespace SilverlightBI.Helpers
             _client.PrepareUserFoldersAsync(_userName, token);
         }
 
-        /// <summary>The user's rows of the tree below a folder (the folder first), or of the whole tree.</summary>
+        /// <summary>
+        /// The user's rows of the tree below a folder (the folder first), or of the whole tree; a folder that gives no row is
+        /// none the user may read.
+        /// </summary>
         void GetRows(int? folderId, Action<Exception, ReportItemEntity[]> completed)
         {
             var token = new object();
@@ -83,7 +86,8 @@ namespace SilverlightBI.Helpers
             {
                 if (e.UserState != token) return;
                 _client.GetReportsCompleted -= handler;
-                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null ? "The reports storage gave no folders: the user is not signed in or not approved." : null);
+                Exception error = Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && e.Result == null ? "The reports storage gave no folders: the user is not signed in or not approved."
+                    : e.Error == null && folderId != null && !e.Result.Any(r => r.Id == folderId) ? "The reports storage has no folder " + folderId + " that the signed-in user may read." : null);
                 completed(error, error == null ? e.Result : null);
             };
             _client.GetReportsCompleted += handler;
@@ -227,11 +231,7 @@ namespace SilverlightBI.Helpers
                 completed(null, item);
             };
             if (folder)
-                GetRows(id, (error, rows) =>
-                {
-                    var row = error == null ? rows.FirstOrDefault(r => r.Id == id) : null;
-                    read(error ?? Failure(null, null, row == null ? "The reports storage has no folder " + id + " that the signed-in user may read." : null), row);
-                });
+                GetRows(id, (error, rows) => read(error, error == null ? rows.First(r => r.Id == id) : null));
             else
                 GetAttributes(id, read);
         }
@@ -362,8 +362,19 @@ namespace SilverlightBI.Helpers
                 _client.DeleteReportsCompleted -= handler;
                 Deleted(reports, Failure(e.Error, e.Error == null ? e.Message : null, e.Error == null && !e.Result ? "The reports storage did not delete the item." : null), next);
             };
-            _client.DeleteReportsCompleted += handler;
-            _client.DeleteReportsAsync(Ids(reports), token);
+            // The service deletes what it finds and answers the same for a report it has not: the user's tree tells.
+            GetRows(null, (error, rows) =>
+            {
+                var missing = error == null ? reports.FirstOrDefault(r => !rows.Any(x => x.IsReport && x.Id == (int)r.ID)) : null;
+                error = error ?? Failure(null, null, missing != null ? "The reports storage has no report " + missing.ID + " that the signed-in user may read." : null);
+                if (error != null)
+                {
+                    completed(error);
+                    return;
+                }
+                _client.DeleteReportsCompleted += handler;
+                _client.DeleteReportsAsync(Ids(reports), token);
+            });
         }
 
         static void Deleted(IEnumerable<ReportTreeItem> items, Exception error, Action<Exception> completed)
