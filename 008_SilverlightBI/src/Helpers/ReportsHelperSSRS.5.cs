@@ -809,22 +809,22 @@ namespace SilverlightBI.Helpers
                         {
                             this.GetItemPermissionsCompleted -= b;
 
+                            // The retry passes no user state, so the final DeleteItemsCompleted
+                            // carries null. Rights that could not be read end the delete with the error.
+                            Action retry = () =>
+                            {
+                                if (e2.Error != null && itemsWithoutPermissions.Any()) this.DeleteItemsCompleted.RaiseEvent(this, e2.Error, reportItems, userState);
+                                else this.DeleteItems(reportItems);
+                            };
+
                             if (Deployment.Current.Dispatcher.CheckAccess() == false)
                             {
-                                Deployment.Current.Dispatcher.BeginInvoke(() =>
-                                {
-                                    // The retry passes no user state, so the final
-                                    // DeleteItemsCompleted carries null. Rights that could not
-                                    // be read end the delete with the error.
-                                    if (e2.Error != null && itemsWithoutPermissions.Any()) this.DeleteItemsCompleted.RaiseEvent(this, e2.Error, reportItems, userState);
-                                    else this.DeleteItems(reportItems);
-                                });
+                                Deployment.Current.Dispatcher.BeginInvoke(retry);
                                 return;
                             }
 
 
-                            if (e2.Error != null && itemsWithoutPermissions.Any()) this.DeleteItemsCompleted.RaiseEvent(this, e2.Error, reportItems, userState);
-                            else this.DeleteItems(reportItems);
+                            retry();
                         };
 
                         this.GetItemPermissionsCompleted += b;
