@@ -219,6 +219,51 @@ namespace Gis.Tests
                 Assert.Equal(new[] { minM, maxM }, new[] { reader.GetExtent().MinM, reader.GetExtent().MaxM });
         }
 
+        /// <summary>Records of the Z types follow their points with the Z range and values, and those
+        /// of the Z and M types with the M range and values, so they are as long as the format says and
+        /// read back whole; a Z file whose points have no M keeps 0 0 as the header's M range.</summary>
+        [Theory]
+        [InlineData(ShapeType.PolyLineZ, true)]
+        [InlineData(ShapeType.PolygonZ, true)]
+        [InlineData(ShapeType.MultiPointZ, true)]
+        [InlineData(ShapeType.MultiPointM, true)]
+        [InlineData(ShapeType.PolygonZ, false)]
+        public void ZAndMRecords_HoldTheirValues(ShapeType type, bool withM)
+        {
+            string path = Path.Combine(_dir, type + ".shp");
+            bool hasZ = type != ShapeType.MultiPointM;
+            Func<double, double, Coordinate> at = (x, y) => new Coordinate(x, y, hasZ ? x + y / 2 : double.NaN, withM ? 10 - x * y : double.NaN);
+            CoordinateCollection ring = new CoordinateCollection { at(0, 0), at(0, 10), at(10, 10), at(10, 0), at(0, 0) };
+            CoordinateCollection hole = new CoordinateCollection { at(2, 2), at(8, 2), at(8, 8), at(2, 2) };
+            List<Coordinate> written = ring.Concat(hole).ToList();
+            Geometry g;
+            if (type == ShapeType.PolygonZ) g = new Polygon { ExteriorRing = ring, InteriorRings = { hole } };
+            else if (type == ShapeType.PolyLineZ)
+                g = new MultiLineString { Geometries = { new LineString { Vertices = ring }, new LineString { Vertices = hole } } };
+            else g = new MultiPoint { Geometries = written.Select(c => new Point(c)).ToList() };
+            ShapeWriter writer = new ShapeWriter(path, type, null);
+            writer.Open();
+            writer.WriteFeature(g, null);
+            writer.Close();
+
+            // Content: type, box, counts (and two part offsets), 16 bytes a point, then 16 + 8 a point per range.
+            byte[] shp = File.ReadAllBytes(path);
+            int n = written.Count, length = 4 + 32 + (g is MultiPoint ? 4 : 16) + 16 * n + (hasZ ? 2 : 1) * (16 + 8 * n);
+            Assert.Equal(length / 2, (shp[104] << 24) | (shp[105] << 16) | (shp[106] << 8) | shp[107]);
+            Assert.Equal(100 + 8 + length, shp.Length);
+            Assert.Equal(new[] { 0d, hasZ ? 15 : 0, withM ? -90 : 0, withM ? 10 : 0 },
+                Enumerable.Range(0, 4).Select(i => BitConverter.ToDouble(shp, 68 + 8 * i)));
+            using (ShapeReader reader = new ShapeReader(path))
+            {
+                Assert.True(reader.Read());
+                Geometry read = reader.GetGeometry();
+                IEnumerable<Coordinate> coordinates = read is MultiPoint ? ((MultiPoint)read).Geometries.Select(p => p.Coordinate)
+                    : read is Polygon ? ((Polygon)read).ExteriorRing.Concat(((Polygon)read).InteriorRings.SelectMany(r => r))
+                    : ((MultiLineString)read).Geometries.SelectMany(l => l.Vertices);
+                Assert.Equal(written.Select(c => new[] { c.X, c.Y, c.Z, c.M }), coordinates.Select(c => new[] { c.X, c.Y, c.Z, c.M }));
+            }
+        }
+
         [Fact]
         public void ReopenedWriter_StartsItsExtentsAnew()
         {

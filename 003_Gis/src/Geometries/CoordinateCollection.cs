@@ -16,10 +16,8 @@ namespace Gis.Geometries
             Envelope e = null;
             foreach (Coordinate c in this)
             {
-                if (e == null)
-                    e = new Envelope(c.X, c.Y, c.X, c.Y);
-                else
-                    e.ExpandToInclude(c.X, c.Y);
+                Envelope point = new Envelope(c.X, c.Y, c.X, c.Y, c.Z, c.Z, c.M, c.M);
+                e = e == null ? point : e.Join(point);
             }
             return e;
         }

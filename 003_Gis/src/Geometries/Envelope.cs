@@ -58,12 +58,6 @@ namespace Gis.Geometries
                 Min(MinM, other.MinM), Max(MaxM, other.MaxM));
         }
 
-        internal void ExpandToInclude(double x, double y)
-        {
-            MinX = Math.Min(MinX, x); MaxX = Math.Max(MaxX, x);
-            MinY = Math.Min(MinY, y); MaxY = Math.Max(MaxY, y);
-        }
-
         private static double Min(double a, double b)
         {
             return double.IsNaN(a) ? b : double.IsNaN(b) ? a : Math.Min(a, b);

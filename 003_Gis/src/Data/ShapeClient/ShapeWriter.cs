@@ -69,6 +69,27 @@ namespace Gis.Data.ShapeClient
             _shpWriter.Write(p.Y);
         }
 
+        /// <summary>
+        /// Follows the X/Y points of a record: the Z types add the Z range and each point's Z, then
+        /// the Z and M types the M range and each point's M, in the points' order. The ranges join
+        /// the file's extents, holes included.
+        /// </summary>
+        private void _writeZM(CoordinateCollection points)
+        {
+            if ((int)_shapeType < 10) return;
+            Envelope e = points.GetEnvelope();
+            _extents = _extents.Join(e);
+            if ((int)_shapeType < 20 || _shapeType == ShapeType.MultiPatch)
+            {
+                _shpWriter.Write(e.MinZ);
+                _shpWriter.Write(e.MaxZ);
+                foreach (Coordinate p in points) _shpWriter.Write(p.Z);
+            }
+            _shpWriter.Write(e.MinM);
+            _shpWriter.Write(e.MaxM);
+            foreach (Coordinate p in points) _shpWriter.Write(p.M);
+        }
+
         private void _writeBox(Envelope env)
         {
             _shpWriter.Write(env.MinX);
@@ -90,8 +111,9 @@ namespace Gis.Data.ShapeClient
         /// </summary>
         private void _writeLines(List<LineString> lines)
         {
-            int pointCount = 0;
-            foreach (LineString ls in lines) pointCount += ls.Vertices.Count;
+            CoordinateCollection points = new CoordinateCollection();
+            foreach (LineString ls in lines) points.AddRange(ls.Vertices);
+            int pointCount = points.Count;
             //write num parts
             _shpWriter.Write(lines.Count);
             //write num points
@@ -107,6 +129,7 @@ namespace Gis.Data.ShapeClient
             foreach (LineString ls in lines)
                 foreach (Coordinate p in ls.Vertices)
                     _writePoint(p);
+            _writeZM(points);
         }
 
         /// <summary>
@@ -117,12 +140,17 @@ namespace Gis.Data.ShapeClient
         private void _writePolygons(List<Polygon> polys)
         {
             int numParts = 0, numPoints = 0;
+            CoordinateCollection points = new CoordinateCollection();
             foreach (Polygon poly in polys)
             {
                 numParts += 1 + poly.InteriorRings.Count;
                 numPoints += poly.ExteriorRing.Count;
+                points.AddRange(poly.ExteriorRing);
                 foreach (CoordinateCollection cc in poly.InteriorRings)
+                {
                     numPoints += cc.Count;
+                    points.AddRange(cc);
+                }
             }
             //write num parts
             _shpWriter.Write(numParts);
@@ -144,13 +172,19 @@ namespace Gis.Data.ShapeClient
             }
             //write points
             foreach (Polygon poly in polys) _writePolygonRings(poly);
+            _writeZM(points);
         }
 
         private void _writeMultiPoint(MultiPoint mp)
         {
             _shpWriter.Write(mp.Geometries.Count);
+            CoordinateCollection points = new CoordinateCollection(mp.Geometries.Count);
             foreach (Point p in mp.Geometries)
+            {
                 _writePoint(p.Coordinate);
+                points.Add(p.Coordinate);
+            }
+            _writeZM(points);
         }
 
         /// <summary>
@@ -201,15 +235,15 @@ namespace Gis.Data.ShapeClient
         }
         /// <summary>
         /// The bounding box starts at byte 36 of the 100-byte header. Types without Z (below 10 and
-        /// the M types) get the Z range zeroed, and types below 10 get the M range zeroed too. When
-        /// _extents is set, those zeros are written into it as well.
+        /// the M types) get the Z range zeroed, and types below 10, or files whose points have no M,
+        /// get the M range zeroed too. When _extents is set, those zeros are written into it as well.
         /// </summary>
         private void _rewriteHeaderExtents(BinaryWriter writer)
         {
             writer.BaseStream.Seek(36, SeekOrigin.Begin);
             Envelope e = _extents ?? new Envelope(0,0,0,0,0,0,0,0);
             if((int)_shapeType < 10 || ((int)_shapeType > 20 && _shapeType != ShapeType.MultiPatch)) { e.MinZ = e.MaxZ = 0.0; }
-            if ((int)_shapeType < 10) { e.MinM = e.MaxM = 0.0; }
+            if ((int)_shapeType < 10 || double.IsNaN(e.MinM)) { e.MinM = e.MaxM = 0.0; }
             writer.Write(e.MinX);
             writer.Write(e.MinY);
             writer.Write(e.MaxX);
