@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using SilverlightBI.Helpers;
 using SilverlightBI.Library;
@@ -31,6 +32,9 @@ namespace SilverlightBI
 
         /// <summary>Occurs when the toolbar's hide button is clicked.</summary>
         public event EventHandler ReportsExplorerHide;
+
+        /// <summary>Occurs when a drag-source row (RadDragSourceItemTemplate) starts a drag; the sender is the row's DragSource.</summary>
+        public event EventHandler<DragStartingEventArgs> ItemDragStarting;
 
         /// <summary>The event an item is opened with (a double click): ItemDoubleClicked.</summary>
         private EventHandler<GenericEventArgs<ReportTreeItem>> _ReportItemOpenEvent { get { return this.ItemDoubleClicked; } }
@@ -58,7 +62,14 @@ namespace SilverlightBI
                 new MenuItem() { Text = TalteVo.Translate("rsLocate", "Locate"), Tag = "Locate" }
             };
 
-            ctrlReportsTreeView.ItemPrepared += (s, e) => ReportTreeView.SetReportTreeItem(e.PreparedItem, e.PreparedItem.Item as ReportTreeItem);
+            // Each row takes its item's load on demand and expanded state (the latter both ways: the item opens and
+            // closes its row, the user's click its item).
+            ctrlReportsTreeView.ItemPrepared += (s, e) =>
+            {
+                ReportTreeView.SetReportTreeItem(e.PreparedItem, e.PreparedItem.Item as ReportTreeItem);
+                e.PreparedItem.SetBinding(RadTreeViewItem.IsLoadOnDemandEnabledProperty, new Binding("IsLoadOnDemandEnabled"));
+                e.PreparedItem.SetBinding(RadTreeViewItem.IsExpandedProperty, new Binding("IsExpanded") { Mode = BindingMode.TwoWay });
+            };
             ctrlReportsTreeView.SelectionChanged += ctrlReportsTreeView_SelectionChanged;
             ctrlReportsTreeView.AddHandler(TreeViewItem.ExpandedEvent, new RoutedEventHandler(ctrlReportsTreeView_Expanded));
             ctrlReportsTreeView.MouseDoubleClick += ctrlReportsTreeView_MouseDoubleClick;
@@ -262,6 +273,11 @@ namespace SilverlightBI
         {
             if (e.Key == Key.LeftCtrl || e.Key == Key.RightCtrl) _CtrlIsDown = false;
             if (e.Key == Key.LeftShift || e.Key == Key.RightShift) _ShiftIsDown = false;
+        }
+
+        private void DragSource_DragStarting(object sender, DragStartingEventArgs e)
+        {
+            if (ItemDragStarting != null) ItemDragStarting(sender, e);
         }
 
         private void ctrlsToolbar_LayoutUpdated(object sender, EventArgs e)

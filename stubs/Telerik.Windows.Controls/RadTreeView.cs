@@ -1,6 +1,7 @@
 // Stand-in for Telerik's RadTreeView and RadTreeViewItem (Telerik.Windows.Controls) on WPF's TreeView: the
 // selection as Telerik keeps it (SelectedItems, SelectionMode, SelectedContainerItem, its own SelectionChanged),
-// ItemPrepared for each container made, IsDragDropEnabled and the drag previews the explorer listens to.
+// ItemPrepared for each container made, a row's IsLoadOnDemandEnabled, IsDragDropEnabled and the drag previews
+// the explorer listens to.
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
@@ -102,6 +103,9 @@ namespace Telerik.Windows.Controls
 
     public class RadTreeViewItem : TreeViewItem
     {
+        public static readonly DependencyProperty IsLoadOnDemandEnabledProperty = DependencyProperty.Register("IsLoadOnDemandEnabled", typeof(bool), typeof(RadTreeViewItem), null);
+        public bool IsLoadOnDemandEnabled { get { return (bool)GetValue(IsLoadOnDemandEnabledProperty); } set { SetValue(IsLoadOnDemandEnabledProperty, value); } }
+
         /// <summary>The data item this container shows.</summary>
         public object Item { get; internal set; }
         public RadTreeView ParentTreeView { get; internal set; }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -32,6 +34,9 @@ namespace SilverlightBI.Reports.Tests
         static T Call<T>(Action<ReportsHelperSSRS, EventHandler<T>> subscribe, Action<ReportsHelperSSRS> start)
         {
             var helper = new ReportsHelperSSRS();
+            // Mono's client opens its channel at its first call, unlocked: calls started together on a new client (the
+            // rights of several items) could fail with "… not at created state but at Opening state". Opened here first.
+            ((ICommunicationObject)typeof(ReportsHelperSSRS).GetField("_client", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(helper)).Open();
             var done = new TaskCompletionSource<T>();
             subscribe(helper, (s, e) => done.TrySetResult(e));
             Deployment.Current.Dispatcher.BeginInvoke(() => start(helper));
@@ -132,10 +137,17 @@ namespace SilverlightBI.Reports.Tests
             string path = NewFolder("Totals");
             var folder = Child(null, path);
             var report = Child(folder, path + "/Totals");
+            bool offUIThread = false;   // the tree's views and the explorer's handler take the delete's end on the UI thread only
+            folder.Children.CollectionChanged += (s, a) => offUIThread |= !Deployment.Current.Dispatcher.CheckAccess();
 
-            var e = Call<CompletedEventArgs<IEnumerable<ReportTreeItem>>>((h, d) => h.DeleteItemsCompleted += d, h => h.DeleteItems(new[] { report }));
+            var e = Call<CompletedEventArgs<IEnumerable<ReportTreeItem>>>((h, d) => h.DeleteItemsCompleted += (s, a) =>
+            {
+                offUIThread |= !Deployment.Current.Dispatcher.CheckAccess();
+                d(s, a);
+            }, h => h.DeleteItems(new[] { report }));
 
             Assert.Null(e.Error);
+            Assert.False(offUIThread);
             Assert.Empty(folder.Children);
             Assert.Empty(Listing(folder).Result.Children);
         }

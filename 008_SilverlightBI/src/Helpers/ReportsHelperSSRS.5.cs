@@ -897,8 +897,9 @@ namespace SilverlightBI.Helpers
 
                     // When we started the asynchronous service calls, we also included an anonymous callback function as the
                     // final callback to be fired when all service calls have completed. Here is where we raise the
-                    // DeleteItemsCompleted event to indicate all deletions are finished.
-                    manager.Completed += (s3, e3) =>
+                    // DeleteItemsCompleted event to indicate all deletions are finished. The manager raises Completed on its
+                    // worker thread, so this runs on the UI dispatcher: it edits the tree's Children collections.
+                    manager.Completed += (s3, e3) => Deployment.Current.Dispatcher.BeginInvoke(() =>
                     {
                         //notify the tree item that all transfers have been completed and it's time to remove any transfer messages
                         foreach (ReportTreeItem deletedItem in deletedItems)
@@ -928,7 +929,7 @@ namespace SilverlightBI.Helpers
 
                         return;
 
-                    };
+                    });
                     manager.Start();
                
         }
