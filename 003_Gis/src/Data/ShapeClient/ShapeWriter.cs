@@ -70,12 +70,13 @@ namespace Gis.Data.ShapeClient
         }
 
         /// <summary>
-        /// Follows the X/Y points of a record: the Z types add the Z range and each point's Z, then
-        /// the Z and M types the M range and each point's M, in the points' order. The ranges join
-        /// the file's extents, holes included.
+        /// Writes a record's points: the X and Y of each, then for the Z types the Z range and each
+        /// point's Z, and for the Z and M types the M range and each point's M, in the points' order.
+        /// The ranges join the file's extents, holes included.
         /// </summary>
-        private void _writeZM(CoordinateCollection points)
+        private void _writePoints(CoordinateCollection points)
         {
+            foreach (Coordinate p in points) _writePoint(p);
             if ((int)_shapeType < 10) return;
             Envelope e = points.GetEnvelope();
             _extents = _extents.Join(e);
@@ -98,13 +99,6 @@ namespace Gis.Data.ShapeClient
             _shpWriter.Write(env.MaxY);
         }
 
-        private void _writePolygonRings(Polygon polygon)
-        {
-            foreach (Coordinate p in polygon.ExteriorRing) _writePoint(p);
-            foreach (CoordinateCollection cc in polygon.InteriorRings)
-                foreach (Coordinate p in cc) _writePoint(p);
-        }
-
         /// <summary>
         /// The parts array holds the starting index of each line in the shared points array. Two
         /// lines of 3 and 4 vertices give 2 parts, 7 points, and parts 0 and 3.
@@ -113,11 +107,10 @@ namespace Gis.Data.ShapeClient
         {
             CoordinateCollection points = new CoordinateCollection();
             foreach (LineString ls in lines) points.AddRange(ls.Vertices);
-            int pointCount = points.Count;
             //write num parts
             _shpWriter.Write(lines.Count);
             //write num points
-            _shpWriter.Write(pointCount);
+            _shpWriter.Write(points.Count);
             //write parts array
             int prt = 0;
             foreach (LineString ls in lines)
@@ -126,36 +119,29 @@ namespace Gis.Data.ShapeClient
                 prt += ls.Vertices.Count;
             }
             //write points
-            foreach (LineString ls in lines)
-                foreach (Coordinate p in ls.Vertices)
-                    _writePoint(p);
-            _writeZM(points);
+            _writePoints(points);
         }
 
         /// <summary>
         /// Each polygon adds its exterior ring and then its interior rings as parts. The part
-        /// offsets must follow the same order as _writePolygonRings. A polygon with a 5-point
+        /// offsets must follow the same order as the points collected here. A polygon with a 5-point
         /// exterior and one 4-point hole gives parts 0 and 5 and 9 points.
         /// </summary>
         private void _writePolygons(List<Polygon> polys)
         {
-            int numParts = 0, numPoints = 0;
+            int numParts = 0;
             CoordinateCollection points = new CoordinateCollection();
             foreach (Polygon poly in polys)
             {
                 numParts += 1 + poly.InteriorRings.Count;
-                numPoints += poly.ExteriorRing.Count;
                 points.AddRange(poly.ExteriorRing);
                 foreach (CoordinateCollection cc in poly.InteriorRings)
-                {
-                    numPoints += cc.Count;
                     points.AddRange(cc);
-                }
             }
             //write num parts
             _shpWriter.Write(numParts);
             //write num points
-            _shpWriter.Write(numPoints);
+            _shpWriter.Write(points.Count);
             //write parts array
             int part = 0;
             foreach (Polygon poly in polys)
@@ -171,20 +157,15 @@ namespace Gis.Data.ShapeClient
                 }
             }
             //write points
-            foreach (Polygon poly in polys) _writePolygonRings(poly);
-            _writeZM(points);
+            _writePoints(points);
         }
 
         private void _writeMultiPoint(MultiPoint mp)
         {
             _shpWriter.Write(mp.Geometries.Count);
             CoordinateCollection points = new CoordinateCollection(mp.Geometries.Count);
-            foreach (Point p in mp.Geometries)
-            {
-                _writePoint(p.Coordinate);
-                points.Add(p.Coordinate);
-            }
-            _writeZM(points);
+            foreach (Point p in mp.Geometries) points.Add(p.Coordinate);
+            _writePoints(points);
         }
 
         /// <summary>
