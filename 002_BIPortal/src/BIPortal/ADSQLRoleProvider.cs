@@ -345,7 +345,7 @@ namespace BIPortal
                     {
                         userADGroups.Add(roleName);
                     }
-                    else if (userADGroups.Contains(roleName))
+                    else if (r.Action == AuthorizationRuleAction.Deny && userADGroups.Contains(roleName))
                     {
                         userADGroups.Remove(roleName);
                     }
