@@ -56,7 +56,7 @@ namespace BIPortal.Admin {
 						}
 						else {
 							string returnUrl = Request.QueryString["ReturnUrl"];
-							if (string.IsNullOrEmpty(returnUrl)) {
+							if (string.IsNullOrEmpty(returnUrl) || !Uri.IsWellFormedUriString(returnUrl, UriKind.Relative) || returnUrl.StartsWith("//") || returnUrl.StartsWith("/\\") || returnUrl.StartsWith("\\")) {
 								returnUrl = FormsAuthentication.DefaultUrl;
 							}
 							Response.Redirect(returnUrl);
