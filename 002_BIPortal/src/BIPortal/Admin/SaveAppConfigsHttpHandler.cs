@@ -96,7 +96,7 @@ namespace BIPortal.Admin {
                         return sr.ReadToEnd();
                     }
                     catch (Exception) {
-                        return string.Empty;
+                        throw;
                     }
                 }
             }
