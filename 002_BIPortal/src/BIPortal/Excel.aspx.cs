@@ -38,7 +38,7 @@ namespace BIPortal
             //Export to Excel must be the first thing, otherwise other
             //aspx Server Control(e.g., ExportData) will fill the Response's content.
             //------------------------------------------------------
-            if (string.Compare(Request.QueryString["Excel"], "", false) != 0)
+            if (string.Compare(Request.QueryString["Excel"], "", false) != 0 && Request.Params["data"] != null)
             {
                 EnableCompression();
                 Response.Expires = 0;
