@@ -30,6 +30,7 @@ namespace BIPortal
         private static string _AuthenticationMode = string.Empty;
         private static TimeSpan _FormsAuthenticationTimeout = TimeSpan.Zero;
         private static System.Web.Configuration.AuthorizationSection _AdminAuthorizationSection;
+        private static volatile bool _SSRSDomainPending = false;
 
         protected void Application_Start(object sender, EventArgs e)
         {
@@ -96,6 +97,11 @@ namespace BIPortal
 
         protected void Application_BeginRequest(object sender, EventArgs e)
         {
+            if (_SSRSDomainPending)
+            {
+                //The report server domain needs the request host, reload the settings now that a request exists.
+                LoadBIPortalSettings();
+            }
         }
 
         private static void EnableCrossDomain()
@@ -170,10 +176,17 @@ namespace BIPortal
             //The watcher event handler should be activated only on different LastWriteTime (activated once)
             if (_BIPortalAppSettingsLastChangeTime != currentLastWrite)
             {
-                //Refresh the BIPortal settings
-                LoadBIPortalSettings(e.FullPath);
+                try
+                {
+                    //Refresh the BIPortal settings
+                    LoadBIPortalSettings(e.FullPath);
 
-                _BIPortalAppSettingsLastChangeTime = currentLastWrite;
+                    _BIPortalAppSettingsLastChangeTime = currentLastWrite;
+                }
+                catch (IOException)
+                {
+                    //The file is still in use by its writer; a later change event reloads it.
+                }
             }
         }
 
@@ -430,7 +443,18 @@ namespace BIPortal
                     {
                         if (ssrsIsReportServer)
                         {
-                            string current = new Uri(HttpContext.Current.Request.Url.AbsoluteUri).Host.ToLower();
+                            string current;
+                            try
+                            {
+                                current = new Uri(HttpContext.Current.Request.Url.AbsoluteUri).Host.ToLower();
+                            }
+                            catch (Exception)
+                            {
+                                //No request is available here; the check runs again on the next request.
+                                _SSRSDomainPending = true;
+                                throw;
+                            }
+                            _SSRSDomainPending = false;
                             string ssrs = new Uri(result["SSRSEndpoint"]).Host.ToLower();
 
                             if (current != ssrs)
@@ -477,6 +501,12 @@ namespace BIPortal
                 catch
                 {
                 }
+            }
+            catch (IOException)
+            {
+                //Keep the settings in use while the file cannot be read.
+                if (_BIPortalSettings != null) result = _BIPortalSettings;
+                throw;
             }
             finally
             {
