@@ -130,6 +130,7 @@ namespace BIPortal.Tests
             // A user sees his own record but not another's.
             Assert.Equal(a, c.Call("MembershipService", "GetUser2", ("username", a)).Field("GetUser2Result", "UserName"));
             Assert.Null(c.Call("MembershipService", "GetUser2", ("username", b)).Get("GetUser2Result"));
+            Assert.Contains("not permitted", c.Call("MembershipService", "GetAllUsers").Text("Message"));
             Assert.Equal(a, c.Call("MembershipService", "GetUser").Field("GetUserResult", "UserName"));
         }
 
@@ -138,7 +139,10 @@ namespace BIPortal.Tests
         {
             var admin = Admin();
             string a = Create(admin, "sc");
-            var c = _site.NewClient();
+            var anonymous = _site.NewClient();
+            Assert.False(anonymous.Call("MembershipService", "SetAuthCookie", ("username", a), ("createPersistentCookie", false)).Bool("SetAuthCookieResult"));
+            Assert.Null(anonymous.AuthCookie());
+            var c = admin;
             Assert.True(c.Call("MembershipService", "SetAuthCookie", ("username", a), ("createPersistentCookie", false)).Bool("SetAuthCookieResult"));
             Assert.NotNull(c.AuthCookie());
             Assert.Equal(a, c.Call("MembershipService", "GetUser").Field("GetUserResult", "UserName"));

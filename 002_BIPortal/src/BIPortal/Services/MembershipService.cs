@@ -414,6 +414,8 @@ namespace BIPortal.Services
             Message = string.Empty;
             try
             {
+                if (!IsUserBIPortalAdmin && !IsUserCustomerAdmin)
+                    throw (new Exception("The User is not permitted to perform this action due to insufficient rights."));
                 MembershipUserCollection users = Membership.GetAllUsers();
                 MembershipUserEx[] usersEx = ConvertFromMembershipUserCollectionToMembershipUserExArray(users);
                 return new List<MembershipUserEx>(usersEx);
@@ -435,6 +437,8 @@ namespace BIPortal.Services
             Message = string.Empty;
             try
             {
+                if (!IsUserBIPortalAdmin)
+                    throw (new Exception("The User is not permitted to perform this action due to insufficient rights."));
                 MembershipUserCollection users = Membership.GetAllUsers(pageIndex, pageSize, out totalRecords);
                 MembershipUserEx[] usersEx = ConvertFromMembershipUserCollectionToMembershipUserExArray(users);
                 return new List<MembershipUserEx>(usersEx);
@@ -455,6 +459,8 @@ namespace BIPortal.Services
             Message = string.Empty;
             try
             {
+                if (!IsUserBIPortalAdmin)
+                    throw (new Exception("The User is not permitted to perform this action due to insufficient rights."));
                 MembershipUserCollection users = Membership.FindUsersByName(usernameToMatch);
                 MembershipUserEx[] usersEx = ConvertFromMembershipUserCollectionToMembershipUserExArray(users);
                 return new List<MembershipUserEx>(usersEx);
@@ -476,6 +482,8 @@ namespace BIPortal.Services
             Message = string.Empty;
             try
             {
+                if (!IsUserBIPortalAdmin)
+                    throw (new Exception("The User is not permitted to perform this action due to insufficient rights."));
                 MembershipUserCollection users = Membership.FindUsersByName(usernameToMatch, pageIndex, pageSize, out totalRecords);
                 MembershipUserEx[] usersEx = ConvertFromMembershipUserCollectionToMembershipUserExArray(users);
                 return new List<MembershipUserEx>(usersEx);
@@ -496,6 +504,8 @@ namespace BIPortal.Services
             Message = string.Empty;
             try
             {
+                if (!IsUserBIPortalAdmin)
+                    throw (new Exception("The User is not permitted to perform this action due to insufficient rights."));
                 MembershipUserCollection users = Membership.FindUsersByEmail(emailToMatch);
                 MembershipUserEx[] usersEx = ConvertFromMembershipUserCollectionToMembershipUserExArray(users);
                 return new List<MembershipUserEx>(usersEx);
@@ -517,6 +527,8 @@ namespace BIPortal.Services
             Message = string.Empty;
             try
             {
+                if (!IsUserBIPortalAdmin)
+                    throw (new Exception("The User is not permitted to perform this action due to insufficient rights."));
                 MembershipUserCollection users = Membership.FindUsersByEmail(emailToMatch, pageIndex, pageSize, out totalRecords);
                 MembershipUserEx[] usersEx = ConvertFromMembershipUserCollectionToMembershipUserExArray(users);
                 return new List<MembershipUserEx>(usersEx);
@@ -795,6 +807,9 @@ namespace BIPortal.Services
             Message = string.Empty;
             try
             {
+                MembershipUser currentUser = Membership.GetUser();
+                if (!IsUserBIPortalAdmin && (currentUser == null || !String.Equals(currentUser.UserName, username, StringComparison.OrdinalIgnoreCase)))
+                    throw (new Exception("The User is not permitted to perform this action due to insufficient rights."));
                 FormsAuthentication.SetAuthCookie(username, createPersistentCookie);
             }
             catch (Exception ex)
