@@ -148,7 +148,7 @@ done
 
 # 5. First accounts, made through the site's own MembershipService (an existing account is left
 #    as it is): the administrator (BIPORTAL_ADMIN_PASSWORD), put in the administrators role, and
-#    the demo account named by DemoAccount in ClientBin/SilverlightBI.xap.xml, linked (at each start) to the
+#    the demo account named by DemoAccount in ClientBin/SilverlightBI.xap.xml, linked (at its first start) to the
 #    customer of its e-mail domain, as the client links a registrant in demo mode.
 soap() {
   curl -s -H 'Content-Type: text/xml; charset=utf-8' -H "SOAPAction: \"http://teltatia.com/$1\"" \

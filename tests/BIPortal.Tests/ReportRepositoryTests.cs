@@ -204,6 +204,11 @@ namespace BIPortal.Tests
             // A private report can be read by its user and the administrator only.
             int secret = NewReport(a.Client, Id(MyReports(a.Client, a.Name)), "Secret");
             Assert.Null(Ok(b.Client.Call(Service, "GetReportDefinition", ("reportId", secret))).Get("GetReportDefinitionResult"));
+            // Nor does another user delete A's reports or folders.
+            Assert.False(b.Client.Call(Service, "DeleteReport", ("reportId", secret)).Bool("DeleteReportResult"));
+            Assert.False(b.Client.Call(Service, "DeleteReports", ("reportIds", Ints(shared, secret))).Bool("DeleteReportsResult"));
+            Assert.False(b.Client.Call(Service, "DeleteFolder", ("folderId", everyone)).Bool("DeleteFolderResult"));
+            Assert.Contains(shared, Tree(a.Client, everyone).Select(Id));
             Assert.NotNull(Ok(admin.Call(Service, "GetReportDefinition", ("reportId", secret))).Get("GetReportDefinitionResult"));
 
             // Public Reports: read only for browsers; system folders stay even for the administrator.

@@ -135,6 +135,7 @@ namespace BIPortal.Tests
 
             foreach (var u in new[] { b, a })
                 Assert.True(Ok(c.Call(Service, "SetUserCustomer", ("userName", u), ("customerName", customer))).Bool("SetUserCustomerResult"));
+            Assert.False(_site.NewClient().Call(Service, "SetUserCustomer", ("userName", a), ("customerName", "Other" + a)).Bool("SetUserCustomerResult"));
             var linked = Ok(c.Call(Service, "GetUserCustomer", ("userName", a), ("bSetDefaultIfMissing", true)));
             Assert.Equal(customer, linked.Field("GetUserCustomerResult", "Name"));
             string id = linked.Field("GetUserCustomerResult", "Id");

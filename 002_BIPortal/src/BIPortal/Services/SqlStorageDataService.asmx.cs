@@ -311,6 +311,9 @@ namespace BIPortal.Services
 
                 SqlStorageDataModelDataContext db = new SqlStorageDataModelDataContext();
 
+                if (!db.sproc_Folders_Select(user.UserName, null).Exists(f => f.Id == folderId && (f.Delete == 1 || f.IsSystem == true)))
+                    throw new Exception("The User does not have rights to delete this folder. Please\u00A0contact\u00A0your\u00A0BI\u00A0Portal\u00A0administrator.");
+
                 db.sproc_Folder_Delete(folderId);
             }
             catch (Exception ex)
@@ -428,6 +431,10 @@ namespace BIPortal.Services
 
                 SqlStorageDataModelDataContext db = new SqlStorageDataModelDataContext();
 
+                var rights = db.sproc_Report_GetAttributes(reportId, user.UserName);
+                if (rights == null || !rights.Exists(r => r.Delete == 1))
+                    throw new Exception("The User does not have rights to delete this report. Please\u00A0contact\u00A0your\u00A0BI\u00A0Portal\u00A0administrator.");
+
                 db.sproc_Reports_Delete(reportId.ToString());
             }
             catch (Exception ex)
@@ -455,6 +462,13 @@ namespace BIPortal.Services
                 string[] strReportIds = Array.ConvertAll(reportIds, x => x.ToString());
 
                 SqlStorageDataModelDataContext db = new SqlStorageDataModelDataContext();
+
+                foreach (int reportId in reportIds)
+                {
+                    var rights = db.sproc_Report_GetAttributes(reportId, user.UserName);
+                    if (rights == null || !rights.Exists(r => r.Delete == 1))
+                        throw new Exception("The User does not have rights to delete this report. Please\u00A0contact\u00A0your\u00A0BI\u00A0Portal\u00A0administrator.");
+                }
 
                 db.sproc_Reports_Delete(String.Join(",", strReportIds));
             }
@@ -892,7 +906,7 @@ namespace BIPortal.Services
                                 if (custom != null)
                                 {
                                     // update user customer
-                                    var x = SetUserCustomer(userName, custom.Name, out Message);
+                                    var x = saveUserCustomer(userName, custom.Name, out Message);
 
                                     return new MembershipCustomerEx()
                                     {
@@ -921,6 +935,29 @@ namespace BIPortal.Services
 
         [WebMethod]
         public bool SetUserCustomer(string userName, string customerName, out String Message)
+        {
+            Message = string.Empty;
+
+            try
+            {
+                MembershipUser user = getUser();
+                SqlStorageDataModelDataContext db = new SqlStorageDataModelDataContext();
+
+                // Anyone may link a user that has no customer yet (a registrant in demo mode); only administrators move a user.
+                if ((user == null || user.IsApproved == false || !Roles.IsUserInRole(user.UserName, _adminRole)) && (Membership.GetUser(userName) == null || db.sproc_UserCustomers_Select(userName).Count > 0))
+                    throw new Exception("The User is not authorized. Please\u00A0contact\u00A0your\u00A0BI\u00A0Portal\u00A0administrator.");
+
+                db.sproc_UserCustomers_Save(userName, customerName);
+            }
+            catch (Exception ex)
+            {
+                Message = ex.ToString();
+            }
+
+            return string.IsNullOrEmpty(Message);
+        }
+
+        private bool saveUserCustomer(string userName, string customerName, out String Message)
         {
             Message = string.Empty;
 
@@ -1087,6 +1124,11 @@ namespace BIPortal.Services
 
             try
             {
+                MembershipUser user = getUser();
+
+                if (user == null || user.IsApproved == false)
+                    return null;
+
                 string xmlString = string.Empty;
                 XmlDocument xml = new XmlDocument();
                 xml.XmlResolver = null;
@@ -1095,7 +1137,7 @@ namespace BIPortal.Services
                 {
                     HttpWebRequest req = (HttpWebRequest)WebRequest.Create(fileUrl);
                     req.Method = "GET";
-                    HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
+                    using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
 
                     if (resp.StatusCode == HttpStatusCode.OK)
                     {
