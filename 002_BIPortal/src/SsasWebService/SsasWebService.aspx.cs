@@ -142,8 +142,7 @@ namespace SsasWebService
       if (request.Headers["Accept-encoding"] != null)
       {
         // Check if browser accepts GZip encoding
-        if (request.Headers["Accept-encoding"].Contains("gzip") ||
-            request.Headers["Accept-encoding"] == "identity")
+        if (request.Headers["Accept-encoding"].Contains("gzip"))
         {
           response.Filter = new GZipStream(response.Filter, CompressionMode.Compress, true);
           response.AppendHeader("Content-encoding", "gzip");
