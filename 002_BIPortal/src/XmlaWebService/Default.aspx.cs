@@ -34,7 +34,7 @@ namespace XmlaWebService
         static string Users = "";
         static string LocalCubePath = "TelvilioCube.cub";
         private static int ExcelSessionTimeoutInMinutes = -1;
-        private static bool IsNotInited = true;
+        private static volatile bool IsNotInited = true;
         private static bool UseRoles = false;
         private static bool UseEffectiveUserName = false;
         private static bool UseUserNameInCustomData = true;
@@ -55,8 +55,9 @@ namespace XmlaWebService
                 #region If Not Inited
 
                 if (IsNotInited)
+                lock (syncObj)
+                if (IsNotInited)
                 {
-                    IsNotInited = false;
 
                     string strMaxXmlaResponseSizeInMB = System.Configuration.ConfigurationManager.AppSettings["MaxXmlaResponseSizeInMB"];
 
@@ -130,6 +131,7 @@ namespace XmlaWebService
                     }
 
                     LogEntry(string.Format("Configuration: UseSsasRoles={0}, UseEffectiveUserName={1}, UseUserNameInCustomData={2}, ExcelSessionTimeoutInMinutes = {3}, MaxXmlaResponseSizeInMB={4}, LocalCubePath={5}", UseRoles, UseEffectiveUserName, UseUserNameInCustomData, ExcelSessionTimeoutInMinutes, MaxXmlaResponseSizeInMB, LocalCubePath), EventLogEntryType.Information);
+                    IsNotInited = false;
                 }
 
                 #endregion
