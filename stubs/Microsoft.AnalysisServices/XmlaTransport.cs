@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 
 namespace Microsoft.AnalysisServices
@@ -25,11 +26,12 @@ namespace Microsoft.AnalysisServices
         internal XmlaTransport(string connectionString)
         {
             string source = null;
-            foreach (string part in connectionString.Split(';'))
+            // name=value pairs; a value may be quoted ("..." or '...', the quote doubled inside) to hold a ';'.
+            foreach (Match part in Regex.Matches(connectionString, "([^=;]+)=\\s*(\"(?:[^\"]|\"\")*\"|'(?:[^']|'')*'|[^;]*)"))
             {
-                int i = part.IndexOf('=');
-                if (i <= 0) continue;
-                string name = part.Substring(0, i).Trim(), value = part.Substring(i + 1).Trim();
+                string name = part.Groups[1].Value.Trim(), value = part.Groups[2].Value.Trim();
+                if (value.Length > 1 && (value[0] == '"' || value[0] == '\'') && value[value.Length - 1] == value[0])
+                    value = value.Substring(1, value.Length - 2).Replace(new string(value[0], 2), value.Substring(0, 1));
                 string key = name.ToLowerInvariant();
                 if (key == "data source" || key == "location") source = value;
                 if (NotSent.Contains(key)) continue;

@@ -41,6 +41,7 @@ namespace XmlaWebService
         private static string FilterSqlStatement = null;
         private static Dictionary<string, string> MaintenanceWindow = new Dictionary<string, string>();
         private static Dictionary<string, string> ManualUsersFilters = new Dictionary<string, string>();
+        private static readonly object InitLock = new object();
 
         #endregion
 
@@ -54,9 +55,10 @@ namespace XmlaWebService
             try
             {
                 string sTemp = "";
+                lock (InitLock)
+                {
                 if (IsNotInited)
                 {
-                    IsNotInited = false;
 
                     sTemp = System.Configuration.ConfigurationManager.AppSettings["MaxXmlaResponseSizeInMB"];
                     if (!string.IsNullOrEmpty(sTemp) && sTemp != "-1")
@@ -238,6 +240,8 @@ namespace XmlaWebService
                         UseAnonymous, UseManualFiltering, sCubeNames, FilterSqlStatement, UseManualFilterCaching),
                         System.Diagnostics.EventLogEntryType.Information);
 
+                    IsNotInited = false;
+                }
                 }
 
                 bool IsOlapClient = (Request.UserAgent.ToUpper().StartsWith("MSOLAP") || Request.UserAgent.ToLower() == "light dcube");
@@ -721,7 +725,7 @@ namespace XmlaWebService
                             string sConnStr = System.Configuration.ConfigurationManager.ConnectionStrings["SSASConnectionString"].ToString() + sTemp2;
                             if (!string.IsNullOrEmpty(_customData))
                             {
-                                sConnStr = sConnStr.TrimEnd(';') + ";CustomData=" + _customData + ";";
+                                sConnStr = sConnStr.TrimEnd(';') + ";CustomData=" + QuoteConnValue(_customData) + ";";
                             }
                             svr.Connect(sConnStr);
                         }
@@ -1065,7 +1069,7 @@ namespace XmlaWebService
                                 string sConnStr2 = System.Configuration.ConfigurationManager.ConnectionStrings["SSASConnectionString"].ToString() + sTemp2;
                                 if (!string.IsNullOrEmpty(sOrgDB))
                                 {
-                                    sConnStr2 = sConnStr2.TrimEnd(';') + ";INITIAL CATALOG=" + sOrgDB + ";";
+                                    sConnStr2 = sConnStr2.TrimEnd(';') + ";INITIAL CATALOG=" + QuoteConnValue(sOrgDB) + ";";
                                 }
                                 if (sConnStr2.IndexOf("UseExistingFile", StringComparison.InvariantCultureIgnoreCase) == -1)
                                 {
@@ -1074,11 +1078,11 @@ namespace XmlaWebService
 
                                 if (!string.IsNullOrEmpty(_customData))
                                 {
-                                    sConnStr2 = sConnStr2.TrimEnd(';') + ";CustomData=" + _customData + ";";
+                                    sConnStr2 = sConnStr2.TrimEnd(';') + ";CustomData=" + QuoteConnValue(_customData) + ";";
                                 }
                                 if (!string.IsNullOrEmpty(sDataEncryptionPassword))
                                 {
-                                    sConnStr2 = sConnStr2.TrimEnd(';') + ";Encryption Password=" + sDataEncryptionPassword + ";";
+                                    sConnStr2 = sConnStr2.TrimEnd(';') + ";Encryption Password=" + QuoteConnValue(sDataEncryptionPassword) + ";";
                                 }
                                 if (UseOledDB && !sConnStr2.ToLower().Replace(" ", "").Contains("provider="))
                                 {
@@ -1118,11 +1122,11 @@ namespace XmlaWebService
 
                                     if (!string.IsNullOrEmpty(_customData))
                                     {
-                                        sConnStr2 = sConnStr2.TrimEnd(';') + ";CustomData=" + _customData + ";";
+                                        sConnStr2 = sConnStr2.TrimEnd(';') + ";CustomData=" + QuoteConnValue(_customData) + ";";
                                     }
                                     if (!string.IsNullOrEmpty(sDataEncryptionPassword))
                                     {
-                                        sConnStr2 = sConnStr2.TrimEnd(';') + ";Encryption Password=" + sDataEncryptionPassword + ";";
+                                        sConnStr2 = sConnStr2.TrimEnd(';') + ";Encryption Password=" + QuoteConnValue(sDataEncryptionPassword) + ";";
                                     }
                                     if (UseOledDB && !sConnStr2.ToLower().Replace(" ", "").Contains("provider="))
                                     {
@@ -1349,7 +1353,7 @@ namespace XmlaWebService
                             string sConnStr = System.Configuration.ConfigurationManager.ConnectionStrings["SSASConnectionString"].ToString() + sTemp2;
                             if (!string.IsNullOrEmpty(_customData))
                             {
-                                sConnStr = sConnStr.TrimEnd(';') + ";CustomData=" + _customData + ";";
+                                sConnStr = sConnStr.TrimEnd(';') + ";CustomData=" + QuoteConnValue(_customData) + ";";
                             }
                             xmla.Connect(sConnStr);
 
@@ -1378,7 +1382,7 @@ namespace XmlaWebService
 
                             if (!string.IsNullOrEmpty(_customData))
                             {
-                                sConnStr = sConnStr.TrimEnd(';') + ";CustomData=" + _customData + ";";
+                                sConnStr = sConnStr.TrimEnd(';') + ";CustomData=" + QuoteConnValue(_customData) + ";";
                             }
                             i1 = s2.IndexOf("TELVILIO.GetCounts(&quot;");
                             if (i1 > 0)
@@ -1452,6 +1456,11 @@ namespace XmlaWebService
                 return s;
             }
             return s.Replace("&amp;", "&").Replace("&lt;", "<").Replace("&gt;", ">").Replace("&apos;", "'").Replace("&quot;", "\"");
+        }
+
+        private static string QuoteConnValue(string s)
+        {
+            return "\"" + s.Replace("\"", "\"\"") + "\"";
         }
 
         private void EnableCompression()
