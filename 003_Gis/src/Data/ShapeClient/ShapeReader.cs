@@ -12,7 +12,7 @@ namespace Gis.Data.ShapeClient {
 		private int _index = -1;
 		private ShapeReader2 _sf;
 
-		private bool _isClosed = true;
+		private bool _isClosed = false;
 
 		public ShapeReader(string filename)
 			: this(filename, null) {
@@ -81,7 +81,8 @@ namespace Gis.Data.ShapeClient {
 
 		public override Type GetFieldType(int ordinal) {
 			// Taken from the runtime type of this row's value, so it can differ from row to row.
-			return (_enum.Attributes[GetName(ordinal)].GetType());
+			object value = _enum.Attributes[GetName(ordinal)];
+			return (value == null ? typeof(object) : value.GetType());
 		}
 
 		public override float GetFloat(int ordinal) {
@@ -196,6 +197,7 @@ namespace Gis.Data.ShapeClient {
 
 		public override void Close() {
 			_sf.Close();
+			_isClosed = true;
 		}
 
 		public Geometry GetGeometry() {
