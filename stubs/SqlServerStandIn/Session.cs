@@ -179,6 +179,7 @@ namespace SqlServerStandIn
 			r.SkipAllHeaders();
 			string text = Encoding.Unicode.GetString(data, r.Position, data.Length - r.Position);
 			Program.Log("batch: " + OneLine(text));
+			bool saved = false;
 			try
 			{
 				var use = System.Text.RegularExpressions.Regex.Match(text, @"^\s*use\s+\[?([^\]\s;]+)\]?\s*;?\s*$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
@@ -190,14 +191,31 @@ namespace SqlServerStandIn
 					Done(w, TokenDone, 0, 0);
 					return;
 				}
+				saved = Save();
 				int affected = RunText(Translate.Batch(text), null, w, TokenDone);
+				if (saved) _transaction.Release("statement");
 				Done(w, TokenDone, (byte)(affected >= 0 ? DoneCount : 0), affected < 0 ? 0 : affected, affected >= 0 ? 0xC3 : 0xC1);
 			}
 			catch (Exception ex)
 			{
+				if (saved) RollbackStatement();
 				ReportError(w, ex);
 				Done(w, TokenDone, DoneError, 0);
 			}
+		}
+
+		/// <summary>In a transaction of the client's, SQL Server undoes a failing statement and goes on with the
+		/// transaction (a constraint violation, e.g.), where PostgreSQL would abort it: a savepoint per statement.</summary>
+		bool Save()
+		{
+			if (_transaction == null) return false;
+			_transaction.Save("statement");
+			return true;
+		}
+
+		void RollbackStatement()
+		{
+			try { _transaction.Rollback("statement"); } catch { }
 		}
 
 		/// <summary>Runs SQL text on PostgreSQL and writes each result set; returns the rows affected (-1 if none).</summary>
@@ -285,9 +303,11 @@ namespace SqlServerStandIn
 			string plain = name.Replace("[", "").Replace("]", "");
 			bool own = _transaction == null;
 			NpgsqlTransaction tx = null;
+			bool saved = false;
 			try
 			{
 				if (own) tx = _transaction = _pg.BeginTransaction();
+				else saved = Save();
 				if (plain.EndsWith("sp_executesql", StringComparison.OrdinalIgnoreCase))
 				{
 					if (parameters.Count == 0) throw new TdsError(201, "Procedure or function 'sp_executesql' expects parameter '@statement', which was not supplied.");
@@ -301,6 +321,7 @@ namespace SqlServerStandIn
 						WriteReturnStatus(w, 0);
 					}
 					if (own) { tx.Commit(); _transaction = null; }
+					if (saved) _transaction.Release("statement");
 					Done(w, TokenDoneProc, (byte)(more ? DoneMore : 0), 0);
 					return;
 				}
@@ -314,6 +335,7 @@ namespace SqlServerStandIn
 					Done(w, TokenDoneInProc, DoneMore | DoneCount, rs.Rows.Count);
 				}
 				if (own) { tx.Commit(); _transaction = null; }
+				if (saved) _transaction.Release("statement");
 				WriteReturnStatus(w, call.ReturnStatus);
 				for (int i = 0; i < parameters.Count; i++)
 				{
@@ -332,6 +354,7 @@ namespace SqlServerStandIn
 					try { tx.Rollback(); } catch { }
 					_transaction = null;
 				}
+				if (saved) RollbackStatement();
 				ReportError(w, ex, name);
 				Done(w, TokenDoneProc, (byte)(DoneError | (more ? DoneMore : 0)), 0);
 			}

@@ -80,13 +80,19 @@ namespace Gis.Tests
         }
 
         /// <summary>Runs one import with table creation, SRID 4326, an identity column "id", geometry
-        /// column "geom" and a spatial index; returns the progress messages.</summary>
-        private List<string> Import(string table, bool create, bool geography, SqlServerImporter.RowErrorHandler rowError = null)
+        /// column "geom" and a spatial index; returns the progress messages. Cancelled at the message
+        /// cancelAt, if given; on another connection, if given, it must fail.</summary>
+        private List<string> Import(string table, bool create, bool geography, SqlServerImporter.RowErrorHandler rowError = null,
+            string cancelAt = null, string connection = null)
         {
-            SqlServerImporter importer = new SqlServerImporter(_connection, table, _shapefile, create, 4326, geography, "id", "geom", true, create, null);
+            SqlServerImporter importer = new SqlServerImporter(connection ?? _connection, table, _shapefile, create, 4326, geography, "id", "geom", true, create, null);
             List<string> messages = new List<string>();
             RunWorkerCompletedEventArgs completed = null;
-            importer.AddProgressHandler((s, e) => messages.Add(e.UserState is Exception ? "error: " + ((Exception)e.UserState).Message : (string)e.UserState));
+            importer.AddProgressHandler((s, e) =>
+            {
+                messages.Add(e.UserState is Exception ? "error: " + ((Exception)e.UserState).Message : (string)e.UserState);
+                if (cancelAt != null && cancelAt.Equals(e.UserState)) importer.CancelImport();
+            });
             importer.AddCompletedHandler((s, e) => completed = e);
             if (rowError != null)
                 importer.AddRowErrorHandler(rowError);
@@ -99,7 +105,8 @@ namespace Gis.Tests
                 loop.RunUntil(() => completed != null);
             }
             finally { SynchronizationContext.SetSynchronizationContext(caller); }
-            Assert.Null(completed.Error);
+            Assert.Equal(connection == null, completed.Error == null);
+            if (cancelAt != null) Assert.True(completed.Cancelled);
             return messages;
         }
 
@@ -173,6 +180,21 @@ namespace Gis.Tests
             Assert.Equal(new[] { 1 }, errors);
             Assert.Equal(new[] { "Checking for existing table...", "Loading row 1 of 3", "Rolling back changes..." }, messages);
             Assert.Equal(3, Query("SELECT COUNT(*) FROM regions_append")[0][0]);
+        }
+
+        [Fact]
+        public void CancelledReimport_LeavesTheTableAsItWas()
+        {
+            Import("regions_cancel", true, false);
+            List<string> messages = Import("regions_cancel", true, false, cancelAt: "Checking for existing table...");
+            Assert.Equal("Rolling back changes...", messages[messages.Count - 1]);
+            Assert.Equal(3, Query("SELECT COUNT(*) FROM regions_cancel")[0][0]);
+        }
+
+        [Fact]
+        public void Import_WithoutRowErrorHandler_CompletesWithTheConnectionError()
+        {
+            Assert.Empty(Import("regions", true, false, connection: "Data Source=127.0.0.1,1;User ID=sa;Password=any;Connect Timeout=2"));
         }
     }
 }

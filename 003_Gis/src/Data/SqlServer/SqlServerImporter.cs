@@ -157,9 +157,9 @@ namespace Gis.Data.SqlServer
         //Convert a geometry to a geography, repairing it first if it is not valid.
         private SqlGeography _toValidSqlGeography(Geometry geometry)
         {
-            // If the WKB conversion fails, the failure is swallowed and this default instance is
+            // If the WKB conversion fails, the failure is swallowed and null is
             // returned.
-            SqlGeography geography = new SqlGeography();
+            SqlGeography geography = null;
             SqlGeometry sqlGeometry = geometry.ToSqlGeometry(geometry.SRID);
             if (sqlGeometry.STIsValid().IsFalse)
                 sqlGeometry = sqlGeometry.MakeValid();
@@ -178,6 +178,7 @@ namespace Gis.Data.SqlServer
             object[] argument = (object[])e.Argument;
             //Call the work method, passing the casted arguments.
             ImportShapefile(argument);
+            e.Cancel = _worker.CancellationPending;
         }
 
         #region Upload
@@ -222,17 +223,21 @@ namespace Gis.Data.SqlServer
                     {
                         reader.Close();
                         // A failed connection is sent as a progress report whose state is the
-                        // Exception, and only when a row-error handler is registered.
+                        // Exception when a row-error handler is registered, and thrown otherwise.
                         // progressChanged passes it to the progress handlers, not the row-error
                         // ones.
                         if (_rowError != null)
                             _worker.ReportProgress(100, 
                                 new Exception(ex.Message));
+                        else
+                            throw;
                         return;
                     }
 
                     SqlCommand command = new SqlCommand();
                     command.Connection = conn;
+                    SqlTransaction transaction = conn.BeginTransaction();
+                    command.Transaction = transaction;
                     DataTable schemaTable = reader.GetSchemaTable();
 
                     #region Check that the table does not exist.
@@ -570,7 +575,10 @@ namespace Gis.Data.SqlServer
                     if (_worker.CancellationPending)
                         _worker.ReportProgress(100, "Rolling back changes...");
                     else
+                    {
                         _worker.ReportProgress(100, "Committing changes...");
+                        transaction.Commit();
+                    }
                     
                     //Close the connection.
                     conn.Close();
