@@ -52,7 +52,10 @@ namespace TELVILIO.ReportingServices.DataExtension
 		/// every Open.
 		/// </summary>
 		private bool isNotShown = true;
-		private object syncObject = new object();
+		private static object syncObject = new object();
+
+		[DllImport("kernel32.dll", SetLastError = true)]
+		private static extern bool CloseHandle(IntPtr hObject);
 
 		protected SqlConnectionWrapperBase() : base(new SqlConnection()) { }
 		/// <summary>
@@ -165,16 +168,24 @@ namespace TELVILIO.ReportingServices.DataExtension
 						passwordToUse = Utils.SqlWindowsPassword;
 					}
 
-					bool newToken = false;
+					IntPtr cachedToken = IntPtr.Zero;
+					bool isCached;
+					lock (syncObject)
+					{
+						isCached = Utils.usersPrimaryTokens.ContainsKey(userToUse);
+						if (isCached)
+							cachedToken = Utils.usersPrimaryTokens[userToUse];
+					}
+					bool newToken = !isCached;
 					// Primary tokens are cached per user so LogonUser runs once per account; each
 					// Open only duplicates the cached token.
-					if (Utils.usersPrimaryTokens.ContainsKey(userToUse))
+					if (isCached)
 					{
 						// Level 2 duplicates the token as an impersonation token, which
-						// ImpersonateLoggedOnUser requires.
-						if (Utils.DuplicateToken(Utils.usersPrimaryTokens[userToUse], 2, ref presultToken) != 0)
+						// impersonating the thread requires.
+						if (Utils.DuplicateToken(cachedToken, 2, ref presultToken) != 0)
 						{
-							Utils.ImpersonateLoggedOnUser(presultToken);
+							context = WindowsIdentity.Impersonate(presultToken);
 							m_impersonationToken = presultToken;				
 							if (Utils.DebugMode) Utils.LogEntry("Service is running as User: " + userToUse, EventLogEntryType.Information);
 						}
@@ -198,7 +209,7 @@ namespace TELVILIO.ReportingServices.DataExtension
 						{
 							if (Utils.DuplicateToken(primaryToken, 2, ref presultToken) != 0)
 							{
-								Utils.ImpersonateLoggedOnUser(presultToken);
+								context = WindowsIdentity.Impersonate(presultToken);
 								m_impersonationToken = presultToken;				
 								try
 								{
@@ -229,7 +240,7 @@ namespace TELVILIO.ReportingServices.DataExtension
 							{
 								if (Utils.DuplicateToken(primaryToken, 2, ref presultToken) != 0)
 								{
-									Utils.ImpersonateLoggedOnUser(presultToken);
+									context = WindowsIdentity.Impersonate(presultToken);
 									m_impersonationToken = presultToken;				
 									try
 									{
@@ -414,6 +425,9 @@ namespace TELVILIO.ReportingServices.DataExtension
 					{
 						context.Undo();
 						context.Dispose();
+						context = null;
+						CloseHandle(m_impersonationToken);
+						m_impersonationToken = IntPtr.Zero;
 					}
 				}
 				catch {}
