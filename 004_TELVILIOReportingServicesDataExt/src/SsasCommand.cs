@@ -78,9 +78,9 @@ namespace TELVILIO.ReportingServices.DataExtension
 									int ind = lowerText.IndexOf(cbName);
 									if (ind > -1)
 									{
-										// Filters are cached per user and cube database, in the
-										// form user|database, with the database lower-cased.
-										string key = currUser + "|" + dbName.ToLower();
+										// Filters are cached per user, cube database and cube, in the
+										// form user|database|cube, with database and cube lower-cased.
+										string key = currUser + "|" + dbName.ToLower() + "|" + cbName;
 										noFilters = true;
 										if (Utils.UseManualFilterCaching && Utils.ManualUsersFilters.ContainsKey(key))
 										{
@@ -120,11 +120,17 @@ namespace TELVILIO.ReportingServices.DataExtension
 													}
 													else
 													{
-														// Unlike the branch above, this add is neither
-														// locked nor checked, so two threads caching the
-														// same key at once can throw.
+														// As in the branch above, this add is locked and
+														// checked, so two threads caching the same key at
+														// once do not collide.
 														if (Utils.UseManualFilterCaching)
-															Utils.ManualUsersFilters.Add(key, "*");
+														{
+															lock (Utils.ManualUsersFilters)
+															{
+																if (!Utils.ManualUsersFilters.ContainsKey(key))
+																	Utils.ManualUsersFilters.Add(key, "*");
+															}
+														}
 													}
 												}
 												else
