@@ -312,7 +312,7 @@ namespace TELVILIO.ReportingServices.Security
 				}
 				if (!notifyOfFailure)
 				{
-					notification.Status = "Mail cannot be sent. Error:  " + e.Message + GetAllExceptions(e) +
+					notification.Status = "Mail cannot be sent. Error:  " + GetAllExceptions(e) +
 						(e.StackTrace != null ? "\n" + e.StackTrace : "");
 				}
 			}
@@ -327,7 +327,7 @@ namespace TELVILIO.ReportingServices.Security
         private static string GetAllExceptions(Exception ex)
         {
             if (ex.InnerException == null)
-                return "";
+                return ex.Message;
             else
                 return ex.Message + "; " + GetAllExceptions(ex.InnerException);
         }
