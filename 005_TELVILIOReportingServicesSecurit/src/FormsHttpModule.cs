@@ -37,7 +37,15 @@ namespace TELVILIO.ReportingServices.Security
                         && string.Equals(cookie.Name, FormsAuthentication.FormsCookieName, StringComparison.OrdinalIgnoreCase)
                         && !string.IsNullOrEmpty(cookie.Value))
                     {
-                        FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(cookie.Value);
+                        FormsAuthenticationTicket ticket = null;
+                        try
+                        {
+                            ticket = FormsAuthentication.Decrypt(cookie.Value);
+                        }
+                        catch (Exception)
+                        {
+                            ticket = null;
+                        }
                         if (ticket != null && !ticket.Expired)
                         {
                             HttpContext.Current.User = new GenericPrincipal(

@@ -119,6 +119,12 @@ namespace TELVILIO.ReportingServices.Security.Tests
         }
 
         [Fact]
+        public void UnreadableFormsCookieLeavesTheRequestAnonymous()
+        {
+            Assert.Equal("(anonymous)", m_site.Send("/ReportServer/Pages/Folder.aspx", "", cookie: "sqlAuthCookie=stale")[1]);
+        }
+
+        [Fact]
         public void RenderAddressWithASessionRunsAsAdmin()
         {
             Assert.Equal("admin", m_site.Send("/ReportServer", "%2fSales%2fSummary&rs:Command=Render&rs:SessionID=s1")[1]);
