@@ -171,6 +171,11 @@ namespace TELVILIO.ReportingServices.Security
 			        tmp.Add(CreateSetting(_Priority, _High)); 
 			        break;
 			}
+			if(BusinessRuleType != null) tmp.Add(CreateSetting("BusinessRuleType", BusinessRuleType));
+			if(BusinessRuleReport != null) tmp.Add(CreateSetting("BusinessRuleReport", BusinessRuleReport));
+			if(BusinessRuleStatement != null) tmp.Add(CreateSetting("BusinessRuleStatement", BusinessRuleStatement));
+			if(BusinessRuleDataSource != null) tmp.Add(CreateSetting("BusinessRuleDataSource", BusinessRuleDataSource));
+			if(BusinessRuleColumn != null) tmp.Add(CreateSetting("BusinessRuleColumn", BusinessRuleColumn));
 
 			return tmp.ToArray(typeof(Setting)) as Setting[]; 
 		}
