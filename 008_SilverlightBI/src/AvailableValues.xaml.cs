@@ -241,13 +241,13 @@ namespace SilverlightBI
                             strSQL = "GetQueryColumns(" + this.tbParamTSQL.Text.Replace("[", "\"").Replace("]", "\"") + ")";
                         else if(sql.IndexOf(" exec ") != -1 || sql.Replace(" ", "").IndexOf("exec(") != -1 || sql.StartsWith("exec ") || sql.Replace(" ", "").StartsWith("exec("))
                             strSQL = "if object_id('tempdb..#v_results') is not null drop table #v_results; select * into #v_results " +
-                                "from openquery(LOCALHOST,'set fmtonly on; " + this.tbParamTSQL.Text +
+                                "from openquery(LOCALHOST,'set fmtonly on; " + this.tbParamTSQL.Text.Replace("'", "''") +
                                 "; set fmtonly off') select c.name as c1, t.name as c2,case when (c.max_length<0 or c.max_length is null) then t.name else t.name +'(' + CONVERT(varchar(100),c.max_length) + ')' end as c3 "+
                                 "from tempdb.sys.all_columns c inner join master.sys.types t on c.system_type_id=t.system_type_id where t.name <> 'sysname' and c.object_id = object_id('tempdb..#v_results') " +
                                 "drop table #v_results";
                         else
                             strSQL = "if object_id('tempdb..#v_results') is not null drop table #v_results; select * into #v_results " +
-                                "from openquery(LOCALHOST,'set fmtonly on; exec " + this.tbParamTSQL.Text +
+                                "from openquery(LOCALHOST,'set fmtonly on; exec " + this.tbParamTSQL.Text.Replace("'", "''") +
                                 "; set fmtonly off') select c.name as c1, t.name as c2,case when (c.max_length<0 or c.max_length is null) then t.name else t.name +'(' + CONVERT(varchar(100),c.max_length) + ')' end as c3 " +
                                 "from tempdb.sys.all_columns c inner join master.sys.types t on c.system_type_id=t.system_type_id where t.name <> 'sysname' and c.object_id = object_id('tempdb..#v_results') " +
                                 "drop table #v_results";
@@ -359,6 +359,7 @@ namespace SilverlightBI
                     ds.Item = item;
                     DataSetDefinition dataSetDefinition = new DataSetDefinition();
                     QueryDefinition queryDefinition = new QueryDefinition();
+                    queryDefinition.CommandText = this.tbParamTSQL.Text;
 
                     string sql = this.tbParamTSQL.Text.Trim().ToLower();
                     // The text is treated as a procedure call if it starts with sp or usp or
