@@ -90,7 +90,7 @@ namespace SilverlightBI
                 string[] colFiles = strArray[3].Split('/');
                 if (colFiles.Length > 5)
                 {
-                    string[] subString = new string[colFiles.Length - (4 - (colFiles[4].ToLower().Contains(".asmx") ? -1 : 0))];
+                    string[] subString = new string[colFiles.Length - (4 + (colFiles[4].ToLower().Contains(".asmx") ? -1 : 0))];
                     Array.Copy(colFiles, 4 + (colFiles[4].ToLower().Contains(".asmx") ? -1 : 0), subString, 0, subString.Length);
                     string secondPart = "/" + string.Join("/", subString);
                     // The first '&' piece is the report path, and the remaining pieces are
