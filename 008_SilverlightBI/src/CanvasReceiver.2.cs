@@ -80,11 +80,11 @@ namespace SilverlightBI
 
                     // "-1" marks an unknown parent, and every later oMaps lookup checks for it
                     // first. The configured map name is tried first, then the default map, both
-                    // lower-cased and trimmed the same way as the keys they are looked up against.
+                    // lower-cased with spaces removed the same way as the keys they are looked up against.
                     sParent = "-1";
-                    if (MapIDs.oParents.ContainsKey(oOption.MapName.Trim().ToLower()))
+                    if (MapIDs.oParents.ContainsKey(oOption.MapName.ToLower().Replace(" ", "")))
                     {
-                        sParent = MapIDs.oParents[oOption.MapName.Trim().ToLower()];
+                        sParent = MapIDs.oParents[oOption.MapName.ToLower().Replace(" ", "")];
                     }
                     else if (MapIDs.oParents.ContainsKey(App.TheApp.DefaultMap.ToLower().Replace(" ", "")))
                     {
@@ -261,16 +261,17 @@ namespace SilverlightBI
                                         {
                                             lstRParsed.AddSafe(n);
                                             cellCollIndex = legendHash[tempLegend2 + tempLegend];
-                                            // Cells are keyed row-major. For example, row 2,
-                                            // column 3 of 5 columns gives key 13.
-                                            int nCIndex = n * columnTuples.Count + aliasColumnTuple;
+                                            // Cells are keyed row-major in the caller's axis
+                                            // order. For example, row 2, column 3 of 5 columns
+                                            // gives key 13.
+                                            int nCIndex = oOption.MeasuresOnColumns ? n * columnTuples.Count + aliasColumnTuple : aliasColumnTuple * rowTuples.Count + n;
                                             // A missing cell becomes NaN but does not clear
                                             // bNullOnly, so a region whose cells are all missing
                                             // is not drawn.
                                             if (!cellSet.ContainsKey(nCIndex)) aValues[cellCollIndex] = Double.NaN;
                                             else
                                             {
-                                                RawCell cell = cellSet[n * columnTuples.Count + aliasColumnTuple];
+                                                RawCell cell = cellSet[nCIndex];
                                                 bNullOnly = false;
                                                 // Null and date cells are plotted as NaN, yet their
                                                 // formatted value and id are still kept for display.
