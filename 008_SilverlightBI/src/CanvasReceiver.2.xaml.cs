@@ -128,7 +128,7 @@ namespace SilverlightBI
 
             // Fallback is the third-from-last row, so with 10 captions min gets index 7. A stored
             // row is kept only while its index is still inside the current caption list.
-            if (!gd.ValueManual && gd.rowTuples.ContainsKey(gd.MinRowUname) && cmbRowMin.Items.Count > gd.rowTuples[gd.MinRowUname])
+            if (!gd.MinManual && gd.rowTuples.ContainsKey(gd.MinRowUname) && cmbRowMin.Items.Count > gd.rowTuples[gd.MinRowUname])
                 cmbRowMin.SelectedIndex = gd.rowTuples[gd.MinRowUname];
             else if (cmbRowMin.Items.Count > 2)
                 cmbRowMin.SelectedIndex = cmbRowMin.Items.Count - 3;
@@ -187,7 +187,7 @@ namespace SilverlightBI
 
             // Fallback is the last row caption. Any non-empty list gets one, so max has no index-0
             // branch.
-            if (!gd.ValueManual && gd.rowTuples.ContainsKey(gd.MaxRowUname) && cmbRowMax.Items.Count > gd.rowTuples[gd.MaxRowUname])
+            if (!gd.MaxManual && gd.rowTuples.ContainsKey(gd.MaxRowUname) && cmbRowMax.Items.Count > gd.rowTuples[gd.MaxRowUname])
                 cmbRowMax.SelectedIndex = gd.rowTuples[gd.MaxRowUname];
             else if (cmbRowMax.Items.Count > 0)
                 cmbRowMax.SelectedIndex = cmbRowMax.Items.Count - 1;
@@ -262,7 +262,7 @@ namespace SilverlightBI
 
                 // Fallback is the second-to-last row caption, so with 10 captions the marker gets
                 // index 8.
-                if (!gd.ValueManual && gd.rowTuples.ContainsKey(gd.MarkerRowUname) && cmbRowMarker.Items.Count > gd.rowTuples[gd.MarkerRowUname])
+                if (!gd.MarkerManual && gd.rowTuples.ContainsKey(gd.MarkerRowUname) && cmbRowMarker.Items.Count > gd.rowTuples[gd.MarkerRowUname])
                     cmbRowMarker.SelectedIndex = gd.rowTuples[gd.MarkerRowUname];
                 else if (cmbRowMarker.Items.Count > 1)
                     cmbRowMarker.SelectedIndex = cmbRowMarker.Items.Count - 2;
@@ -712,10 +712,10 @@ namespace SilverlightBI
                     // with "row->column: ", or only "column: " when the row caption is empty. For
                     // example, row "East" and column "Sales" give "East->Sales: #Value". In manual
                     // mode only "#Value" remains.
-                    gd.ValueTooltip = (gd.ValueManual?"":(cmbRowValue.SelectedValue.ToString() + (cmbRowValue.SelectedValue.ToString() == "" ? "" : "->") + cmbColumnValue.SelectedValue.ToString() + ": ")) + "#Value";
+                    gd.ValueTooltip = (gd.ValueManual?"":(Convert.ToString(cmbRowValue.SelectedValue) + (Convert.ToString(cmbRowValue.SelectedValue) == "" ? "" : "->") + Convert.ToString(cmbColumnValue.SelectedValue) + ": ")) + "#Value";
                     // The marker tooltip has no prefix when the marker is manual or when there are
                     // no marker controls.
-                    gd.MarkerTooltip = (gd.MarkerManual || cmbRowMarker == null ? "" : (cmbRowMarker.SelectedValue.ToString() + (cmbRowMarker.SelectedValue.ToString() == "" ? "" : "->") + cmbColumnMarker.SelectedValue.ToString() + ": ")) + "#Value";
+                    gd.MarkerTooltip = (gd.MarkerManual || cmbRowMarker == null ? "" : (Convert.ToString(cmbRowMarker.SelectedValue) + (Convert.ToString(cmbRowMarker.SelectedValue) == "" ? "" : "->") + Convert.ToString(cmbColumnMarker.SelectedValue) + ": ")) + "#Value";
                     gd.IsEdited = false;
 
                     // The definition is fully updated before this call, so the gauge is redrawn
