@@ -270,6 +270,7 @@ namespace SilverlightBI
                     = new SolidColorBrush(appOptions.ChartBackgroundColor);
                 ((TextBlock)(this.brChartBackgroundColor.Child)).Text =
                     appOptions.ChartBackgroundColor.GetColorHexCode();
+                this.brChartBackgroundColor.Tag = null;
             }
             else
             {
@@ -296,6 +297,7 @@ namespace SilverlightBI
                     = new SolidColorBrush(appOptions.ChartBorderColor);
                 ((TextBlock)(this.brChartBorderColor.Child)).Text =
                     appOptions.ChartBorderColor.GetColorHexCode();
+                this.brChartBorderColor.Tag = null;
             }
             else
             {
@@ -323,6 +325,7 @@ namespace SilverlightBI
                     = new SolidColorBrush(appOptions.ChartGradientEndColor);
                 ((TextBlock)(this.brChartGradientEndColor.Child)).Text =
                     appOptions.ChartGradientEndColor.GetColorHexCode();
+                this.brChartGradientEndColor.Tag = null;
             }
             else
             {
