@@ -190,12 +190,12 @@ namespace SilverlightBI.Controls
                         dashboardItem.ColumnSpan = Grid.GetColumnSpan(item);
 
                         // Acordamos las medidas relativas fijadas por el usuario para el grid
-                        if (dashboardItem.Row >= 0 && dashboardItem.Row < dashboard.RowDefinitions.Length)
+                        if (dashboardItem.Row >= 0 && dashboardItem.Row < dashboard.RowDefinitions.Length && dashboardItem.RowSpan == 1)
                         {
                             dashboard.RowDefinitions[dashboardItem.Row] = ActualHeight == 0 ? 0.5 : item.ActualHeight / ActualHeight;
                         }
 
-                        if (dashboardItem.Column >= 0 && dashboardItem.Column < dashboard.ColumnDefinitions.Length)
+                        if (dashboardItem.Column >= 0 && dashboardItem.Column < dashboard.ColumnDefinitions.Length && dashboardItem.ColumnSpan == 1)
                         {
                             dashboard.ColumnDefinitions[dashboardItem.Column] = ActualWidth == 0 ? 0.5 : item.ActualWidth / ActualWidth;
                         }
