@@ -371,11 +371,13 @@ namespace SilverlightBI.Controls
             client.GetResourceContentsCompleted -= client_GetResourceContentsCompleted; 
             if (e.Error != null)
             {
+                SetProgress(false);
                 MessageWindow.ShowError(e.Error, null);
                 return;
             }
             else if (e.Result == null)
             {
+                SetProgress(false);
                 MessageWindow.ShowInformation(TalteVo.Translate("rsReportIsEmpty", "The Report is empty."), TalteVo.Translate("rsInformation", "Information"));
                 return;
             }
