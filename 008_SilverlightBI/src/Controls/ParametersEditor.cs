@@ -517,9 +517,9 @@ namespace SilverlightBI.Controls
                         else if (valueCtrl is MultiSelectComboBox)
                         {
                             var ctrl = valueCtrl as MultiSelectComboBox;
-                            // The select-all item is left out, and each value is HTML-encoded
-                            // before it is stored. One entry is added per selected value.
-                            var values = ctrl.Items.Where(item => item.IsSelected && item.Value != "*").Select(item => HttpUtility.HtmlEncode(item.Value)).ToList();
+                            // The select-all item is left out, and each value is stored as it
+                            // is. One entry is added per selected value.
+                            var values = ctrl.Items.Where(item => item.IsSelected && item.Value != "*").Select(item => item.Value).ToList();
                             if (!param.AllowBlank && values.Count == 0)
                                 ctrlValidationSummary.Errors.Add(new ValidationSummaryItem(string.Format(invalidRequiredParamMsg, param.Name), null, ValidationSummaryItemType.PropertyError, new ValidationSummaryItemSource(param.Name, valueCtrl), this));
                             else
