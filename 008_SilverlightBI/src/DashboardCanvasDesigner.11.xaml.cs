@@ -169,9 +169,10 @@ namespace SilverlightBI {
                         // Rows merged here are marked as handled, and the outer loop skips them
                         // when it reaches them.
                         Extensions.AddSafe(handledRows, other);
-                        // This is a row-major ordinal over the axes as passed in. For example,
-                        // with 3 columns, row 2 and column 1 give 2 * 3 + 1 = 7.
-                        int cellOrdinal = other * columnTuples.Count + col;
+                        // This is a row-major ordinal over the cell set's own axes, so swapped
+                        // axes are swapped back. For example, with 3 columns, row 2 and column 1
+                        // give 2 * 3 + 1 = 7.
+                        int cellOrdinal = options.MeasuresOnColumns ? other * columnTuples.Count + col : col * rowTuples.Count + other;
                         // A missing cell gives NaN but does not clear isEmpty. A row whose cells
                         // are all missing is skipped below.
                         if (!cellSet.ContainsKey(cellOrdinal)) {
@@ -423,8 +424,8 @@ namespace SilverlightBI {
             map.SeriesChanged -= map_SeriesChanged;
             map.Series.Items.Clear();
             List<string> measureNames = new List<string>();
-            // Measures are read from the column tuples only, and each unique name is listed once.
-            foreach (OlapTuple tuple in columnTuples) {
+            // Measures are read from the measures axis tuples, and each unique name is listed once.
+            foreach (OlapTuple tuple in options.MeasuresOnColumns ? columnTuples : rowTuples) {
                 foreach (var member in tuple.Members) {
                     if (member.strHierarchy == "[Measures]" && !measureNames.Contains(member.strUName)) {
                         measureNames.Add(member.strUName);
