@@ -134,10 +134,10 @@ namespace SilverlightBI
             Grid.SetRow(lbl, 1);
             Grid.SetColumn(lbl, 0);
             var cmbColumnMin = new ComboBox() { IsEnabled = !gd.MinManual, ItemsSource = gd.rowCaptions.Keys, Margin = margin, VerticalAlignment = VerticalAlignment.Center };
-            // This condition tests ValueManual, not MinManual, so the saved Min pick is restored
-            // according to whether the Value was entered manually. The Max and Marker pickers
-            // below do the same.
-            if (!gd.ValueManual && gd.rowTuples.ContainsKey(gd.MinRowUname) && cmbColumnMin.Items.Count > gd.rowTuples[gd.MinRowUname])
+            // This condition tests MinManual, so the saved Min pick is restored according to
+            // whether the Min was entered manually. The Max and Marker pickers below do the same
+            // with their own flags.
+            if (!gd.MinManual && gd.rowTuples.ContainsKey(gd.MinRowUname) && cmbColumnMin.Items.Count > gd.rowTuples[gd.MinRowUname])
             {
                 cmbColumnMin.SelectedIndex = gd.rowTuples[gd.MinRowUname];
             }
@@ -194,7 +194,7 @@ namespace SilverlightBI
             Grid.SetRow(lbl, 2);
             Grid.SetColumn(lbl, 0);
             var cmbColumnMax = new ComboBox() { IsEnabled = !gd.MaxManual, ItemsSource = gd.rowCaptions.Keys, Margin = margin, VerticalAlignment = VerticalAlignment.Center };
-            if (!gd.ValueManual && gd.rowTuples.ContainsKey(gd.MaxRowUname) && cmbColumnMax.Items.Count > gd.rowTuples[gd.MaxRowUname])
+            if (!gd.MaxManual && gd.rowTuples.ContainsKey(gd.MaxRowUname) && cmbColumnMax.Items.Count > gd.rowTuples[gd.MaxRowUname])
             {
                 cmbColumnMax.SelectedIndex = gd.rowTuples[gd.MaxRowUname];
             }
@@ -267,7 +267,7 @@ namespace SilverlightBI
                 Grid.SetRow(lbl, 3);
                 Grid.SetColumn(lbl, 0);
                 cmbColumnMarker = new ComboBox() { IsEnabled = !gd.MarkerManual, ItemsSource = gd.rowCaptions.Keys, Margin = margin, VerticalAlignment = VerticalAlignment.Center };
-                if (!gd.ValueManual && gd.rowTuples.ContainsKey(gd.MarkerRowUname) && cmbColumnMarker.Items.Count > gd.rowTuples[gd.MarkerRowUname])
+                if (!gd.MarkerManual && gd.rowTuples.ContainsKey(gd.MarkerRowUname) && cmbColumnMarker.Items.Count > gd.rowTuples[gd.MarkerRowUname])
                 {
                     cmbColumnMarker.SelectedIndex = gd.rowTuples[gd.MarkerRowUname];
                 }
@@ -633,8 +633,8 @@ namespace SilverlightBI
                 // The tooltip has the form "rowCaption->columnCaption: #Value", and the arrow is
                 // dropped when the first caption is empty. When the value is manual, only "#Value"
                 // remains.
-                gd.ValueTooltip = (gd.ValueManual ? "" : cmbColumnValue.SelectedValue.ToString() + (cmbColumnValue.SelectedValue.ToString() == "" ? "" : "->") + cmbRowValue.SelectedValue.ToString() + ": ") + "#Value";
-                gd.MarkerTooltip = (gd.MarkerManual || cmbColumnMarker == null ? "" : cmbColumnMarker.SelectedValue.ToString() + (cmbColumnMarker.SelectedValue.ToString() == "" ? "" : "->") + cmbRowMarker.SelectedValue.ToString() + ": ") + "#Value";
+                gd.ValueTooltip = (gd.ValueManual ? "" : Convert.ToString(cmbColumnValue.SelectedValue) + (Convert.ToString(cmbColumnValue.SelectedValue) == "" ? "" : "->") + Convert.ToString(cmbRowValue.SelectedValue) + ": ") + "#Value";
+                gd.MarkerTooltip = (gd.MarkerManual || cmbColumnMarker == null ? "" : Convert.ToString(cmbColumnMarker.SelectedValue) + (Convert.ToString(cmbColumnMarker.SelectedValue) == "" ? "" : "->") + Convert.ToString(cmbRowMarker.SelectedValue) + ": ") + "#Value";
 
                 gd.IsEdited = false;
                 // Pushes the saved definition onto the gauge controls. This runs after IsEdited is
