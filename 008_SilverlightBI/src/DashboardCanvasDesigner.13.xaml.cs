@@ -196,6 +196,8 @@ namespace SilverlightBI
 
             foreach (string key in filteredMembers.Keys)
             {
+                if (isInverseSelection && filteredMembers[key] == TalteVo.Translate("rsDirectMDX", "Direct MDX"))
+                    continue;
                 // For inverse selection each key becomes Descendants(key, level, SELF_AND_AFTER);
                 // level is the deepest common level found above, or 0 when no parent prefix could
                 // be built from the last key.
