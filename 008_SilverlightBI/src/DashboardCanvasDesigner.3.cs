@@ -76,12 +76,12 @@ namespace SilverlightBI
 			foreach (FrameworkElement element in DashboardCanvas.Children)
 			{
 				// Object must be within a Drop Target.
-				if (!(element is DropTarget)) { return; }
+				if (!(element is DropTarget)) { continue; }
 
 				// Content can be either a border or the element.
 				var content = ((DropTarget)element).Content;
 
-				if (!(content is Border)) { return; }
+				if (!(content is Border)) { continue; }
 
 				// If present, remove border to get element.
 				var border = ((Border)content).Child;
@@ -755,15 +755,11 @@ namespace SilverlightBI
 							this.AddDashboardElement(music, pt, 400, 300);
 
 							// set data as the file and add the object as the data as well
-							TreeItem ti = new TreeItem()
+							music.Tag = new DashboardElementTag
 							{
-								DisplayName = file.Name.Split('.')[0],
-								TypeID = ReportTreeItemType.MediaMP3,
-								Content = Convert.ToBase64String(data)
+								TypeID = ReportTreeItemType.Audio,
+								Content = data
 							};
-
-							// The designer's own Tag is replaced by the media item.
-							this.Tag = ti;
 						}
 						else if (extension == ".wmv")
 						{
@@ -783,14 +779,11 @@ namespace SilverlightBI
 							this.AddDashboardElement(video, pt, 400, 300);
 
 							// set data as the file and add the object as the data as well
-							TreeItem ti = new TreeItem()
+							video.Tag = new DashboardElementTag
 							{
-								DisplayName = file.Name.Split('.')[0],
-								TypeID = ReportTreeItemType.MediaWMV,
-								Content = Convert.ToBase64String(data)
+								TypeID = ReportTreeItemType.Video,
+								Content = data
 							};
-
-							this.Tag = ti;
 						}
 						else if (extension == ".xaml")
 						{
