@@ -569,11 +569,11 @@ namespace SilverlightBI
                     uiElement = ((DropTarget)uiElement).Content as FrameworkElement;
                 }
 
-                // When a child, after unwrapping, is not a Border holding a FrameworkElement, the
-                // method returns. Children after it on the canvas are not processed in that call.
+                // When a child, after unwrapping, is not a Border holding a FrameworkElement, it
+                // is skipped. Children after it on the canvas are still processed in that call.
                 if (!(uiElement is Border) || !(((Border)uiElement).Child is FrameworkElement))
                 {
-                    return;
+                    continue;
                 }
 
                 uiElement = (FrameworkElement)((Border)uiElement).Child;
@@ -669,7 +669,7 @@ namespace SilverlightBI
                 }
                 else
                 {
-                    spPlayInterval.Visibility = Visibility.Collapsed;
+                    spPlayInterval.Visibility = Visibility.Visible;
                 }
 
                 // The canvas size is adjusted and tooltips are refreshed before the queries run
