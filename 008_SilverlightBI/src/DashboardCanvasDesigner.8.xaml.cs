@@ -90,7 +90,7 @@ namespace SilverlightBI
                                     continue;
                                 case TreeNodeType.TabularMeasure:
                                 case TreeNodeType.TabularKPI:
-                                    if (appOptions.ObjectVisibility.ContainsKey(i.UniqueName) && !appOptions.ObjectVisibility[i.UniqueName])
+                                    if (currentAppOptions.ObjectVisibility.ContainsKey(i.UniqueName) && !currentAppOptions.ObjectVisibility[i.UniqueName])
                                         continue;
                                     if (!rowList.ContainsKey("[Measures]"))
                                         rowList.Add("[Measures]", new List<string>() { "[Measures].[" + i.DisplayName + "]" });
@@ -161,7 +161,7 @@ namespace SilverlightBI
                                         continue;
                                     case TreeNodeType.TabularMeasure:
                                     case TreeNodeType.TabularKPI:
-                                        if (appOptions.ObjectVisibility.ContainsKey(i.UniqueName) && !appOptions.ObjectVisibility[i.UniqueName])
+                                        if (currentAppOptions.ObjectVisibility.ContainsKey(i.UniqueName) && !currentAppOptions.ObjectVisibility[i.UniqueName])
                                             continue;
 
 
