@@ -1016,6 +1016,14 @@ namespace SilverlightBI
 
             {
 
+                SetProgress(false);
+
+                Gauge failedGauge = (state != null && state.Length > 2 ? state[2] : null) as Gauge;
+
+                if (failedGauge != null && failedGauge.Tag is GaugeDefinition)
+
+                    (failedGauge.Tag as GaugeDefinition).IsRequested = false;
+
                 RaiseErrorEvent(err.Message);
 
             }
