@@ -44,6 +44,7 @@ namespace SilverlightBI
                 if (map == null || map.UserState == null || ((object[])map.UserState).Length < 11 ||
                     appOptions.GeoMemberPos == -1 || doc == null || doc.Root == null)
                 {
+                    IsExecutingRequest = false;
                     SetProgress(false);
                     RaiseMessageEvent(TalteVo.Translate("rsInvalidResponse", "The server did not return valid data. Please, check your security."));
                     return;
@@ -57,6 +58,7 @@ namespace SilverlightBI
 
                 if (mapData == null || mapCaptions == null || mapDataOrdinals == null)
                 {
+                    IsExecutingRequest = false;
                     SetProgress(false);
                     RaiseMessageEvent(TalteVo.Translate("rsInvalidResponse", "The server did not return valid STATE. Please, check your security."));
                     return;
@@ -90,41 +92,37 @@ namespace SilverlightBI
                     i++;
                 }
 
-                i = 0;
                 //0. Process the return results
                 foreach (var xElement in elements)
                 {
                     // A non-numeric CellOrdinal makes int.Parse throw, which ends in the catch
                     // below.
                     int cellOrdinal = int.Parse(xElement.Attribute("CellOrdinal").Value);
-                    // The cell ordinal only decides whether the cell is used. The member name
-                    // comes from the running counter i, which advances only for used cells. For
-                    // example, with ordinals 0, 1 and 5 and three tuples, cells 0 and 1 pair with
-                    // members 0 and 1, and cell 5 is skipped.
+                    // The cell ordinal decides whether the cell is used and which member the
+                    // value belongs to. For example, with ordinals 0, 1 and 5 and three tuples,
+                    // cells 0 and 1 pair with members 0 and 1, and cell 5 is skipped.
                     if (memberNames.ContainsKey(cellOrdinal) && !string.IsNullOrEmpty(memberNames[cellOrdinal]))
                     {
                         string value = GetXmlNodeValue(xElement.Element(ns + "Value"));
-                        if (!string.IsNullOrEmpty(value) && memberNames.ContainsKey(i))
+                        if (!string.IsNullOrEmpty(value))
                         {
                             // A value for a member already in the data replaces the old one
                             // instead of adding a second entry.
-                            if (mapData.ContainsKey(memberNames[i]))
+                            if (mapData.ContainsKey(memberNames[cellOrdinal]))
                             {
-                                mapData[memberNames[i]] = value;
+                                mapData[memberNames[cellOrdinal]] = value;
                             }
                             else
                             {
-                                mapData.Add(memberNames[i], value);
+                                mapData.Add(memberNames[cellOrdinal], value);
                             }
                             // The list records the order in which members were filled, so a
                             // repeated member appears in it again.
-                            mapDataOrdinals.Add(memberNames[i]);
+                            mapDataOrdinals.Add(memberNames[cellOrdinal]);
 
-                            // Dictionary.Add throws when the member already has a caption, and
-                            // that ends in the catch below.
-                            mapCaptions.Add(memberNames[i], value);
+                            // A caption for a member that already has one is replaced.
+                            mapCaptions[memberNames[cellOrdinal]] = value;
                         }
-                        i++;
                     }
                 }
 
