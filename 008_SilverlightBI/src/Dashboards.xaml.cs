@@ -432,9 +432,9 @@ namespace SilverlightBI
                             if (folder != null)
                             {
                                 SetProgress(true);
-                                // The bytes come from whichever tab is selected when the icon is
-                                // clicked.
-                                helper.SaveReport(reportItem, folder, reportItem.ConfigurationID, reportItem.DisplayName, reportItem.Description, ((IOpenSave)tabReports.SelectedContent).SaveReportToBytes(App.TheApp.CompressReportBeforeSaving), reportItem.Type, reportItem.IsHidden, reportItem.IsDefault, reportItem.IsCompressed, reportItem.Extension);
+                                // The bytes come from the content of the tab that owns the
+                                // clicked icon.
+                                helper.SaveReport(reportItem, folder, reportItem.ConfigurationID, reportItem.DisplayName, reportItem.Description, ((IOpenSave)newTab.Content).SaveReportToBytes(App.TheApp.CompressReportBeforeSaving), reportItem.Type, reportItem.IsHidden, reportItem.IsDefault, reportItem.IsCompressed, reportItem.Extension);
                             }
                         };
 
