@@ -181,6 +181,7 @@ namespace SilverlightBI
             // PasswordNeeded is reset on every save, so a result from an earlier save never
             // carries over. It is only set again in the stored-credentials branch.
             PasswordNeeded = false;
+            UserNameNeeded = false;
 
             // Prepare the output
             this.DatasourceName = Extensions.CheckName(this.tbDatasourceName.Text.Trim());
