@@ -40,9 +40,9 @@ namespace SilverlightBI
                                          string HeaderName,
                                          string HeaderValue)
         {
-            // The header is only attached while this scope is current. A call made on the channel
-            // after the scope is disposed does not carry it.
-            using (OperationContextScope scope = new OperationContextScope(InnerChannel))
+            // The header is only attached while this scope is current. The scope is left current
+            // so that a later call made on the channel carries it.
+            OperationContextScope scope = new OperationContextScope(InnerChannel);
             {
                 var httpRequestProperty = new HttpRequestMessageProperty();
                 httpRequestProperty.Headers[HeaderName] = HeaderValue;
@@ -133,7 +133,7 @@ namespace SilverlightBI
                                          string HeaderValue)
         {
             // Same as the channel overload, but taking the report service client.
-            using (OperationContextScope scope = new OperationContextScope(Client.InnerChannel))
+            OperationContextScope scope = new OperationContextScope(Client.InnerChannel);
             {
                 var httpRequestProperty = new HttpRequestMessageProperty();
                 httpRequestProperty.Headers[HeaderName] = HeaderValue;
@@ -155,7 +155,7 @@ namespace SilverlightBI
                                          string HeaderValue)
         {
             // Same as the channel overload, but taking the report execution client.
-            using (OperationContextScope scope = new OperationContextScope(Client.InnerChannel))
+            OperationContextScope scope = new OperationContextScope(Client.InnerChannel);
             {
                 var httpRequestProperty = new HttpRequestMessageProperty();
                 httpRequestProperty.Headers[HeaderName] = HeaderValue;
@@ -249,7 +249,7 @@ namespace SilverlightBI
 
             // The result starts with the translated "rsError" label, or "Error" when no
             // translation exists.
-            return string.Format(TalteVo.Translate("rsError", "Error") + ": " + strMessage);
+            return string.Format("{0}: {1}", TalteVo.Translate("rsError", "Error"), strMessage);
         }
 
 
@@ -435,7 +435,7 @@ namespace SilverlightBI
                 case "bigint": return "System.Int64";
                 case "binary": return "System.Byte[]";
                 case "bit": return "System.Boolean";
-                case "char": return "System.Byte";
+                case "char": return "System.String";
                 case "date": return "System.DateTime";
                 case "datetime": return "System.DateTime";
                 case "datetime2": return "System.DateTime";
