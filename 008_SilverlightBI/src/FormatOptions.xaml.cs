@@ -50,11 +50,11 @@ namespace SilverlightBI
                 return;
             int iLine = Grid.GetRow(b);
             FrameworkElement rootCtrl = null;
-            // Children[1] is taken as the source column, so this relies on the first ColumnGrid
-            // being added right after the single column-0 element.
-            if (gridFormatOptions.Children.Count > 1 && gridFormatOptions.Children[1] is ColumnGrid)
+            // The ColumnGrid currently placed at grid column 1 is taken as the source column.
+            ColumnGrid srcGrid = gridFormatOptions.Children.OfType<ColumnGrid>().FirstOrDefault(c => Grid.GetColumn(c) == 1);
+            if (srcGrid != null)
             {
-                Grid g = ((ColumnGrid)gridFormatOptions.Children[1]).gridFormatOptions;
+                Grid g = srcGrid.gridFormatOptions;
                 foreach (FrameworkElement fe in g.Children)
                 {
                     // Within a ColumnGrid each option occupies one row, so the first child in the
