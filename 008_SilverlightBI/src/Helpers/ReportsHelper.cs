@@ -142,7 +142,7 @@ namespace SilverlightBI.Helpers
             // With no customer name the root stays empty, so the path is "/Users Folders";
             // customer "North" gives "/North/Users Folders".
             string rootFolder = "";
-            if (!string.IsNullOrEmpty(App.TheApp.LoginHelper.User.Customer.Name))
+            if (App.TheApp.LoginHelper.User.Customer != null && !string.IsNullOrEmpty(App.TheApp.LoginHelper.User.Customer.Name))
             {
                 rootFolder = "/" + App.TheApp.LoginHelper.User.Customer.Name;
             }
