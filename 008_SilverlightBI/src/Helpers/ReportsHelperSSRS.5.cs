@@ -325,11 +325,13 @@ namespace SilverlightBI.Helpers
 
                         var folders =  parentFolderItem.Children.Where(t => t.Children.Count > 0 || t.HasChildren);
 
-                        // With no child folders there is nothing to wait for, but only polling
-                        // stops; the 10 second timer still runs and ends the task.
+                        // With no child folders there is nothing to wait for, so both timers
+                        // stop and the task completes.
                         if (folders.Count() < 1)
                         {
                             pollingTimer.Stop();
+                            expandTimeoutTimer.Stop();
+                            this.RaiseTaskCompletedEvent();
                             return;
 
                         }
@@ -485,11 +487,11 @@ namespace SilverlightBI.Helpers
         /// <remarks>Non opening the folder means quick refresh the existings items without changing the children collection</remarks>
         public void SynchronizeChildren(ReportTreeItem parentFolderItem, object userState = null)
         {
-            // A missing item or path ends the call at once with DeleteItemCompleted and no server
+            // A missing item or path ends the call at once with SynchronizeChildrenCompleted and no server
             // request.
             if (parentFolderItem == null || parentFolderItem.Path.IsNullOrEmpty())
             {
-                this.DeleteItemCompleted.RaiseEvent(this, null, parentFolderItem, userState);
+                this.SynchronizeChildrenCompleted.RaiseEvent(this, null, parentFolderItem, userState);
 
                 return;
             }
@@ -578,7 +580,7 @@ namespace SilverlightBI.Helpers
                         {
                             return x.ID == y.ID;
 
-                        });
+                        }).ToList();
 
                         if (addedItem.Count() > 0)
                         {
@@ -594,8 +596,9 @@ namespace SilverlightBI.Helpers
 
 
 
+                            var orderedItems = allItems.ToList();
                             parentFolderItem.Children.Clear();
-                            parentFolderItem.Children.AddRangeUnique(allItems);
+                            parentFolderItem.Children.AddRangeUnique(orderedItems);
 
                             //get the permision for the newlly added report item in the ssrs
                             foreach (var item in addedItem)
