@@ -34,10 +34,18 @@ namespace SilverlightBI.Helpers
 
                 tempBw.DoWork += (s1, e1) =>
                 {
-                    // The handler is added each time this branch runs and is never removed, so
-                    // every later GetItemsPermissionsCompleted on this instance repeats the copy.
+                    // The handler is added each time this branch runs and is never removed; the
+                    // flag lets it repeat the copy only for the first completion it sees.
+                    var permissionsHandled = false;
                     this.GetItemsPermissionsCompleted += (s2, e2) =>
                     {
+                        if (permissionsHandled)
+                        {
+                            return;
+                        }
+
+                        permissionsHandled = true;
+
                         // The retry is posted to the UI dispatcher when the event arrives on
                         // another thread, so the repeated CopyItem runs on the UI thread.
                         if (!Deployment.Current.Dispatcher.CheckAccess())
@@ -159,9 +167,12 @@ namespace SilverlightBI.Helpers
                                     }
                                     else
                                     {
-                                        // This add is not under lockObject, so completions
-                                        // arriving at once race on the list.
-                                        copiedReports.Add(e3.Result);
+                                        // This add is under lockObject, as completions may
+                                        // arrive at once.
+                                        lock (lockObject)
+                                        {
+                                            copiedReports.Add(e3.Result);
+                                        }
                                     }
 
                                     lock (lockCountCompleted)
@@ -204,10 +215,18 @@ namespace SilverlightBI.Helpers
                 {
                     Deployment.Current.Dispatcher.BeginInvoke(() =>
                     {
-                        // This subscription is never removed, so every later ListChildrenCompleted
-                        // on this instance raises CopyItemsCompleted again.
+                        // This subscription is never removed; the flag lets it raise
+                        // CopyItemsCompleted only once.
+                        var listingHandled = false;
                         this.ListChildrenCompleted += (s1, e1) =>
                         {
+                            if (listingHandled)
+                            {
+                                return;
+                            }
+
+                            listingHandled = true;
+
                             if (CopyItemsCompleted != null)
                             {
                                 Exception tempError = null;
@@ -400,7 +419,10 @@ namespace SilverlightBI.Helpers
                                     }
                                     else
                                     {
-                                        movedReports.Add(e3.Result);
+                                        lock (lockObject)
+                                        {
+                                            movedReports.Add(e3.Result);
+                                        }
                                     }
 
                                     lock (lockCountCompleted)
@@ -449,8 +471,16 @@ namespace SilverlightBI.Helpers
                     // listing (some successes).
                     if (movedReports.Count() > 0)
                     {
+                        var listingHandled = false;
                         this.ListChildrenCompleted += (s1, e1) =>
                         {
+                            if (listingHandled)
+                            {
+                                return;
+                            }
+
+                            listingHandled = true;
+
                             if (MoveReportsCompleted != null)
                             {
                                 Exception tempError = null;
