@@ -114,8 +114,11 @@ namespace SilverlightBI.Helpers
 
             var items = new List<CatalogItem>();
 
-            _client.ListChildrenCompleted += (y, z) =>
+            EventHandler<ListChildrenCompletedEventArgs> handler = null;
+            handler = (y, z) =>
                 {
+                    _client.ListChildrenCompleted -= handler;
+
                     if (ProgressChanged != null)
                         ProgressChanged(this, new ProgressChangedEventArgs(25, userState));
 
@@ -146,6 +149,8 @@ namespace SilverlightBI.Helpers
                     if (ListChildrenCompleted != null)
                         ListChildrenCompleted(this, new CompletedEventArgs<ReportTreeItem>(parent, z.Error, z.Cancelled, z.UserState));
                 };
+
+            _client.ListChildrenCompleted += handler;
 
             // Passing true asks the server for the listing in recursive form, so deeper
             // descendants are returned as well as direct children.
@@ -191,6 +196,9 @@ namespace SilverlightBI.Helpers
             Func<int, object> algCreateChildUserState = x => new object();
             object childUserState = algCreateChildUserState(index);
 
+            // The first server error in the batch, reported when the batch completes.
+            Exception deleteError = null;
+
             // Declared as null first so the lambda can refer to itself from inside the completion
             // handler.
             Action<int, bool> algDeleteRecursive = null;
@@ -217,11 +225,14 @@ namespace SilverlightBI.Helpers
                     index++;
                 }
                 else if (withinCompletedEvent && DeleteItemsCompleted != null)
-                    DeleteItemsCompleted(this, new CompletedEventArgs<IEnumerable<ReportTreeItem>>(reportTreeItems, null, false, userState));
+                    DeleteItemsCompleted(this, new CompletedEventArgs<IEnumerable<ReportTreeItem>>(reportTreeItems, deleteError, false, userState));
             };
 
             _client.DeleteItemCompleted += (y, z) =>
             {
+                if (deleteError == null)
+                    deleteError = z.Error;
+
                 algDeleteRecursive(index, true);
             };
 
@@ -538,8 +549,10 @@ namespace SilverlightBI.Helpers
                 _client = GetReportingService2005SoapClient(internalURL);
             }
 
-            _client.ListSchedulesCompleted += (y, z) =>
+            EventHandler<ListSchedulesCompletedEventArgs> handler = null;
+            handler = (y, z) =>
                     {
+                        _client.ListSchedulesCompleted -= handler;
                         if (ProgressChanged != null)
                             ProgressChanged(this, new ProgressChangedEventArgs(25, userState));
 
@@ -558,6 +571,7 @@ namespace SilverlightBI.Helpers
                             ListSchedulesCompleted(this, new CompletedEventArgs<ReportTreeItem>(reportTreeItem, z.Error, z.Cancelled, z.UserState));
                     };
 
+            _client.ListSchedulesCompleted += handler;
             _client.ListSchedulesAsync(reportTreeItem.Path);
         }
 
@@ -574,8 +588,10 @@ namespace SilverlightBI.Helpers
                 _client = GetReportingService2005SoapClient(internalURL);
             }
 
-            _client.ListSchedulesCompleted += (y, z) =>
+            EventHandler<ListSchedulesCompletedEventArgs> handler = null;
+            handler = (y, z) =>
                     {
+                        _client.ListSchedulesCompleted -= handler;
                         if (ProgressChanged != null)
                             ProgressChanged(this, new ProgressChangedEventArgs(25, userState));
 
@@ -594,6 +610,7 @@ namespace SilverlightBI.Helpers
                             ListChildSchedulesCompleted(this, new CompletedEventArgs<ReportTreeItem>(reportTreeItem, z.Error, z.Cancelled, z.UserState));
                     };
 
+            _client.ListSchedulesCompleted += handler;
             _client.ListSchedulesAsync(reportTreeItem.Path);
         }
 
@@ -763,8 +780,8 @@ namespace SilverlightBI.Helpers
                 if (ProgressChanged != null)
                     ProgressChanged(this, new ProgressChangedEventArgs(25, userState));
 
-                if (SetPropertiesCompleted != null)
-                    SetPropertiesCompleted(this, new CompletedEventArgs(z.Error, z.Cancelled));
+                if (SetItemPoliciesCompleted != null)
+                    SetItemPoliciesCompleted(this, new CompletedEventArgs(z.Error, z.Cancelled));
             };
 
             _client.SetPoliciesAsync(reportTreeItem.Path, reportTreeItem.Policies);
@@ -1039,8 +1056,8 @@ namespace SilverlightBI.Helpers
                 if (ProgressChanged != null)
                     ProgressChanged(this, new ProgressChangedEventArgs(25, userState));
 
-                if (SaveSubscriptionCompleted != null)
-                    SaveSubscriptionCompleted(this, new CompletedEventArgs<SubscriptionItem>(subscription, z.Error, z.Cancelled, z.UserState));
+                if (SaveDataDrivenSubscriptionCompleted != null)
+                    SaveDataDrivenSubscriptionCompleted(this, new CompletedEventArgs<String>((z.Error == null && !z.Cancelled) ? z.Result : null, z.Error, z.Cancelled, z.UserState));
             };
             _client.CreateDataDrivenSubscriptionAsync(subscription.ReportPath, subscription, dataRetrievalPlan, extensionSettings, ReportsHelperSSRS.REPORTINGSTATUS);
         }
@@ -1353,10 +1370,16 @@ namespace SilverlightBI.Helpers
                 _clientEx = GetReportExecutionServiceSoapClient(internalURL);
             }
 
-            // Two steps in order: the uploaded definition yields an execution ID, which is then
-            // passed to LoadReport, so the second call cannot start until the first completes.
+            // Two steps in order: LoadReport is sent only once the uploaded definition has
+            // loaded, so the second call cannot start until the first completes.
             _clientEx.LoadReportDefinitionCompleted += (x, y) =>
             {
+                if (y.Error != null || y.Cancelled)
+                {
+                    if (LoadReportCompleted != null)
+                        LoadReportCompleted(this, new CompletedEventArgs<SilverlightSSRS.ReportExecutionService.LoadReportCompletedEventArgs>(null, y.Error, y.Cancelled, y.UserState));
+                    return;
+                }
                 // This handler is attached only once the definition has loaded, so
                 // LoadReportCompleted relates to this chain.
                 _clientEx.LoadReportCompleted += (w, z) =>
@@ -1368,9 +1391,9 @@ namespace SilverlightBI.Helpers
                             LoadReportCompleted(this, new CompletedEventArgs<SilverlightSSRS.ReportExecutionService.LoadReportCompletedEventArgs>(z, z.Error, z.Cancelled, z.UserState));
                     };
 
-                // y.Result is read without checking y.Error, so a failed definition load raises an
-                // exception here instead of raising LoadReportCompleted.
-                _clientEx.LoadReportAsync(reportTreeItem.Path, y.Result.ExecutionID);
+                // A failed definition load is reported above through LoadReportCompleted; no
+                // history ID is passed, so the live report is loaded.
+                _clientEx.LoadReportAsync(reportTreeItem.Path, null);
             };
 
             // DefinitionByteArray must already be filled, for example by GetReportDefinitionAsync.
