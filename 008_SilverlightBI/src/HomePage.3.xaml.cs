@@ -180,7 +180,7 @@ namespace SilverlightBI
             if (reportItem.IsLoadOnDemandEnabled) return null;
 
             // get the address from the server and navigate to it
-            if (reportItem.Extension.ToLower() == "web")
+            if ((reportItem.Extension ?? string.Empty).ToLower() == "web")
             {
                 ProgressWindow.Show();
                 var helper1 = ReportsHelper.CreateInstance();
