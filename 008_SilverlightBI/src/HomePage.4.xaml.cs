@@ -61,6 +61,7 @@ namespace SilverlightBI
                         System.Collections.Generic.Dictionary<string, string> measuresFormats = null;
                         System.Collections.Generic.Dictionary<int, int> columnSizes = null;
                         System.Collections.Generic.List<string> columnHierarchies = null;
+                        var originalType = reportItem.Type;
                         System.Threading.Tasks.Task.Factory.StartNew(() =>
                         {
                             var helper = new SilverlightBI.Helpers.ReportsHelperSSRS();
@@ -180,6 +181,7 @@ namespace SilverlightBI
                         // the flags written in the handler decide which designer is built. If
                         // neither flag was set, no viewer is created and null is returned.
                         waitEvent.WaitOne();
+                        if (!isOlapDesigner) { reportItem.Type = originalType; }
                         if (isSqlDesigner)
                         {
                             viewer = new SilverlightBI.SqlReportDesigner(App.TheApp.SSRSUri, SilverlightBI.Helpers.ReportsHelper.ServerVersions.GetValue(App.TheApp.SSRSEndpoint.TrimEndTo("/")).Substring(0, 2).ToInt32(9), reportItem, options);
