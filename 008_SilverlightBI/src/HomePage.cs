@@ -228,10 +228,16 @@ namespace SilverlightBI {
             ServiceCallsManager.CallbackFunction sc_GetUserRole = (s, e) =>
                 {
                     if (App.TheApp.ReportsStorage != App.ReportsStorageEnum.ReportServer)
+                    {
+                        e.Completed = true;
                         return;
+                    }
 
                     if (string.IsNullOrWhiteSpace(App.TheApp.SSRSEndpoint))
+                    {
+                        e.Completed = true;
                         return;
+                    }
 
                     // The client HTTP stack is needed for the shared cookie container to carry the
                     // report server session. With the browser stack, the browser handles cookies.
