@@ -163,7 +163,7 @@ namespace SilverlightBI
             {
                 _shiftIsDown = true;
             }
-            else if (_shiftIsDown)
+            else if (_shiftIsDown && App.TheApp.LoginHelper.User.IsAdmin)
             {
                 _hiddenAdmin += e.Key.ToString();
                 if (_hiddenAdmin.Length > "debugd4me".Length)
@@ -373,6 +373,18 @@ namespace SilverlightBI
                 {
                     reportsHelper.SaveReport(reportItem, folderOfItem, reportItem.ConfigurationID, reportItem.DisplayName, reportItem.Description, reportValues, reportItem.Type, reportItem.IsHidden, reportItem.IsDefault, reportItem.IsCompressed, reportItem.Extension, null);
                 }
+                else
+                {
+                    if (currentProgressIndicator != null)
+                    {
+                        currentProgressIndicator.Hide();
+                    }
+                    MessageWindow.ShowError(TalteVo.Translate("rsFolderNotFound", "The folder of the item was not found."), "Save Report");
+                    if (SaveReportCompleted != null)
+                    {
+                        SaveReportCompleted(sender, SaveReportCompleted.CreateEventArgs(false));
+                    }
+                }
             }
             else
             {
@@ -447,7 +459,7 @@ namespace SilverlightBI
             }
             else
             {
-                defaultExtension = viewer.ReportItem.Extension;
+                defaultExtension = (viewer.ReportItem != null) ? viewer.ReportItem.Extension : String.Empty;
             }
             if (viewer.ReportItem == null)
             {
@@ -470,7 +482,7 @@ namespace SilverlightBI
             RadWindow wnd = reportsExplorer.ShowSaveDialog(defaultType, defaultExtension, perspective, null);
             wnd.Closed += (s1, e1) =>
             {
-                if (wnd.DialogResult == false)
+                if (wnd.DialogResult != true)
                 {
                     return;
                 }
