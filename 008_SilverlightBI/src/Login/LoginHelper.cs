@@ -425,6 +425,11 @@ namespace SilverlightBI.Login
 
                         clientEx.RenderCompleted += new EventHandler<ReportExecutionService.RenderCompletedEventArgs>(delegate(object s2, ReportExecutionService.RenderCompletedEventArgs e2)
                         {
+                            if (e2.Error != null)
+                            {
+                                MessageWindow.ShowWarning(e2.Error, Library.TalteVo.Translate("rsLogin", "Login"));
+                                return;
+                            }
                             var results = (binding.ServerVersion.Contains(".100.") ?
                                 Encoding.UTF8.GetString(e2.Result, 0, e2.Result.Length) :
                                 Encoding.Unicode.GetString(e2.Result, 0, e2.Result.Length)).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
@@ -1051,7 +1056,7 @@ namespace SilverlightBI.Login
             var client = App.CreateMembershipServiceSoapClient();
             client.CreateUser3Completed += new EventHandler<CreateUser3CompletedEventArgs>((s1, e1) =>
             {
-                MembershipServiceUser membershipServiceUser = new MembershipServiceUser();
+                MembershipServiceUser membershipServiceUser = null;
                 if (e1.Error != null || e1.Message.IsNotNullNorEmpty())
                 {
                     MessageWindow.ShowWarning(e1.Error ?? new Exception(e1.Message), Library.TalteVo.Translate("rsCreateUser", "Create User"));
