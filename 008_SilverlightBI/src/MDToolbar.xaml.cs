@@ -53,9 +53,9 @@ namespace SilverlightBI
 
         private void appMainTBar_SchemaTree_OnClick(object sender, MouseButtonEventArgs e)
         {
-            // Widths under 100 count as hidden; the saved width is restored only if it is at least
+            // Non-Auto widths under 100 count as hidden; the saved width is restored only if it is at least
             // 100, otherwise the column sizes to content.
-            if (mainPage.LeftColumn.Width.Value < 100) //  hidden
+            if (!mainPage.LeftColumn.Width.IsAuto && mainPage.LeftColumn.Width.Value < 100) //  hidden
             {
                 mainPage.LeftColumn.Width = (mainPage.TreeLastWidth < 100) ? new GridLength(1, GridUnitType.Auto) : new GridLength(mainPage.TreeLastWidth);
                 mainPage.HideTree = false;
