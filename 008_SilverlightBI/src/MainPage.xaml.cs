@@ -803,10 +803,16 @@ namespace SilverlightBI
 			var getUserSystemPermissions = new ServiceCallsManager.CallbackFunction(delegate(object s, ServiceCallsManager.ServiceCallsManagerEventArgs e)
 			{
 				if (App.TheApp.ReportsStorage != App.ReportsStorageEnum.ReportServer)
+				{
+					e.Completed = true;
 					return;
+				}
 
 				if (string.IsNullOrWhiteSpace(App.TheApp.SSRSEndpoint))
+				{
+					e.Completed = true;
 					return;
+				}
 
 				if (!App.TheApp.UseBrowserHttpStack)
 				{
