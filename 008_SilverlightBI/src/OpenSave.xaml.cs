@@ -722,7 +722,7 @@ namespace SilverlightBI
         {
             // Rename saves metadata only: the definition passed is null, and the item's existing
             // flags and extension are kept.
-            saveReport(reportItem, reportItem.Parent, reportItem.CustomerID, reportName, reportDescription, null, (int)reportItem.TypeID, reportItem.IsHidden, reportItem.IsDefault, reportItem.IsCompressed, reportItem.Extension);
+            saveReport(reportItem, reportItem.Parent, (int)reportItem.ConfigurationID, reportName, reportDescription, null, (int)reportItem.TypeID, reportItem.IsHidden, reportItem.IsDefault, reportItem.IsCompressed, reportItem.Extension);
         }
         private void saveReport(ReportTreeItem reportItem, ReportTreeItem parentFolderItem, int configurationId, string reportName, string reportDescription, byte[] reportDefinition, int typeID, bool isHidden, bool isDefault, bool isCompressed, string extension)
         {
@@ -974,7 +974,7 @@ namespace SilverlightBI
                         }
                         else
                         {
-                            TalteVo.NotifyBox("Unsupported report or file type."); return;
+                            this.SetProgress(false); TalteVo.NotifyBox("Unsupported report or file type."); return;
                         }
                         var items = openFileDialog.File.Name.Trim().Split('/');
                         if (items.Length == 0) return;
