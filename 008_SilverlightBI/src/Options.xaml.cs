@@ -312,7 +312,7 @@ namespace SilverlightBI
 
             // The whole options dictionary is written as XML and stored as UTF-8 bytes in the
             // "BIPortalOptions" report.
-            string szongleOptions = SilverlightOlap.TalteVo.WriteObjectToXml<Dictionary<int, Dictionary<string, string>>>(userOptions.Options);
+            string szongleOptions = SilverlightOlap.TalteVo.WriteObjectToXml<Dictionary<string, string>>(userOptions.Options);
 
             SetProgress(true, "Saving User's Options. Please wait...");
 
