@@ -703,9 +703,9 @@ namespace SilverlightBI
                 this.cbDataType.SelectedValue = this.appOptions.Parameters[paramName].DataType;
                 this.cbVisibility.SelectedValue = this.appOptions.Parameters[paramName].Visibility;
                 // An empty prompt is taken to mean the parameter is not visible, and the Hidden
-                // entry is selected. This overrides the stored Visibility, so a saved "Internal"
-                // parameter reloads as Hidden.
-                if (string.IsNullOrEmpty(this.appOptions.Parameters[paramName].Prompt))
+                // entry is selected. This overrides only a stored "Visible", so a saved "Internal"
+                // parameter keeps its visibility.
+                if (string.IsNullOrEmpty(this.appOptions.Parameters[paramName].Prompt) && this.appOptions.Parameters[paramName].Visibility == "Visible")
                 {
                     this.cbVisibility.SelectedIndex = 0;
                 }
