@@ -388,9 +388,9 @@ namespace SilverlightBI
                                     case SilverlightSSRS.ReportService.ParameterTypeEnum.DateTime:
                                         var valDateTime = DateTime.Now;
                                         // On a parse failure TryParse writes DateTime.MinValue, so
-                                        // the DateTime.Now set above is kept only when parsing
-                                        // succeeds.
-                                        DateTime.TryParse(reportParameter.DefaultValues[0], out valDateTime);
+                                        // DateTime.Now is set again in that case.
+                                        if (!DateTime.TryParse(reportParameter.DefaultValues[0], out valDateTime))
+                                            valDateTime = DateTime.Now;
                                         // DisplayDate holds the value. SaveParameterValues reads
                                         // DisplayDate, not SelectedDate.
                                         var dtd = new DatePicker { IsEnabled = isWritable, DisplayDate = valDateTime, Text = valDateTime.ToString(), Margin = TalteVo.DefaultMargin, VerticalAlignment = VerticalAlignment.Center, HorizontalAlignment = HorizontalAlignment.Center };
@@ -576,10 +576,11 @@ namespace SilverlightBI
             List<SilverlightSSRS.ReportService.ParameterValue> pv = new List<SilverlightSSRS.ReportService.ParameterValue>();
             foreach (var paramValue in paramValues)
             {
-                // Only editors derived from UserControl are skipped when disabled. Disabled
-                // standard controls are still saved, so a locked null box does not by itself
-                // remove a value here.
+                // Only editors derived from UserControl are skipped when disabled. Other
+                // editors are skipped when their null box is checked.
                 if (paramValue is UserControl && ((UserControl)paramValue).IsEnabled == false)
+                    continue;
+                if (gridResults.Children.OfType<Border>().Any(b => b.Child is CheckBox && ((CheckBox)b.Child).Tag == (object)paramValue && ((CheckBox)b.Child).IsChecked == true))
                     continue;
                 // Only editors tagged with their ReportParameter are read. The null boxes carry
                 // their editor in Tag and are not in this list.
