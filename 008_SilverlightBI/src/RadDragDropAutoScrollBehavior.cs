@@ -13,9 +13,16 @@ namespace SilverlightBI
     /// </summary>
     public class RadDragDropAutoScrollBehavior : Behavior<RadTreeView>
     {
+        private static bool classHandlerRegistered;
+
         protected override void OnAttached()
         {
             base.OnAttached();
+            if (classHandlerRegistered)
+            {
+                return;
+            }
+            classHandlerRegistered = true;
             // Handle event that fires while dragging over a ScrollViewer
             EventManager.RegisterClassHandler(typeof(System.Windows.Controls.ScrollViewer), 
                 RadDragAndDropManager.DropQueryEvent,
