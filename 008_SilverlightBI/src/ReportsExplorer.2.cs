@@ -659,7 +659,7 @@ namespace SilverlightBI
             menu.VerticalOffset = p.Y;
             menu.Placement = PlacementMode.Relative;
 
-            menu.PlacementTarget = ctrlReportsTreeView;
+            menu.PlacementTarget = ctrlReportsDataGrid;
             menu.Opening += (s1, e1) =>
             {
                 SearchGridContextMenu.Initialize();
