@@ -304,16 +304,17 @@ namespace SilverlightBI
 
 					loadDescriptions = delegate()
 					{
-						// This waits on the task thread, not the UI thread. The event is set only
-						// by the continuation of this same task, so the wait depends on evnt
-						// having been signalled earlier.
+						// This waits on the task thread, not the UI thread. The event is set
+						// before this task starts, and the viewers are then synced on the UI
+						// thread.
 						if (evnt != null) evnt.WaitOne();
-						syncViewers();
+						Dispatcher.BeginInvoke(syncViewers);
 					};
 
 					expandHierarchy = delegate()
 					{
 						TaskScheduler uiScheduler = TaskScheduler.FromCurrentSynchronizationContext();
+						evnt.Set();
 
 						Task.Factory.StartNew(loadDescriptions).ContinueWith(delegate(Task t)
 						{
