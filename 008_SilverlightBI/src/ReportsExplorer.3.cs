@@ -348,7 +348,7 @@ namespace SilverlightBI
                                         else
                                             TalteVo.NotifyBox(String.Format(TalteVo.Translate("rsSetToSnapshot", "The Cache Options for the Report:'{0}' has been set to: 'Snapshot'."), reportItem.Path));
                                     };
-
+                                    reportsHelper.SetExecutionOptions(reportItem.Path, ExecutionSettingEnum.Snapshot, sd, null);
                                 }
 
                             };
