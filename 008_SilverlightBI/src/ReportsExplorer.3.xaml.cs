@@ -373,7 +373,7 @@ namespace SilverlightBI
 
                 TextBox tbxURL = new TextBox()
                 {
-                    Text = Clipboard.GetText(),
+                    Text = readClipboardText(),
                     Margin = TalteVo.DefaultMargin
                 };
                 grd.Children.Add(tbxURL);
@@ -451,6 +451,18 @@ namespace SilverlightBI
             else
             {
                 MessageWindow.ShowInformation(TalteVo.Translate("rsInvalidPath", "Invalid node path."));
+            }
+        }
+
+        private static string readClipboardText()
+        {
+            try
+            {
+                return Clipboard.GetText();
+            }
+            catch (System.Security.SecurityException)
+            {
+                return "";
             }
         }
 
