@@ -61,6 +61,7 @@ namespace SilverlightBI
                         // this method shows no further message.
                         if (e1.Error != null)
                         {
+                            this.ProgressWindow.Hide();
                             MessageWindow.ShowError(e1.Error, "List Schedules Retrieval");
                             return;
                         }
@@ -90,7 +91,8 @@ namespace SilverlightBI
                                 {
                                     // A ScheduleReference points to a shared schedule and carries
                                     // only its ID. A ScheduleDefinition is a schedule specific to
-                                    // this report. If Item is neither type, no message is shown.
+                                    // this report. If Item is neither type, the plain Snapshot
+                                    // message is shown.
                                     if (e.Result.Item is ScheduleReference)
                                     {
                                         List<ScheduleItem> schedules = e1.Result.ToList();
@@ -165,6 +167,11 @@ namespace SilverlightBI
                                         // join only the "Snapshot" text and never "Real Time".
                                         Library.TalteVo.NotifyBox(string.Format(Library.TalteVo.Translate("rsExecutionOption", "The Execution Option for the Report:'{0}' is set to: {1}."),
                                                reportName, e.Result.Result == ExecutionSettingEnum.RealTime ? "Real Time" : "Snapshot" + message.ToString()));
+                                    }
+                                    else
+                                    {
+                                        Library.TalteVo.NotifyBox(string.Format(Library.TalteVo.Translate("rsExecutionOption", "The Execution Option for the Report:'{0}' is set to: {1}."),
+                                               reportName, "Snapshot"));
                                     }
                                 }
                                 else
@@ -247,6 +254,7 @@ namespace SilverlightBI
                     {
                         if (e1.Error != null)
                         {
+                            this.ProgressWindow.Hide();
                             MessageWindow.ShowError(e1.Error, "List Schedules Retrieval");
                             return;
                         }
