@@ -1454,7 +1454,7 @@ namespace SilverlightBI
                     cbZoom.SelectedIndex = 6;
                     break;
                 case 200:
-                    cbZoom.SelectedIndex = 3;
+                    cbZoom.SelectedItem = cbZoom.Items.OfType<ComboBoxItem>().FirstOrDefault(item => "200%".Equals(item.Content));
                     break;
                 case 150:
                     cbZoom.SelectedIndex = 7;
@@ -2033,7 +2033,7 @@ namespace SilverlightBI
                         }
                     btnExport.IsEnabled = true;
                     }
-                catch (ExecutionEngineException ex)
+                catch (Exception ex)
                     {
                     btnExport.IsEnabled = true;
                     RaiseIdleEvent("SaveReportBytes");
@@ -2063,9 +2063,9 @@ namespace SilverlightBI
             set
                 {
                 // An index out of range falls back to 0; ChangePage then takes a one-based number,
-                // so this sets page 1 only when called with a value of at least 1.
-                nCurrentPage = value < 0 || value >= pages.Count ? 0 : value;
-                ChangePage(nCurrentPage);
+                // so the zero-based index is passed plus one.
+                int index = value < 0 || value >= pages.Count ? 0 : value;
+                ChangePage(index + 1);
                 }
             }
 
