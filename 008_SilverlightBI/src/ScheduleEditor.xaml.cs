@@ -119,7 +119,7 @@ namespace SilverlightBI {
 
     /// <summary>
     /// Replaces a null schedule with an empty one so that Name and Description can be read without
-    /// a null check. The definition is then loaded from the stored schedule, not from the argument.
+    /// a null check. The definition, when present, is then loaded from the stored schedule, not from the argument.
     /// </summary>
     internal void LoadSchedule(bool isNew, Schedule schedule) {
       this.IsNew = isNew;
@@ -144,7 +144,9 @@ namespace SilverlightBI {
       // A null or whitespace-only description is shown as an empty box.
       this.tbScheduleDesc.Text = string.IsNullOrWhiteSpace(schedule.Description) ? "" : schedule.Description;
 
-      LoadScheduleDefinition(this.schedule.Definition);
+      if (this.schedule.Definition != null) {
+        LoadScheduleDefinition(this.schedule.Definition);
+      }
     }
 
     /// <summary>
