@@ -57,9 +57,11 @@ namespace SilverlightBI
 			if (typeof(T) == typeof(SilverlightBI.EMailService.ScheduleEntity))
 			{
 				result._scheduleEntity = new SilverlightBI.EMailService.ScheduleEntity();
+				result._schedule = null;
 			}
 			else if (typeof(T) == typeof(SilverlightSSRS.ReportService.Schedule))
 			{
+				result._scheduleEntity = null;
 				result._schedule = new SilverlightSSRS.ReportService.Schedule();
 			}
 			InitializeInstance(result);
@@ -75,10 +77,12 @@ namespace SilverlightBI
 			if (schedule is SilverlightBI.EMailService.ScheduleEntity)
 			{
 				result._scheduleEntity = schedule as SilverlightBI.EMailService.ScheduleEntity;
+				result._schedule = null;
 			}
 			else if (schedule is SilverlightSSRS.ReportService.Schedule)
 			{
 				result._schedule = schedule as SilverlightSSRS.ReportService.Schedule;
+				result._scheduleEntity = null;
 			}
 			return result;
 		}
@@ -951,10 +955,10 @@ namespace SilverlightBI
 				result.Append("<ScheduleDefinition>");
 				// A fixed ISO-style pattern is used for the start time. This keeps it readable by
 				// DateTime.Parse when the text is read back.
-				result.AppendFormat("<StartDateTime>{0}</StartDateTime>", scheduleDefinition.StartDateTime.ToString("yyyy-MM-ddTHH:mm:ss.fff"));
+				result.AppendFormat("<StartDateTime>{0}</StartDateTime>", scheduleDefinition.StartDateTime.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 				if (scheduleDefinition.EndDateSpecified)
 				{
-					result.AppendFormat("<EndDate>{0}</EndDate>", scheduleDefinition.EndDate);
+					result.AppendFormat("<EndDate>{0}</EndDate>", scheduleDefinition.EndDate.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 				}
 				if (scheduleDefinition.Item is SilverlightSSRS.ReportService.MinuteRecurrence)
 				{
@@ -1168,12 +1172,12 @@ namespace SilverlightBI
 				}
 				var result = new StringBuilder();
 				result.Append("<ScheduleDefinition>");
-				result.AppendFormat("<StartDateTime>{0}</StartDateTime>", schedule.StartDate.ToString("yyyy-MM-ddTHH:mm:ss.fff"));
+				result.AppendFormat("<StartDateTime>{0}</StartDateTime>", schedule.StartDate.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 				// Only an end date that is present is written, so a missing EndDate element means
 				// the schedule has no end.
 				if (schedule.EndDate != null)
 				{
-					result.AppendFormat("<EndDate>{0}</EndDate>", schedule.EndDate);
+					result.AppendFormat("<EndDate>{0}</EndDate>", schedule.EndDate.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture));
 				}
 
 				//minuteRecurrence

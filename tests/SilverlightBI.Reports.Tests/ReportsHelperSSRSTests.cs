@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
@@ -177,6 +178,28 @@ namespace SilverlightBI.Reports.Tests
             var linked = Call<CompletedEventArgs>((h, d) => h.CreateLinkedReportCompleted += d, h => h.CreateLinkedReport("Orphan", "/Sales", "/Sales/No Such Report", null));
             Assert.Contains("cannot be found", linked.Error.Message);
             Assert.Null(Child(sales, "/Sales/Orphan"));
+        }
+
+        /// <summary>A subscription's own schedule, as its match data, read back by a user of another culture.</summary>
+        [Fact]
+        public void AScheduleEndDateReadsBackUnderAnotherCulture()
+        {
+            var item = ScheduleItem.CreateInstance();
+            var definition = ((Schedule)item.Instance).Definition;
+            definition.EndDate = new DateTime(2030, 12, 31);
+            definition.EndDateSpecified = true;
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                string matchData = ScheduleItem.ConvertScheduleItemToMatchData(item);
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                Assert.Equal(definition.EndDate, ((Schedule)ScheduleItem.ConvertMatchDataToScheduleItem(matchData).Instance).Definition.EndDate);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
