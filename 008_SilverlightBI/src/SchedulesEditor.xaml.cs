@@ -307,7 +307,11 @@ namespace SilverlightBI
       {
         try
         {
-          if (e1.Error != null) MessageWindow.ShowWarning(e1.Error, TalteVo.Translate("rsListSchedules", "List Schedules"));
+          if (e1.Error != null)
+          {
+            MessageWindow.ShowWarning(e1.Error, TalteVo.Translate("rsListSchedules", "List Schedules"));
+            return;
+          }
           Schedules = e1.Result;
           // The view sorts by Name without reordering the underlying collection.
           var cvs = new CollectionViewSource() { Source = Schedules };
@@ -1631,7 +1635,7 @@ namespace SilverlightBI
           } //case RecurrenceTypeEnum.MonthlyOnDays:
           break;
       } //switch(rp)
-      if (dpBeginDate.SelectedDate == null || dpBeginDate.SelectedDate == null)
+      if (dpBeginDate.SelectedDate == null || tpStartTime.Value == null)
       {
         ctrlValidationSummary.Errors.Add
         (
