@@ -19,6 +19,18 @@ namespace SilverlightBI
               DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             SearchTextBox searchTextBox = d as SearchTextBox;
+            string newText = e.NewValue as string;
+            if (!(bool)searchTextBox.txtSearchBox.Tag)
+            {
+                // An empty value keeps the placeholder; real text replaces it.
+                if (string.IsNullOrEmpty(newText))
+                {
+                    return;
+                }
+                searchTextBox.txtSearchBox.Tag = true;
+                searchTextBox.txtSearchBox.Foreground = new SolidColorBrush(Colors.Black);
+                searchTextBox.txtSearchBox.FontStyle = FontStyles.Normal;
+            }
             // A null value is stored as empty so the inner TextBox never receives null.
             searchTextBox.txtSearchBox.Text = e.NewValue == null ? string.Empty : e.NewValue as string;
         }
