@@ -643,7 +643,7 @@ namespace SilverlightBI
 
             string userToSelect = policyItem.GroupUserName;
 
-            string message = TalteVo.Translate("rsConfirmDelete", "The security settings that are defined for this item will be replaced by the security settings ot its parent. Do you want to continue?");
+            string message = TalteVo.Translate("rsConfirmInheritParent", "The security settings that are defined for this item will be replaced by the security settings ot its parent. Do you want to continue?");
 
             MessageWindow.ShowQuestion(message, "Delete",
                                        MessageWindow.Buttons.YesNo,
