@@ -275,12 +275,14 @@ namespace SilverlightBI {
 								j++;
 							}
 
-							WaitHandle.WaitAll(resetEvents);
+							if (itemCount > 0)
+								WaitHandle.WaitAll(resetEvents);
 							// Signalled only after every source has completed, so dependents and
 							// the final wait see the whole batch.
 							item.ResetEvent.Set();
 						};
 
+						item.ResetEvent.Reset();
 						worker1.RunWorkerAsync();
 					}
 				}
