@@ -417,7 +417,7 @@ namespace SilverlightBI
                                 rdoSharedSchedule.IsEnabled = Schedules != null && Schedules.Count > 0;
 
                                 var viewSchedules = new CollectionViewSource();
-                                viewSchedules.Source = Schedules;
+                                viewSchedules.Source = Schedules ?? new ObservableCollection<ScheduleItem>();
                                 viewSchedules.View.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
 
                                 cbSharedSchedule.ItemsSource = viewSchedules.View;
@@ -455,7 +455,7 @@ namespace SilverlightBI
                                 Subscriptions = e1.Result;
 
                                 var viewSubscriptions = new CollectionViewSource();
-                                viewSubscriptions.Source = Subscriptions;
+                                viewSubscriptions.Source = Subscriptions ?? new ObservableCollection<SubscriptionItem>();
                                 viewSubscriptions.View.SortDescriptions.Add(new SortDescription("Report", ListSortDirection.Ascending));
                                 if (FilteredReport != null)
                                 {
