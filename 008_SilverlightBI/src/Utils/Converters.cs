@@ -38,9 +38,9 @@ namespace SilverlightBI.Utils
                 }
                 else if (parameter.ToString() == "Inverse")
                 {
-                    if (value != null && (bool)value)
+                    if (value != null && !(bool)value)
                     {
-                        objRetVal = Visibility.Collapsed;
+                        objRetVal = Visibility.Visible;
                     }
                 }
                 return objRetVal;
@@ -86,9 +86,9 @@ namespace SilverlightBI.Utils
                 }
                 else if (parameter.ToString() == "Inverse")
                 {
-                    if (value != null && (bool)value)
+                    if (value != null && !(bool)value)
                     {
-                        objRetVal = FontWeights.Normal;
+                        objRetVal = FontWeights.Bold;
                     }
                 }
                 return objRetVal;
