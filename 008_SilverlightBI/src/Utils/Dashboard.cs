@@ -27,12 +27,6 @@ namespace SilverlightBI.Utils
     [DataContract]
     public class Dashboard
     {
-        /// <summary>
-        /// Static, so it holds the type of the most recent load across all dashboards. The
-        /// report-definition callbacks read it when they fire, not when they are registered. That
-        /// decides which LoadReportResults overload receives the result.
-        /// </summary>
-        private static bool bIsFreeForm = false;
         [DataMember]
         public DashboardTypes DashboardType;
 
@@ -76,9 +70,6 @@ namespace SilverlightBI.Utils
         [DataMember]
         public List<DashboardItem> Items = new List<DashboardItem>();
 
-        private static Canvas lastDashboardCanvas;
-        private static bool lastInDashboardMode;
-        private static ReportTreeItem lastSource;
         /// <summary>
         /// Rebuilds a dashboard from serialized bytes. Free-form fills canvasReceiver, or a new
         /// designer when it is null. Grid layout always builds a new DashboardGridDesigner. Any
@@ -89,7 +80,6 @@ namespace SilverlightBI.Utils
             Dashboard dbDefinition = TalteVo.CreateObjectFromBytes<Dashboard>(bytes, IsCompressed); ;
             if (dbDefinition.DashboardType == DashboardTypes.FreeForm)
             {
-                bIsFreeForm = true;
                 if(canvasReceiver == null)
                     canvasReceiver = new DashboardCanvasDesigner();
 
@@ -368,12 +358,12 @@ namespace SilverlightBI.Utils
                         reportViewer.ShowMessages = false;
                         reportViewer.OnError += new MessageEventHandler(reportViewer_ErrorEvent);
                         reportViewer.OnMessage += new MessageEventHandler(reportViewer_MessageEvent);
-                        reportViewer.LoadReportFromBytes(di.RawBytes, false, source.DisplayName, source.Description, source);
+                        reportViewer.LoadReportFromBytes(di.RawBytes, false, source != null ? source.DisplayName : di.DisplayName, source != null ? source.Description : null, source);
 
                         reportViewer.Tag = new DashboardElementTag()
                         {
                             TypeID = di.TypeID,
-                            Content = bytes
+                            Content = di.RawBytes
                         };
 
                         reportViewer.InDashboardMode = canvasReceiver.IsInShowMode;
@@ -385,8 +375,7 @@ namespace SilverlightBI.Utils
                             continue;
 
                         // Nested dashboards are always rebuilt in show mode on a fresh designer
-                        // with no source. The recursive call sets bIsFreeForm for the nested type
-                        // and does not put the outer value back.
+                        // with no source.
                         FrameworkElement control = LoadDashboardFromBytes(null, null, di.RawBytes, di.IsCompressed, true);
                         if (control != null)
                         {
@@ -420,7 +409,7 @@ namespace SilverlightBI.Utils
                         // so ".../ReportServer/ReportService2005.asmx" becomes
                         // ".../reportserver/". Every other character of the URL keeps the
                         // lowercase form.
-                        var reportViewer = new ReportViewer(rd != null ? rd.SSRSEndpoint: App.TheApp.SSRSEndpoint.ToLower().Replace("ReportService2005.asmx".ToLower(), ""), true);
+                        var reportViewer = new ReportViewer(rd != null ? rd.SSRSEndpoint: (App.TheApp.SSRSEndpoint ?? "").ToLower().Replace("ReportService2005.asmx".ToLower(), ""), true);
                         reportViewer.Background = new SolidColorBrush(Colors.White);
                         reportViewer.OnBusy += new MessageEventHandler(reportViewer_ControlIsBusyEvent);
                         reportViewer.OnIdle += new MessageEventHandler(reportViewer_ControlIsIdleEvent);
@@ -436,12 +425,11 @@ namespace SilverlightBI.Utils
                             reportViewer.SetZoomLevel(rd.ZoomFactor);
                             reportViewer.LoadReport(rd.ReportURL, rd.Parameters);
                             reportViewer.CurrentPage = rd.CurrentPage;
-                            // The Tag uses NodeType rather than TypeID, so saving chooses the RS
-                            // branch (string Content) or the RSM branch (raw bytes) to match how
-                            // the item was loaded.
+                            // The Tag holds the raw definition bytes, so it is typed RSM and
+                            // saving chooses the RSM branch (raw bytes).
                             reportViewer.Tag = new DashboardElementTag()
                             {
-                                TypeID = di.NodeType,
+                                TypeID = ReportTreeItemType.RSM,
                                 Content = di.RawBytes
                             };
                         }
@@ -524,10 +512,11 @@ namespace SilverlightBI.Utils
                     else if (di.ReportID > -1 && source != null && App.TheApp.ReportTreeRootItem != null)
                     {
                         var dashboardHelper = ReportsHelper.CreateInstance();
-                        var reportItem = App.TheApp.ReportTreeRootItem.Find(x => x.ID == source.ID, true);
+                        var reportItem = App.TheApp.ReportTreeRootItem.Find(x => x.ID == di.ReportID, true);
                         // Progress is switched off in the completion handler on every path: error,
                         // empty result and success.
                         SetProgress(true);
+                        var isFreeFormLoad = dbDefinition.DashboardType == DashboardTypes.FreeForm;
                         dashboardHelper.GetReportDefinitionCompleted += delegate(object s1, CompletedEventArgs e1)
                         {
                             SetProgress(false);
@@ -541,17 +530,16 @@ namespace SilverlightBI.Utils
                                 MessageWindow.ShowInformation(TalteVo.Translate("rsReportIsEmpty", "The Report is empty"), TalteVo.Translate("rsInformation", "Information"));
                                 return;
                             }
-                            // The flag is read at completion time, after other loads may have
-                            // changed it.
-                            if (bIsFreeForm)
+                            // The dashboard type was captured when the handler was registered.
+                            if (isFreeFormLoad)
                             {
                                 if (di.Tag is PopupWindow)
-                                    LoadReportResults(lastDashboardCanvas, lastSource, di, (byte[])e1.Result, lastInDashboardMode);
+                                    LoadReportResults(canvasReceiver.DashboardCanvas, source, di, (byte[])e1.Result, isInShowMode);
                             }
                             else
                             {
                                 if (di.Tag is GridItem)
-                                    LoadReportResults(lastSource, di, (byte[])e1.Result, lastInDashboardMode);
+                                    LoadReportResults(source, di, (byte[])e1.Result, isInShowMode);
                             }
                         };
                         if (reportItem != null)
@@ -569,7 +557,6 @@ namespace SilverlightBI.Utils
             }
             if (dbDefinition.DashboardType == DashboardTypes.GridLayout)
             {
-                bIsFreeForm = false;
                 var dashboard = new DashboardGridDesigner();
                 dashboard.AutoSize = dbDefinition.AutoSize;
 
@@ -754,11 +741,11 @@ namespace SilverlightBI.Utils
                             };
                             
                             var dashboardHelper = ReportsHelper.CreateInstance();
-                            var reportItem = App.TheApp.ReportTreeRootItem.Find(x => x.ID == source.ID, true);
+                            var reportItem = App.TheApp.ReportTreeRootItem.Find(x => x.ID == di.ReportID, true);
                             SetProgress(true);
+                            var isFreeFormLoad = dbDefinition.DashboardType == DashboardTypes.FreeForm;
                             // Same completion logic as the free-form path. Here di.Tag was set to
-                            // the cell above, so the GridItem branch applies unless the flag is
-                            // true when the callback fires.
+                            // the cell above, so the GridItem branch applies.
                             dashboardHelper.GetReportDefinitionCompleted += delegate(object s1, CompletedEventArgs e1)
                             {
                                 SetProgress(false);
@@ -772,15 +759,15 @@ namespace SilverlightBI.Utils
                                     MessageWindow.ShowInformation(TalteVo.Translate("rsReportIsEmpty", "The Report is empty"), TalteVo.Translate("rsInformation", "Information"));
                                     return;
                                 }
-                                if (bIsFreeForm)
+                                if (isFreeFormLoad)
                                 {
                                     if (di.Tag is PopupWindow)
-                                        LoadReportResults(lastDashboardCanvas, lastSource, di, (byte[])e1.Result, lastInDashboardMode);
+                                        LoadReportResults(null, source, di, (byte[])e1.Result, isInShowMode);
                                 }
                                 else
                                 {
                                     if (di.Tag is GridItem)
-                                        LoadReportResults(lastSource, di, (byte[])e1.Result, lastInDashboardMode);
+                                        LoadReportResults(source, di, (byte[])e1.Result, isInShowMode);
                                 }
                             };
 
@@ -1080,6 +1067,13 @@ namespace SilverlightBI.Utils
                                 di.TypeID = tag;
                                 di.IsCompressed = false;
                                 di.RawBytes = dbTag as byte[];
+                                dashboard.Items.Add(di);
+                            }
+                            else if (tag == ReportTreeItemType.Video || tag == ReportTreeItemType.Audio)
+                            {
+                                di.TypeID = tag;
+                                di.IsCompressed = false;
+                                di.Content = dbTag is byte[] ? Convert.ToBase64String((byte[])dbTag) : null;
                                 dashboard.Items.Add(di);
                             }
                         }                       
