@@ -643,6 +643,8 @@ namespace SilverlightBI.Views
         System.Threading.Timer _TimerPrev;
         System.Threading.Timer _TimerNext;
         long _TimerDelay = 300;
+        bool _PrevHeld;
+        bool _NextHeld;
 
         private void btnPrevItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -654,6 +656,7 @@ namespace SilverlightBI.Views
                         // The timer is stopped before the step and restarted after it. This keeps
                         // callbacks from queuing on the dispatcher while a step runs, so a held
                         // button steps once every _TimerDelay ms.
+                        if (!_PrevHeld) return;
                         _TimerPrev.Change(-1, -1);
                         btnPrevItem_Click(btnPrevItem, new RoutedEventArgs());
 
@@ -663,11 +666,13 @@ namespace SilverlightBI.Views
                 }, this, -1, -1);
 
             // Starts repeating after _TimerDelay ms. MouseLeftButtonUp stops it.
+            _PrevHeld = true;
             _TimerPrev.Change(_TimerDelay, _TimerDelay);
         }
 
         private void btnPrevItem_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            _PrevHeld = false;
             if (_TimerPrev != null)
                 _TimerPrev.Change(-1, -1);
         }
@@ -682,6 +687,7 @@ namespace SilverlightBI.Views
                         // The timer is stopped before the step and restarted after it. This keeps
                         // callbacks from queuing on the dispatcher while a step runs, so a held
                         // button steps once every _TimerDelay ms.
+                        if (!_NextHeld) return;
                         _TimerNext.Change(-1, -1);
                         btnNextItem_Click(btnNextItem, new RoutedEventArgs());
 
@@ -690,11 +696,13 @@ namespace SilverlightBI.Views
                     });
                 }, this, -1, -1);
 
+            _NextHeld = true;
             _TimerNext.Change(_TimerDelay, _TimerDelay);
         }
 
         private void btnNextItem_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            _NextHeld = false;
             if (_TimerNext != null)
                 _TimerNext.Change(-1, -1);
         }
