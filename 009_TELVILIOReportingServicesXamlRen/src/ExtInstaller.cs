@@ -29,7 +29,7 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
             InventoryWatcher inventoryWatcher = new InventoryWatcher(Path.GetDirectoryName(this.Context.Parameters["assemblypath"]));
             inventoryWatcher.Sync(watcher.RsItems);
             InstallWindow frmInstall = new InstallWindow();
-            frmInstall.InstallMode = InstallModeEnum.Uninstall;
+            frmInstall.InstallMode = InstallModeEnum.Install;
             frmInstall.Watcher = watcher;
             frmInstall.InventoryWatcher = inventoryWatcher;
             frmInstall.ShowDialog();
