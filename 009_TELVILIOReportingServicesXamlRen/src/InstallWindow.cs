@@ -125,6 +125,7 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
             try
             {
                 InstallerHelper installer = new InstallerHelper(this.InventoryWatcher.AssemblyPath);
+                bool allSucceeded = true;
 
 
                 // Each checkbox is the desired state: checked means install, unchecked means
@@ -148,6 +149,10 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
                                     }
 
                                 }
+                                else
+                                {
+                                    allSucceeded = false;
+                                }
                             }
 
                         }
@@ -166,6 +171,10 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
                                     }
 
                                 }
+                                else
+                                {
+                                    allSucceeded = false;
+                                }
                             }
 
 
@@ -177,8 +186,15 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
                 // Rebuilds the list so the checkboxes and status reflect the new state read from
                 // the servers.
                 OnStartingUp(sender, e);
-                MessageBox.Show("The Installation has successfully completed." + "\r\n\r\n" +
-                    "You neet to restart SSRS to apply the changes.");
+                if (allSucceeded)
+                {
+                    MessageBox.Show("The Installation has successfully completed." + "\r\n\r\n" +
+                        "You neet to restart SSRS to apply the changes.");
+                }
+                else
+                {
+                    MessageBox.Show("The Installation could not be completed for one or more instances.");
+                }
 
             }
             catch(Exception Exc)
@@ -340,6 +356,7 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
             ObjectQuery oQuery = new ObjectQuery("Select * from Win32_Service");
             ManagementObjectSearcher oSearcher = new ManagementObjectSearcher(msScope, oQuery);
             ManagementObjectCollection rptServiceCollection = null;
+            bool restartFailed = false;
 
             try
             {
@@ -365,7 +382,14 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
                         System.Threading.Thread.Sleep(1000);
                         try
                         {
-                            tmpService.InvokeMethod("StartService", null);
+                            object startResult = tmpService.InvokeMethod("StartService", null);
+                            if (Convert.ToUInt32(startResult) != 0)
+                            {
+                                restartFailed = true;
+                                Cursor.Current = Cursors.Default;
+                                MessageBox.Show("Service " + tmpService["Name"] + " could not be started (return code " + startResult + ").");
+                                Cursor.Current = Cursors.WaitCursor;
+                            }
                         }
                         catch (Exception exc)
                         {
@@ -405,7 +429,10 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
                 }
 
                 // Shown after the loop even if no service matched the path.
-                MessageBox.Show("SSRS has been restarted.");
+                if (!restartFailed)
+                {
+                    MessageBox.Show("SSRS has been restarted.");
+                }
 
             }
             catch (Exception Exc)
