@@ -141,9 +141,9 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
         {
             try
             {
-                // Searches for a service whose ImagePath contains this process's own executable
-                // path. Any registry failure falls through to the default name.
-                string moduleName = Process.GetCurrentProcess().MainModule.FileName;
+                // Searches for a service whose display name starts with the default reporting
+                // service name. Any registry failure falls through to the default name.
+                string defaultServiceName = "SQL Server Reporting Services";
                 using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services"))
                 {
                     foreach (string subKeyName in key.GetSubKeyNames())
@@ -156,7 +156,8 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
                                 string path = value as string;
                                 if (path != null)
                                 {
-                                    if (path.Contains(moduleName))
+                                    string name = subKey.GetValue("DisplayName") as string;
+                                    if (name != null && name.StartsWith(defaultServiceName, StringComparison.OrdinalIgnoreCase))
                                     {
                                         string displayName = (string)subKey.GetValue("DisplayName");
                                         if (displayName == null)
