@@ -175,13 +175,13 @@ namespace SilverlightBI.Library
                         {
                                 if (synchronous)
                                 {
-                                        // If action throws on the UI thread, Set is never reached
-                                        // and WaitOne blocks the calling thread forever.
+                                        // Set runs even if action throws on the UI thread, so
+                                        // WaitOne always returns.
                                         System.Threading.ManualResetEvent m = new System.Threading.ManualResetEvent(false);
                                         Deployment.Current.Dispatcher.BeginInvoke(() =>
                                         {
-                                                action();
-                                                m.Set();
+                                                try { action(); }
+                                                finally { m.Set(); }
                                         });
                                         m.WaitOne();
                                 }
@@ -324,7 +324,7 @@ namespace SilverlightBI.Library
                         {
                                 var sss = rs[i].Split(new char[] { ':' });
                                 string m = sss[sss.Length - 1].Trim();
-                                string msgX = m.Split(new string[] { "\n   at " }, StringSplitOptions.RemoveEmptyEntries)[0].Trim();
+                                string msgX = m.Split(new string[] { "\n   at " }, StringSplitOptions.None)[0].Trim();
                                 if (result.Contains(msgX)) continue;
                                 result += (result == "" ? "" : "\n") + msgX;
                         }
