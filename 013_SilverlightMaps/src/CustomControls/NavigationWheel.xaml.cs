@@ -110,6 +110,8 @@ namespace SilverlightMaps.CustomControls
             // Detached on first run so the bindings are made once, after layout, when MainMap is
             // expected to be set.
             LayoutUpdated -= new EventHandler(NavigationWheel_LayoutUpdated);
+            if (MainMap == null)
+                return;
             this.navToolbar.SetBinding(NavToolbar.IsHideLabelsProperty, MainMap.Configuration, "ShowLabels");
             this.navToolbar.SetBingMapVisibility(MainMap.Configuration.ShowBingMaps);
             navToolbar.SetBinding(NavToolbar.VisibilityProperty, MainMap.Configuration, "NavMenuToolbar", new BoolToVisibilityConverter());
