@@ -64,8 +64,8 @@ namespace SilverlightMaps.CustomControls {
 
             // The text shows the true zoom level; the slider is set to the same value here, and
             // from then on holds zoom minus one.
-            this.txtZoomLevel.Text = zoomLevel.ToString();
             this.slZoomLevel.Value = zoomLevel;
+            this.txtZoomLevel.Text = zoomLevel.ToString();
 
             this.tbDistance = new TextBlock();
             this.tbDistance.Text = "10,000.00 miles";
@@ -369,7 +369,7 @@ namespace SilverlightMaps.CustomControls {
 
         private void slZoomLevel_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e) {
             if (slZoomLevel != null) {
-                this.txtZoomLevel.Text = ((int)slZoomLevel.Value).ToString();
+                this.txtZoomLevel.Text = ((int)slZoomLevel.Value + 1).ToString();
             }
         }
 
