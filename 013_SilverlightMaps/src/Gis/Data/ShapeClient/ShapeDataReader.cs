@@ -220,13 +220,15 @@ namespace Gis.Data.ShapeClient {
         }
 
         internal int GetValues(object[] values) {
-            values = new object[this.currentFeature.Attributes.Keys.Count];
             int index = -1;
             foreach (string key in this.currentFeature.Attributes.Keys) {
+                if (index + 1 >= values.Length) {
+                    break;
+                }
                 index++;
                 values[index] = this.currentFeature.Attributes[key];
             }
-            return index;
+            return index + 1;
         }
 
         /// <summary>
