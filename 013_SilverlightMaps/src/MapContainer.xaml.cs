@@ -636,7 +636,7 @@ namespace SilverlightMaps
             String entityGeoType = entity.GeoType.ToLower();
             if (entity.EntityData != null)
             {
-                ColorRange cr = GetColorRange(entity.EntityData);
+                ColorRange cr = GetColorRangeByValue(entity.EntityData);
                 // Water regions always get the fixed blue-to-white gradient, even when a colour
                 // range exists.
                 if (entityGeoType.Contains("water"))
@@ -660,7 +660,7 @@ namespace SilverlightMaps
                 else
                 {
                     entityColor = MainMap.Configuration.FillColor;
-                    entityColor.Opacity = MainMap.Configuration.FillAlpha / 100;
+                    entityColor.Opacity = MainMap.Configuration.FillAlpha;
                 }
             }
             else if (entityGeoType.Contains("water"))
@@ -1436,7 +1436,7 @@ namespace SilverlightMaps
                     }
                     if (pnlVEViewer.Visibility == Visibility.Visible)
                     {
-                        ctrVEViewer.SetCoordinates((point.X / zoomFactor) + path.Data.Bounds.X, (point.Y / zoomFactor) + path.Data.Bounds.Y);
+                        ctrVEViewer.SetCoordinates(point.X, point.Y);
                     }
                     MainMap.RunDrillDown(new PathClickArgs()
                     {
