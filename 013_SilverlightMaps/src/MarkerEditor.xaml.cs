@@ -79,6 +79,10 @@ namespace SilverlightMaps
                 d.btOption1.Visibility = System.Windows.Visibility.Collapsed;
                 d.btCancel.Content = TalteVo.Translate("rsCancel","Cancel");
             }
+            else
+            {
+                d.ShowAdd(TalteVo.Translate("rsMarker", "Marker"), this);
+            }
 
             lbDescription.Text = TalteVo.Translate("rsDescription", lbDescription.Text);
 
