@@ -295,7 +295,7 @@ namespace SilverlightMaps
         {
             e.Handled = true;
             this.OnClick();
-            this.MainMenu.Hide();
+            if (this.MainMenu != null) this.MainMenu.Hide();
         }
 
         private void UserControl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
