@@ -150,6 +150,7 @@ namespace SilverlightMaps.CustomControls
 
         private void doc_PrintPage(object sender, System.Windows.Printing.PrintPageEventArgs e)
         {            
+            double wheelOpacity = double.NaN;
             try
             {
                 double zoomX = 1;
@@ -157,6 +158,7 @@ namespace SilverlightMaps.CustomControls
 
                 // The navigation wheel is hidden before the capture so it does not appear on the
                 // printed page.
+                wheelOpacity = this.MainMap.NavigationWheel.Opacity;
                 this.MainMap.NavigationWheel.Opacity = 0 ;
 
                 // Printable size minus margins, e.g. width 816 with left and right margins of 48
@@ -217,6 +219,11 @@ namespace SilverlightMaps.CustomControls
                 // An error during capture is shown to the user instead of being thrown. PageVisual
                 // is then never set for this page.
                 SilverlightBI.Library.TalteVo.NotifyBox(ex.Message);
+            }
+            finally
+            {
+                if (!double.IsNaN(wheelOpacity))
+                    this.MainMap.NavigationWheel.Opacity = wheelOpacity;
             }
         }
 
