@@ -24,7 +24,7 @@ namespace SilverlightMaps.SlData
                 if (_minValue != value)
                 {
                     _minValue = value;
-                    RaisePropertyChanged("minValue");
+                    RaisePropertyChanged("MinValue");
                 }
             }
         }
@@ -38,7 +38,7 @@ namespace SilverlightMaps.SlData
                 if (_maxValue != value)
                 {
                     _maxValue = value;
-                    RaisePropertyChanged("maxValue");
+                    RaisePropertyChanged("MaxValue");
                 }
             }
         }
@@ -52,7 +52,7 @@ namespace SilverlightMaps.SlData
                 if (_displayValue != value)
                 {
                     _displayValue = value;
-                    RaisePropertyChanged("displayValue");
+                    RaisePropertyChanged("DisplayValue");
                 }
             }
         }
@@ -66,7 +66,7 @@ namespace SilverlightMaps.SlData
                 if (_displayValue2 != value)
                 {
                     _displayValue2 = value;
-                    RaisePropertyChanged("displayValue2");
+                    RaisePropertyChanged("DisplayValue2");
                 }
             }
         }
@@ -80,7 +80,7 @@ namespace SilverlightMaps.SlData
                 if (_displayValue3 != value)
                 {
                     _displayValue3 = value;
-                    RaisePropertyChanged("displayValue3");
+                    RaisePropertyChanged("DisplayValue3");
                 }
             }
         }
