@@ -81,7 +81,7 @@ namespace SilverlightMaps.Utils
             private UIElement _UIObject;
             private System.Windows.Media.Animation.Storyboard _sb;
             /// <summary>
-            /// The default -1 marks an entry that storyboard_Completed leaves in dbStoryboards.
+            /// The default -1 marks an entry whose element ZIndex storyboard_Completed does not reset.
             /// </summary>
             private int _zIndex = -1;
             private List<AnimationList> _AnimationList = new List<AnimationList>();
@@ -268,13 +268,14 @@ namespace SilverlightMaps.Utils
             ((System.Windows.Media.Animation.Storyboard)sender).Completed -= storyboard_Completed;
             foreach(string key in dbStoryboards.Keys)
             {
-                // Only entries with zIndex above -1 are removed and have their ZIndex reset to 0.
-                // Entries left at the default -1 stay in dbStoryboards after they finish. This
+                // Every finished entry is removed. Only entries with zIndex above -1 have their
+                // ZIndex reset to 0. Entries left at the default -1 keep their ZIndex. This
                 // applies to those created by ZoomAnimation, DefaultAnimation, AnimationOpacity
                 // and AnimationStrokeThickness.
-                if(dbStoryboards[key].sb == ((System.Windows.Media.Animation.Storyboard)sender) && dbStoryboards[key].zIndex > -1)
+                if(dbStoryboards[key].sb == ((System.Windows.Media.Animation.Storyboard)sender))
                 {
-                    Canvas.SetZIndex(dbStoryboards[key].UIObject, 0);
+                    if (dbStoryboards[key].zIndex > -1)
+                        Canvas.SetZIndex(dbStoryboards[key].UIObject, 0);
                     dbStoryboards.Remove(key);
                     // The break is required. Removing from the dictionary while enumerating its
                     // Keys would make the next iteration throw.
@@ -551,8 +552,8 @@ namespace SilverlightMaps.Utils
                     animList.Add(AnimationList.GetAnim(AnimationTypeEnum.OpacityScale, obj, anim));
                 }
             }
-            // The zIndex given here makes the entry removable in storyboard_Completed, which then
-            // sets the element's ZIndex to 0.
+            // The zIndex given here makes storyboard_Completed set the element's ZIndex to 0
+            // when the entry is removed.
             var sb = new Storyboards { UIObject = obj, zIndex = zIndex, AnimationList = animList };
             dbStoryboards.AddSafe(sb.ID, sb);
             CreateStoryboard(sb, UC);
