@@ -203,6 +203,7 @@ namespace SilverlightMaps.Utils
             line.Vertices.Reverse();
             foreach (Coordinate Coordinate in line.Vertices)
                 pathData.AppendFormat(CultureInfo.InvariantCulture, "{0},{1} ", Coordinate.X, Coordinate.Y);
+            line.Vertices.Reverse();
 
             return pathData.ToString();
         }
@@ -515,7 +516,7 @@ namespace SilverlightMaps.Utils
         /// <returns>The converted string.</returns>
         public static string VisualConvert(this string str, MapConfiguration _Configruration)
         {
-            return str.Replace(_Configruration.ThousandSeparator, _Configruration.InThousandSeparator).Replace(_Configruration.DecimalSeparator, _Configruration.InDecimalSeparator);
+            return str.Replace(_Configruration.ThousandSeparator, "\u0001").Replace(_Configruration.DecimalSeparator, _Configruration.InDecimalSeparator).Replace("\u0001", _Configruration.InThousandSeparator);
         }
 
         #endregion
