@@ -61,7 +61,7 @@ namespace SilverlightBI {
                 if (string.IsNullOrEmpty(options.MapName)) {
                     options.MapName = App.TheApp.DefaultMap.ToLower().Replace(" ", "");
                 }
-                string mapKey = options.MapName.Trim().ToLower();
+                string mapKey = options.MapName.ToLower().Replace(" ", "");
                 string defaultKey = App.TheApp.DefaultMap.ToLower().Replace(" ", "");
                 if (SilverlightMaps.Utils.MapIDs.oParents.ContainsKey(mapKey)) {
                     parentMapId = SilverlightMaps.Utils.MapIDs.oParents[mapKey];
