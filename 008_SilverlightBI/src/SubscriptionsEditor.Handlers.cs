@@ -177,7 +177,7 @@ namespace SilverlightBI
 
                     tbReportPath.Text = subscription.Path ?? string.Empty;
 
-                    bool isEmail = string.Equals("Report Server Email", subscription.DeliverySettings.Extension);
+                    bool isEmail = subscription.DeliverySettings == null || string.Equals("Report Server Email", subscription.DeliverySettings.Extension);
                     // Changing the delivery index raises cbDeliveredBy_SelectionChanged, which calls
                     // this method again; so this branch only switches the index, and the fields are
                     // filled on the nested call, when the index already matches.
@@ -208,7 +208,7 @@ namespace SilverlightBI
                             // the array is shortened by the number actually found. This assumes
                             // RemoveParameter pushes removed entries to the end, so Resize cuts only
                             // those entries.
-                            if (!subscriptionItem.ItemPermissions.ContainsX("Create Any Subscription"))
+                            if (subscriptionItem.ItemPermissions != null && !subscriptionItem.ItemPermissions.ContainsX("Create Any Subscription"))
                             {
                                 int numberRemoved = 0;
                                 if (pfvValues.RemoveParameter("CC"))
