@@ -447,7 +447,7 @@ namespace SilverlightBI
                         };
                         // The save-as handler does not read its arguments, so null is passed for
                         // both.
-                        img.MouseLeftButtonDown += (s, e2) => { DashboardSave_MouseLeftButtonDown(null, null); };
+                        img.MouseLeftButtonDown += (s, e2) => { tabReports.SelectedItem = newTab; DashboardSave_MouseLeftButtonDown(null, null); };
 
                         titlePanel.Children.Add(img);
                         img = new Image
