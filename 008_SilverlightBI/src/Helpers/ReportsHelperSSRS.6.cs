@@ -307,8 +307,16 @@ namespace SilverlightBI.Helpers
 
                 tempBw.DoWork += (s1, e1) =>
                 {
+                    var permissionsHandled = false;
                     this.GetItemsPermissionsCompleted += (s2, e2) =>
                     {
+                        if (permissionsHandled)
+                        {
+                            return;
+                        }
+
+                        permissionsHandled = true;
+
                         if (!Deployment.Current.Dispatcher.CheckAccess())
                         {
                             Deployment.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -357,8 +365,16 @@ namespace SilverlightBI.Helpers
 
                 tempBw.DoWork += (s1, e1) =>
                 {
+                    var permissionsHandled = false;
                     this.GetItemsPermissionsCompleted += (s2, e2) =>
                     {
+                        if (permissionsHandled)
+                        {
+                            return;
+                        }
+
+                        permissionsHandled = true;
+
                         if (!Deployment.Current.Dispatcher.CheckAccess())
                         {
                             Deployment.Current.Dispatcher.BeginInvoke(new Action(() =>
