@@ -226,8 +226,8 @@ namespace SilverlightBI.Library
                 public static void AddHttpHeader(this IClientChannel InnerChannel, string HeaderName, string HeaderValue)
                 {
                         // The header is attached only to the message sent while this scope is
-                        // open. A proxy call made after the method returns does not carry it.
-                        using (OperationContextScope scope = new OperationContextScope(InnerChannel))
+                        // current. The scope is left current so that a later proxy call carries it.
+                        OperationContextScope scope = new OperationContextScope(InnerChannel);
                         {
                                 var httpRequestProperty = new System.ServiceModel.Channels.HttpRequestMessageProperty();
                                 httpRequestProperty.Headers[HeaderName] = HeaderValue;
