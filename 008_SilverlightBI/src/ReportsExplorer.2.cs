@@ -160,6 +160,15 @@ namespace SilverlightBI
                                                         cacheOption),
                                                     null);
                                             }
+                                            else
+                                            {
+                                                MessageWindow.ShowInformation(
+                                                    string.Format(
+                                                        TalteVo.Translate("rsExecutionOption", "The Execution Option for the Report:'{0}' is set to: {1}."),
+                                                        path,
+                                                        "Snapshot"),
+                                                    null);
+                                            }
                                         }
                                         else
                                         {
