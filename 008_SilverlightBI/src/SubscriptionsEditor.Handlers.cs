@@ -787,7 +787,7 @@ namespace SilverlightBI
 
                                                              rdoSharedSchedule.IsEnabled = Schedules != null && Schedules.Count > 0;
                                                              CollectionViewSource schedulesView = new CollectionViewSource();
-                                                             schedulesView.Source = Schedules;
+                                                             schedulesView.Source = Schedules ?? new System.Collections.ObjectModel.ObservableCollection<ScheduleItem>();
                                                              schedulesView.View.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
                                                              cbSharedSchedule.ItemsSource = schedulesView.View;
                                                              cbSharedSchedule.DisplayMemberPath = "Name";
