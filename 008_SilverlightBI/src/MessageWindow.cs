@@ -560,8 +560,8 @@ namespace SilverlightBI
                 var resetEvent = new ManualResetEvent(false);
                 Deployment.Current.Dispatcher.BeginInvoke(() =>
                     {
-                        wnd = fn();
-                        resetEvent.Set();
+                        try { wnd = fn(); }
+                        finally { resetEvent.Set(); }
                     });
                 resetEvent.WaitOne();
             }
@@ -600,8 +600,8 @@ namespace SilverlightBI
                 var resetEvent = new ManualResetEvent(false);
                 Deployment.Current.Dispatcher.BeginInvoke(() =>
                 {
-                    wnd = fn();
-                    resetEvent.Set();
+                    try { wnd = fn(); }
+                    finally { resetEvent.Set(); }
                 });
                 resetEvent.WaitOne();
             }
@@ -707,8 +707,8 @@ namespace SilverlightBI
                 var resetEvent = new ManualResetEvent(false);
                 Deployment.Current.Dispatcher.BeginInvoke(() =>
                 {
-                    wnd = fn();
-                    resetEvent.Set();
+                    try { wnd = fn(); }
+                    finally { resetEvent.Set(); }
                 });
                 resetEvent.WaitOne();
             }
@@ -761,8 +761,8 @@ namespace SilverlightBI
                 var resetEvent = new ManualResetEvent(false);
                 Deployment.Current.Dispatcher.BeginInvoke(() =>
                 {
-                    wnd = fn();
-                    resetEvent.Set();
+                    try { wnd = fn(); }
+                    finally { resetEvent.Set(); }
                 });
                 resetEvent.WaitOne();
             }
