@@ -18,7 +18,7 @@ namespace Gis.Data.ShapeClient {
             // Starts at -1 so the first Read lands on record 0, with the reader positioned before
             // the first feature.
             this.recordIndex = -1;
-            this.isClosed = true;
+            this.isClosed = false;
             this.shapeFile = new ShapeFile(binaryReaderShp, binaryReaderShx, binaryReaderDbf, envelope);
         }
 
@@ -53,6 +53,7 @@ namespace Gis.Data.ShapeClient {
 
         internal void Close() {
             this.shapeFile.j1();
+            this.isClosed = true;
         }
 
         internal ShapeType GetShapeType() {
@@ -156,7 +157,8 @@ namespace Gis.Data.ShapeClient {
         }
 
         internal Type GetFieldType(int ordinal) {
-            return this.currentFeature.Attributes[this.GetName(ordinal)].GetType();
+            object value = this.currentFeature.Attributes[this.GetName(ordinal)];
+            return (value == null ? typeof(object) : value.GetType());
         }
 
         internal float GetFloat(int ordinal) {
