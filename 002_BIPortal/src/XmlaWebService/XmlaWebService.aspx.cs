@@ -601,7 +601,13 @@ namespace XmlaWebService
                                     }
                                     else if (UseManualFilterCaching)
                                     {
-                                        ManualUsersFilters.Add(sDataBase, "*");
+                                        lock (ManualUsersFilters)
+                                        {
+                                            if (!ManualUsersFilters.ContainsKey(sDataBase))
+                                            {
+                                                ManualUsersFilters.Add(sDataBase, "*");
+                                            }
+                                        }
                                     }
                                 }
                                 else
