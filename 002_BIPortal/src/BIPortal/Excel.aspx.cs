@@ -93,7 +93,7 @@ namespace BIPortal
 
             if (request.Headers["Accept-encoding"] != null)
             {
-                if (request.Headers["Accept-encoding"].Contains("gzip") || request.Headers["Accept-encoding"] == "identity")
+                if (request.Headers["Accept-encoding"].Contains("gzip"))
                 {
                     response.Filter = new GZipStream(response.Filter,
                 CompressionMode.Compress, true);
