@@ -319,7 +319,7 @@ namespace XmlaWebService
 
             if (request.Headers["Accept-encoding"] != null)
             {
-                if (request.Headers["Accept-encoding"].Contains("gzip") || request.Headers["Accept-encoding"] == "identity")
+                if (request.Headers["Accept-encoding"].Contains("gzip"))
                 {
                     response.Filter = new GZipStream(response.Filter, CompressionMode.Compress, true);
                     response.AppendHeader("Content-encoding", "gzip");
