@@ -1477,7 +1477,7 @@ namespace XmlaWebService
             // Determine which compression type should be used
             if (request.Headers["Accept-encoding"] != null)
             {
-                if (request.Headers["Accept-encoding"].Contains("gzip") || request.Headers["Accept-encoding"] == "identity")
+                if (request.Headers["Accept-encoding"].Contains("gzip"))
                 {
                     response.Filter = new System.IO.Compression.GZipStream(response.Filter, System.IO.Compression.CompressionMode.Compress, true);
                     response.AppendHeader("Content-encoding", "gzip");
