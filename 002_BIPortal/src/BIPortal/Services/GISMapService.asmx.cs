@@ -1117,10 +1117,6 @@ namespace BIPortal.Services {
                     response.Filter = new DeflateStream(response.Filter, CompressionMode.Compress, true);
                     response.AppendHeader("Content-encoding", "deflate");
                     }
-                else if(request.Headers["Accept-encoding"].Contains("identity")) {
-                    response.Filter = new GZipStream(response.Filter, CompressionMode.Compress, true);
-                    response.AppendHeader("Content-encoding", "gzip");
-                    }
                 }
             }
         }
