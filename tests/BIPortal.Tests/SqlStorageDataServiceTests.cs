@@ -174,7 +174,8 @@ namespace BIPortal.Tests
             var ca = _site.LoggedIn(a, Password);
             var cb = _site.LoggedIn(b, Password);
 
-            var users = Ok(ca.Call(Service, "GetAllUsers"));
+            Assert.Contains("not authorized", ca.Call(Service, "GetAllUsers").Text("Message"));
+            var users = Ok(admin.Call(Service, "GetAllUsers"));
             var admins = users.Get("GetAllUsersResult").Elements().ToDictionary(e => e.Element(users.Ns + "UserName").Value, e => e.Element(users.Ns + "IsAdmin").Value);
             Assert.Equal(("true", "false", "false"), (admins[SiteFixture.AdminUser], admins[a], admins[b]));
 

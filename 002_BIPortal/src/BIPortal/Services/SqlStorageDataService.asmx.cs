@@ -650,6 +650,9 @@ namespace BIPortal.Services
                 if (user == null || user.IsApproved == false)
                     return items;
 
+                if (!Roles.IsUserInRole(user.UserName, _adminRole))
+                    throw new Exception("The User is not authorized. Please\u00A0contact\u00A0your\u00A0BI\u00A0Portal\u00A0administrator.");
+
                 SqlStorageDataModelDataContext db = new SqlStorageDataModelDataContext();
 
                 items = db.sproc_Users_Select();
