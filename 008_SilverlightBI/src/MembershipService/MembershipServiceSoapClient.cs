@@ -270,7 +270,7 @@ namespace SilverlightBI.MembershipService {
 
         public event System.EventHandler<GetAllUsersCompletedEventArgs> GetAllUsersCompleted;
 
-        // Backing fields of the events whose add/remove accessors are in MembershipServiceSoapClient.2.cs.
+        // Backing fields of the events whose add/remove accessors are in MembershipServiceSoapClient.Events.cs.
 
         private System.EventHandler<GetAllUsers2CompletedEventArgs> bgq;
 
