@@ -12,7 +12,7 @@ namespace SilverlightBI
         /// <summary>
         /// Property object for text block elements: text, font, weight, style, alignment and
         /// colour, read from the element when created and written back by ApplyPropertyValues
-        /// (DashboardCanvasDesigner.4).
+        /// (DashboardCanvasDesigner.ElementProperties.cs).
         /// </summary>
         public partial class TextBlockProperties
         {

@@ -116,7 +116,7 @@ namespace SilverlightBI
 
 		private bool isBusy;
 
-		// Backing fields of the PropertyChanged and IViewer events (DashboardCanvasDesigner.13).
+		// Backing fields of the PropertyChanged and IViewer events (DashboardCanvasDesigner.ExpandedDimensionsAndViewer.cs).
 		private PropertyChangedEventHandler ala;
 
 		private MessageEventHandler alb, alc, ald, ale;
