@@ -245,9 +245,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnGetAllUsers2Completed(object state) {
-            if ((this.bgq != null)) {
+            if ((this.getAllUsers2Completed != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgq(this, new SilverlightBI.MembershipService.GetAllUsers2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getAllUsers2Completed(this, new SilverlightBI.MembershipService.GetAllUsers2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -309,9 +309,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnFindUsersByNameCompleted(object state) {
-            if ((this.bgr != null)) {
+            if ((this.findUsersByNameCompleted != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgr(this, new SilverlightBI.MembershipService.FindUsersByNameCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.findUsersByNameCompleted(this, new SilverlightBI.MembershipService.FindUsersByNameCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -379,9 +379,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnFindUsersByName2Completed(object state) {
-            if ((this.bgs != null)) {
+            if ((this.findUsersByName2Completed != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgs(this, new SilverlightBI.MembershipService.FindUsersByName2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.findUsersByName2Completed(this, new SilverlightBI.MembershipService.FindUsersByName2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -444,9 +444,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnFindUsersByEmailCompleted(object state) {
-            if ((this.bgt != null)) {
+            if ((this.findUsersByEmailCompleted != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgt(this, new SilverlightBI.MembershipService.FindUsersByEmailCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.findUsersByEmailCompleted(this, new SilverlightBI.MembershipService.FindUsersByEmailCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -514,9 +514,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnFindUsersByEmail2Completed(object state) {
-            if ((this.bgu != null)) {
+            if ((this.findUsersByEmail2Completed != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgu(this, new SilverlightBI.MembershipService.FindUsersByEmail2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.findUsersByEmail2Completed(this, new SilverlightBI.MembershipService.FindUsersByEmail2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

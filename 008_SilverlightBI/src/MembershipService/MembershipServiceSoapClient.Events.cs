@@ -6,15 +6,15 @@ namespace SilverlightBI.MembershipService {
     public partial class MembershipServiceSoapClient : System.ServiceModel.ClientBase<MembershipServiceSoap>, MembershipServiceSoap {
         
         /// <summary>
-        /// Lock-free add: the field bgq is read once, a new combined list is built, and
-        /// CompareExchange stores it only if bgq still holds the list that was read. A plain
+        /// Lock-free add: the field getAllUsers2Completed is read once, a new combined list is built, and
+        /// CompareExchange stores it only if getAllUsers2Completed still holds the list that was read. A plain
         /// read-combine-write could lose a handler when two threads subscribe at the same moment.
         /// </summary>
         public event System.EventHandler<GetAllUsers2CompletedEventArgs> GetAllUsers2Completed {
             add {
                 // Take a snapshot of the current handler list. It may be null when nobody has
                 // subscribed yet, and Delegate.Combine accepts that.
-                System.EventHandler<GetAllUsers2CompletedEventArgs> GetAllUsers2Completed2 = this.bgq;
+                System.EventHandler<GetAllUsers2CompletedEventArgs> GetAllUsers2Completed2 = this.getAllUsers2Completed;
                 System.EventHandler<GetAllUsers2CompletedEventArgs> GetAllUsers2Completed3;
                 do {
                     GetAllUsers2Completed3 = GetAllUsers2Completed2;
@@ -22,24 +22,24 @@ namespace SilverlightBI.MembershipService {
                     // snapshot untouched. If value is null, the snapshot itself comes back and the
                     // exchange changes nothing.
                     System.EventHandler<GetAllUsers2CompletedEventArgs> GetAllUsers2Completed4 = ((System.EventHandler<GetAllUsers2CompletedEventArgs>)(System.Delegate.Combine(GetAllUsers2Completed3, value)));
-                    // CompareExchange returns whatever bgq held just before the call. If that
+                    // CompareExchange returns whatever getAllUsers2Completed held just before the call. If that
                     // equals the snapshot, the new list was stored; otherwise another thread won
                     // the race and the loop retries with the newer list.
-                    GetAllUsers2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.bgq, GetAllUsers2Completed4, GetAllUsers2Completed3);
+                    GetAllUsers2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.getAllUsers2Completed, GetAllUsers2Completed4, GetAllUsers2Completed3);
                 }
                 while (((object)GetAllUsers2Completed2 != (object)GetAllUsers2Completed3));
             }
             // Lock-free remove, mirroring the add accessor. Removing a handler that was never
-            // added leaves the list unchanged. Removing the last handler leaves bgq null.
+            // added leaves the list unchanged. Removing the last handler leaves getAllUsers2Completed null.
             remove {
-                System.EventHandler<GetAllUsers2CompletedEventArgs> GetAllUsers2Completed2 = this.bgq;
+                System.EventHandler<GetAllUsers2CompletedEventArgs> GetAllUsers2Completed2 = this.getAllUsers2Completed;
                 System.EventHandler<GetAllUsers2CompletedEventArgs> GetAllUsers2Completed3;
                 do {
                     GetAllUsers2Completed3 = GetAllUsers2Completed2;
                     // Delegate.Remove drops only the last matching occurrence. A handler that was
                     // subscribed twice therefore stays subscribed once after a single removal.
                     System.EventHandler<GetAllUsers2CompletedEventArgs> GetAllUsers2Completed4 = ((System.EventHandler<GetAllUsers2CompletedEventArgs>)(System.Delegate.Remove(GetAllUsers2Completed3, value)));
-                    GetAllUsers2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.bgq, GetAllUsers2Completed4, GetAllUsers2Completed3);
+                    GetAllUsers2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.getAllUsers2Completed, GetAllUsers2Completed4, GetAllUsers2Completed3);
                 }
                 while (((object)GetAllUsers2Completed2 != (object)GetAllUsers2Completed3));
             }
@@ -47,489 +47,489 @@ namespace SilverlightBI.MembershipService {
         
         /// <summary>
         /// Same compare-and-swap subscription pattern as GetAllUsers2Completed, here storing into
-        /// bgr.
+        /// findUsersByNameCompleted.
         /// </summary>
         public event System.EventHandler<FindUsersByNameCompletedEventArgs> FindUsersByNameCompleted {
             add {
                 // The loop condition compares references through object casts. Delegate equality
                 // is overridden to compare targets and methods, so only an identity check tells
                 // whether the exchange actually happened.
-                System.EventHandler<FindUsersByNameCompletedEventArgs> FindUsersByNameCompleted2 = this.bgr;
+                System.EventHandler<FindUsersByNameCompletedEventArgs> FindUsersByNameCompleted2 = this.findUsersByNameCompleted;
                 System.EventHandler<FindUsersByNameCompletedEventArgs> FindUsersByNameCompleted3;
                 do {
                     FindUsersByNameCompleted3 = FindUsersByNameCompleted2;
                     System.EventHandler<FindUsersByNameCompletedEventArgs> FindUsersByNameCompleted4 = ((System.EventHandler<FindUsersByNameCompletedEventArgs>)(System.Delegate.Combine(FindUsersByNameCompleted3, value)));
-                    FindUsersByNameCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgr, FindUsersByNameCompleted4, FindUsersByNameCompleted3);
+                    FindUsersByNameCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.findUsersByNameCompleted, FindUsersByNameCompleted4, FindUsersByNameCompleted3);
                 }
                 while (((object)FindUsersByNameCompleted2 != (object)FindUsersByNameCompleted3));
             }
-            // Retries until bgr is swapped from exactly the snapshot that was read.
+            // Retries until findUsersByNameCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<FindUsersByNameCompletedEventArgs> FindUsersByNameCompleted2 = this.bgr;
+                System.EventHandler<FindUsersByNameCompletedEventArgs> FindUsersByNameCompleted2 = this.findUsersByNameCompleted;
                 System.EventHandler<FindUsersByNameCompletedEventArgs> FindUsersByNameCompleted3;
                 do {
                     FindUsersByNameCompleted3 = FindUsersByNameCompleted2;
                     System.EventHandler<FindUsersByNameCompletedEventArgs> FindUsersByNameCompleted4 = ((System.EventHandler<FindUsersByNameCompletedEventArgs>)(System.Delegate.Remove(FindUsersByNameCompleted3, value)));
-                    FindUsersByNameCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgr, FindUsersByNameCompleted4, FindUsersByNameCompleted3);
+                    FindUsersByNameCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.findUsersByNameCompleted, FindUsersByNameCompleted4, FindUsersByNameCompleted3);
                 }
                 while (((object)FindUsersByNameCompleted2 != (object)FindUsersByNameCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bgs.
+        /// Same compare-and-swap subscription pattern, storing into findUsersByName2Completed.
         /// </summary>
         public event System.EventHandler<FindUsersByName2CompletedEventArgs> FindUsersByName2Completed {
             add {
-                System.EventHandler<FindUsersByName2CompletedEventArgs> FindUsersByName2Completed2 = this.bgs;
+                System.EventHandler<FindUsersByName2CompletedEventArgs> FindUsersByName2Completed2 = this.findUsersByName2Completed;
                 System.EventHandler<FindUsersByName2CompletedEventArgs> FindUsersByName2Completed3;
                 do {
                     FindUsersByName2Completed3 = FindUsersByName2Completed2;
                     System.EventHandler<FindUsersByName2CompletedEventArgs> FindUsersByName2Completed4 = ((System.EventHandler<FindUsersByName2CompletedEventArgs>)(System.Delegate.Combine(FindUsersByName2Completed3, value)));
-                    FindUsersByName2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.bgs, FindUsersByName2Completed4, FindUsersByName2Completed3);
+                    FindUsersByName2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.findUsersByName2Completed, FindUsersByName2Completed4, FindUsersByName2Completed3);
                 }
                 while (((object)FindUsersByName2Completed2 != (object)FindUsersByName2Completed3));
             }
-            // Retries until bgs is swapped from exactly the snapshot that was read.
+            // Retries until findUsersByName2Completed is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<FindUsersByName2CompletedEventArgs> FindUsersByName2Completed2 = this.bgs;
+                System.EventHandler<FindUsersByName2CompletedEventArgs> FindUsersByName2Completed2 = this.findUsersByName2Completed;
                 System.EventHandler<FindUsersByName2CompletedEventArgs> FindUsersByName2Completed3;
                 do {
                     FindUsersByName2Completed3 = FindUsersByName2Completed2;
                     System.EventHandler<FindUsersByName2CompletedEventArgs> FindUsersByName2Completed4 = ((System.EventHandler<FindUsersByName2CompletedEventArgs>)(System.Delegate.Remove(FindUsersByName2Completed3, value)));
-                    FindUsersByName2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.bgs, FindUsersByName2Completed4, FindUsersByName2Completed3);
+                    FindUsersByName2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.findUsersByName2Completed, FindUsersByName2Completed4, FindUsersByName2Completed3);
                 }
                 while (((object)FindUsersByName2Completed2 != (object)FindUsersByName2Completed3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bgt.
+        /// Same compare-and-swap subscription pattern, storing into findUsersByEmailCompleted.
         /// </summary>
         public event System.EventHandler<FindUsersByEmailCompletedEventArgs> FindUsersByEmailCompleted {
             add {
-                System.EventHandler<FindUsersByEmailCompletedEventArgs> FindUsersByEmailCompleted2 = this.bgt;
+                System.EventHandler<FindUsersByEmailCompletedEventArgs> FindUsersByEmailCompleted2 = this.findUsersByEmailCompleted;
                 System.EventHandler<FindUsersByEmailCompletedEventArgs> FindUsersByEmailCompleted3;
                 do {
                     FindUsersByEmailCompleted3 = FindUsersByEmailCompleted2;
                     System.EventHandler<FindUsersByEmailCompletedEventArgs> FindUsersByEmailCompleted4 = ((System.EventHandler<FindUsersByEmailCompletedEventArgs>)(System.Delegate.Combine(FindUsersByEmailCompleted3, value)));
-                    FindUsersByEmailCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgt, FindUsersByEmailCompleted4, FindUsersByEmailCompleted3);
+                    FindUsersByEmailCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.findUsersByEmailCompleted, FindUsersByEmailCompleted4, FindUsersByEmailCompleted3);
                 }
                 while (((object)FindUsersByEmailCompleted2 != (object)FindUsersByEmailCompleted3));
             }
-            // Retries until bgt is swapped from exactly the snapshot that was read.
+            // Retries until findUsersByEmailCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<FindUsersByEmailCompletedEventArgs> FindUsersByEmailCompleted2 = this.bgt;
+                System.EventHandler<FindUsersByEmailCompletedEventArgs> FindUsersByEmailCompleted2 = this.findUsersByEmailCompleted;
                 System.EventHandler<FindUsersByEmailCompletedEventArgs> FindUsersByEmailCompleted3;
                 do {
                     FindUsersByEmailCompleted3 = FindUsersByEmailCompleted2;
                     System.EventHandler<FindUsersByEmailCompletedEventArgs> FindUsersByEmailCompleted4 = ((System.EventHandler<FindUsersByEmailCompletedEventArgs>)(System.Delegate.Remove(FindUsersByEmailCompleted3, value)));
-                    FindUsersByEmailCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgt, FindUsersByEmailCompleted4, FindUsersByEmailCompleted3);
+                    FindUsersByEmailCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.findUsersByEmailCompleted, FindUsersByEmailCompleted4, FindUsersByEmailCompleted3);
                 }
                 while (((object)FindUsersByEmailCompleted2 != (object)FindUsersByEmailCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bgu.
+        /// Same compare-and-swap subscription pattern, storing into findUsersByEmail2Completed.
         /// </summary>
         public event System.EventHandler<FindUsersByEmail2CompletedEventArgs> FindUsersByEmail2Completed {
             add {
-                System.EventHandler<FindUsersByEmail2CompletedEventArgs> FindUsersByEmail2Completed2 = this.bgu;
+                System.EventHandler<FindUsersByEmail2CompletedEventArgs> FindUsersByEmail2Completed2 = this.findUsersByEmail2Completed;
                 System.EventHandler<FindUsersByEmail2CompletedEventArgs> FindUsersByEmail2Completed3;
                 do {
                     FindUsersByEmail2Completed3 = FindUsersByEmail2Completed2;
                     System.EventHandler<FindUsersByEmail2CompletedEventArgs> FindUsersByEmail2Completed4 = ((System.EventHandler<FindUsersByEmail2CompletedEventArgs>)(System.Delegate.Combine(FindUsersByEmail2Completed3, value)));
-                    FindUsersByEmail2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.bgu, FindUsersByEmail2Completed4, FindUsersByEmail2Completed3);
+                    FindUsersByEmail2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.findUsersByEmail2Completed, FindUsersByEmail2Completed4, FindUsersByEmail2Completed3);
                 }
                 while (((object)FindUsersByEmail2Completed2 != (object)FindUsersByEmail2Completed3));
             }
-            // Retries until bgu is swapped from exactly the snapshot that was read.
+            // Retries until findUsersByEmail2Completed is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<FindUsersByEmail2CompletedEventArgs> FindUsersByEmail2Completed2 = this.bgu;
+                System.EventHandler<FindUsersByEmail2CompletedEventArgs> FindUsersByEmail2Completed2 = this.findUsersByEmail2Completed;
                 System.EventHandler<FindUsersByEmail2CompletedEventArgs> FindUsersByEmail2Completed3;
                 do {
                     FindUsersByEmail2Completed3 = FindUsersByEmail2Completed2;
                     System.EventHandler<FindUsersByEmail2CompletedEventArgs> FindUsersByEmail2Completed4 = ((System.EventHandler<FindUsersByEmail2CompletedEventArgs>)(System.Delegate.Remove(FindUsersByEmail2Completed3, value)));
-                    FindUsersByEmail2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.bgu, FindUsersByEmail2Completed4, FindUsersByEmail2Completed3);
+                    FindUsersByEmail2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.findUsersByEmail2Completed, FindUsersByEmail2Completed4, FindUsersByEmail2Completed3);
                 }
                 while (((object)FindUsersByEmail2Completed2 != (object)FindUsersByEmail2Completed3));
             }
         }
 
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bgv.
+        /// Same compare-and-swap subscription pattern, storing into updateUserCompleted.
         /// </summary>
         public event System.EventHandler<UpdateUserCompletedEventArgs> UpdateUserCompleted {
             add {
-                System.EventHandler<UpdateUserCompletedEventArgs> UpdateUserCompleted2 = this.bgv;
+                System.EventHandler<UpdateUserCompletedEventArgs> UpdateUserCompleted2 = this.updateUserCompleted;
                 System.EventHandler<UpdateUserCompletedEventArgs> UpdateUserCompleted3;
                 do {
                     UpdateUserCompleted3 = UpdateUserCompleted2;
                     System.EventHandler<UpdateUserCompletedEventArgs> UpdateUserCompleted4 = ((System.EventHandler<UpdateUserCompletedEventArgs>)(System.Delegate.Combine(UpdateUserCompleted3, value)));
-                    UpdateUserCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgv, UpdateUserCompleted4, UpdateUserCompleted3);
+                    UpdateUserCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.updateUserCompleted, UpdateUserCompleted4, UpdateUserCompleted3);
                 }
                 while (((object)UpdateUserCompleted2 != (object)UpdateUserCompleted3));
             }
-            // Retries until bgv is swapped from exactly the snapshot that was read.
+            // Retries until updateUserCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<UpdateUserCompletedEventArgs> UpdateUserCompleted2 = this.bgv;
+                System.EventHandler<UpdateUserCompletedEventArgs> UpdateUserCompleted2 = this.updateUserCompleted;
                 System.EventHandler<UpdateUserCompletedEventArgs> UpdateUserCompleted3;
                 do {
                     UpdateUserCompleted3 = UpdateUserCompleted2;
                     System.EventHandler<UpdateUserCompletedEventArgs> UpdateUserCompleted4 = ((System.EventHandler<UpdateUserCompletedEventArgs>)(System.Delegate.Remove(UpdateUserCompleted3, value)));
-                    UpdateUserCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgv, UpdateUserCompleted4, UpdateUserCompleted3);
+                    UpdateUserCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.updateUserCompleted, UpdateUserCompleted4, UpdateUserCompleted3);
                 }
                 while (((object)UpdateUserCompleted2 != (object)UpdateUserCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bgw.
+        /// Same compare-and-swap subscription pattern, storing into updateUser2Completed.
         /// </summary>
         public event System.EventHandler<UpdateUser2CompletedEventArgs> UpdateUser2Completed {
             add {
-                System.EventHandler<UpdateUser2CompletedEventArgs> UpdateUser2Completed2 = this.bgw;
+                System.EventHandler<UpdateUser2CompletedEventArgs> UpdateUser2Completed2 = this.updateUser2Completed;
                 System.EventHandler<UpdateUser2CompletedEventArgs> UpdateUser2Completed3;
                 do {
                     UpdateUser2Completed3 = UpdateUser2Completed2;
                     System.EventHandler<UpdateUser2CompletedEventArgs> UpdateUser2Completed4 = ((System.EventHandler<UpdateUser2CompletedEventArgs>)(System.Delegate.Combine(UpdateUser2Completed3, value)));
-                    UpdateUser2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.bgw, UpdateUser2Completed4, UpdateUser2Completed3);
+                    UpdateUser2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.updateUser2Completed, UpdateUser2Completed4, UpdateUser2Completed3);
                 }
                 while (((object)UpdateUser2Completed2 != (object)UpdateUser2Completed3));
             }
-            // Retries until bgw is swapped from exactly the snapshot that was read.
+            // Retries until updateUser2Completed is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<UpdateUser2CompletedEventArgs> UpdateUser2Completed2 = this.bgw;
+                System.EventHandler<UpdateUser2CompletedEventArgs> UpdateUser2Completed2 = this.updateUser2Completed;
                 System.EventHandler<UpdateUser2CompletedEventArgs> UpdateUser2Completed3;
                 do {
                     UpdateUser2Completed3 = UpdateUser2Completed2;
                     System.EventHandler<UpdateUser2CompletedEventArgs> UpdateUser2Completed4 = ((System.EventHandler<UpdateUser2CompletedEventArgs>)(System.Delegate.Remove(UpdateUser2Completed3, value)));
-                    UpdateUser2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.bgw, UpdateUser2Completed4, UpdateUser2Completed3);
+                    UpdateUser2Completed2 = System.Threading.Interlocked.CompareExchange(ref this.updateUser2Completed, UpdateUser2Completed4, UpdateUser2Completed3);
                 }
                 while (((object)UpdateUser2Completed2 != (object)UpdateUser2Completed3));
             }
         }
 
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bgx.
+        /// Same compare-and-swap subscription pattern, storing into changePasswordCompleted.
         /// </summary>
         public event System.EventHandler<ChangePasswordCompletedEventArgs> ChangePasswordCompleted {
             add {
-                System.EventHandler<ChangePasswordCompletedEventArgs> ChangePasswordCompleted2 = this.bgx;
+                System.EventHandler<ChangePasswordCompletedEventArgs> ChangePasswordCompleted2 = this.changePasswordCompleted;
                 System.EventHandler<ChangePasswordCompletedEventArgs> ChangePasswordCompleted3;
                 do {
                     ChangePasswordCompleted3 = ChangePasswordCompleted2;
                     System.EventHandler<ChangePasswordCompletedEventArgs> ChangePasswordCompleted4 = ((System.EventHandler<ChangePasswordCompletedEventArgs>)(System.Delegate.Combine(ChangePasswordCompleted3, value)));
-                    ChangePasswordCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgx, ChangePasswordCompleted4, ChangePasswordCompleted3);
+                    ChangePasswordCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.changePasswordCompleted, ChangePasswordCompleted4, ChangePasswordCompleted3);
                 }
                 while (((object)ChangePasswordCompleted2 != (object)ChangePasswordCompleted3));
             }
-            // Retries until bgx is swapped from exactly the snapshot that was read.
+            // Retries until changePasswordCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<ChangePasswordCompletedEventArgs> ChangePasswordCompleted2 = this.bgx;
+                System.EventHandler<ChangePasswordCompletedEventArgs> ChangePasswordCompleted2 = this.changePasswordCompleted;
                 System.EventHandler<ChangePasswordCompletedEventArgs> ChangePasswordCompleted3;
                 do {
                     ChangePasswordCompleted3 = ChangePasswordCompleted2;
                     System.EventHandler<ChangePasswordCompletedEventArgs> ChangePasswordCompleted4 = ((System.EventHandler<ChangePasswordCompletedEventArgs>)(System.Delegate.Remove(ChangePasswordCompleted3, value)));
-                    ChangePasswordCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgx, ChangePasswordCompleted4, ChangePasswordCompleted3);
+                    ChangePasswordCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.changePasswordCompleted, ChangePasswordCompleted4, ChangePasswordCompleted3);
                 }
                 while (((object)ChangePasswordCompleted2 != (object)ChangePasswordCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bgy.
+        /// Same compare-and-swap subscription pattern, storing into addUsersToRolesCompleted.
         /// </summary>
         public event System.EventHandler<AddUsersToRolesCompletedEventArgs> AddUsersToRolesCompleted {
             add {
-                System.EventHandler<AddUsersToRolesCompletedEventArgs> AddUsersToRolesCompleted2 = this.bgy;
+                System.EventHandler<AddUsersToRolesCompletedEventArgs> AddUsersToRolesCompleted2 = this.addUsersToRolesCompleted;
                 System.EventHandler<AddUsersToRolesCompletedEventArgs> AddUsersToRolesCompleted3;
                 do {
                     AddUsersToRolesCompleted3 = AddUsersToRolesCompleted2;
                     System.EventHandler<AddUsersToRolesCompletedEventArgs> AddUsersToRolesCompleted4 = ((System.EventHandler<AddUsersToRolesCompletedEventArgs>)(System.Delegate.Combine(AddUsersToRolesCompleted3, value)));
-                    AddUsersToRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgy, AddUsersToRolesCompleted4, AddUsersToRolesCompleted3);
+                    AddUsersToRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.addUsersToRolesCompleted, AddUsersToRolesCompleted4, AddUsersToRolesCompleted3);
                 }
                 while (((object)AddUsersToRolesCompleted2 != (object)AddUsersToRolesCompleted3));
             }
-            // Retries until bgy is swapped from exactly the snapshot that was read.
+            // Retries until addUsersToRolesCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<AddUsersToRolesCompletedEventArgs> AddUsersToRolesCompleted2 = this.bgy;
+                System.EventHandler<AddUsersToRolesCompletedEventArgs> AddUsersToRolesCompleted2 = this.addUsersToRolesCompleted;
                 System.EventHandler<AddUsersToRolesCompletedEventArgs> AddUsersToRolesCompleted3;
                 do {
                     AddUsersToRolesCompleted3 = AddUsersToRolesCompleted2;
                     System.EventHandler<AddUsersToRolesCompletedEventArgs> AddUsersToRolesCompleted4 = ((System.EventHandler<AddUsersToRolesCompletedEventArgs>)(System.Delegate.Remove(AddUsersToRolesCompleted3, value)));
-                    AddUsersToRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgy, AddUsersToRolesCompleted4, AddUsersToRolesCompleted3);
+                    AddUsersToRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.addUsersToRolesCompleted, AddUsersToRolesCompleted4, AddUsersToRolesCompleted3);
                 }
                 while (((object)AddUsersToRolesCompleted2 != (object)AddUsersToRolesCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bgz.
+        /// Same compare-and-swap subscription pattern, storing into removeUsersFromRolesCompleted.
         /// </summary>
         public event System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> RemoveUsersFromRolesCompleted {
             add {
-                System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> RemoveUsersFromRolesCompleted2 = this.bgz;
+                System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> RemoveUsersFromRolesCompleted2 = this.removeUsersFromRolesCompleted;
                 System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> RemoveUsersFromRolesCompleted3;
                 do {
                     RemoveUsersFromRolesCompleted3 = RemoveUsersFromRolesCompleted2;
                     System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> RemoveUsersFromRolesCompleted4 = ((System.EventHandler<RemoveUsersFromRolesCompletedEventArgs>)(System.Delegate.Combine(RemoveUsersFromRolesCompleted3, value)));
-                    RemoveUsersFromRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgz, RemoveUsersFromRolesCompleted4, RemoveUsersFromRolesCompleted3);
+                    RemoveUsersFromRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.removeUsersFromRolesCompleted, RemoveUsersFromRolesCompleted4, RemoveUsersFromRolesCompleted3);
                 }
                 while (((object)RemoveUsersFromRolesCompleted2 != (object)RemoveUsersFromRolesCompleted3));
             }
-            // Retries until bgz is swapped from exactly the snapshot that was read.
+            // Retries until removeUsersFromRolesCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> RemoveUsersFromRolesCompleted2 = this.bgz;
+                System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> RemoveUsersFromRolesCompleted2 = this.removeUsersFromRolesCompleted;
                 System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> RemoveUsersFromRolesCompleted3;
                 do {
                     RemoveUsersFromRolesCompleted3 = RemoveUsersFromRolesCompleted2;
                     System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> RemoveUsersFromRolesCompleted4 = ((System.EventHandler<RemoveUsersFromRolesCompletedEventArgs>)(System.Delegate.Remove(RemoveUsersFromRolesCompleted3, value)));
-                    RemoveUsersFromRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bgz, RemoveUsersFromRolesCompleted4, RemoveUsersFromRolesCompleted3);
+                    RemoveUsersFromRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.removeUsersFromRolesCompleted, RemoveUsersFromRolesCompleted4, RemoveUsersFromRolesCompleted3);
                 }
                 while (((object)RemoveUsersFromRolesCompleted2 != (object)RemoveUsersFromRolesCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bha.
+        /// Same compare-and-swap subscription pattern, storing into setUserRolesCompleted.
         /// </summary>
         public event System.EventHandler<SetUserRolesCompletedEventArgs> SetUserRolesCompleted {
             add {
-                System.EventHandler<SetUserRolesCompletedEventArgs> SetUserRolesCompleted2 = this.bha;
+                System.EventHandler<SetUserRolesCompletedEventArgs> SetUserRolesCompleted2 = this.setUserRolesCompleted;
                 System.EventHandler<SetUserRolesCompletedEventArgs> SetUserRolesCompleted3;
                 do {
                     SetUserRolesCompleted3 = SetUserRolesCompleted2;
                     System.EventHandler<SetUserRolesCompletedEventArgs> SetUserRolesCompleted4 = ((System.EventHandler<SetUserRolesCompletedEventArgs>)(System.Delegate.Combine(SetUserRolesCompleted3, value)));
-                    SetUserRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bha, SetUserRolesCompleted4, SetUserRolesCompleted3);
+                    SetUserRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.setUserRolesCompleted, SetUserRolesCompleted4, SetUserRolesCompleted3);
                 }
                 while (((object)SetUserRolesCompleted2 != (object)SetUserRolesCompleted3));
             }
-            // Retries until bha is swapped from exactly the snapshot that was read.
+            // Retries until setUserRolesCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<SetUserRolesCompletedEventArgs> SetUserRolesCompleted2 = this.bha;
+                System.EventHandler<SetUserRolesCompletedEventArgs> SetUserRolesCompleted2 = this.setUserRolesCompleted;
                 System.EventHandler<SetUserRolesCompletedEventArgs> SetUserRolesCompleted3;
                 do {
                     SetUserRolesCompleted3 = SetUserRolesCompleted2;
                     System.EventHandler<SetUserRolesCompletedEventArgs> SetUserRolesCompleted4 = ((System.EventHandler<SetUserRolesCompletedEventArgs>)(System.Delegate.Remove(SetUserRolesCompleted3, value)));
-                    SetUserRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bha, SetUserRolesCompleted4, SetUserRolesCompleted3);
+                    SetUserRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.setUserRolesCompleted, SetUserRolesCompleted4, SetUserRolesCompleted3);
                 }
                 while (((object)SetUserRolesCompleted2 != (object)SetUserRolesCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bhb.
+        /// Same compare-and-swap subscription pattern, storing into loginNTUserCompleted.
         /// </summary>
         public event System.EventHandler<LoginNTUserCompletedEventArgs> LoginNTUserCompleted {
             add {
-                System.EventHandler<LoginNTUserCompletedEventArgs> LoginNTUserCompleted2 = this.bhb;
+                System.EventHandler<LoginNTUserCompletedEventArgs> LoginNTUserCompleted2 = this.loginNTUserCompleted;
                 System.EventHandler<LoginNTUserCompletedEventArgs> LoginNTUserCompleted3;
                 do {
                     LoginNTUserCompleted3 = LoginNTUserCompleted2;
                     System.EventHandler<LoginNTUserCompletedEventArgs> LoginNTUserCompleted4 = ((System.EventHandler<LoginNTUserCompletedEventArgs>)(System.Delegate.Combine(LoginNTUserCompleted3, value)));
-                    LoginNTUserCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhb, LoginNTUserCompleted4, LoginNTUserCompleted3);
+                    LoginNTUserCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.loginNTUserCompleted, LoginNTUserCompleted4, LoginNTUserCompleted3);
                 }
                 while (((object)LoginNTUserCompleted2 != (object)LoginNTUserCompleted3));
             }
-            // Retries until bhb is swapped from exactly the snapshot that was read.
+            // Retries until loginNTUserCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<LoginNTUserCompletedEventArgs> LoginNTUserCompleted2 = this.bhb;
+                System.EventHandler<LoginNTUserCompletedEventArgs> LoginNTUserCompleted2 = this.loginNTUserCompleted;
                 System.EventHandler<LoginNTUserCompletedEventArgs> LoginNTUserCompleted3;
                 do {
                     LoginNTUserCompleted3 = LoginNTUserCompleted2;
                     System.EventHandler<LoginNTUserCompletedEventArgs> LoginNTUserCompleted4 = ((System.EventHandler<LoginNTUserCompletedEventArgs>)(System.Delegate.Remove(LoginNTUserCompleted3, value)));
-                    LoginNTUserCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhb, LoginNTUserCompleted4, LoginNTUserCompleted3);
+                    LoginNTUserCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.loginNTUserCompleted, LoginNTUserCompleted4, LoginNTUserCompleted3);
                 }
                 while (((object)LoginNTUserCompleted2 != (object)LoginNTUserCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bhc.
+        /// Same compare-and-swap subscription pattern, storing into setAuthCookieCompleted.
         /// </summary>
         public event System.EventHandler<SetAuthCookieCompletedEventArgs> SetAuthCookieCompleted {
             add {
-                System.EventHandler<SetAuthCookieCompletedEventArgs> SetAuthCookieCompleted2 = this.bhc;
+                System.EventHandler<SetAuthCookieCompletedEventArgs> SetAuthCookieCompleted2 = this.setAuthCookieCompleted;
                 System.EventHandler<SetAuthCookieCompletedEventArgs> SetAuthCookieCompleted3;
                 do {
                     SetAuthCookieCompleted3 = SetAuthCookieCompleted2;
                     System.EventHandler<SetAuthCookieCompletedEventArgs> SetAuthCookieCompleted4 = ((System.EventHandler<SetAuthCookieCompletedEventArgs>)(System.Delegate.Combine(SetAuthCookieCompleted3, value)));
-                    SetAuthCookieCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhc, SetAuthCookieCompleted4, SetAuthCookieCompleted3);
+                    SetAuthCookieCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.setAuthCookieCompleted, SetAuthCookieCompleted4, SetAuthCookieCompleted3);
                 }
                 while (((object)SetAuthCookieCompleted2 != (object)SetAuthCookieCompleted3));
             }
-            // Retries until bhc is swapped from exactly the snapshot that was read.
+            // Retries until setAuthCookieCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<SetAuthCookieCompletedEventArgs> SetAuthCookieCompleted2 = this.bhc;
+                System.EventHandler<SetAuthCookieCompletedEventArgs> SetAuthCookieCompleted2 = this.setAuthCookieCompleted;
                 System.EventHandler<SetAuthCookieCompletedEventArgs> SetAuthCookieCompleted3;
                 do {
                     SetAuthCookieCompleted3 = SetAuthCookieCompleted2;
                     System.EventHandler<SetAuthCookieCompletedEventArgs> SetAuthCookieCompleted4 = ((System.EventHandler<SetAuthCookieCompletedEventArgs>)(System.Delegate.Remove(SetAuthCookieCompleted3, value)));
-                    SetAuthCookieCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhc, SetAuthCookieCompleted4, SetAuthCookieCompleted3);
+                    SetAuthCookieCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.setAuthCookieCompleted, SetAuthCookieCompleted4, SetAuthCookieCompleted3);
                 }
                 while (((object)SetAuthCookieCompleted2 != (object)SetAuthCookieCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bhd.
+        /// Same compare-and-swap subscription pattern, storing into getUserAppSettingsCompleted.
         /// </summary>
         public event System.EventHandler<GetUserAppSettingsCompletedEventArgs> GetUserAppSettingsCompleted {
             add {
-                System.EventHandler<GetUserAppSettingsCompletedEventArgs> GetUserAppSettingsCompleted2 = this.bhd;
+                System.EventHandler<GetUserAppSettingsCompletedEventArgs> GetUserAppSettingsCompleted2 = this.getUserAppSettingsCompleted;
                 System.EventHandler<GetUserAppSettingsCompletedEventArgs> GetUserAppSettingsCompleted3;
                 do {
                     GetUserAppSettingsCompleted3 = GetUserAppSettingsCompleted2;
                     System.EventHandler<GetUserAppSettingsCompletedEventArgs> GetUserAppSettingsCompleted4 = ((System.EventHandler<GetUserAppSettingsCompletedEventArgs>)(System.Delegate.Combine(GetUserAppSettingsCompleted3, value)));
-                    GetUserAppSettingsCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhd, GetUserAppSettingsCompleted4, GetUserAppSettingsCompleted3);
+                    GetUserAppSettingsCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.getUserAppSettingsCompleted, GetUserAppSettingsCompleted4, GetUserAppSettingsCompleted3);
                 }
                 while (((object)GetUserAppSettingsCompleted2 != (object)GetUserAppSettingsCompleted3));
             }
-            // Retries until bhd is swapped from exactly the snapshot that was read.
+            // Retries until getUserAppSettingsCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<GetUserAppSettingsCompletedEventArgs> GetUserAppSettingsCompleted2 = this.bhd;
+                System.EventHandler<GetUserAppSettingsCompletedEventArgs> GetUserAppSettingsCompleted2 = this.getUserAppSettingsCompleted;
                 System.EventHandler<GetUserAppSettingsCompletedEventArgs> GetUserAppSettingsCompleted3;
                 do {
                     GetUserAppSettingsCompleted3 = GetUserAppSettingsCompleted2;
                     System.EventHandler<GetUserAppSettingsCompletedEventArgs> GetUserAppSettingsCompleted4 = ((System.EventHandler<GetUserAppSettingsCompletedEventArgs>)(System.Delegate.Remove(GetUserAppSettingsCompleted3, value)));
-                    GetUserAppSettingsCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhd, GetUserAppSettingsCompleted4, GetUserAppSettingsCompleted3);
+                    GetUserAppSettingsCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.getUserAppSettingsCompleted, GetUserAppSettingsCompleted4, GetUserAppSettingsCompleted3);
                 }
                 while (((object)GetUserAppSettingsCompleted2 != (object)GetUserAppSettingsCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bhe.
+        /// Same compare-and-swap subscription pattern, storing into getUserRolesCompleted.
         /// </summary>
         public event System.EventHandler<GetUserRolesCompletedEventArgs> GetUserRolesCompleted {
             add {
-                System.EventHandler<GetUserRolesCompletedEventArgs> GetUserRolesCompleted2 = this.bhe;
+                System.EventHandler<GetUserRolesCompletedEventArgs> GetUserRolesCompleted2 = this.getUserRolesCompleted;
                 System.EventHandler<GetUserRolesCompletedEventArgs> GetUserRolesCompleted3;
                 do {
                     GetUserRolesCompleted3 = GetUserRolesCompleted2;
                     System.EventHandler<GetUserRolesCompletedEventArgs> GetUserRolesCompleted4 = ((System.EventHandler<GetUserRolesCompletedEventArgs>)(System.Delegate.Combine(GetUserRolesCompleted3, value)));
-                    GetUserRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhe, GetUserRolesCompleted4, GetUserRolesCompleted3);
+                    GetUserRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.getUserRolesCompleted, GetUserRolesCompleted4, GetUserRolesCompleted3);
                 }
                 while (((object)GetUserRolesCompleted2 != (object)GetUserRolesCompleted3));
             }
-            // Retries until bhe is swapped from exactly the snapshot that was read.
+            // Retries until getUserRolesCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<GetUserRolesCompletedEventArgs> GetUserRolesCompleted2 = this.bhe;
+                System.EventHandler<GetUserRolesCompletedEventArgs> GetUserRolesCompleted2 = this.getUserRolesCompleted;
                 System.EventHandler<GetUserRolesCompletedEventArgs> GetUserRolesCompleted3;
                 do {
                     GetUserRolesCompleted3 = GetUserRolesCompleted2;
                     System.EventHandler<GetUserRolesCompletedEventArgs> GetUserRolesCompleted4 = ((System.EventHandler<GetUserRolesCompletedEventArgs>)(System.Delegate.Remove(GetUserRolesCompleted3, value)));
-                    GetUserRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhe, GetUserRolesCompleted4, GetUserRolesCompleted3);
+                    GetUserRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.getUserRolesCompleted, GetUserRolesCompleted4, GetUserRolesCompleted3);
                 }
                 while (((object)GetUserRolesCompleted2 != (object)GetUserRolesCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bhf.
+        /// Same compare-and-swap subscription pattern, storing into getRolesByUserNameCompleted.
         /// </summary>
         public event System.EventHandler<GetRolesByUserNameCompletedEventArgs> GetRolesByUserNameCompleted {
             add {
-                System.EventHandler<GetRolesByUserNameCompletedEventArgs> GetRolesByUserNameCompleted2 = this.bhf;
+                System.EventHandler<GetRolesByUserNameCompletedEventArgs> GetRolesByUserNameCompleted2 = this.getRolesByUserNameCompleted;
                 System.EventHandler<GetRolesByUserNameCompletedEventArgs> GetRolesByUserNameCompleted3;
                 do {
                     GetRolesByUserNameCompleted3 = GetRolesByUserNameCompleted2;
                     System.EventHandler<GetRolesByUserNameCompletedEventArgs> GetRolesByUserNameCompleted4 = ((System.EventHandler<GetRolesByUserNameCompletedEventArgs>)(System.Delegate.Combine(GetRolesByUserNameCompleted3, value)));
-                    GetRolesByUserNameCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhf, GetRolesByUserNameCompleted4, GetRolesByUserNameCompleted3);
+                    GetRolesByUserNameCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.getRolesByUserNameCompleted, GetRolesByUserNameCompleted4, GetRolesByUserNameCompleted3);
                 }
                 while (((object)GetRolesByUserNameCompleted2 != (object)GetRolesByUserNameCompleted3));
             }
-            // Retries until bhf is swapped from exactly the snapshot that was read.
+            // Retries until getRolesByUserNameCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<GetRolesByUserNameCompletedEventArgs> GetRolesByUserNameCompleted2 = this.bhf;
+                System.EventHandler<GetRolesByUserNameCompletedEventArgs> GetRolesByUserNameCompleted2 = this.getRolesByUserNameCompleted;
                 System.EventHandler<GetRolesByUserNameCompletedEventArgs> GetRolesByUserNameCompleted3;
                 do {
                     GetRolesByUserNameCompleted3 = GetRolesByUserNameCompleted2;
                     System.EventHandler<GetRolesByUserNameCompletedEventArgs> GetRolesByUserNameCompleted4 = ((System.EventHandler<GetRolesByUserNameCompletedEventArgs>)(System.Delegate.Remove(GetRolesByUserNameCompleted3, value)));
-                    GetRolesByUserNameCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhf, GetRolesByUserNameCompleted4, GetRolesByUserNameCompleted3);
+                    GetRolesByUserNameCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.getRolesByUserNameCompleted, GetRolesByUserNameCompleted4, GetRolesByUserNameCompleted3);
                 }
                 while (((object)GetRolesByUserNameCompleted2 != (object)GetRolesByUserNameCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bhg.
+        /// Same compare-and-swap subscription pattern, storing into getAllRolesCompleted.
         /// </summary>
         public event System.EventHandler<GetAllRolesCompletedEventArgs> GetAllRolesCompleted {
             add {
-                System.EventHandler<GetAllRolesCompletedEventArgs> GetAllRolesCompleted2 = this.bhg;
+                System.EventHandler<GetAllRolesCompletedEventArgs> GetAllRolesCompleted2 = this.getAllRolesCompleted;
                 System.EventHandler<GetAllRolesCompletedEventArgs> GetAllRolesCompleted3;
                 do {
                     GetAllRolesCompleted3 = GetAllRolesCompleted2;
                     System.EventHandler<GetAllRolesCompletedEventArgs> GetAllRolesCompleted4 = ((System.EventHandler<GetAllRolesCompletedEventArgs>)(System.Delegate.Combine(GetAllRolesCompleted3, value)));
-                    GetAllRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhg, GetAllRolesCompleted4, GetAllRolesCompleted3);
+                    GetAllRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.getAllRolesCompleted, GetAllRolesCompleted4, GetAllRolesCompleted3);
                 }
                 while (((object)GetAllRolesCompleted2 != (object)GetAllRolesCompleted3));
             }
-            // Retries until bhg is swapped from exactly the snapshot that was read.
+            // Retries until getAllRolesCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<GetAllRolesCompletedEventArgs> GetAllRolesCompleted2 = this.bhg;
+                System.EventHandler<GetAllRolesCompletedEventArgs> GetAllRolesCompleted2 = this.getAllRolesCompleted;
                 System.EventHandler<GetAllRolesCompletedEventArgs> GetAllRolesCompleted3;
                 do {
                     GetAllRolesCompleted3 = GetAllRolesCompleted2;
                     System.EventHandler<GetAllRolesCompletedEventArgs> GetAllRolesCompleted4 = ((System.EventHandler<GetAllRolesCompletedEventArgs>)(System.Delegate.Remove(GetAllRolesCompleted3, value)));
-                    GetAllRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhg, GetAllRolesCompleted4, GetAllRolesCompleted3);
+                    GetAllRolesCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.getAllRolesCompleted, GetAllRolesCompleted4, GetAllRolesCompleted3);
                 }
                 while (((object)GetAllRolesCompleted2 != (object)GetAllRolesCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bhh.
+        /// Same compare-and-swap subscription pattern, storing into sendResetPasswordLinkCompleted.
         /// </summary>
         public event System.EventHandler<SendResetPasswordLinkCompletedEventArgs> SendResetPasswordLinkCompleted {
             add {
-                System.EventHandler<SendResetPasswordLinkCompletedEventArgs> SendResetPasswordLinkCompleted2 = this.bhh;
+                System.EventHandler<SendResetPasswordLinkCompletedEventArgs> SendResetPasswordLinkCompleted2 = this.sendResetPasswordLinkCompleted;
                 System.EventHandler<SendResetPasswordLinkCompletedEventArgs> SendResetPasswordLinkCompleted3;
                 do {
                     SendResetPasswordLinkCompleted3 = SendResetPasswordLinkCompleted2;
                     System.EventHandler<SendResetPasswordLinkCompletedEventArgs> SendResetPasswordLinkCompleted4 = ((System.EventHandler<SendResetPasswordLinkCompletedEventArgs>)(System.Delegate.Combine(SendResetPasswordLinkCompleted3, value)));
-                    SendResetPasswordLinkCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhh, SendResetPasswordLinkCompleted4, SendResetPasswordLinkCompleted3);
+                    SendResetPasswordLinkCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.sendResetPasswordLinkCompleted, SendResetPasswordLinkCompleted4, SendResetPasswordLinkCompleted3);
                 }
                 while (((object)SendResetPasswordLinkCompleted2 != (object)SendResetPasswordLinkCompleted3));
             }
-            // Retries until bhh is swapped from exactly the snapshot that was read.
+            // Retries until sendResetPasswordLinkCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<SendResetPasswordLinkCompletedEventArgs> SendResetPasswordLinkCompleted2 = this.bhh;
+                System.EventHandler<SendResetPasswordLinkCompletedEventArgs> SendResetPasswordLinkCompleted2 = this.sendResetPasswordLinkCompleted;
                 System.EventHandler<SendResetPasswordLinkCompletedEventArgs> SendResetPasswordLinkCompleted3;
                 do {
                     SendResetPasswordLinkCompleted3 = SendResetPasswordLinkCompleted2;
                     System.EventHandler<SendResetPasswordLinkCompletedEventArgs> SendResetPasswordLinkCompleted4 = ((System.EventHandler<SendResetPasswordLinkCompletedEventArgs>)(System.Delegate.Remove(SendResetPasswordLinkCompleted3, value)));
-                    SendResetPasswordLinkCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhh, SendResetPasswordLinkCompleted4, SendResetPasswordLinkCompleted3);
+                    SendResetPasswordLinkCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.sendResetPasswordLinkCompleted, SendResetPasswordLinkCompleted4, SendResetPasswordLinkCompleted3);
                 }
                 while (((object)SendResetPasswordLinkCompleted2 != (object)SendResetPasswordLinkCompleted3));
             }
         }
         
         /// <summary>
-        /// Same compare-and-swap subscription pattern, storing into bhi.
+        /// Same compare-and-swap subscription pattern, storing into resetPasswordCompleted.
         /// </summary>
         public event System.EventHandler<ResetPasswordCompletedEventArgs> ResetPasswordCompleted {
             add {
-                System.EventHandler<ResetPasswordCompletedEventArgs> ResetPasswordCompleted2 = this.bhi;
+                System.EventHandler<ResetPasswordCompletedEventArgs> ResetPasswordCompleted2 = this.resetPasswordCompleted;
                 System.EventHandler<ResetPasswordCompletedEventArgs> ResetPasswordCompleted3;
                 do {
                     ResetPasswordCompleted3 = ResetPasswordCompleted2;
                     System.EventHandler<ResetPasswordCompletedEventArgs> ResetPasswordCompleted4 = ((System.EventHandler<ResetPasswordCompletedEventArgs>)(System.Delegate.Combine(ResetPasswordCompleted3, value)));
-                    ResetPasswordCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhi, ResetPasswordCompleted4, ResetPasswordCompleted3);
+                    ResetPasswordCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.resetPasswordCompleted, ResetPasswordCompleted4, ResetPasswordCompleted3);
                 }
                 while (((object)ResetPasswordCompleted2 != (object)ResetPasswordCompleted3));
             }
-            // Retries until bhi is swapped from exactly the snapshot that was read.
+            // Retries until resetPasswordCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<ResetPasswordCompletedEventArgs> ResetPasswordCompleted2 = this.bhi;
+                System.EventHandler<ResetPasswordCompletedEventArgs> ResetPasswordCompleted2 = this.resetPasswordCompleted;
                 System.EventHandler<ResetPasswordCompletedEventArgs> ResetPasswordCompleted3;
                 do {
                     ResetPasswordCompleted3 = ResetPasswordCompleted2;
                     System.EventHandler<ResetPasswordCompletedEventArgs> ResetPasswordCompleted4 = ((System.EventHandler<ResetPasswordCompletedEventArgs>)(System.Delegate.Remove(ResetPasswordCompleted3, value)));
-                    ResetPasswordCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhi, ResetPasswordCompleted4, ResetPasswordCompleted3);
+                    ResetPasswordCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.resetPasswordCompleted, ResetPasswordCompleted4, ResetPasswordCompleted3);
                 }
                 while (((object)ResetPasswordCompleted2 != (object)ResetPasswordCompleted3));
             }
@@ -538,27 +538,27 @@ namespace SilverlightBI.MembershipService {
         /// <summary>
         /// Raised when the channel has opened. It uses the plain AsyncCompletedEventArgs because
         /// opening returns no result. Subscription follows the same compare-and-swap pattern,
-        /// storing into bhj.
+        /// storing into openCompleted.
         /// </summary>
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted2 = this.bhj;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted2 = this.openCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted3;
                 do {
                     OpenCompleted3 = OpenCompleted2;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted4 = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(OpenCompleted3, value)));
-                    OpenCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhj, OpenCompleted4, OpenCompleted3);
+                    OpenCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.openCompleted, OpenCompleted4, OpenCompleted3);
                 }
                 while (((object)OpenCompleted2 != (object)OpenCompleted3));
             }
-            // Retries until bhj is swapped from exactly the snapshot that was read.
+            // Retries until openCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted2 = this.bhj;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted2 = this.openCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted3;
                 do {
                     OpenCompleted3 = OpenCompleted2;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> OpenCompleted4 = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(OpenCompleted3, value)));
-                    OpenCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhj, OpenCompleted4, OpenCompleted3);
+                    OpenCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.openCompleted, OpenCompleted4, OpenCompleted3);
                 }
                 while (((object)OpenCompleted2 != (object)OpenCompleted3));
             }
@@ -566,27 +566,27 @@ namespace SilverlightBI.MembershipService {
         
         /// <summary>
         /// Raised when the channel has closed, with the plain AsyncCompletedEventArgs. Subscription
-        /// follows the same compare-and-swap pattern, storing into bhk.
+        /// follows the same compare-and-swap pattern, storing into closeCompleted.
         /// </summary>
         public event System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted {
             add {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted2 = this.bhk;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted2 = this.closeCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted3;
                 do {
                     CloseCompleted3 = CloseCompleted2;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted4 = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Combine(CloseCompleted3, value)));
-                    CloseCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhk, CloseCompleted4, CloseCompleted3);
+                    CloseCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.closeCompleted, CloseCompleted4, CloseCompleted3);
                 }
                 while (((object)CloseCompleted2 != (object)CloseCompleted3));
             }
-            // Retries until bhk is swapped from exactly the snapshot that was read.
+            // Retries until closeCompleted is swapped from exactly the snapshot that was read.
             remove {
-                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted2 = this.bhk;
+                System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted2 = this.closeCompleted;
                 System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted3;
                 do {
                     CloseCompleted3 = CloseCompleted2;
                     System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> CloseCompleted4 = ((System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs>)(System.Delegate.Remove(CloseCompleted3, value)));
-                    CloseCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.bhk, CloseCompleted4, CloseCompleted3);
+                    CloseCompleted2 = System.Threading.Interlocked.CompareExchange(ref this.closeCompleted, CloseCompleted4, CloseCompleted3);
                 }
                 while (((object)CloseCompleted2 != (object)CloseCompleted3));
             }

@@ -43,12 +43,12 @@ namespace SilverlightBI.MembershipService {
         private void OnGetUserAppSettingsCompleted(object state) {
             // With no subscriber the result is dropped; the call still ran and any error is lost,
             // so subscribe before calling GetUserAppSettingsAsync.
-            if ((this.bhd != null)) {
+            if ((this.getUserAppSettingsCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
                 // e.Results holds the object[] from OnEndGetUserAppSettings; e.Error is set
                 // instead when the call faulted, and reading the result then throws inside the
                 // event args.
-                this.bhd(this, new GetUserAppSettingsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getUserAppSettingsCompleted(this, new GetUserAppSettingsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -124,9 +124,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnGetUserRolesCompleted(object state) {
-            if ((this.bhe != null)) {
+            if ((this.getUserRolesCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.bhe(this, new GetUserRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getUserRolesCompleted(this, new GetUserRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -190,9 +190,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnGetRolesByUserNameCompleted(object state) {
-            if ((this.bhf != null)) {
+            if ((this.getRolesByUserNameCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.bhf(this, new GetRolesByUserNameCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getRolesByUserNameCompleted(this, new GetRolesByUserNameCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -256,9 +256,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnGetAllRolesCompleted(object state) {
-            if ((this.bhg != null)) {
+            if ((this.getAllRolesCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.bhg(this, new GetAllRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.getAllRolesCompleted(this, new GetAllRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -322,9 +322,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnSendResetPasswordLinkCompleted(object state) {
-            if ((this.bhh != null)) {
+            if ((this.sendResetPasswordLinkCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.bhh(this, new SendResetPasswordLinkCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.sendResetPasswordLinkCompleted(this, new SendResetPasswordLinkCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -396,9 +396,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnResetPasswordCompleted(object state) {
-            if ((this.bhi != null)) {
+            if ((this.resetPasswordCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.bhi(this, new ResetPasswordCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.resetPasswordCompleted(this, new ResetPasswordCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -441,9 +441,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnOpenCompleted(object state) {
-            if ((this.bhj != null)) {
+            if ((this.openCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.bhj(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.openCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
 
@@ -481,9 +481,9 @@ namespace SilverlightBI.MembershipService {
         }
 
         private void OnCloseCompleted(object state) {
-            if ((this.bhk != null)) {
+            if ((this.closeCompleted != null)) {
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.bhk(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.closeCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
 

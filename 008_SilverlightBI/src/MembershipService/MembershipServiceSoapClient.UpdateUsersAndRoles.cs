@@ -35,9 +35,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnUpdateUserCompleted(object state) {
-            if ((this.bgv != null)) {
+            if ((this.updateUserCompleted != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgv(this, new UpdateUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.updateUserCompleted(this, new UpdateUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -104,9 +104,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnUpdateUser2Completed(object state) {
-            if ((this.bgw != null)) {
+            if ((this.updateUser2Completed != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgw(this, new UpdateUser2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.updateUser2Completed(this, new UpdateUser2CompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -172,9 +172,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnChangePasswordCompleted(object state) {
-            if ((this.bgx != null)) {
+            if ((this.changePasswordCompleted != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgx(this, new ChangePasswordCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.changePasswordCompleted(this, new ChangePasswordCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -238,9 +238,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnAddUsersToRolesCompleted(object state) {
-            if ((this.bgy != null)) {
+            if ((this.addUsersToRolesCompleted != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgy(this, new AddUsersToRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.addUsersToRolesCompleted(this, new AddUsersToRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -304,9 +304,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnRemoveUsersFromRolesCompleted(object state) {
-            if ((this.bgz != null)) {
+            if ((this.removeUsersFromRolesCompleted != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bgz(this, new RemoveUsersFromRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.removeUsersFromRolesCompleted(this, new RemoveUsersFromRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -370,9 +370,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnSetUserRolesCompleted(object state) {
-            if ((this.bha != null)) {
+            if ((this.setUserRolesCompleted != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bha(this, new SetUserRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.setUserRolesCompleted(this, new SetUserRolesCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -432,9 +432,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnLoginNTUserCompleted(object state) {
-            if ((this.bhb != null)) {
+            if ((this.loginNTUserCompleted != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bhb(this, new LoginNTUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.loginNTUserCompleted(this, new LoginNTUserCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -496,9 +496,9 @@ namespace SilverlightBI.MembershipService {
         }
         
         private void OnSetAuthCookieCompleted(object state) {
-            if ((this.bhc != null)) {
+            if ((this.setAuthCookieCompleted != null)) {
                 System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs e = ((System.ServiceModel.ClientBase<SilverlightBI.MembershipService.MembershipServiceSoap>.InvokeAsyncCompletedEventArgs)(state));
-                this.bhc(this, new SetAuthCookieCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.setAuthCookieCompleted(this, new SetAuthCookieCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         

@@ -272,47 +272,47 @@ namespace SilverlightBI.MembershipService {
 
         // Backing fields of the events whose add/remove accessors are in MembershipServiceSoapClient.Events.cs.
 
-        private System.EventHandler<GetAllUsers2CompletedEventArgs> bgq;
+        private System.EventHandler<GetAllUsers2CompletedEventArgs> getAllUsers2Completed;
 
-        private System.EventHandler<FindUsersByNameCompletedEventArgs> bgr;
+        private System.EventHandler<FindUsersByNameCompletedEventArgs> findUsersByNameCompleted;
 
-        private System.EventHandler<FindUsersByName2CompletedEventArgs> bgs;
+        private System.EventHandler<FindUsersByName2CompletedEventArgs> findUsersByName2Completed;
 
-        private System.EventHandler<FindUsersByEmailCompletedEventArgs> bgt;
+        private System.EventHandler<FindUsersByEmailCompletedEventArgs> findUsersByEmailCompleted;
 
-        private System.EventHandler<FindUsersByEmail2CompletedEventArgs> bgu;
+        private System.EventHandler<FindUsersByEmail2CompletedEventArgs> findUsersByEmail2Completed;
 
-        private System.EventHandler<UpdateUserCompletedEventArgs> bgv;
+        private System.EventHandler<UpdateUserCompletedEventArgs> updateUserCompleted;
 
-        private System.EventHandler<UpdateUser2CompletedEventArgs> bgw;
+        private System.EventHandler<UpdateUser2CompletedEventArgs> updateUser2Completed;
 
-        private System.EventHandler<ChangePasswordCompletedEventArgs> bgx;
+        private System.EventHandler<ChangePasswordCompletedEventArgs> changePasswordCompleted;
 
-        private System.EventHandler<AddUsersToRolesCompletedEventArgs> bgy;
+        private System.EventHandler<AddUsersToRolesCompletedEventArgs> addUsersToRolesCompleted;
 
-        private System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> bgz;
+        private System.EventHandler<RemoveUsersFromRolesCompletedEventArgs> removeUsersFromRolesCompleted;
 
-        private System.EventHandler<SetUserRolesCompletedEventArgs> bha;
+        private System.EventHandler<SetUserRolesCompletedEventArgs> setUserRolesCompleted;
 
-        private System.EventHandler<LoginNTUserCompletedEventArgs> bhb;
+        private System.EventHandler<LoginNTUserCompletedEventArgs> loginNTUserCompleted;
 
-        private System.EventHandler<SetAuthCookieCompletedEventArgs> bhc;
+        private System.EventHandler<SetAuthCookieCompletedEventArgs> setAuthCookieCompleted;
 
-        private System.EventHandler<GetUserAppSettingsCompletedEventArgs> bhd;
+        private System.EventHandler<GetUserAppSettingsCompletedEventArgs> getUserAppSettingsCompleted;
 
-        private System.EventHandler<GetUserRolesCompletedEventArgs> bhe;
+        private System.EventHandler<GetUserRolesCompletedEventArgs> getUserRolesCompleted;
 
-        private System.EventHandler<GetRolesByUserNameCompletedEventArgs> bhf;
+        private System.EventHandler<GetRolesByUserNameCompletedEventArgs> getRolesByUserNameCompleted;
 
-        private System.EventHandler<GetAllRolesCompletedEventArgs> bhg;
+        private System.EventHandler<GetAllRolesCompletedEventArgs> getAllRolesCompleted;
 
-        private System.EventHandler<SendResetPasswordLinkCompletedEventArgs> bhh;
+        private System.EventHandler<SendResetPasswordLinkCompletedEventArgs> sendResetPasswordLinkCompleted;
 
-        private System.EventHandler<ResetPasswordCompletedEventArgs> bhi;
+        private System.EventHandler<ResetPasswordCompletedEventArgs> resetPasswordCompleted;
 
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> bhj;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> openCompleted;
 
-        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> bhk;
+        private System.EventHandler<System.ComponentModel.AsyncCompletedEventArgs> closeCompleted;
     }
 }
 
