@@ -450,12 +450,12 @@ namespace SilverlightBI
         #region IViewer
         public event PropertyChangedEventHandler PropertyChanged
         {
-            add { ala += value; }
-            remove { ala -= value; }
+            add { propertyChanged += value; }
+            remove { propertyChanged -= value; }
         }
         protected void RaisePropertyChanged(string propertyName)
         {
-            PropertyChangedEventHandler handler = ala;
+            PropertyChangedEventHandler handler = propertyChanged;
             if (handler != null)
                 handler(this, new PropertyChangedEventArgs(propertyName));
         }
@@ -490,53 +490,53 @@ namespace SilverlightBI
         public ViewerOpenMode OpenMode { get; set; }
         public event MessageEventHandler OnError
         {
-            add { alb += value; }
-            remove { alb -= value; }
+            add { onError += value; }
+            remove { onError -= value; }
         }
         public event MessageEventHandler OnMessage
         {
-            add { alc += value; }
-            remove { alc -= value; }
+            add { onMessage += value; }
+            remove { onMessage -= value; }
         }
         public event MessageEventHandler OnBusy
         {
-            add { ald += value; }
-            remove { ald -= value; }
+            add { onBusy += value; }
+            remove { onBusy -= value; }
         }
         public event MessageEventHandler OnIdle
         {
-            add { ale += value; }
-            remove { ale -= value; }
+            add { onIdle += value; }
+            remove { onIdle -= value; }
         }
         public event EventHandler OnOpenReport
         {
-            add { alf += value; }
-            remove { alf -= value; }
+            add { onOpenReport += value; }
+            remove { onOpenReport -= value; }
         }
         public event EventHandler OnSaveReport
         {
-            add { alg += value; }
-            remove { alg -= value; }
+            add { onSaveReport += value; }
+            remove { onSaveReport -= value; }
         }
         public event EventHandler OnSaveAsReport
         {
-            add { alh += value; }
-            remove { alh -= value; }
+            add { onSaveAsReport += value; }
+            remove { onSaveAsReport -= value; }
         }
         public event EventHandler OnSaveSnapshot
         {
-            add { ali += value; }
-            remove { ali -= value; }
+            add { onSaveSnapshot += value; }
+            remove { onSaveSnapshot -= value; }
         }
         public event EventHandler OnLoadOptions
         {
-            add { alj += value; }
-            remove { alj -= value; }
+            add { onLoadOptions += value; }
+            remove { onLoadOptions -= value; }
         }
         public event EventHandler OnSaveOptions
         {
-            add { alk += value; }
-            remove { alk -= value; }
+            add { onSaveOptions += value; }
+            remove { onSaveOptions -= value; }
         }
 
         public void LoadReport(ReportTreeItem ReportItem, byte[] ReportDefinition)
@@ -617,11 +617,11 @@ namespace SilverlightBI
         {
             // Error and message events raise the idle event first so the host clears its busy
             // state before showing the text.
-            if (ale != null)
-                ale(this, message);
-            if (alb != null)
+            if (onIdle != null)
+                onIdle(this, message);
+            if (onError != null)
             {
-                alb(this, message);
+                onError(this, message);
             }
             else if (ShowMessages)
                 MessageWindow.ShowError(message, null);
@@ -631,10 +631,10 @@ namespace SilverlightBI
 
         public void RaiseMessageEvent(string message)
         {
-            if (ale != null)
-                ale(this, message);
-            if (alc != null)
-                alc(this, message);
+            if (onIdle != null)
+                onIdle(this, message);
+            if (onMessage != null)
+                onMessage(this, message);
             else if (ShowMessages)
                 MessageWindow.ShowInformation(message, null);
             isBusy = false;
@@ -642,16 +642,16 @@ namespace SilverlightBI
 
         public void RaiseBusyEvent(string message)
         {
-            if (ald != null)
-                ald(this, message);
+            if (onBusy != null)
+                onBusy(this, message);
             // While busy, GetThumbnail returns null.
             isBusy = true;
         }
 
         public void RaiseIdleEvent(string message)
         {
-            if (ale != null)
-                ale(this, message);
+            if (onIdle != null)
+                onIdle(this, message);
             isBusy = false;
         }
         #endregion

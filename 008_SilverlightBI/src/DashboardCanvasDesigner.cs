@@ -117,11 +117,11 @@ namespace SilverlightBI
 		private bool isBusy;
 
 		// Backing fields of the PropertyChanged and IViewer events (DashboardCanvasDesigner.ExpandedDimensionsAndViewer.cs).
-		private PropertyChangedEventHandler ala;
+		private PropertyChangedEventHandler propertyChanged;
 
-		private MessageEventHandler alb, alc, ald, ale;
+		private MessageEventHandler onError, onMessage, onBusy, onIdle;
 
-		private EventHandler alf, alg, alh, ali, alj, alk;
+		private EventHandler onOpenReport, onSaveReport, onSaveAsReport, onSaveSnapshot, onLoadOptions, onSaveOptions;
 
 		internal UserControl thisControl;
 
@@ -456,14 +456,14 @@ namespace SilverlightBI
 		/// </summary>
 		private void menuSave_Click(object sender, RoutedEventArgs e)
 		{
-			if (this.alg != null)
-				this.alg(this, EventArgs.Empty);
+			if (this.onSaveReport != null)
+				this.onSaveReport(this, EventArgs.Empty);
 		}
 
 		private void menuSaveAs_Click(object sender, RoutedEventArgs e)
 		{
-			if (this.alh != null)
-				this.alh(this, EventArgs.Empty);
+			if (this.onSaveAsReport != null)
+				this.onSaveAsReport(this, EventArgs.Empty);
 		}
 
 		internal FrameworkElement AddDashboardElement(FrameworkElement element, Point location = default(Point), double width = 400.0, double height = 300.0, int zIndex = -1, bool selectTheElement = true)
