@@ -11,7 +11,7 @@ namespace SilverlightMaps
         internal Menu childrenBox;
         private string strImage;
 
-        private EventHandler bt;
+        private EventHandler click;
 
         private Map mainPage;
 
@@ -24,24 +24,24 @@ namespace SilverlightMaps
             {
                 // Compare-and-swap loop: the new delegate list is published only if no other
                 // thread changed the field since it was read, otherwise the combine is retried.
-                EventHandler i, k;
+                EventHandler previous, combined;
                 do
                 {
-                    i = bt;
-                    k = (EventHandler)Delegate.Combine(i, value);
-                } while (System.Threading.Interlocked.CompareExchange(ref bt, k, i) != i);
+                    previous = click;
+                    combined = (EventHandler)Delegate.Combine(previous, value);
+                } while (System.Threading.Interlocked.CompareExchange(ref click, combined, previous) != previous);
             }
 
             remove
             {
                 // Same lock-free pattern as add; removing a handler that was never added leaves
                 // the list unchanged.
-                EventHandler i, k;
+                EventHandler previous, combined;
                 do
                 {
-                    i = bt;
-                    k = (EventHandler)Delegate.Remove(i, value);
-                } while (System.Threading.Interlocked.CompareExchange(ref bt, k, i) != i);
+                    previous = click;
+                    combined = (EventHandler)Delegate.Remove(previous, value);
+                } while (System.Threading.Interlocked.CompareExchange(ref click, combined, previous) != previous);
             }
         }
 
@@ -284,7 +284,7 @@ namespace SilverlightMaps
 
         internal void OnClick()
         {
-            if (bt != null) bt(this, new EventArgs());
+            if (click != null) click(this, new EventArgs());
         }
 
         /// <summary>
