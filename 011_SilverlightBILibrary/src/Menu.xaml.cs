@@ -12,7 +12,7 @@ namespace SilverlightBI.Library
     public partial class Menu : UserControl
     {
         private MenuItem selectedMenuItem;
-        internal StandardPopup P;
+        internal StandardPopup Popup;
         private Panel _parent;
         internal MenuItem ParentItem;
         public event EventHandler OnHide;
@@ -24,10 +24,10 @@ namespace SilverlightBI.Library
         public Menu(Panel parent, MenuItem parentItem) {
             ParentItem = parentItem;
             _parent = parent;
-            P = new StandardPopup(parent);
+            Popup = new StandardPopup(parent);
             this.InitializeComponent();
             IsTabStop = true;
-            P.Child = this;
+            Popup.Child = this;
         }
 
         private void FocusNextItem(bool down) {
@@ -103,8 +103,8 @@ namespace SilverlightBI.Library
                 }
             }
 
-            P.HorizontalOffset = left;
-            P.VerticalOffset = top;
+            Popup.HorizontalOffset = left;
+            Popup.VerticalOffset = top;
             Show();
         }
 
@@ -135,8 +135,8 @@ namespace SilverlightBI.Library
                         SetSelected(null);
                     }
                 }
-                if (P != null)
-                    P.IsOpen = false;
+                if (Popup != null)
+                    Popup.IsOpen = false;
                 if (OnHide != null)
                     OnHide(this, new EventArgs());
             }
@@ -158,12 +158,12 @@ namespace SilverlightBI.Library
         }
 
         public void Show() {
-            P.IsOpen = true;
+            Popup.IsOpen = true;
         }
 
         public bool IsOpen {
             get {
-                return P.IsOpen;
+                return Popup.IsOpen;
             }
         }
 
