@@ -209,7 +209,7 @@ namespace SilverlightMaps.CustomControls {
                     if (vu == null) {
                         // A null check state means roads, true means hybrid and false means
                         // aerial; chkViewType_Click uses the same mapping and the two must agree.
-                        this.vu = new VEUtils(this.canvasImages, zoomLevel, ClientAreaX, ClientAreaY, -96, 39.5, ((chkViewType.IsChecked == null) ? "r" : ((bool)chkViewType.IsChecked ? "h" : "a")), token);
+                        this.vu = new VEUtils(this.canvasImages, zoomLevel, ClientAreaX, ClientAreaY, initialLon, initialLat, ((chkViewType.IsChecked == null) ? "r" : ((bool)chkViewType.IsChecked ? "h" : "a")), token);
                         vu.TileClicked += new EventHandler<MouseButtonEventArgs>(vu_TileClicked);
                     } else {
                         vu.GetTiles(ClientAreaX, ClientAreaY);
