@@ -504,7 +504,7 @@ namespace SilverlightBI
 			// transparent by default, shows through.
 			if (element is ChartControl)
 			{
-				((ChartControl)((object)element)).RootChart.Background = new SolidColorBrush(Colors.Transparent);
+				((ChartControl)element).RootChart.Background = new SolidColorBrush(Colors.Transparent);
 			}
 			border.BorderThickness = DashboardCanvasDesigner.thicknessZero;
 			if (this.IsInEditMode)
@@ -576,7 +576,7 @@ namespace SilverlightBI
 			{
 				if (element is ChartControl)
 				{
-					((ChartControl)((object)element)).InShowMode();
+					((ChartControl)element).InShowMode();
 				}
 				Canvas.SetLeft(border, location.X);
 				Canvas.SetTop(border, location.Y);

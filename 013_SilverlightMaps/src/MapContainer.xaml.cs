@@ -2086,7 +2086,7 @@ namespace SilverlightMaps
                     selectionObject.Stroke = new SolidColorBrush(Colors.Black);
                     selectionObject.Visibility = Visibility.Collapsed;
                     selectionObject.SetBinding(Shape.StrokeThicknessProperty, MainMap.Configuration, "BorderThicknessProperty");
-                    selectionObject.SetValue(Canvas.ZIndexProperty, (object)100);
+                    selectionObject.SetValue(Canvas.ZIndexProperty, 100);
                     pnlMap.Children.Add(selectionObject);
                     SetEntityBorderThickness(false);
                     SetEntityLabelFontSize(false);
