@@ -27,8 +27,8 @@ namespace Gis.Data.ShapeClient {
             // A null result does not end the read: the loop moves on to the next index until it
             // gets a feature or runs out. Once the index reaches the limit it stays there, so
             // later Read calls keep returning false.
-            while (this.currentFeature == null && ++this.recordIndex < this.shapeFile.p()) {
-                this.currentFeature = this.shapeFile.b5(this.recordIndex);
+            while (this.currentFeature == null && ++this.recordIndex < this.shapeFile.GetRecordCount()) {
+                this.currentFeature = this.shapeFile.ReadFeature(this.recordIndex);
             }
             return (this.currentFeature != null);
         }
@@ -52,12 +52,12 @@ namespace Gis.Data.ShapeClient {
         }
 
         internal void Close() {
-            this.shapeFile.j1();
+            this.shapeFile.Close();
             this.isClosed = true;
         }
 
         internal ShapeType GetShapeType() {
-            return this.shapeFile.r();
+            return this.shapeFile.GetShapeType();
         }
 
         internal Feature GetCurrentFeature() {
@@ -65,11 +65,11 @@ namespace Gis.Data.ShapeClient {
         }
 
         internal int GetRecordCount() {
-            return this.shapeFile.p();
+            return this.shapeFile.GetRecordCount();
         }
 
         internal Envelope GetEnvelope() {
-            return this.shapeFile.k();
+            return this.shapeFile.GetExtent();
         }
 
         internal int Depth {
@@ -209,7 +209,7 @@ namespace Gis.Data.ShapeClient {
         }
 
         internal DataTable GetSchemaTable() {
-            return this.shapeFile.h1();
+            return this.shapeFile.GetSchemaTable();
         }
 
         internal string GetString(int ordinal) {
@@ -266,7 +266,7 @@ namespace Gis.Data.ShapeClient {
         /// </summary>
         internal bool HasRows {
             get {
-                return (this.shapeFile.p() > 0);
+                return (this.shapeFile.GetRecordCount() > 0);
             }
         }
     }
