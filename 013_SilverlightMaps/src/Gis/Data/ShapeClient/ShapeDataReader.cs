@@ -36,7 +36,6 @@ namespace Gis.Data.ShapeClient {
         private long CopyBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) {
             var data = this.currentFeature.Attributes[this.GetName(ordinal)] as byte[];
             long copied = 0L;
-            copied = 0L;
             // Copying stops at whichever comes first, length bytes or the end of the stored array.
             // For example, with a 10-byte value, dataOffset 8 and length 5, two bytes are copied
             // and 2 is returned.
@@ -238,10 +237,8 @@ namespace Gis.Data.ShapeClient {
         /// enumerator continues from where the first stopped.
         /// </summary>
         internal IEnumerator<Feature> GetFeatures() {
-            Feature f = null;
             while (this.Read()) {
-                f = this.currentFeature;
-                yield return f;
+                yield return this.currentFeature;
             }
         }
 
