@@ -1609,7 +1609,7 @@ namespace SilverlightBI
             this.btnPreviousPage.IsEnabled = false;
             this.btnFirstPage.IsEnabled = false;
             this.pnlReport.Children.Clear();
-            bRetries = 0;
+            nRetries = 0;
             OfficeServiceSoapClient client = App.CreateOfficeServiceSoapClient();
             client.GetXamlFromFileCompleted -= client_GetXamlFromFileCompleted;
             client.GetXamlFromFileCompleted += client_GetXamlFromFileCompleted;
@@ -1755,7 +1755,7 @@ namespace SilverlightBI
         private CheckBox lastClickedButton = null;
         private int nCurrentPage = 0;
         private bool bManualZoomSet = false;
-        int bRetries = 0;
+        int nRetries = 0;
         Glyphs currentTextBlock = null;
         Canvas currentParent = null;
         Border lastHighlight = null;
