@@ -949,15 +949,14 @@ namespace BIPortal.Services
                 // Anyone may link a user that has no customer yet (a registrant in demo mode); only administrators move a user.
                 if ((user == null || user.IsApproved == false || !Roles.IsUserInRole(user.UserName, _adminRole)) && (Membership.GetUser(userName) == null || db.sproc_UserCustomers_Select(userName).Count > 0))
                     throw new Exception("The User is not authorized. Please\u00A0contact\u00A0your\u00A0BI\u00A0Portal\u00A0administrator.");
-
-                db.sproc_UserCustomers_Save(userName, customerName);
             }
             catch (Exception ex)
             {
                 Message = ex.ToString();
+                return false;
             }
 
-            return string.IsNullOrEmpty(Message);
+            return saveUserCustomer(userName, customerName, out Message);
         }
 
         private bool saveUserCustomer(string userName, string customerName, out String Message)
