@@ -132,6 +132,9 @@ namespace BIPortal.Tests
                 Assert.Equal("Blue", XElement.Parse(saved).Descendants(A + "Value").Single().Value);
 
                 Assert.Equal("No destination file specified.", Text(PostFile(admin, "", zipped.ToArray())));
+                string page = Path.Combine(_site.SitePath, "Default.aspx"), before = File.ReadAllText(page);
+                Assert.Equal("The destination file must be under ClientBin.", Text(PostFile(admin, "?file=~/Default.aspx&compressed=1", zipped.ToArray())));
+                Assert.Equal(before, File.ReadAllText(page));
             }
             finally
             {

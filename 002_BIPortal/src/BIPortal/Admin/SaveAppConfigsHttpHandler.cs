@@ -16,7 +16,13 @@ namespace BIPortal.Admin {
                 }
 
                 string dest = context.Request.QueryString["file"].ToString();
-                dest = context.Server.MapPath(dest);
+                dest = Path.GetFullPath(context.Server.MapPath(dest));
+
+                // Only the client's settings files, under ClientBin, are saved.
+                if (!dest.StartsWith(Path.GetFullPath(context.Server.MapPath("~/ClientBin")) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase)) {
+                    errorMessage = "The destination file must be under ClientBin.";
+                    return;
+                }
 
                 Stream stream = context.Request.InputStream;
 
