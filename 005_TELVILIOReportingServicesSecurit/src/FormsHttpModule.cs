@@ -69,7 +69,7 @@ namespace TELVILIO.ReportingServices.Security
                       && !String.IsNullOrEmpty(HttpContext.Current.Request.QueryString["rs:SessionID"]) ||
                       req.Url.LocalPath.StartsWith(reportBuilderPath, StringComparison.OrdinalIgnoreCase)))
                 {
-                    HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("admin"), null);
+                    HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("guest"), null);
 
                 }
                 else

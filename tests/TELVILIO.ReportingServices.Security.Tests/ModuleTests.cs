@@ -125,10 +125,10 @@ namespace TELVILIO.ReportingServices.Security.Tests
         }
 
         [Fact]
-        public void RenderAddressWithASessionRunsAsAdmin()
+        public void RenderAddressWithASessionRunsAsGuest()
         {
-            Assert.Equal("admin", m_site.Send("/ReportServer", "%2fSales%2fSummary&rs:Command=Render&rs:SessionID=s1")[1]);
-            Assert.Equal("admin", m_site.Send("/ReportServer/ReportBuilder/ReportBuilder.application", "")[1]);
+            Assert.Equal("guest", m_site.Send("/ReportServer", "%2fSales%2fSummary&rs:Command=Render&rs:SessionID=s1")[1]);
+            Assert.Equal("guest", m_site.Send("/ReportServer/ReportBuilder/ReportBuilder.application", "")[1]);
             Assert.Equal("(anonymous)", m_site.Send("/ReportServer", "%2fSales%2fSummary&rs:Command=Render")[1]);
         }
 
