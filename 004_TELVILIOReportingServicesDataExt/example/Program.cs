@@ -4,10 +4,11 @@
 // parameters and prints the rows.
 //
 // ReportServerExample.exe <extension> <connection string> <user:password> <request> <command text> [name=value[,value...]]...
-//   request: a signed-in portal user ("alice"), or the query string of a report URL that names the
-//   user as the portal does ("?UserName=bob&Roles=Marketing&IsApproved=1").
+//   request: a signed-in portal user ("alice"), or a subscription's owner as the e-mail delivery
+//   extension names it, in the request and the logical call context ("?UserName=bob&Roles=Marketing&IsApproved=1").
 using System;
 using System.IO;
+using System.Runtime.Remoting.Messaging;
 using System.Security.Principal;
 using System.Web;
 using System.Web.Hosting;
@@ -49,6 +50,9 @@ namespace ReportServerExample
                 string request = args[3], user = request.StartsWith("?") ? "" : request;
                 HttpContext.Current = new HttpContext(new SimpleWorkerRequest("ReportServer", request.TrimStart('?'), TextWriter.Null));
                 HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(user), new string[0]);
+                if (request.StartsWith("?"))
+                    foreach (string pair in request.Substring(1).Split('&'))
+                        CallContext.LogicalSetData(pair.Split('=')[0], pair.Substring(pair.IndexOf('=') + 1));
 
                 connection.ConnectionString = args[1];
                 if (args[2].Length > 0)

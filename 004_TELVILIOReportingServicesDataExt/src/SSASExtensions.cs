@@ -185,10 +185,11 @@ namespace TELVILIO.ReportingServices.DataExtension
 
                 if (HttpContext.Current != null && HttpContext.Current.Request != null)
                 {
-                    UserName = HttpContext.Current.Request.QueryString["UserName"];
-                    Email = HttpContext.Current.Request.QueryString["Email"];
-                    Roles = HttpContext.Current.Request.QueryString["Roles"];
-                    IsApproved = HttpContext.Current.Request.QueryString["IsApproved"];
+                    // The user that the e-mail delivery extension runs the report for, never the request's own query string.
+                    UserName = CallContext.LogicalGetData("UserName") as string;
+                    Email = CallContext.LogicalGetData("Email") as string;
+                    Roles = CallContext.LogicalGetData("Roles") as string;
+                    IsApproved = CallContext.LogicalGetData("IsApproved") as string;
 
                     if (IsApproved != "1")
                     {
@@ -252,10 +253,11 @@ namespace TELVILIO.ReportingServices.DataExtension
 
                 if (HttpContext.Current != null && HttpContext.Current.Request != null)
                 {
-                    UserName = HttpContext.Current.Request.QueryString["UserName"];
-                    Email = HttpContext.Current.Request.QueryString["Email"];
-                    Roles = HttpContext.Current.Request.QueryString["Roles"];
-                    IsApproved = HttpContext.Current.Request.QueryString["IsApproved"];
+                    // The user that the e-mail delivery extension runs the report for, never the request's own query string.
+                    UserName = CallContext.LogicalGetData("UserName") as string;
+                    Email = CallContext.LogicalGetData("Email") as string;
+                    Roles = CallContext.LogicalGetData("Roles") as string;
+                    IsApproved = CallContext.LogicalGetData("IsApproved") as string;
 
                     if (IsApproved != "1")
                     {
@@ -327,10 +329,11 @@ namespace TELVILIO.ReportingServices.DataExtension
 
                     if (HttpContext.Current != null && HttpContext.Current.Request != null)
                     {
-                        UserName = HttpContext.Current.Request.QueryString["UserName"];
-                        Email = HttpContext.Current.Request.QueryString["Email"];
-                        Roles = HttpContext.Current.Request.QueryString["Roles"];
-                        IsApproved = HttpContext.Current.Request.QueryString["IsApproved"];
+                        // The user that the e-mail delivery extension runs the report for, never the request's own query string.
+                        UserName = CallContext.LogicalGetData("UserName") as string;
+                        Email = CallContext.LogicalGetData("Email") as string;
+                        Roles = CallContext.LogicalGetData("Roles") as string;
+                        IsApproved = CallContext.LogicalGetData("IsApproved") as string;
 
                         if (IsApproved != "1")
                         {

@@ -20,12 +20,15 @@ namespace DataExtension.Tests
         }
 
         [Fact]
-        public void AUserNamedByTheRequestGetsTheRequestsRoles()
+        public void ASubscriptionOwnerGetsTheRolesTheDeliveryNames()
         {
             const string bob = "UserName=bob&Roles=Marketing&Email=bob@example.org&IsApproved=1";
             Assert.Equal("Marketing", site.Options("guest", bob, true));
             Assert.Equal("CustomData=bob;", site.Options("guest", bob, false));
             Assert.Equal("Roles=Marketing;CustomData=bob;", site.Options("guest", bob, false, useSsasRoles: true));
+            // a report request whose own query string names the user is not that user
+            Assert.Equal("SecurityException", site.Options("guest", bob, true, fromDelivery: false));
+            Assert.Equal("SecurityException", site.Options("guest", bob, false, useSsasRoles: true, fromDelivery: false));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Remoting.Messaging;
 using System.Security.Principal;
 using System.Web;
 using System.Web.Hosting;
@@ -55,17 +56,27 @@ namespace DataExtension.Tests
             }
         }
 
-        // Runs GetConnectionOptions for a request of the signed-in user with the query string;
-        // gives the options or the name of the exception.
-        public string Options(string user, string query, bool isSql, bool useSsasRoles = false, string unattendedRole = "")
+        // Runs GetConnectionOptions for a request of the signed-in user with the query string, which names
+        // a subscription's owner as the e-mail delivery extension does (also in the logical call context,
+        // unless fromDelivery is false); gives the options or the name of the exception.
+        public string Options(string user, string query, bool isSql, bool useSsasRoles = false, string unattendedRole = "", bool fromDelivery = true)
         {
             Utils.UseSsasRoles = useSsasRoles;
             Utils.UnattendedExecutionRole = unattendedRole;
             HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default", query, TextWriter.Null));
             HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(user), new string[0]);
+            Owner(fromDelivery ? query : "");
             try { return Utils.GetConnectionOptions(isSql); }
             catch (Exception ex) { return ex.GetType().Name; }
-            finally { HttpContext.Current = null; }
+            finally { HttpContext.Current = null; Owner(""); }
+        }
+
+        static void Owner(string query)
+        {
+            foreach (string name in new[] { "UserName", "Email", "Roles", "IsApproved" })
+                CallContext.FreeNamedDataSlot(name);
+            foreach (string pair in query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+                CallContext.LogicalSetData(pair.Split('=')[0], pair.Substring(pair.IndexOf('=') + 1));
         }
 
         // Runs an MDX command of the SSAS data extension for a request with the query string, on a
@@ -75,11 +86,12 @@ namespace DataExtension.Tests
             Utils.UseManualFiltering = manualFiltering; Utils.UseSsasRoles = false;
             HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default", query, TextWriter.Null));
             HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(""), new string[0]);
+            Owner(query);
             var command = new SsasConnectionWrapper().CreateCommand();
             command.CommandText = mdx;
             try { command.ExecuteReader(Microsoft.ReportingServices.DataProcessing.CommandBehavior.SingleResult); return command.CommandText; }
             catch (Exception ex) { return command.CommandText + " | " + ex.GetType().Name; }
-            finally { HttpContext.Current = null; Utils.UseManualFiltering = false; }
+            finally { HttpContext.Current = null; Owner(""); Utils.UseManualFiltering = false; }
         }
 
         public override object InitializeLifetimeService() { return null; }
