@@ -168,17 +168,20 @@ namespace TELVILIO.ReportingServices.DataExtension
 						passwordToUse = Utils.SqlWindowsPassword;
 					}
 
+					// Primary tokens are cached per user and password, so a cached token serves only
+					// the credentials that logged it on.
+					string tokenKey = userToUse + "\n" + passwordToUse;
 					IntPtr cachedToken = IntPtr.Zero;
 					bool isCached;
 					lock (syncObject)
 					{
-						isCached = Utils.usersPrimaryTokens.ContainsKey(userToUse);
+						isCached = Utils.usersPrimaryTokens.ContainsKey(tokenKey);
 						if (isCached)
-							cachedToken = Utils.usersPrimaryTokens[userToUse];
+							cachedToken = Utils.usersPrimaryTokens[tokenKey];
 					}
 					bool newToken = !isCached;
-					// Primary tokens are cached per user so LogonUser runs once per account; each
-					// Open only duplicates the cached token.
+					// LogonUser runs once per account and password; each Open only duplicates the
+					// cached token.
 					if (isCached)
 					{
 						// Level 2 duplicates the token as an impersonation token, which
@@ -195,7 +198,7 @@ namespace TELVILIO.ReportingServices.DataExtension
 							// fresh logon is done.
 							lock (syncObject)
 							{
-								Utils.usersPrimaryTokens.Remove(userToUse);
+								Utils.usersPrimaryTokens.Remove(tokenKey);
 							}
 							newToken = true;
 						}
@@ -218,8 +221,8 @@ namespace TELVILIO.ReportingServices.DataExtension
 										// Another thread may have cached a token for the same user
 										// since the check above, so it is tested again under the
 										// lock.
-										if (!Utils.usersPrimaryTokens.ContainsKey(userToUse))
-											Utils.usersPrimaryTokens.Add(userToUse, primaryToken);
+										if (!Utils.usersPrimaryTokens.ContainsKey(tokenKey))
+											Utils.usersPrimaryTokens.Add(tokenKey, primaryToken);
 									}
 								}
 								catch { }
@@ -235,7 +238,7 @@ namespace TELVILIO.ReportingServices.DataExtension
 						else
 						{
 							// When the named user cannot log on, the configured SqlWindowsAccount
-							// is tried, but its token is cached under the name that was requested.
+							// is tried, but its token is cached under the user and password that were requested.
 							if (!string.IsNullOrEmpty(Utils.SqlWindowsAccount) && (Utils.LogonUser(Utils.SqlWindowsAccount, null, Utils.SqlWindowsPassword, 8, 0, ref primaryToken)))
 							{
 								if (Utils.DuplicateToken(primaryToken, 2, ref presultToken) != 0)
@@ -246,8 +249,8 @@ namespace TELVILIO.ReportingServices.DataExtension
 									{
 										lock (syncObject)
 										{
-											if (!Utils.usersPrimaryTokens.ContainsKey(userToUse))
-												Utils.usersPrimaryTokens.Add(userToUse, primaryToken);
+											if (!Utils.usersPrimaryTokens.ContainsKey(tokenKey))
+												Utils.usersPrimaryTokens.Add(tokenKey, primaryToken);
 										}
 									}
 									catch { }
