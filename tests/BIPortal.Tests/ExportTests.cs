@@ -69,6 +69,15 @@ namespace BIPortal.Tests
             string html = Utf8WithBom(r.Body);
             Assert.StartsWith("<html xmlns:v=\"urn:schemas-microsoft-com:vml\">", html);
             Assert.Contains("<BODY>" + table + "</BODY></HTML>", html);
+
+            // data that unpacks to more than an export may hold (64 MB) is refused
+            zipped = new MemoryStream();
+            using (var gz = new GZipStream(zipped, CompressionMode.Compress, true))
+                gz.Write(new byte[65 << 20], 0, 65 << 20);
+            data = Convert.ToBase64String(zipped.ToArray()).Replace('+', '-').Replace('/', '_').Replace('=', ',');
+            var e = Assert.Throws<WebException>(() => Post("Excel.aspx", new Dictionary<string, string> { { "data", data } }));
+            using (var reader = new StreamReader(e.Response.GetResponseStream()))
+                Assert.Contains("The export is too large.", reader.ReadToEnd());
         }
 
         static string Run(string program, string args)

@@ -50,6 +50,9 @@ namespace BIPortal
             }
             
         }
+        // The most that the posted data may unpack to (64 MB).
+        const int MaxExportBytes = 64 * 1024 * 1024;
+
         private void ExportToExcel(string TextData, string strReportName, string strExportData)
         {
             Response.ContentType = "Application/vnd.excel";
@@ -71,6 +74,8 @@ namespace BIPortal
                     if (read == 0)
                         break;
 
+                    if (output.Length + read > MaxExportBytes)
+                        throw new HttpException(413, "The export is too large.");
                     output.Write(bytes, 0, read);
                 }
                 Response.Write("<html xmlns:v=\"urn:schemas-microsoft-com:vml\">");
