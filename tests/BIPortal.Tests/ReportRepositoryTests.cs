@@ -140,6 +140,11 @@ namespace BIPortal.Tests
             Assert.Equal(plain.ToString(), Ok(Save(a.Client, mine, "Plain", Encoding.UTF8.GetBytes("<Report name=\"v2\"/>"), false, plain)).Text("SaveReportResult"));
             Assert.Equal("v2", (string)a.Client.Call(Service, "GetReportDefinitionAsXml", ("reportId", plain)).Get("GetReportDefinitionAsXmlResult").Elements().Single().Attribute("name"));
 
+            // A report saved without a definition reads back as none, without an error.
+            int empty = int.Parse(Ok(a.Client.Call(Service, "SaveReport", ("reportId", 0), ("folderId", mine), ("configurationId", 1), ("reportName", "Empty"),
+                ("reportDescription", ""), ("typeID", 2), ("hidden", false), ("isDefault", false), ("isCompressed", false), ("extension", "xml"))).Text("SaveReportResult"));
+            Assert.Null(Ok(a.Client.Call(Service, "GetReportDefinition", ("reportId", empty))).Get("GetReportDefinitionResult"));
+
             // Mistake: a browser saves into Public Reports, which only its administrators may fill.
             var refused = Save(a.Client, PublicReports, "Mine", Encoding.UTF8.GetBytes("<Report/>"));
             Assert.Equal("-1", refused.Text("SaveReportResult"));

@@ -237,7 +237,7 @@ namespace BIPortal.DataModels
 							command.Parameters.AddWithValue("Hidden", hidden);
 							command.Parameters.AddWithValue("IsDefault", isDefault);
 							command.Parameters.AddWithValue("IsCompressed", isCompressed);
-							command.Parameters.AddWithValue("NewReportId", newReportId).Direction = ParameterDirection.Output;
+							command.Parameters.Add("NewReportId", SqlDbType.Int).Direction = ParameterDirection.Output;
 							command.ExecuteNonQuery();
                             newReportId = (int?)command.Parameters["newReportId"].Value;
 						}
@@ -302,7 +302,7 @@ namespace BIPortal.DataModels
 							command.Parameters.AddWithValue("ReportId ", reportId);
 							command.Parameters.AddWithValue("DestinationFolderId", destinationFolderId);
 							command.Parameters.AddWithValue("UserName", userName);
-							command.Parameters.AddWithValue("NewReportId", newReportId).Direction = ParameterDirection.Output;
+							command.Parameters.Add("NewReportId", SqlDbType.Int).Direction = ParameterDirection.Output;
 							command.ExecuteNonQuery();
                             newReportId = (int?)command.Parameters["newReportId"].Value;
 						}
@@ -372,7 +372,7 @@ namespace BIPortal.DataModels
 							command.Parameters.AddWithValue("ReportId ", reportId);
 							command.Parameters.AddWithValue("DestinationFolderId", destinationFolderId);
 							command.Parameters.AddWithValue("UserName", userName);
-							command.Parameters.AddWithValue("NewReportId", newReportId).Direction = ParameterDirection.Output;
+							command.Parameters.Add("NewReportId", SqlDbType.Int).Direction = ParameterDirection.Output;
 							command.ExecuteNonQuery();
                             newReportId = (int?)command.Parameters["newReportId"].Value;
 						}
@@ -997,7 +997,7 @@ namespace BIPortal.DataModels
             {
                 if (p.CanWrite)
                 {
-                    p.SetValue(result, dr[p.Name], null);
+                    p.SetValue(result, dr[p.Name] is DBNull ? null : dr[p.Name], null);
                 }
             }
         }
