@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Gis.Converters;
 using Gis.Geometries;
 using Xunit;
@@ -72,6 +73,20 @@ namespace Gis.Tests
             Geometry back = new Wkb(Wkb.WkbByteOrder.wkbNDR).Read(bytes);
             Assert.Equal(wkt.Write(g, true, true), wkt.Write(back, true, true));
             Assert.Equal(wkt.Write(g), wkt.Write(new Wkb(order).Read(new Wkb(order).Write(g))));
+        }
+
+        [Fact]
+        public void Wkb_EmptyPolygons_ReadBack()
+        {
+            // As written: one ring of no points.
+            Assert.Empty(((Polygon)new Wkb().Read(new Wkb().Write(new Polygon()))).ExteriorRing);
+
+            // A polygon of no rings, then a point, in a collection.
+            byte[] bytes = new byte[] { 1, 7, 0, 0, 0, 2, 0, 0, 0, 1, 3, 0, 0, 0, 0, 0, 0, 0, 1, 1, 0, 0, 0 }
+                .Concat(BitConverter.GetBytes(5.0)).Concat(BitConverter.GetBytes(6.0)).ToArray();
+            GeometryCollection c = (GeometryCollection)new Wkb().Read(bytes);
+            Assert.Empty(((Polygon)c.Geometries[0]).ExteriorRing);
+            Assert.Equal("POINT(5 6)", new Wkt().Write(c.Geometries[1]));
         }
 
         [Fact]

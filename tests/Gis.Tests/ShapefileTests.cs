@@ -84,6 +84,10 @@ namespace Gis.Tests
             Assert.Equal("région 2", features[2].Attributes["NAME"]);
             Assert.Equal(1999L, features[2].Attributes["POP"]);
             Assert.Equal("POLYGON((100 100,105 108,110 100,100 100))", _wkt.Write(features[2].Geometry));
+
+            // A loop that stops at the first feature leaves the files closed, free to be written.
+            Assert.NotNull(new FeatureCollection(path).First());
+            using (File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
         }
 
         [Fact]

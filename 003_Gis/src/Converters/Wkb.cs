@@ -261,7 +261,8 @@ namespace Gis.Converters
             int rings = (int)ReadUInt32(reader, byteOrder);
 
             Gis.Geometries.Polygon p = new Gis.Geometries.Polygon();
-            p.ExteriorRing = ReadCoordinateCollection(reader, byteOrder, type);
+            if (rings > 0)
+                p.ExteriorRing = ReadCoordinateCollection(reader, byteOrder, type);
 
             for (int i = 0; i < rings - 1; i++)
             {
@@ -279,7 +280,7 @@ namespace Gis.Converters
             // coordinate, including Z and M, is appended; Z and M are not compared.
             seq.AddRange(this.ReadCoordinates(reader, byteOrder, type));
             //Make sure the ring is closed.
-            if (seq[0].X != seq[seq.Count - 1].X || seq[0].Y != seq[seq.Count - 1].Y)
+            if (seq.Count > 0 && (seq[0].X != seq[seq.Count - 1].X || seq[0].Y != seq[seq.Count - 1].Y))
                 seq.Add(new Gis.Geometries.Coordinate(seq[0].X, seq[0].Y, seq[0].Z, seq[0].M));
             return seq;
         }

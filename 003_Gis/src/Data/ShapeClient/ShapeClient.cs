@@ -114,16 +114,22 @@ namespace Gis.Data.ShapeClient
             // share a position.
             ShapeReader2 reader = new ShapeReader2(m_fileName);
             reader.Initialize();
-
-            for (int i = 0; i < reader.GetRecordCount(); i++)
+            try
             {
-                Feature f = reader.ReadFeature(i);
-                // Records the reader returns as null are skipped, so fewer features than
-                // GetRecordCount may be yielded.
-                if (f != null)
-                    yield return f;
+                for (int i = 0; i < reader.GetRecordCount(); i++)
+                {
+                    Feature f = reader.ReadFeature(i);
+                    // Records the reader returns as null are skipped, so fewer features than
+                    // GetRecordCount may be yielded.
+                    if (f != null)
+                        yield return f;
+                }
             }
-            reader.Close();
+            finally
+            {
+                // Also when the loop over the collection stops early or throws.
+                reader.Close();
+            }
         }
 
         #endregion
