@@ -6,11 +6,11 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
     public enum InstalledStatusEnum
     {
         /// <summary>
-        /// True is zero, so a newly created RsItem reports True until CheckInstallation sets its
-        /// status.
+        /// Unknown is zero, so a newly created RsItem reports Unknown until CheckInstallation sets
+        /// its status.
         /// </summary>
-        True = 0, 
-        Unknown=1, 
+        True = 1, 
+        Unknown=0, 
         False = 2
     }
 }

@@ -92,8 +92,9 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
         #endregion
 
         /// <summary>
-        /// RsWatcher writes this while it scans instances, and the properties below read it to pick
-        /// the assembly file names.
+        /// Set from the instance's version by RsWatcher while it scans instances, and by the check,
+        /// install and uninstall of each instance; the properties below read it to pick the assembly
+        /// file names.
         /// </summary>
         internal static bool Is2008 = false;
 
@@ -183,8 +184,8 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
         {
             rsItem.IsExtensionInstalled = false;
             rsItem.InstallStatus = InstalledStatusEnum.False;
-            // The assembly name follows the static Is2008 flag, not this item's Version, so the
-            // file checked for can belong to the other server generation.
+            // The assembly and type names follow this item's server generation.
+            Is2008 = rsItem.Version.Major > 9;
             string dest2 = Path.Combine(Path.Combine(rsItem.SqlPath, RootFolder + @"\bin"), RenderingAssembly);
             if (File.Exists(dest2))
             {
@@ -310,6 +311,7 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
         /// <returns>True, if installation has been successful; otherwise false</returns>
         public bool Install(RsItem rsItem)
         {
+            Is2008 = rsItem.Version.Major > 9;
             try
             {
                 string assemblyPath = Path.Combine(rsItem.SqlPath, RootFolder + @"\bin");
@@ -408,6 +410,7 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
         /// <returns>True, if the uninstall process was successful.</returns>
         public bool Uninstall(RsItem rsItem)
         {
+            Is2008 = rsItem.Version.Major > 9;
             try
             {
                 // Configuration is changed before the files are deleted, so the server is not left

@@ -79,9 +79,8 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
                 return null;
             }
             
-            // This sets a static flag that all later assembly and type names depend on. With
-            // several instances the last one read decides it: for example 9.x followed by 10.x
-            // leaves the flag true for both.
+            // This sets the static flag that the assembly and type names depend on; the check,
+            // install and uninstall of each instance set it again from that instance's version.
             InstallerHelper.Is2008 = version.Major > 9;
 
             try

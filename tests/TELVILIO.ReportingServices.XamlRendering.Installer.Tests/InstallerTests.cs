@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using Microsoft.Win32;
 using TELVILIO.ReportingServices.XamlRendering.Installer;
 using Xunit;
 
@@ -197,6 +198,33 @@ public class InstallerTests : IClassFixture<Machine>
         // An instance whose config file is missing is left out of the list.
         File.Delete(Path.Combine(m.ServerFolder(Default), "rssrvpolicy.config"));
         Assert.Equal(new[] { Reports2 }, new RsWatcher().RsItems.Select(i => i.InstanceKey));
+    }
+
+    [Fact]
+    public void EachInstanceGetsTheAssemblyOfItsOwnServerGeneration()
+    {
+        // A 2005 (9.x) instance beside the two 2008 ones, and the 2005 assembly in the setup folder.
+        const string Rs2005 = "MSRS.OLD";
+        RegistryKey sql = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Microsoft SQL Server");
+        sql.CreateSubKey(@"Instance Names\RS").SetValue("OLD", Rs2005);
+        RegistryKey setup = sql.CreateSubKey(Rs2005 + @"\Setup");
+        setup.SetValue("Version", "9.00.1399.06");
+        setup.SetValue("SQLPath", m.SqlPath(Rs2005));
+        m.WriteServer(Rs2005, "", "");
+        File.WriteAllText(Path.Combine(m.Setup, "TELVILIO.ReportingServices.XamlRendering.dll"), "placeholder");
+        try
+        {
+            Apply(list => { Row(list, "OLD").Checked = true; Row(list, "MSSQLSERVER").Checked = true; });
+
+            Assert.True(File.Exists(Path.Combine(m.ServerFolder(Rs2005), "bin", "TELVILIO.ReportingServices.XamlRendering.dll")));
+            Assert.False(File.Exists(Path.Combine(m.ServerFolder(Rs2005), "bin", Machine.Ext + ".dll")));
+            Assert.True(m.Installed(Default));
+        }
+        finally
+        {
+            sql.OpenSubKey(@"Instance Names\RS", true).DeleteValue("OLD");
+            sql.DeleteSubKeyTree(Rs2005);
+        }
     }
 
     [Fact]
