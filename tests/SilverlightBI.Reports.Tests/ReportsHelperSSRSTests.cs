@@ -112,6 +112,34 @@ namespace SilverlightBI.Reports.Tests
             Assert.Contains(customers, customers.Parent.Children);
         }
 
+        /// <summary>Whether, at each item's end, the UI thread was free to run what is posted to it.</summary>
+        static void UIThreadFree(ReportsHelperSSRS helper, List<bool> free)
+        {
+            helper.ReportProgressChanged += (s, a) =>
+            {
+                var ran = new ManualResetEventSlim();
+                Deployment.Current.Dispatcher.BeginInvoke(() => ran.Set());
+                free.Add(ran.Wait(5000));
+            };
+        }
+
+        [Fact]
+        public void ABatchCopyLeavesTheUIThreadFreeAndAnEmptyOneEnds()
+        {
+            var folder = Known(Child(null, NewFolder()));
+            var customers = Child(Child(null, "/Sales"), "/Sales/Customers");
+            var free = new List<bool>();
+
+            var e = Call<CompletedEventArgs<IEnumerable<ReportTreeItem>>>((h, d) => { h.CopyItemsCompleted += d; UIThreadFree(h, free); },
+                h => h.CopyItems(new[] { customers }, folder, null));
+            Assert.Null(e.Error);
+            Assert.Equal(new[] { true }, free);
+
+            e = Call<CompletedEventArgs<IEnumerable<ReportTreeItem>>>((h, d) => h.CopyItemsCompleted += d, h => h.CopyItems(new ReportTreeItem[0], folder, null));
+            Assert.Null(e.Error);
+            Assert.Empty(e.Result);
+        }
+
         [Fact]
         public void AMovedReportStandsInItsDestinationFolderOnly()
         {
@@ -123,9 +151,14 @@ namespace SilverlightBI.Reports.Tests
             foreach (var folder in new[] { source, destination })
                 folder.Children.CollectionChanged += (s, a) => offUIThread |= !Deployment.Current.Dispatcher.CheckAccess();
 
-            var e = Call<CompletedEventArgs<IEnumerable<ReportTreeItem>>>((h, d) => h.MoveReportsCompleted += d, h => h.MoveReports(new[] { report }, destination, null));
+            var free = new List<bool>();
+            destination.ItemPermissions = null;   // read first, then the move goes on from the UI thread
+
+            var e = Call<CompletedEventArgs<IEnumerable<ReportTreeItem>>>((h, d) => { h.MoveReportsCompleted += d; UIThreadFree(h, free); },
+                h => h.MoveReports(new[] { report }, destination, null));
 
             Assert.Null(e.Error);
+            Assert.Equal(new[] { true }, free);
             Assert.False(offUIThread);
             Assert.Empty(source.Children);
             Assert.Equal(new[] { to + "/Margins" }, destination.Children.Select(x => x.Path));

@@ -91,8 +91,8 @@ namespace SilverlightBI.Helpers
         /// </summary>
         public void CopyItems(IEnumerable<ReportTreeItem> reportItems, ReportTreeItem destinationFolderItem, object userState)
         {
-            // As MoveReports, the destination's permissions are read first: CopyItem would post its retry after them to
-            // the thread that waits below for the copies. A failed read ends the copy with its error.
+            // As MoveReports, the destination's permissions are read first: CopyItem would read them for each item and post
+            // its retry to the UI thread. A failed read ends the copy with its error.
             if (!destinationFolderItem.ChildrenPermissionsRetreived)
             {
                 EventHandler<CompletedEventArgs<ReportTreeItem>> read = null;
@@ -124,8 +124,8 @@ namespace SilverlightBI.Helpers
                 var lockCountCompleted = new object();
                 var tcs = new TaskCompletionSource<object>();
                 // One helper per item, so each item's completion event is subscribed separately.
-                // With an empty sequence the completion source is never set and Wait below blocks
-                // for good.
+                // An empty sequence has nothing to wait for.
+                if (!reportItems.Any()) tcs.TrySetResult(null);
                 var reportsHelpers = new IReportsHelper[reportItems.Count()];
 
                 for (int i = 0; i < reportItems.Count(); i++)
@@ -204,8 +204,7 @@ namespace SilverlightBI.Helpers
                     }, reportItems.ElementAt(i));
                 }
 
-                // Blocks the calling thread until every item reports back. When userState is
-                // non-null this body runs on the UI dispatcher, so it blocks the UI thread.
+                // Blocks this worker thread until every item reports back.
                 tcs.Task.Wait();
 
                 // After any success, the destination folder is re-listed first and the completion
@@ -258,30 +257,26 @@ namespace SilverlightBI.Helpers
                 }
                 else
                 {
-                    if (CopyItemsCompleted != null)
+                    Deployment.Current.Dispatcher.BeginInvoke(() =>
                     {
-                        Exception tempError = null;
-
-                        if (errorMessages.Length > 0)
+                        if (CopyItemsCompleted != null)
                         {
-                            tempError = new Exception(errorMessages.ToString());
-                        }
+                            Exception tempError = null;
 
-                        CopyItemsCompleted(this, new CompletedEventArgs<IEnumerable<ReportTreeItem>>(tempError, copiedReports, userState));
-                    }
+                            if (errorMessages.Length > 0)
+                            {
+                                tempError = new Exception(errorMessages.ToString());
+                            }
+
+                            CopyItemsCompleted(this, new CompletedEventArgs<IEnumerable<ReportTreeItem>>(tempError, copiedReports, userState));
+                        }
+                    });
                 }
             };
 
-            // A non-null user state queues the work on the UI dispatcher. A null state runs it on
-            // the caller's thread.
-            if (userState != null)
-            {
-                Deployment.Current.Dispatcher.BeginInvoke(temReportsAsync);
-            }
-            else
-            {
-                temReportsAsync();
-            }
+            // The batch waits for its items on a thread of its own, never on the UI thread, which
+            // the items' calls and the completion need.
+            Task.Factory.StartNew(temReportsAsync);
         }
 
         #endregion
@@ -403,6 +398,7 @@ namespace SilverlightBI.Helpers
                 var countCompleted = 0;
                 var lockCountCompleted = new object();
                 var tcs = new TaskCompletionSource<object>();
+                if (!reportItems.Any()) tcs.TrySetResult(null);
                 var reportsHelpers = new IReportsHelper[reportItems.Count()];
 
                 for (int i = 0; i < reportItems.Count(); i++)
@@ -542,14 +538,8 @@ namespace SilverlightBI.Helpers
                 });
             };
 
-            if (userState != null)
-            {
-                Deployment.Current.Dispatcher.BeginInvoke(temReportsAsync);
-            }
-            else
-            {
-                temReportsAsync();
-            }
+            // As in CopyItems: the batch waits on a thread of its own, never on the UI thread.
+            Task.Factory.StartNew(temReportsAsync);
         }
 
         #endregion
