@@ -304,11 +304,17 @@ namespace SilverlightBI.Helpers
                 _client = GetReportingService2005SoapClient(internalURL);
             }
 
-            // The target is DestinationPath plus "/" plus Name, so "/Sales" and "Q1" give
-            // "/Sales/Q1"; DestinationPath must not end in a slash.
-            String newPath = string.Concat(reportTreeItem.DestinationPath, "/", reportTreeItem.Name);
+            // The server has no copy: the definition of the item at SourcePath is read, then
+            // created under Name in DestinationPath, so "/Sales" and "Q1" give "/Sales/Q1".
+            _client.GetItemDefinitionCompleted += (y, z) =>
+            {
+                if (z.Error == null)
+                    _client.CreateCatalogItemAsync(reportTreeItem.ReportType, reportTreeItem.Name, reportTreeItem.DestinationPath, false, z.Result, null);
+                else if (CopyItemCompleted != null)
+                    CopyItemCompleted(this, new CompletedEventArgs<ReportTreeItem>(reportTreeItem, z.Error, z.Cancelled, z.UserState));
+            };
 
-            _client.MoveItemCompleted += (y, z) =>
+            _client.CreateCatalogItemCompleted += (y, z) =>
             {
                 if (ProgressChanged != null)
                     ProgressChanged(this, new ProgressChangedEventArgs(25, userState));
@@ -319,8 +325,7 @@ namespace SilverlightBI.Helpers
                     CopyItemCompleted(this, new CompletedEventArgs<ReportTreeItem>(reportTreeItem, z.Error, z.Cancelled, z.UserState));
             };
 
-            // The item at SourcePath is moved to newPath on the server.
-            _client.MoveItemAsync(reportTreeItem.SourcePath, newPath);
+            _client.GetItemDefinitionAsync(reportTreeItem.SourcePath);
         }
 
         /// <summary>
@@ -345,14 +350,12 @@ namespace SilverlightBI.Helpers
                 {
                     ReportTreeItem reportTreeItem = reportTreeItems.ElementAt(index);
 
-                    // Built as in CopyItemAsync: DestinationPath + "/" + Name.
-                    String newPath = string.Concat(reportTreeItem.DestinationPath, "/", reportTreeItem.Name);
-
                     reportTreeItem.TypeName = ReportTreeItemType.Report.ToString();
 
                     childUserState = algCreateChildUserState(index);
 
-                    _client.MoveItemAsync(reportTreeItem.SourcePath, newPath, childUserState);
+                    // Copied as in CopyItemAsync: the definition read, then created in DestinationPath.
+                    _client.GetItemDefinitionAsync(reportTreeItem.SourcePath, childUserState);
 
                     index++;
                 }
@@ -360,7 +363,16 @@ namespace SilverlightBI.Helpers
                     CopyItemsCompleted(this, new CompletedEventArgs<IEnumerable<ReportTreeItem>>(reportTreeItems, null, false, userState));
             };
 
-            _client.MoveItemCompleted += (y, z) =>
+            _client.GetItemDefinitionCompleted += (y, z) =>
+            {
+                ReportTreeItem reportTreeItem = reportTreeItems.ElementAt(index - 1);
+                if (z.Error == null)
+                    _client.CreateCatalogItemAsync(reportTreeItem.ReportType, reportTreeItem.Name, reportTreeItem.DestinationPath, false, z.Result, null, z.UserState);
+                else
+                    algCopyRecursive(index, true);
+            };
+
+            _client.CreateCatalogItemCompleted += (y, z) =>
             {
                 algCopyRecursive(index, true);
             };
