@@ -833,13 +833,10 @@ namespace SilverlightBI.Login
                                 {
                                     IsolatedStorageSettings.ApplicationSettings[tId + ":n"] = loginInfo.UserName;
                                 }
-                                if (!IsolatedStorageSettings.ApplicationSettings.Contains(tId + ":p"))
+                                // No password is kept: the persistent log-in cookie remembers the user.
+                                if (IsolatedStorageSettings.ApplicationSettings.Contains(tId + ":p"))
                                 {
-                                    IsolatedStorageSettings.ApplicationSettings.Add(tId + ":p", loginInfo.Password);
-                                }
-                                else
-                                {
-                                    IsolatedStorageSettings.ApplicationSettings[tId + ":p"] = loginInfo.Password;
+                                    IsolatedStorageSettings.ApplicationSettings.Remove(tId + ":p");
                                 }
                                 IsolatedStorageSettings.ApplicationSettings.Save();
                             }
