@@ -393,11 +393,10 @@ namespace SilverlightBI
                 else
                 {
                     formatOptions.SaveColumns();
-                    // BuildReport turns progress off on its own failures. Progress is turned on
-                    // afterward because the upload continues asynchronously and its completion
-                    // handler clears it.
-                    BuildReport();
+                    // Progress is turned on first: BuildReport turns it off on its own failures,
+                    // and the upload's completion handler clears it.
                     SetProgress(true);
+                    BuildReport();
                 }
             }
             catch (Exception ex)
