@@ -244,8 +244,8 @@ namespace SilverlightBI.Views
             {
                 // Hidden items are never shown.
                 if (reportItem.IsHidden) continue;
-                // Only DataSet, Image and Resource items are kept; every other type is skipped.
-                if (reportItem.Type.IsNotIn(ReportTreeItemType.DataSet, ReportTreeItemType.Image, ReportTreeItemType.Resource)) continue;
+                // DataSet, Image and Resource items are skipped.
+                if (reportItem.Type.IsIn(ReportTreeItemType.DataSet, ReportTreeItemType.Image, ReportTreeItemType.Resource)) continue;
 
                 var ri = new ReportsPreviewerItem();
                 ri.Width = reportHeigth;
