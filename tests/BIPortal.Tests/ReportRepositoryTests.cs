@@ -145,6 +145,9 @@ namespace BIPortal.Tests
                 ("reportDescription", ""), ("typeID", 2), ("hidden", false), ("isDefault", false), ("isCompressed", false), ("extension", "xml"))).Text("SaveReportResult"));
             Assert.Null(Ok(a.Client.Call(Service, "GetReportDefinition", ("reportId", empty))).Get("GetReportDefinitionResult"));
 
+            // A compressed definition that unpacks past 64 MB is refused.
+            Assert.Contains("too large", a.Client.Call(Service, "DecompressReportDefinition", ("reportDefinition", Convert.ToBase64String(Gzip(new string(' ', 65 << 20))))).Text("Message"));
+
             // Mistake: a browser saves into Public Reports, which only its administrators may fill.
             var refused = Save(a.Client, PublicReports, "Mine", Encoding.UTF8.GetBytes("<Report/>"));
             Assert.Equal("-1", refused.Text("SaveReportResult"));

@@ -31,6 +31,8 @@ namespace BIPortal.Services
     public class SqlStorageDataService : System.Web.Services.WebService
     {
         static string _adminRole = "BI Portal Administrators";
+        // The most that a compressed report definition may unpack to (64 MB), as for Excel.aspx.
+        const int MaxDefinitionBytes = 64 * 1024 * 1024;
 
         #region Report Server Methods
 
@@ -241,6 +243,8 @@ namespace BIPortal.Services
                                 break;
                             }
 
+                            if (sourceStream.Length + buffSize > MaxDefinitionBytes)
+                                throw new InvalidDataException("The report definition is too large.");
                             sourceStream.Write(buffer, 0, buffSize);
                         }
                     }
@@ -1055,6 +1059,8 @@ namespace BIPortal.Services
                                     break;
                                 }
 
+                                if (sourceStream.Length + buffSize > MaxDefinitionBytes)
+                                    throw new InvalidDataException("The report definition is too large.");
                                 sourceStream.Write(buffer, 0, buffSize);
                             }
                         }
