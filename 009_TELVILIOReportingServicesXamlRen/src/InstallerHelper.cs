@@ -92,9 +92,8 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
         #endregion
 
         /// <summary>
-        /// Set from the instance's version by RsWatcher while it scans instances, and by the check,
-        /// install and uninstall of each instance; the properties below read it to pick the assembly
-        /// file names.
+        /// Set from the instance's version by the check, install and uninstall of each instance; the
+        /// properties below read it to pick the assembly file names.
         /// </summary>
         internal static bool Is2008 = false;
 

@@ -79,10 +79,6 @@ namespace TELVILIO.ReportingServices.XamlRendering.Installer
                 return null;
             }
             
-            // This sets the static flag that the assembly and type names depend on; the check,
-            // install and uninstall of each instance set it again from that instance's version.
-            InstallerHelper.Is2008 = version.Major > 9;
-
             try
             {
                 // A missing ProductCode or SQLPath value gives null here. A null SqlPath makes
