@@ -28,7 +28,7 @@ namespace Gis.Tests
             new DataColumn("FOUNDED", typeof(DateTime))
         };
 
-        /// <summary>Two squares (the second with a hole) and a triangle far away, whose AREA may be null.</summary>
+        /// <summary>Two squares (the second with a hole) and a triangle far away, whose AREA may be null; the first AREA is a float.</summary>
         private string WritePolygons(bool lastAreaNull = false)
         {
             string path = Path.Combine(_dir, "regions.shp");
@@ -43,7 +43,7 @@ namespace Gis.Tests
             for (int i = 0; i < shapes.Length; i++)
                 writer.WriteFeature(_wkt.Read(shapes[i]), new Dictionary<string, object>
                 {
-                    { "NAME", "région " + i }, { "AREA", lastAreaNull && i == 2 ? null : (object)(i * 1.23456) }, { "POP", 1000 * i - 1 },
+                    { "NAME", "région " + i }, { "AREA", lastAreaNull && i == 2 ? null : i == 0 ? 0f : (object)(i * 1.23456) }, { "POP", 1000 * i - 1 },
                     { "CAPITAL", i == 1 }, { "FOUNDED", new DateTime(1900 + i, 2, 3) }
                 });
             writer.Close();

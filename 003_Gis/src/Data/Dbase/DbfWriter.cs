@@ -356,13 +356,12 @@ namespace Gis.Data.Dbase
                     m_writer.Write(
                         PadOutStringToByteArray(
                         string.Format(CultureInfo.InvariantCulture, "{0:F5}", val),
-                        GetFieldLength(val.GetType())));
+                        GetFieldLength(col.DataType)));
                 }
                 else if (val is bool)
                 {
-                    // 'T' and 'F' are ASCII, so each takes one byte, matching the field length of
-                    // 1.
-                    m_writer.Write(((bool)val == true) ? 'T' : 'F');
+                    // 'T' or 'F', padded to the column's width (1 for a Boolean column).
+                    m_writer.Write(PadOutStringToByteArray(((bool)val == true) ? "T" : "F", GetFieldLength(col.DataType)));
                 }
                 else if (val is Int16 ||
                     val is Int32 ||
@@ -371,15 +370,15 @@ namespace Gis.Data.Dbase
                     m_writer.Write(
                         PadOutStringToByteArray(
                         string.Format("{0}", val),
-                        GetFieldLength(val.GetType())));
+                        GetFieldLength(col.DataType)));
                 }
                 else if (val is DateTime)
                 {
                     DateTime dt = (DateTime)val;
-                    // Always eight digits (year, month, day) with no separators, matching the
-                    // field length of 8.
+                    // Always eight digits (year, month, day) with no separators, padded to the
+                    // column's width (8 for a DateTime column).
                     m_writer.Write(PadOutStringToByteArray(
-                        dt.ToString("yyyyMMdd", CultureInfo.InvariantCulture), 8));
+                        dt.ToString("yyyyMMdd", CultureInfo.InvariantCulture), GetFieldLength(col.DataType)));
                 }
                 else
                 {
