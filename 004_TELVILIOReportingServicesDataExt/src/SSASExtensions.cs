@@ -351,7 +351,7 @@ namespace TELVILIO.ReportingServices.DataExtension
                         {
                             dimensionString = UnattendedExecutionRole;
                             if (!string.IsNullOrEmpty(dimensionString))
-                                return dimensionString;
+                                return isSql ? dimensionString : "Roles=" + dimensionString + ";";
                         }
 
                         IsApproved = CallContext.LogicalGetData("IsApproved") as string;
