@@ -838,6 +838,9 @@ namespace SilverlightBI.Helpers
 
                 if (ListChildrenCompleted != null)
                     ListChildrenCompleted(this, new CompletedEventArgs<ReportTreeItem>(parent, z.Error, z.Cancelled, z.UserState));
+
+                if (GetLinkedReportsCompleted != null)
+                    GetLinkedReportsCompleted(this, new CompletedEventArgs<List<String>>(z.Error == null ? parent.ReportTreeItems.Select(x => x.Path).ToList() : null, z.Error, z.Cancelled, z.UserState));
             };
 
             _client.ListChildrenAsync(parent.Path, true);
