@@ -1033,22 +1033,23 @@ namespace SilverlightBI.Utils
                                 tag = (((FrameworkElement)item).Tag as DashboardElementTag).TypeID;
                                 dbTag = (((FrameworkElement)item).Tag as DashboardElementTag).Content;
                             }
-                            if (tag == ReportTreeItemType.xaml)
+                            if (tag == ReportTreeItemType.xaml || tag == ReportTreeItemType.Xaml)
                             {
-                                di.TypeID = tag;
+                                di.TypeID = ReportTreeItemType.xaml;
                                 di.Content = (string)dbTag;
                                 dashboard.Items.Add(di);
                             }
-                            else if (tag == ReportTreeItemType.RS)
+                            else if (tag == ReportTreeItemType.RS || tag == ReportTreeItemType.SSRSReport)
                             {
-                                di.TypeID = tag;
+                                // The loader reads the report's kind from NodeType.
+                                di.TypeID = di.NodeType = ReportTreeItemType.RS;
                                 di.IsCompressed = false;
                                 di.Content = (string)dbTag;
                                 dashboard.Items.Add(di);
                             }
                             else if (tag == ReportTreeItemType.RSM)
                             {
-                                di.TypeID = tag;
+                                di.TypeID = di.NodeType = tag;
                                 di.IsCompressed = false;
                                 di.RawBytes = dbTag as byte[];
                                 dashboard.Items.Add(di);
@@ -1062,9 +1063,9 @@ namespace SilverlightBI.Utils
                                 di.RawBytes = dbTag as byte[];
                                 dashboard.Items.Add(di);
                             }
-                            else if (tag == ReportTreeItemType.Tiff)
+                            else if (tag == ReportTreeItemType.Tiff || tag == ReportTreeItemType.ImageTIFF)
                             {
-                                di.TypeID = tag;
+                                di.TypeID = ReportTreeItemType.Tiff;
                                 di.IsCompressed = false;
                                 di.RawBytes = dbTag as byte[];
                                 dashboard.Items.Add(di);
@@ -1074,6 +1075,12 @@ namespace SilverlightBI.Utils
                                 di.TypeID = tag;
                                 di.IsCompressed = false;
                                 di.Content = dbTag is byte[] ? Convert.ToBase64String((byte[])dbTag) : null;
+                                dashboard.Items.Add(di);
+                            }
+                            else if (tag == ReportTreeItemType.DM)
+                            {
+                                di.TypeID = tag;
+                                di.RawBytes = dbTag is SilverlightDM.AppOptions ? ((SilverlightDM.AppOptions)dbTag).SaveReportToBytes(isCompressed) : null;
                                 dashboard.Items.Add(di);
                             }
                         }                       
