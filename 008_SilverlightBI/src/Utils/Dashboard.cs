@@ -396,7 +396,7 @@ namespace SilverlightBI.Utils
                         // An RSM node, or an item with the "rsr" extension, carries a full
                         // serialized definition in RawBytes. Anything else is a bare report path
                         // in Content served from the application's endpoint.
-                        if (di.NodeType == ReportTreeItemType.RSM || di.Extension == "rsr")
+                        if (di.TypeID == ReportTreeItemType.RSM || di.Extension == "rsr")
                         {
                             if(di.RawBytes == null || di.RawBytes.Length == 0)
                                 continue;
@@ -441,7 +441,7 @@ namespace SilverlightBI.Utils
                             reportViewer.SetZoomLevel(1);
                             reportViewer.Tag = new DashboardElementTag()
                             {
-                                TypeID = di.NodeType,
+                                TypeID = di.TypeID,
                                 Content = di.Content
                             };
                             reportViewer.LoadReport(di.Content);
@@ -1041,15 +1041,14 @@ namespace SilverlightBI.Utils
                             }
                             else if (tag == ReportTreeItemType.RS || tag == ReportTreeItemType.SSRSReport)
                             {
-                                // The loader reads the report's kind from NodeType.
-                                di.TypeID = di.NodeType = ReportTreeItemType.RS;
+                                di.TypeID = ReportTreeItemType.RS;
                                 di.IsCompressed = false;
                                 di.Content = (string)dbTag;
                                 dashboard.Items.Add(di);
                             }
                             else if (tag == ReportTreeItemType.RSM)
                             {
-                                di.TypeID = di.NodeType = tag;
+                                di.TypeID = tag;
                                 di.IsCompressed = false;
                                 di.RawBytes = dbTag as byte[];
                                 dashboard.Items.Add(di);

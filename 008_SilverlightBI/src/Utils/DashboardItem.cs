@@ -14,7 +14,6 @@ namespace SilverlightBI.Utils
     public class DashboardItem
     {
         [DataMember] public ReportTreeItemType TypeID;
-        [DataMember] public ReportTreeItemType NodeType;
         [DataMember] public byte[] RawBytes;
         [DataMember] public string Content;
         [DataMember] public bool IsCompressed;
